@@ -1,0 +1,520 @@
+using System;
+using System.Windows;
+using App.CodeMap;
+using EnvDTE;
+using Microsoft.VisualStudio.Text.Editor;
+
+/// <summary>
+/// Holds the code map pane's per-project stores and layout, and raises the pane's zoom, selection,
+/// visibility, refresh, activation, data-load and invalidation events.
+/// </summary>
+internal sealed class CodeMapState : ToolMenuHost
+{
+    private EnvDTE.SolutionEvents _solutionEvents;
+
+    #region ZoomLevel
+
+    private double _zoomLevel;
+
+    public double ZoomLevel
+    {
+        get { return _zoomLevel; }
+        set { _zoomLevel = value; }
+    }
+
+    public event EventHandler<ZoomChangedEventArgs> ZoomChanged;
+
+    /// <summary>
+    /// The integer zoom is stored as the double ZoomLevel before subscribers run, so handlers
+    /// reading ZoomLevel see the new value.
+    /// </summary>
+    public void OnZoomChanged(int zoom, CodeMapController controller)
+    {
+        ZoomLevel = zoom;
+
+        // Copying the delegate to a local first means a handler removed on another thread between
+        // the null check and the call cannot cause a null reference.
+        EventHandler<ZoomChangedEventArgs> localEvent = ZoomChanged;
+        if (localEvent != null)
+        {
+            localEvent(this, new ZoomChangedEventArgs(zoom, controller));
+        }
+    }
+
+    #endregion
+
+    #region SelectionChanged
+
+    public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
+
+    public void OnSelectionChanged(CodeMapItem item)
+    {
+        EventHandler<SelectionChangedEventArgs> local = SelectionChanged;
+        if (local != null)
+        {
+            local(this, new SelectionChangedEventArgs(item));
+        }
+    }
+
+    #endregion
+
+    #region IsExpanded
+
+    private bool _isExpanded;
+
+    public bool IsExpanded
+    {
+        get { return _isExpanded; }
+        private set { _isExpanded = value; }
+    }
+
+    public event EventHandler<VisibilityChangedEventArgs> VisibilityChanged;
+
+    /// <summary>
+    /// IsExpanded is updated before the event fires, so handlers reading it agree with the event
+    /// args.
+    /// </summary>
+    public void OnVisibilityChanged(bool isExpanded, CodeMapController controller)
+    {
+        IsExpanded = isExpanded;
+
+        EventHandler<VisibilityChangedEventArgs> localEvent = VisibilityChanged;
+        if (localEvent != null)
+        {
+            localEvent(this, new VisibilityChangedEventArgs(isExpanded, controller));
+        }
+    }
+
+    #endregion
+
+    #region Refreshed
+
+    public event EventHandler Refreshed;
+
+    public void OnRefreshed()
+    {
+        EventHandler local = Refreshed;
+        if (local != null)
+        {
+            local(this, new EventArgs());
+        }
+    }
+
+    #endregion
+
+    #region ElementActivated
+
+    public event EventHandler<ElementActivatedEventArgs> ElementActivated;
+
+    public void OnElementActivated(CodeElement2 element)
+    {
+        EventHandler<ElementActivatedEventArgs> local = ElementActivated;
+        if (local != null)
+        {
+            local(this, new ElementActivatedEventArgs(element));
+        }
+    }
+
+    #endregion
+
+    #region DataLoaded
+
+    internal event EventHandler<IndexEventArgs> DataLoaded;
+
+    internal void OnDataLoaded(int index)
+    {
+        EventHandler<IndexEventArgs> local = DataLoaded;
+        if (local != null)
+        {
+            local(this, new IndexEventArgs(index));
+        }
+    }
+
+    #endregion
+
+    #region Invalidated
+
+    internal event EventHandler<EventArgs> Invalidated;
+
+    internal void OnInvalidated()
+    {
+        EventHandler<EventArgs> local = Invalidated;
+        if (local != null)
+        {
+            local(this, new EventArgs());
+        }
+    }
+
+    #endregion
+
+    #region Project data
+
+    public ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.ProjectData> CodeMapData { get; set; }
+
+    public ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.GlobalHistory.ProjectData> HistoryData { get; set; }
+
+    public ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.Workbench.ProjectData> WorkbenchData { get; set; }
+
+    public ItemHolder Layout { get; set; }
+
+    #endregion
+
+    #region Menu
+
+    protected override void AddPanels()
+    {
+        Commands.Add(new EditorCommandHandler(this));
+    }
+
+    internal override void BuildMenuTree()
+    {
+        FeatureGroup behavior = new FeatureGroup("Behavior");
+        MenuGroups.Add(behavior);
+        behavior.Pages.Add(new CodeMapGeneralPage());
+        behavior.Pages.Add(new HighlightOption());
+        behavior.Pages.Add(new ExclusionsPage());
+        behavior.Pages.Add(new HistorySettingsPage(OnHistoryIndexSelected));
+        behavior.Pages.Add(new ScrollMapOptionsPage());
+        behavior.Pages.Add(new TrackingOptionsPage());
+
+        FeatureGroup contents = new FeatureGroup("Contents");
+        MenuGroups.Add(contents);
+        contents.Pages.Add(new ItemDataSettingsPage());
+        contents.Pages.Add(new OptionalsPage());
+        contents.Pages.Add(new SortingOptionsPage());
+
+        FeatureGroup visuals = new FeatureGroup("Visuals");
+        MenuGroups.Add(visuals);
+        visuals.Pages.Add(new TextEffectsPage());
+        visuals.Pages.Add(new VisualsOptionsPage());
+    }
+
+    #endregion
+
+    #region LoadAllProjects
+
+    /// <summary>
+    /// Order matters: Invalidated fires after map and history data are loaded but before workbench
+    /// data, so listeners redraw from fresh map and history. Any exception is logged and the
+    /// remaining stores stay as they were.
+    /// </summary>
+    private void LoadAllProjects()
+    {
+        try
+        {
+            CodeMapData.LoadAllProjects();
+            HistoryData.LoadAllProjects();
+            OnInvalidated();
+            WorkbenchData.LoadAllProjects();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    #endregion
+
+    #region SaveAllProjects
+
+    /// <summary>
+    /// Layout items are cleared only after all three stores save; if a save throws, the later
+    /// stores are not saved and Layout is kept.
+    /// </summary>
+    private void SaveAllProjects()
+    {
+        try
+        {
+            CodeMapData.SaveAll();
+            HistoryData.SaveAll();
+            WorkbenchData.SaveAll();
+            Layout.Items.Clear();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    #endregion
+
+    #region OnProjectRenamed
+
+    private void OnProjectRenamed(Project project, string oldName)
+    {
+        try
+        {
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    #endregion
+
+    #region SaveProject
+
+    private void SaveProject(Project project)
+    {
+        try
+        {
+            CodeMapData.SaveProject(project);
+            HistoryData.SaveProject(project);
+            WorkbenchData.SaveProject(project);
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    #endregion
+
+    #region LoadProject
+
+    /// <summary>
+    /// Same order as LoadAllProjects: Invalidated is raised between history and workbench loading.
+    /// </summary>
+    private void LoadProject(Project project)
+    {
+        try
+        {
+            CodeMapData.LoadProject(project);
+            HistoryData.LoadProject(project);
+            OnInvalidated();
+            WorkbenchData.LoadProject(project);
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Forwards the index chosen on the history settings page to DataLoaded subscribers.
+    /// </summary>
+    private void OnHistoryIndexSelected(object sender, IndexEventArgs e)
+    {
+        OnDataLoaded(e.GetIndex());
+    }
+
+    #region AttachView
+
+    /// <summary>
+    /// A null view means no C# or VB editor is active, so the user is told instead of focusing
+    /// anything.
+    /// </summary>
+    public void AttachView(IWpfTextView view)
+    {
+        if (view == null)
+        {
+            ShowMessageForNoCodeWindowOpenOrActive();
+            return;
+        }
+
+        // The margin may be absent from this view's property bag; in that case nothing is focused
+        // and the miss is logged.
+        CodeMapMargin h = GetCodeMapMarginObject(view);
+        if (h != null)
+        {
+            h.EnableMargin();
+            h.FocusPresenter();
+        }
+    }
+
+    #endregion
+
+    #region DetachView
+
+    /// <summary>
+    /// Unlike AttachView, this only refocuses the presenter and does not enable the margin.
+    /// </summary>
+    public void DetachView(IWpfTextView view)
+    {
+        if (view == null)
+        {
+            ShowMessageForNoCodeWindowOpenOrActive();
+            return;
+        }
+
+        CodeMapMargin h = GetCodeMapMarginObject(view);
+        if (h != null)
+        {
+            h.FocusPresenter();
+        }
+    }
+
+    #endregion
+
+    #region GetCodeMapMarginObject
+
+    /// <summary>
+    /// Returns null when the view has no margin under the "CS14CodeMapMargin" key or the lookup
+    /// throws; callers must check for null.
+    /// </summary>
+    private CodeMapMargin GetCodeMapMarginObject(IWpfTextView view)
+    {
+        CodeMapMargin res = null;
+        try
+        {
+            view.Properties.TryGetProperty("CS14CodeMapMargin", out res);
+
+            if (res == null)
+            {
+                DebugLog.LogMessage("Cannot get CodeMapMargin object for CodeMAP");
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException("Exception while getting CodeMapMargin object for CodeMAP", ex);
+        }
+
+        return res;
+    }
+
+    #endregion
+
+    #region ShowMessageForNoCodeWindowOpenOrActive
+
+    private void ShowMessageForNoCodeWindowOpenOrActive()
+    {
+        MessageBox.Show(
+            "There is no C# or VB code window open or active. Setting focus to the CodeMAP pane requires for at least one C# or VB code window to be open and active.",
+            "CodeSMART", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+    }
+
+    #endregion
+
+    #region GetSystemFontFamily
+
+    /// <summary>
+    /// Segoe UI wins as soon as it is found; otherwise Tahoma is preferred over Arial, and Segoe UI
+    /// is still returned when none of the three are installed.
+    /// </summary>
+    internal string GetSystemFontFamily()
+    {
+        var maybeUsingTahoma = false;
+        var maybeUsingArial = false;
+
+        foreach (System.Windows.Media.FontFamily f in System.Windows.Media.Fonts.SystemFontFamilies)
+        {
+            string probe = f.Source;
+
+            switch (probe)
+            {
+                case "Segoe UI":
+                    return "Segoe UI";
+                case "Tahoma":
+                    maybeUsingTahoma = true;
+                    break;
+                case "Arial":
+                    maybeUsingArial = true;
+                    break;
+            }
+        }
+
+        if (maybeUsingTahoma)
+        {
+            return "Tahoma";
+        }
+
+        if (maybeUsingArial)
+        {
+            return "Arial";
+        }
+
+        return "Segoe UI";
+    }
+
+    #endregion
+
+    #region ResolveFontFamily
+
+    /// <summary>
+    /// Falls back to the system font for a null or empty name, or when a FontFamily cannot be built
+    /// from the name; a name equal to the system font is returned without that check.
+    /// </summary>
+    internal string ResolveFontFamily(string settingFontName)
+    {
+        var sys = GetSystemFontFamily();
+
+        if (string.IsNullOrEmpty(settingFontName))
+        {
+            return sys;
+        }
+
+        if (!settingFontName.Equals(sys))
+        {
+            System.Windows.Media.FontFamily family = null;
+            try
+            {
+                family = new System.Windows.Media.FontFamily(settingFontName);
+            }
+            catch
+            {
+            }
+
+            if (family == null)
+            {
+                return sys;
+            }
+        }
+
+        return settingFontName;
+    }
+
+    #endregion
+
+    #region Event args
+
+    internal sealed class ElementActivatedEventArgs : EventArgs
+    {
+        public ElementActivatedEventArgs(CodeElement2 element)
+        {
+            Element = element;
+        }
+
+        public CodeElement2 Element { get; private set; }
+    }
+
+    internal sealed class VisibilityChangedEventArgs : EventArgs
+    {
+        public VisibilityChangedEventArgs(bool isExpanded, CodeMapController controller)
+        {
+            IsExpanded = isExpanded;
+            Controller = controller;
+        }
+
+        public bool IsExpanded { get; private set; }
+
+        public CodeMapController Controller { get; private set; }
+    }
+
+    internal sealed class SelectionChangedEventArgs : EventArgs
+    {
+        public SelectionChangedEventArgs(CodeMapItem item)
+        {
+            Item = item;
+        }
+
+        public CodeMapItem Item { get; private set; }
+    }
+
+    internal sealed class ZoomChangedEventArgs : EventArgs
+    {
+        public ZoomChangedEventArgs(int zoom, CodeMapController controller)
+        {
+            Zoom = zoom;
+            Controller = controller;
+        }
+
+        public int Zoom { get; private set; }
+
+        public CodeMapController Controller { get; private set; }
+    }
+
+    #endregion
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using Microsoft.VisualStudio.Text.Editor;
+using Microsoft.VisualStudio.Utilities;
+
+#region MethodBlockMarker TextView Creation Listener
+/// <summary>
+/// Attaches the method block marker to each document text view, but only once the view is visible
+/// or gains focus.
+/// </summary>
+[Export(typeof(IWpfTextViewCreationListener))]
+[ContentType("text")]
+[TextViewRole(PredefinedTextViewRoles.Document)]
+internal sealed class MethodBlockMarkerListener : IWpfTextViewCreationListener
+{
+    /// <summary>
+    /// The adornment layer is ordered before the selection highlight layer, so it draws beneath it.
+    /// </summary>
+    [Export(typeof(AdornmentLayerDefinition))]
+    [Name("CS14MethodBlockHighlightAdornmentLayer")]
+    [Order(Before = "SelectionAndProvisionHighlight")]
+    public AdornmentLayerDefinition AdornmentLayer;
+    
+    List<object>       m_lst;
+    ViewSinkRegistry   m_sinkMar;
+
+    public MethodBlockMarkerListener()
+    {
+        try
+        {
+            m_lst = new  List<object>();
+            m_sinkMar = new ViewSinkRegistry();
+        }
+        catch {}
+
+        if (m_sinkMar == null)
+            DebugLog.LogMessage("MethodBlockMarker.TextViewCreationListener constructor - sinkManager is null");
+    }
+
+    void IWpfTextViewCreationListener.TextViewCreated(IWpfTextView textView)
+    {
+        // A hidden view waits for its first focus, which delays setting up the sink until the view
+        // is used.
+        if (textView.VisualElement.IsVisible)
+            _textView_GotAggregateFocus(textView, null);
+        else
+            textView.GotAggregateFocus += _textView_GotAggregateFocus;
+    }
+
+    /// <summary>
+    /// The list ensures each view gets only one sink; the focus handler is never detached, so later
+    /// focus events return here early.
+    /// </summary>
+    void _textView_GotAggregateFocus(object sender, EventArgs e)
+    {
+        if (m_lst.Contains(sender))           
+            return;
+
+        m_lst.Add(sender);
+
+        try
+        {
+            if (m_sinkMar != null)
+                m_sinkMar.AddSink( sender as IWpfTextView );
+            else
+                DebugLog.LogMessage("MethodBlockMarker.TextViewCreationListener._textView_GotAggregateFocus - sinkManager is null");
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+}
+#endregion

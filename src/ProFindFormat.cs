@@ -1,0 +1,18 @@
+using System.ComponentModel.Composition;
+using Microsoft.VisualStudio.Text.Classification;
+using Microsoft.VisualStudio.Utilities;
+
+#region Find Marker definition
+/// <summary>
+/// Defines an editor format for the search results highlight.
+/// </summary>
+[Export(typeof(EditorFormatDefinition))]
+[Name("CS14ProFind2")]
+internal sealed class ProFindFormat : ColoredMarkerFormat
+{
+	/// <summary>
+	/// The base is given the colour index 2.
+	/// </summary>
+	public ProFindFormat() : base(2) { }
+}
+#endregion //Find Marker definition

@@ -1,0 +1,14 @@
+using System.ComponentModel.Composition;
+using Microsoft.VisualStudio.Utilities;
+using Microsoft.VisualStudio.Text.Classification;
+using Microsoft.VisualStudio.Text.Editor;
+
+/// <summary>
+/// The editor finds this format by the exported name; the base is given index 7.
+/// </summary>
+[Name("CS14ProFind7")]
+[Export(typeof(EditorFormatDefinition))]
+internal sealed class ProFindFormat2 : ColoredMarkerFormat
+{
+    public ProFindFormat2() : base(7) { }
+}

@@ -1,0 +1,15 @@
+#region Our using
+
+using System.ComponentModel.Composition;
+using Microsoft.VisualStudio.Utilities;
+
+#endregion
+
+[Export(typeof(Microsoft.VisualStudio.Text.Classification.EditorFormatDefinition))]
+[Name("CS14ProFind1")]
+internal sealed class ProFindFormatDefinition : ColoredMarkerFormat {
+	/// <summary>
+	/// Marker format for the first ProFind colour slot; the index is passed to the base.
+	/// </summary>
+	public ProFindFormatDefinition() : base(1) {}
+}

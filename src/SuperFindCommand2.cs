@@ -1,0 +1,15 @@
+using System;
+
+internal sealed class SuperFindCommand2 : OleCommandBase
+{
+   public SuperFindCommand2() : base(12880)
+   {
+   }
+   protected override void ExecuteCommand(EventArgs e)
+   {
+      // The dialog is modal; the base handler runs only after it closes.
+      SettingsForm f = new SettingsForm((ToolMenuHost)PackageServices.Instance().GetTeacher(), "SuperFind", "General");
+      f.ShowDialog();
+      base.ExecuteCommand(e);
+   }
+}
