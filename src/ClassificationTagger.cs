@@ -10,7 +10,7 @@ using Microsoft.VisualStudio.Utilities;
 /// A classification tagger that picks one classification type by kind and forwards change events
 /// from the view's shared CodeElementTagger.
 /// </summary>
-internal sealed class ClassificationTagger : ITagger<ClassificationTag>
+internal sealed partial class ClassificationTagger : ITagger<ClassificationTag>
 {
 	private CodeElementTagger classificationProvider;
 	private TaggerKind classificationKind;

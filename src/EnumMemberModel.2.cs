@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using CS = Microsoft.CodeAnalysis.CSharp.Syntax;
 using VB = Microsoft.CodeAnalysis.VisualBasic.Syntax;
 
-internal sealed class EnumMemberModel : TokenFlagWalker
+internal sealed partial class EnumMemberModel : TokenFlagWalker
 {
     /// <summary>
     /// Models one declarator of a field declaration, so a declaration with several names produces

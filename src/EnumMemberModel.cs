@@ -5,7 +5,7 @@ using Microsoft.CodeAnalysis;
 /// Models one enum member as a field. Members start marked, and a multi-line comment start among
 /// the modifier tokens marks them again.
 /// </summary>
-internal sealed class EnumMemberModel : TokenFlagWalker {
+internal sealed partial class EnumMemberModel : TokenFlagWalker {
 	private bool isMarked;
 
 	// C#

@@ -9,7 +9,7 @@ using Microsoft.VisualStudio.Utilities;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.ComponentModelHost;
 
-internal sealed class HighlightTagger :
+internal sealed partial class HighlightTagger :
   MarkerTagger<ScrollMapView>,
   ITagger<TextMarkerTag> {
   /// <summary>

@@ -4,7 +4,7 @@ using Microsoft.VisualStudio.Text.Tagging;
 /// <summary>
 /// Marker tagger for copy/paste highlights
 /// </summary>
-internal sealed class HighlightTagger : MarkerTagger<ScrollMapView>, ITagger<TextMarkerTag>
+internal sealed partial class HighlightTagger : MarkerTagger<ScrollMapView>, ITagger<TextMarkerTag>
 {
   /// <summary>
   /// Initializes a new instance of the HighlightTagger class.

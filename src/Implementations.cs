@@ -1198,7 +1198,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
 /// <summary>
 /// Code element of a type declaration with its base types.
 /// </summary>
-internal class TypeDeclarationWrapper : CodeElement2, CodeModelContext, IEventDeclaration
+internal partial class TypeDeclarationWrapper : CodeElement2, CodeModelContext, IEventDeclaration
 {
     /// <summary>
     /// The base type name.

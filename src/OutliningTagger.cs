@@ -11,7 +11,7 @@ using Microsoft.VisualStudio.Utilities;
 /// <summary>
 /// Our outlining(or tagging) implementation 
 /// </summary>
-internal sealed class OutliningTagger : ITagger<IOutliningRegionTag>, IDisposable
+internal sealed partial class OutliningTagger : ITagger<IOutliningRegionTag>, IDisposable
 {
   #region Fields 
   /// <summary>
@@ -76,18 +76,6 @@ internal sealed class OutliningTagger : ITagger<IOutliningRegionTag>, IDisposabl
   }
 
   #region ITagger<IOutliningRegionTag> Members
-
-  /// <summary>
-  /// GetTags - Get our Outlining tags collection for the given text data snapshot.
-  /// </summary>
-  /// <param name="spans">The spans.</param>
-  /// <returns>returns collection of tags</returns>
-  public IEnumerable<ITagSpan<IOutliningRegionTag>> GetTags(NormalizedSnapshotSpanCollection spans)
-  {
-
-    // Yields no tags for any span, so no outlining regions are reported.
-    return null;
-  }
 
   #endregion
 

@@ -5,7 +5,7 @@ using Microsoft.VisualStudio.Text.Tagging;
 /// <summary>
 /// Supplies text markers for reviewed strings from the strings review scroll map.
 /// </summary>
-internal sealed class ReviewMarkerSpansTagger : MarkerTagger<StringsReviewScrollMap>, ITagger<TextMarkerTag>
+internal sealed partial class ReviewMarkerSpansTagger : MarkerTagger<StringsReviewScrollMap>, ITagger<TextMarkerTag>
 {
     public IEnumerable<ITagSpan<TextMarkerTag>> GetTags(NormalizedSnapshotSpanCollection spans)
     {

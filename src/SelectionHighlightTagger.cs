@@ -11,7 +11,7 @@ using System.Linq;
 /// Classifies the current selection spans so they render with the given classification, while the
 /// setting allows it.
 /// </summary>
-internal sealed class SelectionHighlightTagger : ITagger<ClassificationTag>
+internal sealed partial class SelectionHighlightTagger : ITagger<ClassificationTag>
 {
 	private ITextView textView;
 
@@ -121,27 +121,6 @@ internal sealed class SelectionHighlightTagger : ITagger<ClassificationTag>
 		catch (Exception ex)
 		{
 			DebugLog.LogException(ex);
-		}
-	}
-
-	public IEnumerable<ITagSpan<ClassificationTag>> GetTags(NormalizedSnapshotSpanCollection nspans)
-	{
-		if (nspans.Count > 0 && !suppressHighlight)
-		{
-			ITextSnapshot textSnapshot = nspans[0].Snapshot;
-			foreach (SnapshotSpan item in textView.Selection.SelectedSpans)
-			{
-				SnapshotSpan snapshotSpan = item;
-				// EdgeInclusive translation lets the tag grow with typing at either edge of the
-				// selection.
-				SnapshotSpan snapshotSpan2 = snapshotSpan.TranslateTo(textSnapshot, SpanTrackingMode.EdgeInclusive);
-				// Only the first requested span is checked for overlap, and empty selections yield
-				// no tag.
-				if (!snapshotSpan2.IsEmpty && snapshotSpan2.OverlapsWith(nspans[0]))
-				{
-					yield return new TagSpan<ClassificationTag>(snapshotSpan2, new ClassificationTag(classificationType));
-				}
-			}
 		}
 	}
 

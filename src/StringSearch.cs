@@ -388,8 +388,8 @@ internal sealed partial class StringSearch
                 dict_tmpStartLine_tmpEndLine.TryGetValue(tmpStartLine,
                     out tmpEndLine);
                 // Determine Above and Below Line for Context in the List window
-                String strAboveTmpEndLine = tmpStartLine - 2 > 0 ? arr[tmpStartLine - 2] : null;
-                String strAboveTmpStartLine = tmpStartLine - 1 > 0 ? arr[tmpStartLine - 1] : null;
+                String strAboveTmpEndLine = tmpStartLine - 2 >= 0 ? arr[tmpStartLine - 2] : null;
+                String strAboveTmpStartLine = tmpStartLine - 1 >= 0 ? arr[tmpStartLine - 1] : null;
                 String strBelowTmpStartLine = tmpEndLine + 1 < arr.Length ? arr[tmpEndLine + 1] : null;
                 String strBelowTmpEndLine = tmpEndLine + 2 < arr.Length ? arr[tmpEndLine + 2] : null;
                 SearchResultItem paneMatchListItem = new SearchResultItem(arr[tmpStartLine],

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 namespace App.CodeMap {
-  internal sealed class CodeMapMargin : UserControl {
+  internal sealed partial class CodeMapMargin : UserControl {
     /// <summary>
     /// Yields only direct visual children, in index order; callers recurse for deeper levels.
     /// </summary>

@@ -1,0 +1,10 @@
+/// <summary>
+/// Thickness of a rich-comment separator line.
+/// </summary>
+internal enum LineThickness
+{
+    None,
+    Thin,
+    Medium,
+    Thick
+}
