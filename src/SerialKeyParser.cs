@@ -20,7 +20,12 @@ internal sealed class SerialKeyParser
 
         inputString = inputString.Substring(prefix.Length); // strip off the prefix
 
-        byte[] decryptedBytes = System.Convert.FromBase64String(inputString);
+        byte[] decryptedBytes;
+        try
+        {
+            decryptedBytes = System.Convert.FromBase64String(inputString);
+        }
+        catch (FormatException) { return null; } // text that is not Base64 is no key
         {
             System.Text.Encoding enc = System.Text.Encoding.UTF8;
 
@@ -47,18 +52,22 @@ internal sealed class SerialKeyParser
             //Read from the stream. 
             // Then, put result into the byte array
 
-            using (MemoryStream ms = new MemoryStream())
+            try
             {
-                using (CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Write))
+                using (MemoryStream ms = new MemoryStream())
                 {
-                    cs.Write(decryptedBytes, 0, decryptedBytes.GetLength(0));
-                    cs.FlushFinalBlock();
+                    using (CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Write))
+                    {
+                        cs.Write(decryptedBytes, 0, decryptedBytes.GetLength(0));
+                        cs.FlushFinalBlock();
+                    }
+
+                    r.Clear();
+
+                    fromEncrypt = ms.ToArray();
                 }
-
-                r.Clear();
-
-                fromEncrypt = ms.ToArray();
             }
+            catch (CryptographicException) { return null; } // a payload that is not whole cipher blocks is no key
 
             string deencryptedMetadata = string.Empty;
             if (fromEncrypt != null)
