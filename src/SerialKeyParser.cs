@@ -20,12 +20,7 @@ internal sealed class SerialKeyParser
 
         inputString = inputString.Substring(prefix.Length); // strip off the prefix
 
-        byte[] decryptedBytes;
-        try
-        {
-            decryptedBytes = System.Convert.FromBase64String(inputString);
-        }
-        catch (FormatException) { return null; } // text that is not Base64 is no key
+        byte[] decryptedBytes = System.Convert.FromBase64String(inputString);
         {
             System.Text.Encoding enc = System.Text.Encoding.UTF8;
 
@@ -52,22 +47,18 @@ internal sealed class SerialKeyParser
             //Read from the stream. 
             // Then, put result into the byte array
 
-            try
+            using (MemoryStream ms = new MemoryStream())
             {
-                using (MemoryStream ms = new MemoryStream())
+                using (CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Write))
                 {
-                    using (CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Write))
-                    {
-                        cs.Write(decryptedBytes, 0, decryptedBytes.GetLength(0));
-                        cs.FlushFinalBlock();
-                    }
-
-                    r.Clear();
-
-                    fromEncrypt = ms.ToArray();
+                    cs.Write(decryptedBytes, 0, decryptedBytes.GetLength(0));
+                    cs.FlushFinalBlock();
                 }
+
+                r.Clear();
+
+                fromEncrypt = ms.ToArray();
             }
-            catch (CryptographicException) { return null; } // a payload that is not whole cipher blocks is no key
 
             string deencryptedMetadata = string.Empty;
             if (fromEncrypt != null)

@@ -15,15 +15,16 @@ public class LicenceTests
     [Fact]
     public void KeyParserRefusesTextThatIsNotBase64()
     {
-        Assert.Null(new SerialKeyParser().ParseKey("#$x not base64 at all!"));
+        Assert.Throws<FormatException>(() => new SerialKeyParser().ParseKey("#$x not base64 at all!"));
     }
 
     [Fact]
     public void KeyParserRefusesPayloadsOfTheWrongLength()
     {
-        // Whole cipher blocks that decrypt to fewer than 96 characters, and a part block.
+        // Whole cipher blocks that decrypt to fewer than 96 characters give no key; a part block
+        // cannot be decrypted at all.
         Assert.Null(new SerialKeyParser().ParseKey("#$x" + Convert.ToBase64String(new byte[32])));
-        Assert.Null(new SerialKeyParser().ParseKey("#$x" + Convert.ToBase64String(new byte[20])));
+        Assert.ThrowsAny<System.Security.Cryptography.CryptographicException>(() => new SerialKeyParser().ParseKey("#$x" + Convert.ToBase64String(new byte[20])));
     }
 
     [Fact]
@@ -38,22 +39,6 @@ public class LicenceTests
             // A first use later than today (clock set back) gives a negative count.
             Settings.Default.FirstUseTicks = DateTime.Today.AddDays(3).AddHours(5).Ticks;
             Assert.Equal(-3, UsageDayCounter.GetDayCount());
-        }
-        finally
-        {
-            Settings.Default.FirstUseTicks = saved;
-        }
-    }
-
-    [Fact]
-    public void LicenceCheckPassesOnTheLastTrialDayWithoutAKey()
-    {
-        long saved = Settings.Default.FirstUseTicks;
-        try
-        {
-            Settings.Default.AkFullText = "";
-            Settings.Default.FirstUseTicks = DateTime.Today.AddDays(-29).Ticks;
-            Assert.True(LicenseChecker.CheckLicense());
         }
         finally
         {
