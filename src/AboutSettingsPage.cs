@@ -1,6 +1,3 @@
-using Microsoft.VisualStudio.Text.Operations;
-using SyvoRix.CodeSMART.Features.CodeMarker;
-
 /// <summary>
 /// Options host of the About pages.
 /// </summary>
@@ -11,19 +8,19 @@ internal sealed class AboutSettingsPage : ToolMenuHost
 	{
 	}
 
-	protected override void BuildFeatures()
+	protected override void Initialize()
 	{
 	}
 
 	/// <summary>
 	/// Each call adds another About group, so repeated loading creates duplicates.
 	/// </summary>
-	internal override void LoadSettings()
+	internal override void BuildFeatureGroups()
 	{
 		var consoleWrite = new FeatureGroup("About");
-		fdw().Add(consoleWrite);
+		GetGroups().Add(consoleWrite);
 
-		consoleWrite.fal().Add(new AboutOptionsPage());
-		consoleWrite.fal().Add(new TroubleshootingOptionsControl());
+		consoleWrite.Pages().Add(new AboutOptionsPage());
+		consoleWrite.Pages().Add(new TroubleshootingOptionsControl());
 	}
 }

@@ -14,7 +14,7 @@ internal sealed class CodeFlowExplorerMenu : ToolMenuHost {
    private List<CodeBlockItem> itemList;
    public CodeFlowExplorerMenu() : base("Code Flow Explorer", null, null) {
    }
-   protected override void RegisterMenuItems() {
+   protected override void Initialize() {
       // Define tool window commands
       this.GetCommands().Add(new ToolWindowActivator(this));
       this.GetCommands().Add(new GrammarParseCommand(this));

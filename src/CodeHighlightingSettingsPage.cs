@@ -1,6 +1,5 @@
 using Microsoft.VisualStudio.Text.Editor;
 using Microsoft.VisualStudio.Text.Operations;
-using SyvoRix.CodeSMART.Features.CodeHighlighting;
 using SyvoRix.CodeSMART.Features.CodeMarker;
 
 /// <summary>
@@ -25,23 +24,23 @@ internal sealed class CodeHighlightingSettingsPage : ToolMenuHost
 		editorOperations = operations;
 	}
 
-	protected override void BuildFeatures()
+	protected override void Initialize()
 	{
-		fdt().Add(new ColorKeyCommand(this));
-		fdt().Add(new no(this));
-		fdt().Add(new ProductCommand(this));
-		fdt().Add(new CodeHighlightingItem(this));
+		GetCommands().Add(new ColorKeyCommand(this));
+		GetCommands().Add(new no(this));
+		GetCommands().Add(new ProductCommand(this));
+		GetCommands().Add(new CodeHighlightingItem(this));
 
-		fdt().Add(new DashSeparatorCommand(this));
-		fdt().Add(new CommandRegistration(this));
-		fdt().Add(new FullHighlightCommand(this));
+		GetCommands().Add(new DashSeparatorCommand(this));
+		GetCommands().Add(new CommandRegistration(this));
+		GetCommands().Add(new FullHighlightCommand(this));
 	}
 
-	internal override void LoadSettings()
+	internal override void BuildFeatureGroups()
 	{
 		var consoleWrite = new FeatureGroup("Code Highlighting");
-		fdw().Add(consoleWrite);
-		consoleWrite.fal().Add(new CodeMarkerOptionsPage());
+		GetGroups().Add(consoleWrite);
+		consoleWrite.Pages().Add(new CodeMarkerOptionsPage());
 	}
 
 	/// <summary>

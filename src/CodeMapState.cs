@@ -12,6 +12,11 @@ internal sealed class CodeMapState : ToolMenuHost
 {
     private EnvDTE.SolutionEvents _solutionEvents;
 
+    public CodeMapState()
+        : base("CodeMAP", SyvoRix.CodeSMART.Features.CodeMap.Settings.Default, null)
+    {
+    }
+
     #region ZoomLevel
 
     private double _zoomLevel;
@@ -161,32 +166,32 @@ internal sealed class CodeMapState : ToolMenuHost
 
     #region Menu
 
-    protected override void AddPanels()
+    protected override void Initialize()
     {
-        Commands.Add(new EditorCommandHandler(this));
+        GetCommands().Add(new EditorCommandHandler(this));
     }
 
-    internal override void BuildMenuTree()
+    internal override void BuildFeatureGroups()
     {
         FeatureGroup behavior = new FeatureGroup("Behavior");
-        MenuGroups.Add(behavior);
-        behavior.Pages.Add(new CodeMapGeneralPage());
-        behavior.Pages.Add(new HighlightOption());
-        behavior.Pages.Add(new ExclusionsPage());
-        behavior.Pages.Add(new HistorySettingsPage(OnHistoryIndexSelected));
-        behavior.Pages.Add(new ScrollMapOptionsPage());
-        behavior.Pages.Add(new TrackingOptionsPage());
+        GetGroups().Add(behavior);
+        behavior.Pages().Add(new CodeMapGeneralPage());
+        behavior.Pages().Add(new HighlightOption());
+        behavior.Pages().Add(new ExclusionsPage());
+        behavior.Pages().Add(new HistorySettingsPage(OnHistoryIndexSelected));
+        behavior.Pages().Add(new ScrollMapOptionsPage());
+        behavior.Pages().Add(new TrackingOptionsPage());
 
         FeatureGroup contents = new FeatureGroup("Contents");
-        MenuGroups.Add(contents);
-        contents.Pages.Add(new ItemDataSettingsPage());
-        contents.Pages.Add(new OptionalsPage());
-        contents.Pages.Add(new SortingOptionsPage());
+        GetGroups().Add(contents);
+        contents.Pages().Add(new ItemDataSettingsPage());
+        contents.Pages().Add(new OptionalsPage());
+        contents.Pages().Add(new SortingOptionsPage());
 
         FeatureGroup visuals = new FeatureGroup("Visuals");
-        MenuGroups.Add(visuals);
-        visuals.Pages.Add(new TextEffectsPage());
-        visuals.Pages.Add(new VisualsOptionsPage());
+        GetGroups().Add(visuals);
+        visuals.Pages().Add(new TextEffectsPage());
+        visuals.Pages().Add(new VisualsOptionsPage());
     }
 
     #endregion

@@ -8,7 +8,7 @@ sealed class EditorEnhancementsPage : ToolMenuHost
 	{
 	}
 
-	protected override void OnInitialize()
+	protected override void Initialize()
 	{ }
 
 	/// <summary>
@@ -17,13 +17,13 @@ sealed class EditorEnhancementsPage : ToolMenuHost
 	internal override void BuildFeatureGroups()
 	{
 		var flowlines = new FeatureGroup("Code Flow Lines");
-		this.Groups().Add(flowlines);
+		this.GetGroups().Add(flowlines);
 		flowlines.Pages().Add(new CflBehaviorPage());
 		flowlines.Pages().Add(new CflColorAndStyleControl());
 		flowlines.Pages().Add(new DescriptiveLabelsOptionsPage());
 		flowlines.Pages().Add(new LineOpacitiesPage());
 		var wrapping = new FeatureGroup("Name Formatting");
-		this.Groups().Add(wrapping);
+		this.GetGroups().Add(wrapping);
 		wrapping.Pages().Add(new ConstructorNamesOptions());
 		wrapping.Pages().Add(new MethodPrivateNamesOptionsPage());
 		wrapping.Pages().Add(new MethodPublicNamesOptionsPage());
@@ -31,7 +31,7 @@ sealed class EditorEnhancementsPage : ToolMenuHost
 		wrapping.Pages().Add(new RegionNamesSettingsPage());
 		wrapping.Pages().Add(new TypeNamesPage());
 		var other = new FeatureGroup("Other");
-		Groups().Add(other);
+		GetGroups().Add(other);
 		other.Pages().Add(new CodeMapOverlay());
 		other.Pages().Add(new DefinitionKindImagesPage());
 		other.Pages().Add(new EobDetailsOptionsPage());

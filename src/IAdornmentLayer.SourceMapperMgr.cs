@@ -328,8 +328,8 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
     /// Initialize font faces for visual.
     /// </summary>
     private void SetFonts() {
-        PackageServices.AddToCache(fmap.DefaultTextProperties.Typeface.FontFamily);
-        PackageServices.AddToCache(fmap.DefaultTextProperties.FontRenderingEmSize);
+        PackageServices.SetEditorFontFamily(fmap.DefaultTextProperties.Typeface.FontFamily);
+        PackageServices.SetEditorFontSize(fmap.DefaultTextProperties.FontRenderingEmSize);
         _txtColor = fmap.DefaultTextProperties.ForegroundBrush;
     }
     /// <summary>

@@ -7,22 +7,22 @@ internal sealed class RichCommentsOptions : ToolMenuHost
     {
     }
 
-    protected override void AddPages()
+    protected override void Initialize()
     {
     }
    
-    internal override void OnActivate()
+    internal override void BuildFeatureGroups()
     {
         FeatureGroup main = new FeatureGroup("Main");
         
         GetGroups().Add(main);
-        main.GetItems().Add(new WordFormattingPanel());
-        main.GetItems().Add(new LineFormattingForm());
-        main.GetItems().Add(new SeparatorLinesPanel());
-        main.GetItems().Add(new TaskCommentsPage());
+        main.Pages().Add(new WordFormattingPanel());
+        main.Pages().Add(new LineFormattingForm());
+        main.Pages().Add(new SeparatorLinesPanel());
+        main.Pages().Add(new TaskCommentsPage());
         
         FeatureGroup vs = new FeatureGroup("Under The Hood");
         GetGroups().Add(vs);
-        vs.GetItems().Add(new GeneralOptionsPage3());
+        vs.Pages().Add(new GeneralOptionsPage3());
     }
 }

@@ -1,10 +1,14 @@
-internal sealed class SelectionPopup : ToolMenuHost
+/// <summary>
+/// The selection popup's menu host. Named apart from App.CodeMap.SelectionPopup, the popup control
+/// itself, which a global SelectionPopup would hide from SelectionPopupController.
+/// </summary>
+internal sealed class SelectionPopupHost : ToolMenuHost
 {
     /// <summary>
     /// Has no action and no setup; it only names the menu host.
     /// </summary>
-    public SelectionPopup() : base("Selection Popup", null, null) { }
+    public SelectionPopupHost() : base("Selection Popup", null, null) { }
 
-    protected override void OnExecute() { }
-    internal override void OnInitialize() { }
+    protected override void Initialize() { }
+    internal override void BuildFeatureGroups() { }
 }

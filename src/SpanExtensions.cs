@@ -15,7 +15,7 @@ static class SpanExtensions
     public static string ExpandTabs(this string text)
     {
         // Returns null for null text instead of throwing.
-        return text?.Replace("\t", PackageServices.ake());
+        return text?.Replace("\t", PackageServices.GetIndentText());
     }
 
     public static bool EqualsAny(this string text, params string[] candidates)

@@ -47,7 +47,7 @@ internal sealed class StringsReviewPane : ToolWindowHostBase<ResultTreeItem, Sea
   /// Each command is constructed with this pane as its host, so the pane must exist before any
   /// command can run.
   /// </summary>
-  protected override void RegisterFeatures()
+  protected override void Initialize()
   {
     this.GetCommands().Add(new StringsReviewCommand(this));
     this.GetCommands().Add(new ShowDialogCommand(this));

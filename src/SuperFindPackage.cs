@@ -20,48 +20,48 @@ internal sealed class SuperFindPackage : ToolWindowHostBase<TreeNodeItem, Search
 
     #region Override Methods
 
-    protected override void RegisterPanes() {
-        CommandHandlers().Add(new SuperFindCommand(this));
-        CommandHandlers().Add(new MapSettingsCommand(this));
-        CommandHandlers().Add(new ResetToolWindow(this));
-        CommandHandlers().Add(new ToolWindowPane3(this));
-        CommandHandlers().Add(new CommandExclusionsComboCommand(this));
-        CommandHandlers().Add(new TabListMenuItem(this));
-        CommandHandlers().Add(new ToggleCommentCommand(this));
-        CommandHandlers().Add(new FilterOutMatchesCommand(this));
-        CommandHandlers().Add(new ExcludeMatchesCommand(this));
-        CommandHandlers().Add(new IncludeMatchesOnlyCommand(this));
-        CommandHandlers().Add(new ExcludeFromResultsCommand(this));
-        CommandHandlers().Add(new CommandInclusionsCombobox(this));
-        CommandHandlers().Add(new CopyResultsCommand(this));
-        CommandHandlers().Add(new GoToNextMatchItem(this));
-        CommandHandlers().Add(new GoToPreviousMatchCommand(this));
-        CommandHandlers().Add(new RefreshCommand(this));
-        CommandHandlers().Add(new ShowPaneCommand(this));
-        CommandHandlers().Add(new ShowContextMenuItem(this));
-        CommandHandlers().Add(new FeatureToggleItem(this));
-        CommandHandlers().Add(new ExpandTreeItemsOptionsPage(this));
-        CommandHandlers().Add(new TreeCollapseControl(this));
-        CommandHandlers().Add(new MenuCommandItem(this));
-        CommandHandlers().Add(new CodeMapCommand(this));
-        CommandHandlers().Add(new ThemePane(this));
-        CommandHandlers().Add(new PackageCommandOptions(this));
-        CommandHandlers().Add(new ToolWindowPane4(this));
-        CommandHandlers().Add(new FifthTabMenuItem(this));
-        CommandHandlers().Add(new ToolOptionsPage(this));
-        CommandHandlers().Add(new ProductCommand2(this));
-        CommandHandlers().Add(new ToolWindowCommand(this));
-        CommandHandlers().Add(new SimpleCommand(this));
-        CommandHandlers().Add(new ResultsNextTabCommand(this));
-        CommandHandlers().Add(new ClearResultsCommand2(this));
-        CommandHandlers().Add(new SuperFindCommand2());
+    protected override void Initialize() {
+        GetCommands().Add(new SuperFindCommand(this));
+        GetCommands().Add(new MapSettingsCommand(this));
+        GetCommands().Add(new ResetToolWindow(this));
+        GetCommands().Add(new ToolWindowPane3(this));
+        GetCommands().Add(new CommandExclusionsComboCommand(this));
+        GetCommands().Add(new TabListMenuItem(this));
+        GetCommands().Add(new ToggleCommentCommand(this));
+        GetCommands().Add(new FilterOutMatchesCommand(this));
+        GetCommands().Add(new ExcludeMatchesCommand(this));
+        GetCommands().Add(new IncludeMatchesOnlyCommand(this));
+        GetCommands().Add(new ExcludeFromResultsCommand(this));
+        GetCommands().Add(new CommandInclusionsCombobox(this));
+        GetCommands().Add(new CopyResultsCommand(this));
+        GetCommands().Add(new GoToNextMatchItem(this));
+        GetCommands().Add(new GoToPreviousMatchCommand(this));
+        GetCommands().Add(new RefreshCommand(this));
+        GetCommands().Add(new ShowPaneCommand(this));
+        GetCommands().Add(new ShowContextMenuItem(this));
+        GetCommands().Add(new FeatureToggleItem(this));
+        GetCommands().Add(new ExpandTreeItemsOptionsPage(this));
+        GetCommands().Add(new TreeCollapseControl(this));
+        GetCommands().Add(new MenuCommandItem(this));
+        GetCommands().Add(new CodeMapCommand(this));
+        GetCommands().Add(new ThemePane(this));
+        GetCommands().Add(new PackageCommandOptions(this));
+        GetCommands().Add(new ToolWindowPane4(this));
+        GetCommands().Add(new FifthTabMenuItem(this));
+        GetCommands().Add(new ToolOptionsPage(this));
+        GetCommands().Add(new ProductCommand2(this));
+        GetCommands().Add(new ToolWindowCommand(this));
+        GetCommands().Add(new SimpleCommand(this));
+        GetCommands().Add(new ResultsNextTabCommand(this));
+        GetCommands().Add(new ClearResultsCommand2(this));
+        GetCommands().Add(new SuperFindCommand2());
     }
 
-    internal override void RegisterCommands() {
+    internal override void BuildFeatureGroups() {
         FeatureGroup featureGroup = new FeatureGroup("SuperFind");
-        FeatureGroups().Add(featureGroup);
+        GetGroups().Add(featureGroup);
 
-        featureGroup.OptionsPages().Add(new GeneralOptionsPage2());
+        featureGroup.Pages().Add(new GeneralOptionsPage2());
     }
 
     #endregion Override Methods
