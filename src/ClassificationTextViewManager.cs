@@ -63,7 +63,7 @@ internal sealed partial class ClassificationTextViewManager
         m_outlineManager = outlineManagerService.GetOutliningManager(textView);
         // The format map comes from the per-view state cache rather than the classification format
         // map service, so formatting is written where that cache reads it.
-        m_classificationFormatMap = PackageServices.GetTextViewStateCacheManager().GetClassificationFormatMap(textView);
+        m_classificationFormatMap = PackageServices.GetFormatCache().GetClassificationFormatMap(textView);
         m_classificationTypeRegistry = classificationTypeRegistry;
         // Formatting is applied before the layers are built, so the end-of-block layer receives a
         // map that already holds the user's fonts and colours.
@@ -402,7 +402,7 @@ internal sealed partial class ClassificationTextViewManager
         try
         {
             //Turn off caching for this document
-            PackageServices.GetTextViewStateCacheManager().TurnOffTextViewCaching(this.TextView);
+            PackageServices.GetFormatCache().TurnOffTextViewCaching(this.TextView);
 
             RaiseTextMarkersChanged();
 
@@ -441,7 +441,7 @@ internal sealed partial class ClassificationTextViewManager
             // The return value is discarded; the call appears to be needed only to make sure the
             // per-view map exists before formatting. The finally block turns caching back on even
             // if one class fails.
-            PackageServices.GetTextViewStateCacheManager().GetMapPerTextView(this.TextView);
+            PackageServices.GetFormatCache().GetMapPerTextView(this.TextView);
             SetClassFormatting("CS14ClassDefClassification", "ClassNames", dark);
             SetClassFormatting("CS14MethodPrvDefClassification", "MethodPrvNames", dark);
             SetClassFormatting("CS14MethodPubDefClassification", "MethodPubNames", dark);
@@ -456,7 +456,7 @@ internal sealed partial class ClassificationTextViewManager
         }
         finally
         {
-            PackageServices.GetTextViewStateCacheManager().TurnOnTextViewCaching(this.TextView);
+            PackageServices.GetFormatCache().TurnOnTextViewCaching(this.TextView);
         }
     }
 

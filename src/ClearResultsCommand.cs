@@ -21,7 +21,7 @@ internal sealed class ClearResultsCommand : OwnedStateControl
 			{
 				Owner().GetItems().Clear();
 				// The refresh is called only after items were actually cleared.
-				PackageServices.ezj();
+				PackageServices.RefreshCommands();
 			}
 		}
 		catch (Exception ex)

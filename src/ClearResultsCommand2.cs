@@ -66,7 +66,7 @@ internal sealed class ClearResultsCommand2 : ContextualCommandBase
                     GetHost().GetToolWindow().StartCountingResults();
                 }
             }
-            PackageServices.UpdateCommands();
+            PackageServices.RefreshCommands();
         }
         catch (Exception ex)
         {

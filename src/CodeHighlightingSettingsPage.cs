@@ -27,7 +27,7 @@ internal sealed class CodeHighlightingSettingsPage : ToolMenuHost
 	protected override void Initialize()
 	{
 		GetCommands().Add(new ColorKeyCommand(this));
-		GetCommands().Add(new no(this));
+		GetCommands().Add(new GreenHighlightCommand(this));
 		GetCommands().Add(new ProductCommand(this));
 		GetCommands().Add(new CodeHighlightingItem(this));
 

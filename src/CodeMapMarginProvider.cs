@@ -120,7 +120,7 @@ internal partial class CodeMapMarginProvider
     // Index 1 selects the dark icon variant, 0 the light one.
     int themeIndex = ThemeHelper.IsDarkTheme() ? 1 : 0;
 
-    foreach (ProjectData projectData in PackageServices.GetPackage().GetGlobalHistory().GetStore().GetProjects())
+    foreach (ProjectData projectData in PackageServices.GetPackage().GetCodeMapState().HistoryData.GetEntries())
     {
       // Each project is validated before its items are read.
       projectData.ValidateAtLoad();

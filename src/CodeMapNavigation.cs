@@ -153,7 +153,7 @@ static class CodeMapNavigation
                         if (SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_HighlightHistoryInCode && marker != null)
                             marker.MarkMethod(ce, HighlightColor.CodeMapHistory);
 
-                        PackageServices.GetPackage().GetCodeMapToolWindow().UpdateHistory(item);
+                        PackageServices.GetPackage().GetCodeMapState().OnSelectionChanged(item);
                     }
                     #endregion
 
@@ -642,7 +642,7 @@ static class CodeMapNavigation
 
     private static MarkerSpansProvider GetMarkerSpansProvider(IWpfTextView textView)
     {
-        return PackageServices.GetPackage().GetMarkerSpansProviderFactory().GetMarkerSpansProvider(textView);
+        return PackageServices.GetPackage().GetCodeHighlighting().GetCodeMarkerForView(textView);
     }
 
 

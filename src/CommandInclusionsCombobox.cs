@@ -33,7 +33,7 @@ internal sealed class CommandInclusionsCombobox : ContextualCommandBase {
                // Stores the choice as the inclusion for the selected column, then refreshes the
                // items source and rebuilds the tree.
                this.GetHost().ResultsModel().SetInclusion(this.GetHost().ResultsModel().GetColumnList()[this.GetHost().GetColumnCombo().GetSelectedIndex()], newChoice);
-               PackageServices.UpdateItemsSource();
+               PackageServices.RefreshCommands();
                this.GetHost().GetResultsList().RebuildHierarchyList();
             }
          }

@@ -140,7 +140,7 @@ internal sealed partial class CommentHighlighter : ITagger<ClassificationTag>, I
 		// Options must be loaded before the caret and options events can lead to tag requests that
 		// read _opts.
 		ReScanNow();
-		PackageServices.GetInstance().CsOptionsChanged += new EventHandler( this.CsOptionsChanged );
+		PackageServices.GetPackage().CsOptionsChanged += new EventHandler( this.CsOptionsChanged );
 		// Caret moves are handled so that hidden markers come back on the caret's line and are
 		// hidden again once it leaves.
 		this._view.Caret.PositionChanged += new System.EventHandler<CaretPositionChangedEventArgs>( CaretPositionChanged );

@@ -65,7 +65,7 @@ using SyvoRix.CodeSMART.Features.EVE;
 		_taggerProxy = new TextViewSinkManager3();
 
 		PackageServices.GetPackage().VsOptionsChanged += new EventHandler( package_VsOptionsChanged );
-		PackageServices.GetPackage().GetGeneralSettings().AddSettingsChangedHandler( new EventHandler( General_GeneralOptionsChanged ) );
+		PackageServices.GetPackage().CsOptionsChanged += new EventHandler( General_GeneralOptionsChanged );
 
 		_settings = CreateFromDefault();
 		}
@@ -136,9 +136,9 @@ using SyvoRix.CodeSMART.Features.EVE;
 	  try
 		{
 		// The first view to arrive supplies the shared format map service.
-		if ( PackageServices.GetEditorServices().GetFormatMapService() == null )
+		if ( PackageServices.GetFormatCache().GetFormatMapService() == null )
 		  {
-		  PackageServices.GetEditorServices().SetFormatMapService( _classificationFormatMapService );
+		  PackageServices.GetFormatCache().SetFormatMapService( _classificationFormatMapService );
 		  }
 
 		_taggerProxy.AddSink( itv, _outliningManagerService, _classificationTypeRegistryService, _editorOperationsFactoryService, _settings );

@@ -179,7 +179,7 @@ internal sealed class EditorColorMarkerManager
         }
 
         // All collected spans for the view are passed in one call, even when the list is empty.
-        PackageServices.GetPackage().GetEditorServices().GetMarkerTagger().SetMarkers(spans, view);
+        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().SetMarkers(spans, view);
     }
 
     /// <summary>
@@ -199,7 +199,7 @@ internal sealed class EditorColorMarkerManager
             }
         }
 
-        PackageServices.GetPackage().GetEditorServices().GetMarkerTagger().ClearMarkers();
+        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().ClearMarkers();
     }
 
     /// <summary>
@@ -231,7 +231,7 @@ internal sealed class EditorColorMarkerManager
             break;
         }
 
-        PackageServices.GetPackage().GetEditorServices().GetMarkerTagger().ClearMarkers(view);
+        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().ClearMarkers(view);
     }
 
     /// <summary>

@@ -175,7 +175,7 @@ internal sealed class EditorMarkerCoordinator
       }
     }
 
-    PackageServices.GetInstance().GetSuperFind().GetSecondaryData().AddMarkers(filteredData, textView);
+    PackageServices.GetPackage().GetSuperFind().GetSecondaryData().AddMarkers(filteredData, textView);
   }
 
   /// <summary>
@@ -195,7 +195,7 @@ internal sealed class EditorMarkerCoordinator
       }
     }
 
-    PackageServices.GetInstance().GetSuperFind().GetSecondaryData().ClearMarkers();
+    PackageServices.GetPackage().GetSuperFind().GetSecondaryData().ClearMarkers();
   }
 
   /// <summary>
@@ -224,7 +224,7 @@ internal sealed class EditorMarkerCoordinator
       }
     }
 
-    PackageServices.GetInstance().GetSuperFind().GetSecondaryData().ClearViewMarkers(textView);
+    PackageServices.GetPackage().GetSuperFind().GetSecondaryData().ClearViewMarkers(textView);
   }
 
   /// <summary>

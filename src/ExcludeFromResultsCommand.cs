@@ -28,7 +28,7 @@ internal sealed class ExcludeFromResultsCommand : ContextualCommandBase
             GetHost().GetHelper().GetSelectedItem().IsFilteredOutIndividually = true;
             GetHost().ResultsModel().GetExclusionFlags()[GetHost().GetToolWindow().GetDocumentKey()] = true;
             // Rebuild the results.
-            PackageServices.RefreshResults();
+            PackageServices.RefreshCommands();
             // Update the display.
             GetHost().GetPrimaryData().Refresh();
         }

@@ -36,7 +36,7 @@ internal sealed class ExcludeMatchesCommand : ContextualCommandBase {
          }
          this.GetHost().ResultsModel().SetInclusion(combinedValue, this.GetHost().ResultsModel().GetInclusionList()[this.GetHost().GetColumnCombo().GetSelectedIndex()]);
          // The items source is refreshed before the hierarchy is rebuilt from it.
-         PackageServices.UpdateItemsSource();
+         PackageServices.RefreshCommands();
          this.GetHost().GetResultsList().RebuildHierarchyList();
       } catch (Exception ex) {
           DebugLog.LogException(ex);

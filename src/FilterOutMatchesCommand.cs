@@ -49,7 +49,7 @@ sealed class FilterOutMatchesCommand : ContextualCommandBase
 
             this.GetHost().ResultsModel().fhc()[this.GetHost().dhh().ewk()] = true;
             
-            PackageServices.ezj();
+            PackageServices.RefreshCommands();
 
             this.GetHost().dhc().dgn();
 

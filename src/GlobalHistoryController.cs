@@ -35,7 +35,7 @@ internal sealed partial class GlobalHistoryController
       _TextView = e;
       _History = @as;
       // The sync object gets the same collection by ref, so it and the panel work on one list.
-      _GlobalHistory = new ProjectHistorySync(PackageServices.GetInstance().GetCodeMapState().HistoryData(), ref _History);
+      _GlobalHistory = new ProjectHistorySync(PackageServices.GetPackage().GetCodeMapState().HistoryData(), ref _History);
 
       // Adds the info placeholder only when the list is empty, before the view binds to the list.
       init_HistoryInformationItem();
@@ -51,7 +51,7 @@ internal sealed partial class GlobalHistoryController
       _GlobalHistoryUI.Resources["selectedBkColor2"] = _GlobalHistoryUI.Resources["selectedBorderColor"] = _GlobalHistoryUI.Resources["selectedBkColor1"] = Color.FromRgb(0, 122, 204);
       _GlobalHistoryUI.Resources["colorForegroundSelected"] = Color.FromRgb(255, 255, 255);
 
-      ((DisplayOptions)_GlobalHistoryUI.Resources["settingsService"]).FontFace = PackageServices.GetInstance().GetCodeMapState().ResolveFontFamily(SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_FontFace);
+      ((DisplayOptions)_GlobalHistoryUI.Resources["settingsService"]).FontFace = PackageServices.GetPackage().GetCodeMapState().ResolveFontFamily(SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_FontFace);
       ((DisplayOptions)_GlobalHistoryUI.Resources["settingsService"]).FontSize = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_FontSize.ToString();
       _Side = (DockSide)SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_Side;
       _AutoHideMode = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_AutoHideMode;
@@ -67,12 +67,12 @@ internal sealed partial class GlobalHistoryController
       _GlobalHistoryUI.AddRemoveItemsBelowHandler(_GlobalHistory_RemoveItemsBelow);
       _GlobalHistoryUI.AddClearRealHistoryHandler(_GlobalHistory_ClearRealHistory);
 
-      PackageServices.GetInstance().GetCodeMapState().AddSelectionChangedHandler(_GlobalHistory_SelectionChanged);
-      PackageServices.GetInstance().GetCodeMapState().AddZoomChangedHandler(_GlobalHistory_ZoomChanged);
-      PackageServices.GetInstance().GetCodeMapState().AddElementActivatedHandler(_GlobalHistory_ElementActivated);
-      PackageServices.GetInstance().GetCodeMapState().AddAppearanceChangedHandler(_GlobalHistory_TextBufferChanged);
-      PackageServices.GetInstance().VsOptionsChanged += _GlobalHistory_OptionsChanged;
-      SetPanelWidth(PackageServices.GetInstance().GetCodeMapState().ZoomLevel());
+      PackageServices.GetPackage().GetCodeMapState().AddSelectionChangedHandler(_GlobalHistory_SelectionChanged);
+      PackageServices.GetPackage().GetCodeMapState().AddZoomChangedHandler(_GlobalHistory_ZoomChanged);
+      PackageServices.GetPackage().GetCodeMapState().AddElementActivatedHandler(_GlobalHistory_ElementActivated);
+      PackageServices.GetPackage().GetCodeMapState().AddAppearanceChangedHandler(_GlobalHistory_TextBufferChanged);
+      PackageServices.GetPackage().VsOptionsChanged += _GlobalHistory_OptionsChanged;
+      SetPanelWidth(PackageServices.GetPackage().GetCodeMapState().ZoomLevel());
       // Applies theme resources once now. Later calls come from the options and appearance events.
       _GlobalHistory_OptionsChanged();
 
@@ -80,7 +80,7 @@ internal sealed partial class GlobalHistoryController
 
       // Starts from the saved setting. The max-items event overwrites this value later.
       globalHistoryCount = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_MaxGlobalHistoryItems;
-      PackageServices.GetInstance().GetCodeMapState().AddMaxItemsChangedHandler(Settings_SettingsChanged);
+      PackageServices.GetPackage().GetCodeMapState().AddMaxItemsChangedHandler(Settings_SettingsChanged);
     }
     catch (Exception ex)
     {

@@ -206,7 +206,7 @@ sealed class GrammarParseCommand : OwnedStateControl
                 Owner().GetItems().Add(elem2);
             }
 
-            PackageServices.FormatToolWindow();
+            PackageServices.RefreshCommands();
         }
         catch ( Exception ex )
         {

@@ -14,7 +14,7 @@ internal class OptionsMarkerFormat : MarkerFormatDefinition
             Setup_DngMrkClrFmtDef();
             // Colors are reapplied when options change; the handler is never removed, so this
             // format stays reachable from the options page.
-            PackageServices.GetOptionsPage().VsOptionsChanged += new EventHandler(this.Setup_DngMrkClrFmtDef);
+            PackageServices.GetPackage().VsOptionsChanged += new EventHandler(this.Setup_DngMrkClrFmtDef);
         }
         catch (Exception err)
         {

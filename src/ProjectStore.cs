@@ -286,7 +286,7 @@ internal sealed class ProjectStore<T> where T : class, ProjectDataBase, new() {
 				fullName = string.Empty;
 			}
 			if (fullName.Length > 0) {
-				var solution = PackageServices.ezf().GetService(typeof(SVsSolution)) as IVsSolution;
+				var solution = PackageServices.GetServiceProvider().GetService(typeof(SVsSolution)) as IVsSolution;
 				if (solution != null) {
 					IVsHierarchy hierarchy = null;
 					solution.GetProjectOfUniqueName(fullName, out hierarchy);

@@ -19,7 +19,7 @@ abstract class SearchResultBase : ResultItemBase
     {
         this.LineTextMatch = lineTextMatch;
         this.MatchRuns = new List<Run>();
-        this.Package = PackageServices.eyv();
+        this.Package = PackageServices.GetPackage();
         // Only the context lines get their tabs expanded; LineTextMatch is stored as given.
         this.ContextLineAbove = SpanExtensions.ExpandTabs(contextLineAbove);
         this.ContextLineAbove2 = SpanExtensions.ExpandTabs(contextLineAbove2);

@@ -44,7 +44,7 @@ internal sealed partial class SelectionHighlightTagger : ITagger<ClassificationT
 		{
 			view.GotAggregateFocus += OnViewFocused;
 		}
-		PackageServices.eyv().CsOptionsChanged += OnOptionsChanged;
+		PackageServices.GetPackage().CsOptionsChanged += OnOptionsChanged;
 	}
 
 	private void OnOptionsChanged(object sender, EventArgs e)

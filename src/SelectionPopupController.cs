@@ -400,7 +400,7 @@ internal sealed class SelectionPopupController : IDisposable
     private void OnPopupAction(object sender, SelectionPopup.PopupActionEventArgs args) //menu action
     {
         // No spans provider for this view means the action is dropped silently.
-        MarkerSpansProvider spansProvider = PackageServices.GetPackage().GetMarkerService().GetSpansProvider(textView);
+        MarkerSpansProvider spansProvider = PackageServices.GetPackage().GetCodeHighlighting().GetCodeMarkerForView(textView);
         if (spansProvider == null)
             return;
         try

@@ -86,7 +86,7 @@ internal sealed partial class StringSearch
 
         Pan_Get().SelectItem(null);
 
-        PackageServices.ClearKeywords();
+        PackageServices.RefreshCommands();
 
         // review all documents:
         SpecifyStringsToReview(filter);

@@ -8,7 +8,7 @@ internal sealed class SuperFindCommand2 : OleCommandBase
    protected override void ExecuteCommand(EventArgs e)
    {
       // The dialog is modal; the base handler runs only after it closes.
-      SettingsForm f = new SettingsForm((ToolMenuHost)PackageServices.Instance().GetTeacher(), "SuperFind", "General");
+      SettingsForm f = new SettingsForm((ToolMenuHost)PackageServices.GetPackage().GetSuperFind(), "SuperFind", "General");
       f.ShowDialog();
       base.ExecuteCommand(e);
    }

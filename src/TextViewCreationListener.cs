@@ -41,7 +41,7 @@ internal sealed class TextViewCreationListener : IWpfTextViewCreationListener {
 		try {
 			items = new List<object>();
 			sinkManager = new TextViewSinkManager2();
-			PackageServices.eyv().GetDataService().cib(OnSinksReset);
+			PackageServices.GetPackage().GetDataService().cib(OnSinksReset);
 		} catch (System.Exception ex) {
 			DebugLog.LogException(ex);
 		}
@@ -69,8 +69,8 @@ internal sealed class TextViewCreationListener : IWpfTextViewCreationListener {
 	private void OnGotAggregateFocus(object sender, System.EventArgs args) {
 		try {
 			// ReSharper disable once UseNullPropagation
-			if (PackageServices.ezi().GetFormatMapService() == null) {
-				PackageServices.ezi().SetFormatMapService(formatMapService);
+			if (PackageServices.GetFormatCache().GetFormatMapService() == null) {
+				PackageServices.GetFormatCache().SetFormatMapService(formatMapService);
 			}
 			// Once activation has expired, views get no sink.
 			if (PackageServices.Activation != ActivationState.Expired) {

@@ -42,7 +42,7 @@ internal sealed class ToggleCommentCommand : ContextualCommandBase
       {
          // Toggling changes results, so all views and the primary data are refreshed afterwards.
          GetHost().ResultsModel().ToggleCurrent();
-         PackageServices.RefreshViews();
+         PackageServices.RefreshCommands();
          GetHost().GetPrimaryData().Refresh();
       }
       catch (Exception ex)

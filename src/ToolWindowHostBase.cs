@@ -91,7 +91,7 @@ internal class ToolWindowHostBase<TItem, TResult, TToolWindow, TPane, THelper, T
     {
       try
       {
-        this.toolWindowPane = PackageServices.GetInstance().FindToolWindow<TPane>();
+        this.toolWindowPane = PackageServices.GetPackage().FindToolWindow<TPane>();
       }
       catch (Exception ex)
       {

@@ -27,7 +27,7 @@ internal sealed class ResetToolWindow : ContextualCommandBase
 			GetHost().GetSecondaryData().Reset();
 			GetHost().SetStatusText(null, 0);
 			GetHost().SelectItem(null);
-			PackageServices.RefreshCommandStates();
+			PackageServices.RefreshCommands();
 		}
 		catch (Exception exception)
 		{
@@ -84,7 +84,7 @@ internal sealed class ResultsNextTabCommand : ContextualCommandBase
 			// becomes 3 and tab 2 is activated.
 			toolWindow.SetSelectedIndex(index + 1);
 			GetHost().GetToolWindow().SetActiveTab(GetHost().GetToolWindow().GetSelectedIndex() - 1);
-			PackageServices.RefreshCommandStates();
+			PackageServices.RefreshCommands();
 		}
 		catch (Exception exception)
 		{

@@ -37,7 +37,7 @@ namespace App.CodeMap
 
           _textView = textView;
           SetColors();
-          PackageServices.GetSettings().VsOptionsChanged += new EventHandler(Instance_VsOptionsChanged);
+          PackageServices.GetPackage().VsOptionsChanged += new EventHandler(Instance_VsOptionsChanged);
        }
 
        private void Instance_VsOptionsChanged(object sender, EventArgs e)

@@ -92,15 +92,15 @@ namespace App.CodeMap {
                             // it closes.
                             uiElement.Background=BkgBrushMatchSelected;
                             uiElement.Foreground=FgBrushMatchSelected;
-                            PackageServices.GetPackage().GetPrettifyWindow().GetPanelContext().SetSelectedRun(uiElement);
-                            PackageServices.GetPackage().GetPrettifyWindow().GetPanelContext().SetShownMatch(Matches[(int) uiElement.Tag]);
+                            PackageServices.GetPackage().GetSuperFind().GetPanelContext().SetSelectedRun(uiElement);
+                            PackageServices.GetPackage().GetSuperFind().GetPanelContext().SetShownMatch(Matches[(int) uiElement.Tag]);
                             var p=PointToScreen(e.GetPosition(uiElement));
                             var command=new System.ComponentModel.Design.CommandID(ViewGuids.FirstGuid, 12848);
-                            ((System.ComponentModel.Design.MenuCommandService)PackageServices.GetMenuCommandService()).ShowContextMenu(command, (int)p.X, (int)p.Y);
+                            ((System.ComponentModel.Design.MenuCommandService)PackageServices.GetCommandService()).ShowContextMenu(command, (int)p.X, (int)p.Y);
                             // Cleared right after the menu closes so later commands do not act on
                             // this run.
-                            PackageServices.GetPackage().GetPrettifyWindow().GetPanelContext().SetSelectedRun(null);
-                            PackageServices.GetPackage().GetPrettifyWindow().GetPanelContext().SetShownMatch(null);
+                            PackageServices.GetPackage().GetSuperFind().GetPanelContext().SetSelectedRun(null);
+                            PackageServices.GetPackage().GetSuperFind().GetPanelContext().SetShownMatch(null);
                             // Background is restored only if it was not cleared while the menu was
                             // open.
                             if(uiElement.Background!=null) {

@@ -26,7 +26,7 @@ namespace App.CodeMap
             ApplyColors();
             // The handler is attached to a package-wide service and is never removed here, so the
             // service keeps this view alive for as long as it exists.
-            PackageServices.GetInstance().VsOptionsChanged += OnVsOptionsChanged;
+            PackageServices.GetPackage().VsOptionsChanged += OnVsOptionsChanged;
         }
 
         private void OnVsOptionsChanged(object sender, EventArgs e)

@@ -62,7 +62,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
 
         internal override void Initialize()
         {
-            SetSuperFind(PackageServices.GetPackage().GetMenuService());
+            SetSuperFind(PackageServices.GetPackage().GetSuperFind());
             SetResultSets(new ScrollableTreeView[GetMaxResultSetCount()]);
             viewResultOffsets = new Dictionary<IWpfTextView, long>[GetMaxResultSetCount()];
             for (int i = 0; i < GetMaxResultSetCount(); i++)
@@ -585,7 +585,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
             SetCurrentIndex(0);
 
             GetSuperFind().SetStatusText(null, 0);
-            PackageServices.RefreshResultTabControl();
+            PackageServices.RefreshCommands();
         }
         #endregion Public Methods
     }

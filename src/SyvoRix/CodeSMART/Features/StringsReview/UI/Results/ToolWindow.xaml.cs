@@ -59,7 +59,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
       
       // The data layer must be set before the result-set array is sized, because the maximum count
       // is read through it.
-      SetDataLayer(PackageServices.GetPackage().GetDocumentService());
+      SetDataLayer(PackageServices.GetPackage().GetStringsReview());
       // Must Init after DataLayer has created
       SetResultSets(new ScrollableTreeView[GetMaxResultSetCount()]);
       // Only slot 0 is filled from the XAML tree; other slots stay null until assigned elsewhere.
@@ -362,7 +362,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
         var id = new CommandID(ViewGuids.FirstGuid, 13109);
         // Command 13109 in the first command set is the match context menu, shown at the mouse
         // position in screen coordinates.
-        PackageServices.GetMenuCommandService().ShowContextMenu(id, (int) point.X, (int) point.Y);
+        PackageServices.GetCommandService().ShowContextMenu(id, (int) point.X, (int) point.Y);
         // The selected match is cleared after the menu returns, so menu commands see it only while
         // the menu is open.
         GetDataLayer().GetHelper().SetSelectedMatchResult(null);
