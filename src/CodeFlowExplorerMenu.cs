@@ -34,11 +34,11 @@ internal sealed class CodeFlowExplorerMenu : ToolMenuHost {
    /// This property returns the visual studio's window pane object. 
    /// </summary>
    internal SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results.Pane GetPane() {
-      // The pane is fetched lazily from the MEF component model. If the lookup throws, the error
-      // is logged and null is returned, so the next call tries again.
+      // The pane is fetched lazily from the package, which creates it on first use. If the lookup
+      // throws, the error is logged and null is returned, so the next call tries again.
       if (pane == null) {
          try {
-            pane = PackageServices.GetComponentModel().GetService<SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results.Pane>();
+            pane = PackageServices.GetPackage().FindToolWindow<SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results.Pane>();
          } catch (Exception ex) {
             DebugLog.LogException(ex);
          }

@@ -40,15 +40,15 @@ internal static partial class PackageServices {
 	/// it creates the feature hosts, whose constructors register commands through GetCommandService.
 	/// </summary>
 	internal static void Initialize(SyvoRix.CodeSMART.Package.CSPackage value) {
-		Microsoft.VisualStudio.Shell.ThreadHelper.ThrowIfNotOnUIThread();
 		package = value;
 		serviceProvider = value;
-		menuCommandService = ((System.IServiceProvider)value).GetService(typeof(System.ComponentModel.Design.IMenuCommandService)) as Microsoft.VisualStudio.Shell.OleMenuCommandService;
-		dte = ((System.IServiceProvider)value).GetService(typeof(EnvDTE.DTE)) as EnvDTE80.DTE2;
-		uiShell = ((System.IServiceProvider)value).GetService(typeof(Microsoft.VisualStudio.Shell.Interop.SVsUIShell)) as Microsoft.VisualStudio.Shell.Interop.IVsUIShell;
-		statusbar = ((System.IServiceProvider)value).GetService(typeof(Microsoft.VisualStudio.Shell.Interop.SVsStatusbar)) as Microsoft.VisualStudio.Shell.Interop.IVsStatusbar;
-		textManager = ((System.IServiceProvider)value).GetService(typeof(Microsoft.VisualStudio.TextManager.Interop.SVsTextManager)) as Microsoft.VisualStudio.TextManager.Interop.IVsTextManager;
-		componentModel = ((System.IServiceProvider)value).GetService(typeof(Microsoft.VisualStudio.ComponentModelHost.SComponentModel)) as Microsoft.VisualStudio.ComponentModelHost.IComponentModel;
+		System.IServiceProvider provider = value;
+		menuCommandService = provider.GetService(typeof(System.ComponentModel.Design.IMenuCommandService)) as Microsoft.VisualStudio.Shell.OleMenuCommandService;
+		dte = provider.GetService(typeof(Microsoft.VisualStudio.Shell.Interop.SDTE)) as EnvDTE80.DTE2;
+		uiShell = provider.GetService(typeof(Microsoft.VisualStudio.Shell.Interop.SVsUIShell)) as Microsoft.VisualStudio.Shell.Interop.IVsUIShell;
+		statusbar = provider.GetService(typeof(Microsoft.VisualStudio.Shell.Interop.SVsStatusbar)) as Microsoft.VisualStudio.Shell.Interop.IVsStatusbar;
+		textManager = provider.GetService(typeof(Microsoft.VisualStudio.TextManager.Interop.SVsTextManager)) as Microsoft.VisualStudio.TextManager.Interop.IVsTextManager;
+		componentModel = provider.GetService(typeof(Microsoft.VisualStudio.ComponentModelHost.SComponentModel)) as Microsoft.VisualStudio.ComponentModelHost.IComponentModel;
 		if (componentModel != null) {
 			editorAdapters = componentModel.GetService<Microsoft.VisualStudio.Editor.IVsEditorAdaptersFactoryService>();
 			outliningManagerService = componentModel.GetService<Microsoft.VisualStudio.Text.Outlining.IOutliningManagerService>();
@@ -124,7 +124,6 @@ internal static partial class PackageServices {
 	/// The WPF view of the text manager's active view; null when no text view is active.
 	/// </summary>
 	public static Microsoft.VisualStudio.Text.Editor.IWpfTextView GetActiveTextView() {
-		Microsoft.VisualStudio.Shell.ThreadHelper.ThrowIfNotOnUIThread();
 		if (textManager == null || editorAdapters == null)
 			return null;
 
@@ -141,7 +140,6 @@ internal static partial class PackageServices {
 	/// waiting for its next idle refresh.
 	/// </summary>
 	public static void RefreshCommands() {
-		Microsoft.VisualStudio.Shell.ThreadHelper.ThrowIfNotOnUIThread();
 		if (uiShell != null)
 			uiShell.UpdateCommandUI(0);
 	}

@@ -4,7 +4,6 @@ using EnvDTE;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
-using SyvoRix.CodeSMART.Features.CodeFolder;
 
 internal sealed class ToolWindowActivator : OwnedStateControl
 {
