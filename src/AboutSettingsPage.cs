@@ -12,11 +12,10 @@ internal sealed class AboutSettingsPage : ToolMenuHost
 	{
 	}
 
-	/// <summary>
-	/// Each call adds another About group, so repeated loading creates duplicates.
-	/// </summary>
 	internal override void BuildFeatureGroups()
 	{
+		// The options dialog builds the groups (with new pages) each time it opens.
+		GetGroups().Clear();
 		var consoleWrite = new FeatureGroup("About");
 		GetGroups().Add(consoleWrite);
 
