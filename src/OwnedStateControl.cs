@@ -34,8 +34,8 @@ internal class OwnedStateControl : OleCommandBase
       {
         bool isEmpty = Owner() == null
           || Owner().GetToolWindow() == null
-          || Owner().GetToolWindow().ItemsView.Items == null
-          || Owner().GetToolWindow().ItemsView.Items.Count == 0;
+          || Owner().GetToolWindow().resultsTree.Items == null
+          || Owner().GetToolWindow().resultsTree.Items.Count == 0;
         this.Enabled = !isEmpty;
       }
     }
