@@ -14,7 +14,7 @@ internal sealed class CodeFlowExplorerMenu : ToolMenuHost {
    private List<CodeBlockItem> itemList;
    public CodeFlowExplorerMenu() : base("Code Flow Explorer", null, null) {
    }
-   protected override void RegisterMenuItems() {
+   protected override void Initialize() {
       // Define tool window commands
       this.GetCommands().Add(new ToolWindowActivator(this));
       this.GetCommands().Add(new GrammarParseCommand(this));
@@ -34,11 +34,11 @@ internal sealed class CodeFlowExplorerMenu : ToolMenuHost {
    /// This property returns the visual studio's window pane object. 
    /// </summary>
    internal SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results.Pane GetPane() {
-      // The pane is fetched lazily from the MEF component model. If the lookup throws, the error
-      // is logged and null is returned, so the next call tries again.
+      // The pane is fetched lazily from the package, which creates it on first use. If the lookup
+      // throws, the error is logged and null is returned, so the next call tries again.
       if (pane == null) {
          try {
-            pane = PackageServices.GetComponentModel().GetService<SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results.Pane>();
+            pane = PackageServices.GetPackage().FindToolWindow<SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results.Pane>();
          } catch (Exception ex) {
             DebugLog.LogException(ex);
          }
