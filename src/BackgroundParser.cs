@@ -201,7 +201,7 @@ internal abstract partial class BackgroundParser
 			GetOwner().GetRootNode().GetMembers().Clear();
 			GetOwner().GetTopLevelNodes().Clear();
 			_RecurseProjectItems(GetTextBuffer() == null ? null : GetTextBuffer().CurrentSnapshot);
-			GetOwner().SetParseMode(TrackerState.Idle);
+			GetOwner().SetParseMode(TrackerState.Ready);
 			return;
 		}
 
@@ -316,7 +316,7 @@ internal abstract partial class BackgroundParser
 		}
 		// Runs on every exit path, including after a caught exception, so the owner never stays
 		// stuck in Parsing.
-		GetOwner().SetParseMode(TrackerState.Idle);
+		GetOwner().SetParseMode(TrackerState.Ready);
 	}
 
 	# region Generate SyntaxTree and related
@@ -638,6 +638,8 @@ internal abstract partial class BackgroundParser
 		if (setParserThreadAsFinished)
 		{
 			_IsParserFinished = true;
+			// Consumers read the model once they see Ready, so it is set before they are told.
+			GetOwner().SetParseMode(TrackerState.Ready);
 			// Skips the finish event while the thread is aborting, so listeners never see a
 			// half-built tree.
 			if (System.Threading.Thread.CurrentThread.ThreadState != System.Threading.ThreadState.AbortRequested &&

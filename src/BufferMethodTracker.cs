@@ -123,8 +123,8 @@ sealed class BufferMethodTracker : EditorDocumentBase
             // Both handlers share one name; the delegate type selects the overload. Plain
             // EventHandler goes to OnEntityChangesChanged, and SearchEventArgs goes to
             // OnChangesChanged.
-            this.editorService.abb(new EventHandler(this.SyntaxTreeChanged_OnChanged));
-            this.editorService.abb(new EventHandler<SearchEventArgs>(this.SyntaxTreeChanged_OnChanged));
+            this.editorService.AddCompletedHandler(new EventHandler(this.SyntaxTreeChanged_OnChanged));
+            this.editorService._AddOnParserModifyListener(new EventHandler<SearchEventArgs>(this.SyntaxTreeChanged_OnChanged));
         }
     }
 
@@ -146,7 +146,7 @@ sealed class BufferMethodTracker : EditorDocumentBase
     public void SetActive(bool newSetting)
     {
         if (this.editorService != null)
-            this.editorService.abd(newSetting);
+            this.editorService.BeginParse(newSetting);
     }
 
     private void SyntaxTreeChanged_OnChanged(object sender, EventArgs e)

@@ -22,15 +22,15 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
         { Microsoft.CodeAnalysis.CSharp.SyntaxKind.InterfaceDeclaration, CommentCategory.Type },
         { Microsoft.CodeAnalysis.CSharp.SyntaxKind.StructDeclaration, CommentCategory.Type },
         { Microsoft.CodeAnalysis.CSharp.SyntaxKind.EnumDeclaration, CommentCategory.Type },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.ConstructorDeclaration, CommentCategory.Member },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.DestructorDeclaration, CommentCategory.Member },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.PropertyDeclaration, CommentCategory.Member },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.IndexerDeclaration, CommentCategory.Member },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.OperatorDeclaration, CommentCategory.Member },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.ConversionOperatorDeclaration, CommentCategory.Member },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.MethodDeclaration, CommentCategory.Member },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.ParenthesizedLambdaExpression, CommentCategory.Member },
-        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.AnonymousMethodExpression, CommentCategory.Member },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.ConstructorDeclaration, CommentCategory.Method },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.DestructorDeclaration, CommentCategory.Method },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.PropertyDeclaration, CommentCategory.Method },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.IndexerDeclaration, CommentCategory.Method },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.OperatorDeclaration, CommentCategory.Method },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.ConversionOperatorDeclaration, CommentCategory.Method },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.MethodDeclaration, CommentCategory.Method },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.ParenthesizedLambdaExpression, CommentCategory.Method },
+        { Microsoft.CodeAnalysis.CSharp.SyntaxKind.AnonymousMethodExpression, CommentCategory.Method },
         { Microsoft.CodeAnalysis.CSharp.SyntaxKind.GetAccessorDeclaration, CommentCategory.Accessor },
         { Microsoft.CodeAnalysis.CSharp.SyntaxKind.SetAccessorDeclaration, CommentCategory.Accessor },
         { Microsoft.CodeAnalysis.CSharp.SyntaxKind.IfStatement, CommentCategory.If },
@@ -199,15 +199,16 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
         {
             // add to common list (any type of member element)
             elementsAll.Add(element);
+            _MountCodeFlow(node, element, parent, snapshot);
             
             // add to global types list
             if (
-                element.elementType == oz.Namespace ||
-                element.elementType == oz.Class ||
-                element.elementType == oz.Interface ||
-                element.elementType == oz.Enum ||
-                element.elementType == oz.Structure ||
-                element.elementType == oz.Delegate
+                element.GetKind() == CodeElementKind.Namespace ||
+                element.GetKind() == CodeElementKind.Class ||
+                element.GetKind() == CodeElementKind.Interface ||
+                element.GetKind() == CodeElementKind.Enum ||
+                element.GetKind() == CodeElementKind.Struct ||
+                element.GetKind() == CodeElementKind.Delegate
             )
             {
                 elementsTypes.Add(element);
@@ -294,7 +295,7 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
            case SyntaxKind.DestructorDeclaration:
                 DestructorDeclarationSyntax dtor = node as DestructorDeclarationSyntax;
                 if (dtor != null) {
-                    ca erdtor = new ca(dtor, parent, GetOwner());
+                    DestructorDeclarationItem erdtor = new DestructorDeclarationItem(dtor, parent, GetOwner());
                     appendElement(erdtor);
                 }
                 break;
@@ -309,9 +310,8 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
                 PropertyDeclarationSyntax prop = node as PropertyDeclarationSyntax;
                 if (prop != null) {
                     PropertyCodeItem erprop = null;
-                    // True when the property's text has no line break. The text is taken from the
-                    // owner buffer's current snapshot, not from the snapshot passed in.
-                    bool oneLine = SpanExtensions.ToSnapshotSpan(prop.Span, GetOwner().GetTextBuffer().CurrentSnapshot).GetText().IndexOf("\n") == -1;
+                    // True when the property's text, as parsed, has no line break.
+                    bool oneLine = prop.ToString().IndexOf("\n") == -1;
                     if (prop.AccessorList != null) {
                         erprop = new PropertyCodeItem(prop, prop.AccessorList, parent, GetOwner());
                         erprop.SetWritable(oneLine);
@@ -416,6 +416,43 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
     #endregion Implement abstract methods from ancestor
 
     /// <summary>
+    /// Gives an element that carries code-flow blocks its own block and, for members, the blocks of
+    /// the statements inside. Types get their own block only, since their members are elements
+    /// of their own. C# members are not top-level nodes, so a member's block also nests in the
+    /// block of its type, which is what the code-flow lines walk. Nothing is mounted without a
+    /// snapshot (a file parsed from disk).
+    /// </summary>
+    private void _MountCodeFlow(SyntaxNode node, CodeElement2 element, CodeModelContext parent, ITextSnapshot snapshot)
+    {
+        IEventDeclaration flowOwner = element as IEventDeclaration;
+        if (flowOwner == null || snapshot == null)
+        {
+            return;
+        }
+        try
+        {
+            int count = flowOwner.GetEntries().Count;
+            _MountOwnCodeFlowBlock(node, element, flowOwner, snapshot);
+            if (flowOwner.GetEntries().Count == count || element is TypeDeclarationWrapper)
+            {
+                return;
+            }
+            HighlightNode block = flowOwner.GetEntries()[count];
+            _MountInnerCodeFlowBlocks(node, block, snapshot);
+
+            TypeDeclarationWrapper type = parent as TypeDeclarationWrapper;
+            if (type != null && type.GetEntries().Count > 0)
+            {
+                type.GetEntries()[0].GetEntries().Add(block);
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
     /// Mount position of code flow block for roslyn node
     /// </summary>
     private void _MountOwnCodeFlowBlock(SyntaxNode node, CodeElement2 el, IEventDeclaration parentElement, ITextSnapshot snapshot)
@@ -495,7 +532,7 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
                         blockOwner.GetMarkers().Add(new PreviewItem(
                             nodeSpanReal,
                             SpanExtensions.TrimTrailingLineBreak(SpanExtensions.ExtendToLineStart(new SnapshotSpan(statementLinePos, nodeSpanReal.End))),
-                            CommentCategory.Member
+                            CommentCategory.Method
                         ));
                     }
                     return;
@@ -722,7 +759,7 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
                         blockOwner.GetMarkers().Add(new PreviewItem(
                             spanParent,
                             SpanExtensions.TrimTrailingLineBreak(SpanExtensions.ExtendToLineStart(new SnapshotSpan(braceLinePos, spanParent.End))),
-                            CommentCategory.Member
+                            CommentCategory.Method
                         ));
                         break;
                     case SyntaxKind.AnonymousMethodExpression:
@@ -735,7 +772,7 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
                             blockOwner.GetMarkers().Add(new PreviewItem(
                                 spanParent,
                                 SpanExtensions.TrimTrailingLineBreak(SpanExtensions.ExtendToLineStart(new SnapshotSpan(braceLinePos, spanParent.End))),
-                                CommentCategory.Member
+                                CommentCategory.Method
                             ));
                         }
                         break;

@@ -94,6 +94,8 @@ internal class CodeElement2 {
         // Only the plain element span is stored here; tracking spans are created later by
         // CreateTrackingSpans once a snapshot is known.
         SetElementSpan(CodeTextHelpers.GetNodeSpan(syntax));
+        // The display span covers the whole declaration, body included.
+        _displaySpan = SpanExtensions.ToSpan(syntax.Span);
     }
 
     public EditorDocumentBase GetContext() {
@@ -183,7 +185,7 @@ internal class CodeElement2 {
     public Span GetElementSpan() {
         // In Visual Basic mode the stored span is returned as is and never follows edits through a
         // tracking span.
-        if (GetContext().GetContextProvider() == ContextMode.VisualBasic) {
+        if (GetContext().GetContextProvider() == ContextMode.Static) {
             return _elementSpan;
         }
         // Before CreateTrackingSpans runs, or when the span was empty, the raw span from parsing
@@ -199,7 +201,7 @@ internal class CodeElement2 {
     /// <param name="snapshot"></param>
     /// <returns></returns>
     public Span GetElementSpanAt(ITextSnapshot snapshot) {
-        if (GetContext().GetContextProvider() == ContextMode.VisualBasic) {
+        if (GetContext().GetContextProvider() == ContextMode.Static) {
             return _elementSpan;
         }
         if (_elementTrackingSpan == null) {
@@ -225,7 +227,7 @@ internal class CodeElement2 {
     /// Span of the body in the current snapshot.
     /// </summary>
     public Span GetBodySpan() {
-        if (GetContext().GetContextProvider() == ContextMode.VisualBasic) {
+        if (GetContext().GetContextProvider() == ContextMode.Static) {
             return _bodySpan;
         }
         if (_bodyTrackingSpan == null) {
@@ -239,7 +241,7 @@ internal class CodeElement2 {
     /// <param name="snapshot">Actual snapshot for getting text span.</param>
     /// <returns>Body span.</returns>
     public Span GetBodySpanAt(ITextSnapshot snapshot) {
-        if (GetContext().GetContextProvider() == ContextMode.VisualBasic) {
+        if (GetContext().GetContextProvider() == ContextMode.Static) {
             return _bodySpan;
         }
         if (_bodyTrackingSpan == null) {
@@ -264,6 +266,10 @@ internal class CodeElement2 {
 
     public void SetDisplaySpan(Span value) {
         _displaySpan = value;
+    }
+
+    protected void SetElementSpan(Span span) {
+        _elementSpan = span;
     }
 
     protected void SetElementSpan(Microsoft.CodeAnalysis.Text.TextSpan span) {

@@ -21,11 +21,11 @@ internal static class CodeElementSpans
 
         if (buffName != null && buffName.Equals("CSharp"))
         {
-            returnValue = LanguageKind.CMLangCS;
+            returnValue = LanguageKind.CSharp;
         }
         else if (buffName != null && buffName.Equals("Basic"))
         {
-            returnValue = LanguageKind.CMLangVB;
+            returnValue = LanguageKind.VisualBasic;
         }
         else
         {

@@ -37,7 +37,7 @@ internal sealed class CommentFinder
     {
         GetResults().Clear();
         string marker = string.Empty;
-        string commentStart = m_kind == CodeContextKind.VisualBasic ? "'" : "//";
+        string commentStart = m_kind == CodeContextKind.VB ? "'" : "//";
         ITextSnapshot snapshot = m_view.TextBuffer.CurrentSnapshot;
 
         FindData findData = new FindData("BMK", snapshot, FindOptions.WholeWord, null);

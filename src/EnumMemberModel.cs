@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Microsoft.CodeAnalysis;
 
 /// <summary>
-/// Models one enum member as a field. Members start marked, and a multi-line comment start among
-/// the modifier tokens marks them again.
+/// Models one enum member or field. The mark tells a constant: enum members always are, fields are
+/// when declared const (Const in Visual Basic).
 /// </summary>
 internal sealed partial class EnumMemberModel : TokenFlagWalker {
 	private bool isMarked;
@@ -39,7 +39,7 @@ internal sealed partial class EnumMemberModel : TokenFlagWalker {
 			// A token is only checked when its text is a known modifier key; other tokens are
 			// skipped.
 			if (modifiers.TryGetValue(token.Text, out kind)) {
-				if (kind == CodeElement2.ModifierKind.MultiLineCommentStart) {
+				if (kind == CodeElement2.ModifierKind.Const) {
 					SetMarked(true);
 				}
 			}

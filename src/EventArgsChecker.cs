@@ -11,7 +11,7 @@ internal static class EventArgsChecker
     if (pgo.GetTokens().Count != 2)
       return false;
 
-    string result = pgo.GetTokens()[0].Name();
+    string result = pgo.GetTokens()[0].GetSecond();
     if (result == null)
       return false;
 
@@ -19,7 +19,7 @@ internal static class EventArgsChecker
     if (!result.Equals("System.Object") && !result.Equals("Object") && !result.Equals("object"))
       return false;
 
-    string arg_result = pgo.GetTokens()[1].Name();
+    string arg_result = pgo.GetTokens()[1].GetSecond();
     if (arg_result == null)
       return false;
 

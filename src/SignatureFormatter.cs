@@ -60,17 +60,17 @@ internal sealed class SignatureFormatter {
 					}
 					// VB puts the type after the name ("Name() As T"); other languages put it
 					// first ("T Name()"). The separator is added only when there is a type text.
-					if (method.GetContext().GetTagParser() == LanguageKind.VB) {
+					if (method.GetContext().GetTagParser() == LanguageKind.VisualBasic) {
 						builder.Append(container);
 						builder.Append(method.GetName());
 						builder.Append(method.GetLabel());
-						if (method.__n2e8a4b21e7cf7084aca67163().Length > 0) {
+						if (method.GetKeyword().Length > 0) {
 							builder.Append(" As ");
 						}
-						builder.Append(method.__n2e8a4b21e7cf7084aca67163());
+						builder.Append(method.GetKeyword());
 					} else {
-						builder.Append(method.__n2e8a4b21e7cf7084aca67163());
-						if (method.__n2e8a4b21e7cf7084aca67163().Length > 0) {
+						builder.Append(method.GetKeyword());
+						if (method.GetKeyword().Length > 0) {
 							builder.Append(' ');
 						}
 						builder.Append(container);
@@ -86,16 +86,16 @@ internal sealed class SignatureFormatter {
 					if (contained != null && contained.GetDisplayName().Length > 0) {
 						container = $"{contained.GetDisplayName()}.";
 					}
-					if (property.GetContext().GetTagParser() == LanguageKind.VB) {
+					if (property.GetContext().GetTagParser() == LanguageKind.VisualBasic) {
 						builder.Append(container);
 						builder.Append(property.GetName());
-						if (property.__n2e8a4b21e7cf7084aca67163().Length > 0) {
+						if (property.GetKeyword().Length > 0) {
 							builder.Append(" As ");
 						}
-						builder.Append(property.__n2e8a4b21e7cf7084aca67163());
+						builder.Append(property.GetKeyword());
 					} else {
-						builder.Append(property.__n2e8a4b21e7cf7084aca67163());
-						if (property.__n2e8a4b21e7cf7084aca67163().Length > 0) {
+						builder.Append(property.GetKeyword());
+						if (property.GetKeyword().Length > 0) {
 							builder.Append(' ');
 						}
 						builder.Append(container);
@@ -115,15 +115,15 @@ internal sealed class SignatureFormatter {
 			var enumMember = element as EnumMemberModel;
 			if (enumMember != null) {
 				var builder = new StringBuilder(GetModifierList(element));
-				if (element.GetContext().GetTagParser() == LanguageKind.VB) {
+				if (element.GetContext().GetTagParser() == LanguageKind.VisualBasic) {
 					builder.Append(enumMember.GetName());
-					if (enumMember.__n2e8a4b21e7cf7084aca67163().Length > 0) {
+					if (enumMember.GetKeyword().Length > 0) {
 						builder.Append(" As ");
 					}
-					builder.Append(enumMember.__n2e8a4b21e7cf7084aca67163());
+					builder.Append(enumMember.GetKeyword());
 				} else {
-					builder.Append(enumMember.__n2e8a4b21e7cf7084aca67163());
-					if (enumMember.__n2e8a4b21e7cf7084aca67163().Length > 0) {
+					builder.Append(enumMember.GetKeyword());
+					if (enumMember.GetKeyword().Length > 0) {
 						builder.Append(' ');
 					}
 					builder.Append(enumMember.GetName());
@@ -160,7 +160,7 @@ internal sealed class SignatureFormatter {
 			builder.Append(' ');
 		}
 		if (element.GetIsStatic()) {
-			builder.Append(element.GetContext().GetTagParser() == LanguageKind.VB ? "Shared " : "static ");
+			builder.Append(element.GetContext().GetTagParser() == LanguageKind.VisualBasic ? "Shared " : "static ");
 		}
 		return builder.ToString();
 	}

@@ -182,7 +182,7 @@ internal abstract class SpanMatchReconciler {
 	/// Depth-first, with one indent level per depth, so recursion depth equals tree depth.
 	/// </summary>
 	private void IterateMarkers(TrackedSpanNode marker, ITextSnapshot current) {
-		DebugLog.LogFormat(LogLevel.PrintTags_Details, "Name: '{0}', Text:", new object[] { marker.GetName() });
+		DebugLog.LogFormat(LogLevel.PrintTags, "Name: '{0}', Text:", new object[] { marker.GetName() });
 		DebugLog.LogMessage(new SnapshotSpan(current, marker.GetEndSpanFor(current)).GetText());
 		DebugLog.IncreaseIndent();
 

@@ -1,4 +1,3 @@
-using SyvoRix.CodeSMART.Features.CodeHighlighting;
 
 /// <summary>
 /// A container of two strings.

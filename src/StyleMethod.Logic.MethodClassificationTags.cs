@@ -100,15 +100,40 @@ internal sealed class FunctionNode : MemberSignature, IContainedSymbol
   }
 
   /// <summary>
+  /// C# method: the return type goes first in the text ("void Name(int)"); an explicit interface
+  /// implementation records the interface and member names.
+  /// </summary>
+  public FunctionNode(
+    Microsoft.CodeAnalysis.CSharp.Syntax.MethodDeclarationSyntax meDecl,
+    CodeModelContext op, EditorDocumentBase gE) :
+    base(meDecl, meDecl.Identifier.Text, meDecl.Identifier.Span,
+        meDecl.Body == null ? (Microsoft.CodeAnalysis.SyntaxToken?)null : meDecl.Body.OpenBraceToken,
+        meDecl.Body == null ? (Microsoft.CodeAnalysis.SyntaxToken?)null : meDecl.Body.CloseBraceToken,
+        meDecl.Modifiers, meDecl.ParameterList, op, gE)
+  {
+    SetKind(CodeElementKind.Function);
+
+    if (meDecl.ExplicitInterfaceSpecifier != null)
+    {
+      this._vbIC_InterfaceType_ = meDecl.ExplicitInterfaceSpecifier.Name.ToString();
+      this._vbIC_InterfaceMember_ = meDecl.Identifier.Text;
+      this._implementsClausePrivate = true;
+    }
+
+    keyword = meDecl.ReturnType.ToString();
+    this.SetText(string.Format("{0} {1}{2}", keyword, GetName(), GetLabel()));
+  }
+
+  /// <summary>
   /// Sets the display text to name plus label, and appends " As Type" when an As clause exists.
   /// </summary>
   private void _lineAddendum(Microsoft.CodeAnalysis.VisualBasic.Syntax.SimpleAsClauseSyntax meDecl)
   {
     if (meDecl != null)
     {
-      _ctypeReturnType = meDecl.Type.ToString();
+      keyword = meDecl.Type.ToString();
 
-      this.SetText(string.Format("{0}{1} As {2}", GetName(), GetLabel(), _ctypeReturnType));
+      this.SetText(string.Format("{0}{1} As {2}", GetName(), GetLabel(), keyword));
     }
     else
     {

@@ -50,8 +50,8 @@ internal static class SymbolKeyFormatter
                 "{0}{1}#{2}#{3}",
                 name,
                 staticMarker,
-                ((TokenFlagWalker)signature).GetFlag(),
-                CodeTextHelpers.JoinTypeNames(signature.GetParameterTypes())));
+                ((TokenFlagWalker)signature).IsOverride(),
+                CodeTextHelpers.JoinTypeNames(signature.GetTokens())));
         }
         else
         {

@@ -1,5 +1,4 @@
 using System;
-using SyvoRix.CodeSMART.Helpers.UI;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.Text;
 using Microsoft.CodeAnalysis.VisualBasic.Syntax;
@@ -24,6 +23,19 @@ internal sealed class VbConstructorDeclaration : MemberSignature
     this.SetKind(CodeElementKind.Constructor);
     // For a constructor the name is the New keyword text, so the text reads like "New" followed by
     // the label.
+    this.SetText(string.Format("{0}{1}", this.GetName(), this.GetLabel()));
+  }
+
+  /// <summary>
+  /// C# constructor: named after the class, its body between the braces.
+  /// </summary>
+  public VbConstructorDeclaration(Microsoft.CodeAnalysis.CSharp.Syntax.ConstructorDeclarationSyntax constructor, CodeModelContext context, EditorDocumentBase document)
+    : base(constructor, constructor.Identifier.Text, constructor.Identifier.Span,
+      constructor.Body == null ? (SyntaxToken?)null : constructor.Body.OpenBraceToken,
+      constructor.Body == null ? (SyntaxToken?)null : constructor.Body.CloseBraceToken,
+      constructor.Modifiers, constructor.ParameterList, context, document)
+  {
+    this.SetKind(CodeElementKind.Constructor);
     this.SetText(string.Format("{0}{1}", this.GetName(), this.GetLabel()));
   }
 }

@@ -161,7 +161,7 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
         { SyntaxKind.GetAccessorBlock, CommentCategory.Accessor },
         { SyntaxKind.SetAccessorBlock, CommentCategory.Accessor },
         { SyntaxKind.MultiLineIfBlock, CommentCategory.If },
-        { SyntaxKind.SelectBlock, CommentCategory.Select },
+        { SyntaxKind.SelectBlock, CommentCategory.Switch },
         { SyntaxKind.ForEachBlock, CommentCategory.ForEach },
         { SyntaxKind.ForBlock, CommentCategory.For },
         { SyntaxKind.WhileBlock, CommentCategory.While },
@@ -228,6 +228,7 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
         Action<CodeElement2> pAdding = delegate(CodeElement2 eAdd) {
             elements.Add(eAdd);
             members.Add(eAdd);
+            Parser_MountCodeFlow(csNode, eAdd, snapNow);
         };
         outChildren = null;
         // Each container case sets outChildren to its members and returns the new element, so the
@@ -403,6 +404,28 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
                 }
         }
         return null;
+    }
+    /// <summary>
+    /// Gives an element that carries code-flow blocks its own block and, for members, the blocks of
+    /// the statements inside; types get their own block only, their members being elements of
+    /// their own. Every element is a top-level node here, so each one's blocks stay with it.
+    /// Nothing is mounted without a snapshot (a file parsed from disk).
+    /// </summary>
+    private void Parser_MountCodeFlow(SyntaxNode csNode, CodeElement2 jListItem, ITextSnapshot snapNow) {
+        IEventDeclaration flowOwner = jListItem as IEventDeclaration;
+        if (flowOwner == null || snapNow == null) {
+            return;
+        }
+        try {
+            int count = flowOwner.GetEntries().Count;
+            bool attributesAttached = false;
+            Parser_MountOwnCodeFlowBlock(csNode, jListItem, flowOwner, snapNow, ref attributesAttached);
+            if (flowOwner.GetEntries().Count > count && !(jListItem is TypeDeclarationWrapper)) {
+                Parser_MountInnerCodeFlowBlocks(csNode, flowOwner.GetEntries()[count], snapNow);
+            }
+        } catch (Exception ex) {
+            DebugLog.LogException(ex);
+        }
     }
     /// <summary>
     /// Adds the highlight region for a model element's own block and a preview of its body;
@@ -652,7 +675,7 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
                             if (selectHeader != null && selectEnd != null) {
                                 SnapshotSpan headerSpan = SpanExtensions.ToSnapshotSpan(selectHeader.Span, snapNow);
                                 SnapshotSpan endSpan = SpanExtensions.ToSnapshotSpan(selectEnd.Span, snapNow);
-                                newItem.GetMarkers().Add(new PreviewItem(SpanExtensions.ToSnapshotSpan(st.Span, snapNow), SpanExtensions.TrimTrailingLineBreak(SpanExtensions.ExtendToLineStart(new SnapshotSpan(headerSpan.End, endSpan.End.Position - headerSpan.End.Position))), CommentCategory.Select));
+                                newItem.GetMarkers().Add(new PreviewItem(SpanExtensions.ToSnapshotSpan(st.Span, snapNow), SpanExtensions.TrimTrailingLineBreak(SpanExtensions.ExtendToLineStart(new SnapshotSpan(headerSpan.End, endSpan.End.Position - headerSpan.End.Position))), CommentCategory.Switch));
                             }
                             foreach (SyntaxNode caseNode in st.ChildNodes()) {
                                 SyntaxKind caseKind = caseNode.Kind();
@@ -668,7 +691,7 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
                                         if (!trimmedSpan.IsEmpty) {
                                             bodySpan = trimmedSpan;
                                         }
-                                        newItem.GetMarkers().Add(new PreviewItem(SpanExtensions.ToSnapshotSpan(caseNode.Span, snapNow), bodySpan, caseKind == SyntaxKind.CaseBlock ? CommentCategory.Case : CommentCategory.CaseElse));
+                                        newItem.GetMarkers().Add(new PreviewItem(SpanExtensions.ToSnapshotSpan(caseNode.Span, snapNow), bodySpan, caseKind == SyntaxKind.CaseBlock ? CommentCategory.Case : CommentCategory.Default));
                                     }
                                 }
                             }

@@ -41,7 +41,7 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
     }
 
     public PropertyCodeItem(PropertyDeclarationSyntax el, ArrowExpressionClauseSyntax aes, CodeModelContext context, EditorDocumentBase document)
-        : base(el, el.Identifier.Text, el.Identifier.Span, null, null, el.Modifiers, context, document)
+        : base(el, el.Identifier.Text, el.Identifier.Span, (SyntaxToken?)null, (SyntaxToken?)null, el.Modifiers, context, document)
     {
         SetKind(CodeElementKind.Property);
         SetLabel(string.Empty);
@@ -110,7 +110,7 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
     }
 
     public PropertyCodeItem(PropertyStatementSyntax el, CodeModelContext context, EditorDocumentBase document)
-        : base(el, el.Identifier.Text, el.Identifier.Span, null, null, el.Modifiers, context, document)
+        : base(el, el.Identifier.Text, el.Identifier.Span, (Microsoft.CodeAnalysis.Text.TextSpan?)null, (Microsoft.CodeAnalysis.Text.TextSpan?)null, el.Modifiers, context, document)
     {
         SetKind(CodeElementKind.Property);
         SetLabel(string.Empty);
@@ -225,5 +225,13 @@ internal sealed partial class ListViewItemComparer : System.Collections.Generic.
 {
     public ListViewItemComparer()
     {
+    }
+
+    /// <summary>
+    /// Orders the settings list by the item text, ignoring case.
+    /// </summary>
+    public int Compare(System.Windows.Forms.ListViewItem x, System.Windows.Forms.ListViewItem y)
+    {
+        return string.Compare(x == null ? null : x.Text, y == null ? null : y.Text, System.StringComparison.CurrentCultureIgnoreCase);
     }
 }

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+
+using Microsoft.VisualStudio.Text;
+using Microsoft.CodeAnalysis;
+
+internal abstract partial class BackgroundParser
+{
+	/// <summary>
+	/// Re-parses the document after an edit, on the refresh thread. A full parse rebuilds the code
+	/// model from empty and raises the finish event, as the first parse does; otherwise the new items
+	/// are matched against the existing ones and the change event reports what was added, removed and
+	/// renamed. Region markers are reconciled in both cases. The owner is Ready afterwards.
+	/// </summary>
+	private void _RefreshThreadStart(bool isFullParse)
+	{
+		try
+		{
+			// One snapshot serves the parse, the matching and the tracking spans, as in the first
+			// parse.
+			ITextSnapshot snapshot = (GetTextBuffer() == null) ? null : GetTextBuffer().CurrentSnapshot;
+			string code = _ReadCodeFromFileBuffer(snapshot);
+			SyntaxTree syntaxTree = code == null ? null : ParseText(code);
+			if (syntaxTree != null)
+			{
+				ProcessTree(syntaxTree);
+				SymbolGroups markersDiff = GetNodeTracker().BeginUpdate(syntaxTree, snapshot);
+
+				SpanLists itemsDiff = null;
+				if (isFullParse)
+				{
+					GetOwner().GetRootNode().GetMembers().Clear();
+					GetOwner().GetTopLevelNodes().Clear();
+					ParseNodes(GetSyntaxNodes(syntaxTree), (CodeModelContext)GetOwner().GetRootNode(), false, false, snapshot);
+					foreach (CodeElement2 item in GetOwner().GetTopLevelNodes())
+					{
+						item.CreateTrackingSpans(snapshot);
+					}
+				}
+				else
+				{
+					ParseNodes(GetSyntaxNodes(syntaxTree), (CodeModelContext)_GetRefreshRoot(), true, false, snapshot);
+					itemsDiff = _DiffRefreshedItems(false, snapshot);
+				}
+
+				GetOwner().SetParseMode(TrackerState.Ready);
+				if (isFullParse)
+				{
+					_OnParserFinish();
+				}
+				_OnParserModify(itemsDiff, markersDiff, isFullParse);
+			}
+		}
+		catch (Exception excCmn)
+		{
+			DebugLog.LogException(excCmn);
+		}
+		GetOwner().SetParseMode(TrackerState.Ready);
+	}
+
+	private sealed partial class ParseWorkItem
+	{
+		/// <summary>
+		/// Body of the refresh thread.
+		/// </summary>
+		public void Run()
+		{
+			Parser._RefreshThreadStart(IsFullParse);
+		}
+	}
+}
