@@ -163,7 +163,7 @@ internal sealed class CSharpOutlineProvider : OutlineNodeBuilder
 			case "switch_section":
 				// Example: "case 1: case 2:" becomes "1, 2" once the joins, the trailing colon and
 				// the leading "case " are removed.
-				string caseLabel = FormatLabelText(firstChildText).Replace(": case ", ", ");
+				string caseLabel = NormalizeText(firstChildText).Replace(": case ", ", ");
 				if (caseLabel.EndsWith(":"))
 					caseLabel = caseLabel.Substring(0, caseLabel.Length - 1);
 				if (caseLabel.StartsWith("case "))
@@ -251,9 +251,9 @@ internal sealed class CSharpOutlineProvider : OutlineNodeBuilder
 			AddNodeItems(nextSibling, parentItem);
 	}
 
-	protected override string FormatLabelText(string text)
+	protected override string NormalizeText(string text)
 	{
-		return base.FormatLabelText(text);
+		return base.NormalizeText(text);
 	}
 
 	public override string GetFunctionLabel(CodeFunction codeFunction)

@@ -295,7 +295,7 @@ internal sealed partial class ClassificationTextViewManager
         // makes that match what was added here.
         PackageServices.GetMasterProvider().GetEventManager().SubscribeClassificationChanged(new EventHandler(OnClassificationFormatChanged));
         m_methodTracker.AddChanged(new EventHandler(m_methodTracker_RecalculateRequest));
-        m_methodTracker.AddChanged(new EventHandler<SearchEventArgs>(m_methodTracker_SearchResults));
+        m_methodTracker.CreateEventListener_TaggerIsStillNeeded(new EventHandler<SearchEventArgs>(m_methodTracker_SearchResults));
         this.TextView.LayoutChanged += new EventHandler<TextViewLayoutChangedEventArgs>(m_textView_LayoutChanged);
         this.TextView.Closed += new EventHandler(m_textView_Closed);
         this.TextView.GotAggregateFocus += new EventHandler(m_textView_GotAggregateFocus);
@@ -328,7 +328,7 @@ internal sealed partial class ClassificationTextViewManager
     {
         PackageServices.GetMasterProvider().GetEventManager().UnsubscribeClassificationChanged(new EventHandler(OnClassificationFormatChanged));
         m_methodTracker.RemoveChanged(new EventHandler(m_methodTracker_RecalculateRequest));
-        m_methodTracker.RemoveChanged(new EventHandler<SearchEventArgs>(m_methodTracker_SearchResults));
+        m_methodTracker.DeleteEventListener_TaggerIsStillNeeded(new EventHandler<SearchEventArgs>(m_methodTracker_SearchResults));
         this.TextView.LayoutChanged -= new EventHandler<TextViewLayoutChangedEventArgs>(m_textView_LayoutChanged);
         this.TextView.Closed -= new EventHandler(m_textView_Closed);
         this.TextView.GotAggregateFocus -= new EventHandler(m_textView_GotAggregateFocus);
@@ -571,11 +571,11 @@ internal sealed partial class ClassificationTextViewManager
                 {
                     // Each layer gets all removals, then additions, then renames, in that order.
                     // This runs off the UI thread.
-                    foreach (CodeElement2 element in context.args.document.RemovedElements)
+                    foreach (CodeElement2 element in context.args.document.secondarySpans)
                         layer.OnElementRemoved(element);
-                    foreach (CodeElement2 element in context.args.document.AddedElements)
+                    foreach (CodeElement2 element in context.args.document.primarySpans)
                         layer.OnElementAdded(element);
-                    foreach (Tuple<CodeElement2, string> renamed in context.args.document.RenamedElements)
+                    foreach (Tuple<CodeElement2, string> renamed in context.args.document.labeledSpans)
                         layer.OnElementRenamed(renamed.Item1, renamed.Item2);
                 }
             }

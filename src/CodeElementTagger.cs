@@ -240,8 +240,8 @@ internal sealed partial class CodeElementTagger
 	{
 		this.methodTracker = ViewCacheAccessor.GetViewCache(this.view);
 		this.methodTracker.AddChanged(new EventHandler(this.OnBufferChanged));
-		this.methodTracker.brl(new EventHandler<SearchEventArgs>(this.OnSearchResults));
-		this.methodTracker.cjt(false);
+		this.methodTracker.CreateEventListener_TaggerIsStillNeeded(new EventHandler<SearchEventArgs>(this.OnSearchResults));
+		this.methodTracker.SetParserFlag(false);
 		this.SetRefreshing(true);
 	}
 
@@ -258,28 +258,28 @@ internal sealed partial class CodeElementTagger
 		{
 			if (context.changeArgs.tags != null)
 			{
-				if (context.changeArgs.tags.cvo.Count > 0)
+				if (context.changeArgs.tags.Symbols.Count > 0)
 				{
 					ElementWorker elementWorker = new ElementWorker();
 					elementWorker.context = context;
 					elementWorker.worker = new Thread(new ThreadStart(elementWorker.csj));
 					elementWorker.worker.Start();
 				}
-				if (context.changeArgs.tags.cvp.Count > 0 || context.changeArgs.tags.cvq.Count > 0)
+				if (context.changeArgs.tags.References.Count > 0 || context.changeArgs.tags.Labeled.Count > 0)
 				{
 					this.StartScan(qs.Doc);
 				}
 			}
 			if (context.changeArgs.document != null)
 			{
-				if (context.changeArgs.document.bck.Count > 0)
+				if (context.changeArgs.document.primarySpans.Count > 0)
 				{
 					SpanWorker spanWorker = new SpanWorker();
 					spanWorker.context = context;
 					spanWorker.worker = new Thread(new ThreadStart(spanWorker.cso));
 					spanWorker.worker.Start();
 				}
-				if (context.changeArgs.document.bcl.Count > 0 || context.changeArgs.document.bcm.Count > 0)
+				if (context.changeArgs.document.secondarySpans.Count > 0 || context.changeArgs.document.labeledSpans.Count > 0)
 				{
 					this.StartScan(qs.One);
 				}

@@ -7,6 +7,6 @@ internal static class ViewCacheAccessor
    /// </summary>
    public static BufferMethodTracker GetViewCache(IWpfTextView wpfTextView)
    {
-      return wpfTextView.Properties.GetOrCreateSingletonProperty(() => new BufferMethodTracker(wpfTextView));
+      return wpfTextView.Properties.GetOrCreateSingletonProperty(() => new BufferMethodTracker(wpfTextView.TextBuffer));
    }
 }

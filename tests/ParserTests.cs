@@ -86,4 +86,252 @@ public class ParserTests
         Assert.Equal(new[] { "Namespace Demo", "Class Widget", "PropertyAccessor get", "PropertyAccessor set", "Enum Color" },
             tracker.GetTopLevelNodes().Select(Describe));
     }
+
+    private const string VisualBasicSource =
+        "Imports System\n" +
+        "Namespace Demo\n" +
+        "    Public Class Widget\n" +
+        "        Inherits Base\n" +
+        "        Private count As Integer\n" +
+        "        Public Sub New(n As Integer)\n" +
+        "            count = n\n" +
+        "        End Sub\n" +
+        "        Public Overrides Function Run(times As Integer) As String\n" +
+        "            Select Case times\n" +
+        "                Case 1\n" +
+        "                    Return \"one\"\n" +
+        "                Case Else\n" +
+        "                    Return \"many\"\n" +
+        "            End Select\n" +
+        "        End Function\n" +
+        "        Public Property Name As String\n" +
+        "    End Class\n" +
+        "End Namespace\n";
+
+    [Fact]
+    public void VisualBasicDocumentGivesItsElementTree()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse(VisualBasicSource, "Basic", out buffer);
+
+        NamespaceNode ns = Assert.IsType<NamespaceNode>(tracker.GetRootNode().GetMembers().Single());
+        TypeDeclarationWrapper widget = Assert.IsAssignableFrom<TypeDeclarationWrapper>(ns.GetMembers().Single());
+        Assert.Equal("Widget", widget.GetName());
+        Assert.Equal("Base", widget.GetBaseTypeName());
+        Assert.Equal(new[] { "Field count", "Constructor New", "Function Run", "Property Name" }, widget.GetMembers().Select(Describe));
+        Assert.Equal(AccessModifier.Private, widget.GetMembers()[0].GetAccess());
+
+        FunctionNode run = (FunctionNode)widget.GetMembers()[2];
+        Assert.True(run.IsOverride());
+        Assert.Equal("String", run.GetKeyword());
+        Assert.Equal("Run", Text(buffer, run.GetElementSpan()));
+        Assert.Contains("Select Case times", Text(buffer, run.GetBodySpan()));
+
+        // Every element is a top-level node in Visual Basic.
+        Assert.Equal(6, tracker.GetTopLevelNodes().Count);
+    }
+
+    /// <summary>
+    /// Edits the buffer, asks the tracker for the refresh an edit gives and waits for its change
+    /// event.
+    /// </summary>
+    private static SearchEventArgs EditAndRefresh(BufferMethodTracker tracker, StubTextBuffer buffer, string oldText, string newText, bool lineCountChanged)
+    {
+        SearchEventArgs received = null;
+        ManualResetEvent done = new ManualResetEvent(false);
+        tracker.CreateEventListener_TaggerIsStillNeeded((sender, e) => { received = e; done.Set(); });
+        int at = buffer.CurrentSnapshot.GetText().IndexOf(oldText);
+        buffer.Replace(new Span(at, oldText.Length), newText);
+        tracker.SetActive(lineCountChanged);
+        Assert.True(done.WaitOne(10000));
+        Assert.Equal(TrackerState.Ready, tracker.GetParseMode());
+        return received;
+    }
+
+    [Fact]
+    public void EditWithinALineReportsAddedRemovedAndRenamedItems()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse("namespace N { class A { } class B { } }", "CSharp", out buffer);
+        NamespaceNode ns = (NamespaceNode)tracker.GetRootNode().GetMembers()[0];
+        CodeElement2 a = ns.GetMembers()[0];
+
+        SearchEventArgs e = EditAndRefresh(tracker, buffer, "class B { }", "struct S { }", false);
+
+        Assert.Equal(new[] { "Struct S" }, e.document.primarySpans.Select(Describe));
+        Assert.Equal(new[] { "Class B" }, e.document.secondarySpans.Select(Describe));
+        Assert.Empty(e.document.labeledSpans);
+        Assert.Equal(new[] { "Class A", "Struct S" }, ns.GetMembers().Select(Describe));
+
+        e = EditAndRefresh(tracker, buffer, "class A", "class Z", false);
+
+        // The existing element is kept and renamed; the pair gives its former name.
+        Tuple<CodeElement2, string> renamed = e.document.labeledSpans.Single();
+        Assert.Same(a, renamed.Item1);
+        Assert.Equal("Z", a.GetName());
+        Assert.Equal("A", renamed.Item2);
+        Assert.Equal("N.Z", a.GetQualifiedName());
+    }
+
+    [Fact]
+    public void EditAddingLinesRebuildsTheModel()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse(VisualBasicSource, "Basic", out buffer);
+        bool finished = false;
+        tracker.AddChanged((sender, e) => finished = true);
+
+        SearchEventArgs e2 = EditAndRefresh(tracker, buffer, "        Public Property Name As String\n", "        Public Event Done As EventHandler\n        Sub Stop()\n        End Sub\n", true);
+
+        Assert.True(finished);
+        Assert.Null(e2.document);
+        TypeDeclarationWrapper widget = (TypeDeclarationWrapper)((NamespaceNode)tracker.GetRootNode().GetMembers()[0]).GetMembers()[0];
+        Assert.Equal(new[] { "Field count", "Constructor New", "Function Run", "Event Done", "Function Stop" }, widget.GetMembers().Select(Describe));
+    }
+
+    [Fact]
+    public void RegionsGiveNestedMarkersInBothLanguages()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker cs = Parse(
+            "class C\n{\n    #region Outer\n    #region Inner\n    int a;\n    #endregion\n    #endregion\n    #region Last\n    #endregion\n}\n",
+            "CSharp", out buffer);
+
+        Assert.Equal(new[] { "Outer", "Last" }, cs.GetMarkers().Select(m => m.GetName()));
+        Assert.Equal("Inner", cs.GetMarkers()[0].GetChildren().Single().GetName());
+        Assert.Equal(3, cs.GetPendingMarkers().Count);
+        int inner = buffer.CurrentSnapshot.GetText().IndexOf("int a");
+        Assert.Equal("Inner", cs.GetMarkerAtPosition(inner).GetName());
+
+        BufferMethodTracker vb = Parse("Module M\n#Region \"Setup\"\n    Dim a As Integer\n#End Region\nEnd Module\n", "Basic", out buffer);
+        Assert.Equal("Setup", vb.GetMarkers().Single().GetName().Trim('"'));
+    }
+
+    private const string FlowSource =
+        "class C\n" +
+        "{\n" +
+        "    void Run(int n, int[] items)\n" +
+        "    {\n" +
+        "        if (n > 0)\n" +
+        "        {\n" +
+        "            n--;\n" +
+        "        }\n" +
+        "        else\n" +
+        "        {\n" +
+        "            n++;\n" +
+        "        }\n" +
+        "        switch (n)\n" +
+        "        {\n" +
+        "            case 1:\n" +
+        "                n = 2;\n" +
+        "                break;\n" +
+        "            default:\n" +
+        "                break;\n" +
+        "        }\n" +
+        "        for (int i = 0; i < n; i++)\n" +
+        "        {\n" +
+        "            foreach (int item in items)\n" +
+        "            {\n" +
+        "                while (n > item) { n--; }\n" +
+        "            }\n" +
+        "        }\n" +
+        "        try\n" +
+        "        {\n" +
+        "            n = 1 / n;\n" +
+        "        }\n" +
+        "        catch (System.Exception)\n" +
+        "        {\n" +
+        "            n = 0;\n" +
+        "        }\n" +
+        "        finally\n" +
+        "        {\n" +
+        "            n++;\n" +
+        "        }\n" +
+        "    }\n" +
+        "}\n";
+
+    private static string Flow(HighlightNode node)
+    {
+        string inner = node.GetEntries().Count == 0 ? string.Empty : "(" + string.Join(" ", node.GetEntries().Select(Flow)) + ")";
+        return node.GetCategory() + ":" + node.Text + inner;
+    }
+
+    [Fact]
+    public void StatementsGiveTheirCodeFlowBlockTree()
+    {
+        StubTextBuffer buffer;
+        // Visual Studio buffers end lines with "\r\n", which the preview spans expect.
+        BufferMethodTracker tracker = Parse(FlowSource.Replace("\n", "\r\n"), "CSharp", out buffer);
+        TypeDeclarationWrapper type = (TypeDeclarationWrapper)tracker.GetRootNode().GetMembers()[0];
+        MemberSignature run = (MemberSignature)type.GetMembers()[0];
+
+        HighlightNode method = run.GetEntries().Single();
+        Assert.Equal("Method:Run(If:if Switch:switch For:for(ForEach:foreach(While:while)) Try:try)", Flow(method));
+        // The method's block also nests in its type's block, which the code-flow lines walk.
+        Assert.Same(method, type.GetEntries().Single().GetEntries().Single());
+
+        // if/else: the if part and the else part; switch: the block and each section ending in
+        // break; try: the try, catch and finally parts.
+        Assert.Equal(new[] { CommentCategory.If, CommentCategory.Else }, method.GetEntries()[0].GetMarkers().Select(m => m.GetOwner()).ToArray());
+        Assert.Equal(new[] { CommentCategory.Switch, CommentCategory.Case, CommentCategory.Case }, method.GetEntries()[1].GetMarkers().Select(m => m.GetOwner()).ToArray());
+        Assert.Equal(new[] { CommentCategory.Try, CommentCategory.Catch, CommentCategory.Finally }, method.GetEntries()[3].GetMarkers().Select(m => m.GetOwner()).ToArray());
+        Assert.Equal("{\n    n = 0;\n}", method.GetEntries()[3].GetMarkers()[1].GetSpanText());
+        Assert.StartsWith("if (n > 0)", method.GetEntries()[0].GetFullSpan().GetText());
+    }
+
+    [Fact]
+    public void VisualBasicSelectGivesItsCodeFlowBlocks()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse(VisualBasicSource, "Basic", out buffer);
+        FunctionNode run = tracker.GetTopLevelNodes().OfType<FunctionNode>().Single();
+
+        HighlightNode method = run.GetEntries().Single();
+        Assert.Equal("Method:Run(Switch:Switch)", Flow(method));
+        Assert.Equal(new[] { CommentCategory.Switch, CommentCategory.Case, CommentCategory.Default }, method.GetEntries()[0].GetMarkers().Select(m => m.GetOwner()).ToArray());
+    }
+
+    [Fact]
+    public void PositionQueriesFindTheNodeAtAPosition()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse(CSharpSource, "CSharp", out buffer);
+        string text = buffer.CurrentSnapshot.GetText();
+
+        int inBody = text.IndexOf("times--");
+        Assert.Equal("Run", tracker.FindNodeAtPosition(inBody).GetName());
+        Assert.Equal("Widget", tracker.FindOwnerNodeAt(inBody).GetName());
+        Assert.Equal("Demo", tracker.FindBlockNodeAt(inBody).GetName());
+        Assert.Equal("Red", tracker.FindNodeAtPosition(text.IndexOf("Red")).GetName());
+        Assert.Null(tracker.FindNodeAtPosition(0));
+
+        // After an edit above, positions still find their nodes through the tracking spans.
+        buffer.Insert(0, "// header\n");
+        Assert.Equal("Run", tracker.FindNodeAtPosition(inBody + 10).GetName());
+
+        // The types that intersect a span, in file order.
+        SnapshotSpan all = new SnapshotSpan(buffer.CurrentSnapshot, 0, buffer.CurrentSnapshot.Length);
+        Assert.Equal(new[] { "Widget", "Color" }, tracker.FindNodesInSpan(all).Select(n => n.GetName()));
+    }
+
+    [Fact]
+    public void FormattersGiveTheCodeMapTexts()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse(CSharpSource, "CSharp", out buffer);
+        TypeDeclarationWrapper widget = (TypeDeclarationWrapper)((NamespaceNode)tracker.GetRootNode().GetMembers()[0]).GetMembers()[0];
+        CodeElement2 run = widget.GetMembers()[5];
+        SignatureFormatter formatter = new SignatureFormatter();
+
+        Assert.Equal("public class Widget: Base, IDisposable", formatter.FormatDescription(widget, CodeContextKind.CSharp, "", ""));
+        Assert.Equal("public void Run(int, string)", formatter.FormatSignature(run, CodeContextKind.CSharp, ""));
+        Assert.Equal("public string Name", formatter.FormatSignature(widget.GetMembers()[3], CodeContextKind.CSharp, ""));
+        Assert.Equal("private int count", formatter.FormatEnumMember(widget.GetMembers()[0]));
+        Assert.Equal("Demo.Widget.Run#False#int, string", SymbolKeyFormatter.FormatKey(run));
+        Assert.Equal("Demo.Widget.Stop#False#int, string~2", SymbolKeyFormatter.FormatKey(run, "Stop", 2));
+
+        BufferMethodTracker vb = Parse(VisualBasicSource, "Basic", out buffer);
+        FunctionNode vbRun = vb.GetTopLevelNodes().OfType<FunctionNode>().Single();
+        Assert.Equal("Public Run(Integer) As String", formatter.FormatSignature(vbRun, CodeContextKind.VB, ""));
+    }
 }
