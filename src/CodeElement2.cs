@@ -183,7 +183,7 @@ internal class CodeElement2 {
     /// Span of the element in the current snapshot.
     /// </summary>
     public Span GetElementSpan() {
-        // In Visual Basic mode the stored span is returned as is and never follows edits through a
+        // In Static mode the stored span is returned as is and never follows edits through a
         // tracking span.
         if (GetContext().GetContextProvider() == ContextMode.Static) {
             return _elementSpan;

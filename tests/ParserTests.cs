@@ -334,4 +334,17 @@ public class ParserTests
         FunctionNode vbRun = vb.GetTopLevelNodes().OfType<FunctionNode>().Single();
         Assert.Equal("Public Run(Integer) As String", formatter.FormatSignature(vbRun, CodeContextKind.VB, ""));
     }
+
+    [Fact]
+    public void SnapshotParseIsDoneWhenRequestedAndKeepsWholeDeclarations()
+    {
+        StubTextBuffer buffer = new StubTextBuffer(CSharpSource, "CSharp");
+        PresenterHost host = new PresenterHost(buffer);
+        host.SetParserFlag(false);
+
+        // Parsed on the calling thread: the nodes are there as soon as the request returns.
+        CodeElement2 color = host.GetTopLevelNodes().Single(n => n.GetName() == "Color");
+        Assert.Equal("enum Color { Red, Green }", Text(buffer, color.GetDisplaySpan()));
+        Assert.Same(buffer.CurrentSnapshot, host.GetSnapshot());
+    }
 }
