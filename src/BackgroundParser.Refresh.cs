@@ -14,6 +14,34 @@ internal abstract partial class BackgroundParser
 	/// </summary>
 	private void _RefreshThreadStart(bool isFullParse)
 	{
+		bool again;
+		do
+		{
+			_Refresh(isFullParse);
+			// The thread leaves the refresh slot under the lock, so a request either finds it
+			// still here and is run by it, or finds it gone and starts a new thread.
+			lock (_RefreshLock)
+			{
+				again = _RefreshPending;
+				isFullParse = _RefreshPendingFull;
+				_RefreshPending = false;
+				_RefreshPendingFull = false;
+				if (again)
+				{
+					_SetRefreshRoot(new ItemRegistry());
+					_SetRefreshItems(new List<CodeElement2>());
+					GetOwner().SetParseMode(TrackerState.Refreshing);
+				}
+				else
+				{
+					_SetRefreshThread(null);
+				}
+			}
+		} while (again);
+	}
+
+	private void _Refresh(bool isFullParse)
+	{
 		try
 		{
 			// One snapshot serves the parse, the matching and the tracking spans, as in the first
@@ -57,6 +85,10 @@ internal abstract partial class BackgroundParser
 		}
 		GetOwner().SetParseMode(TrackerState.Ready);
 	}
+
+	private readonly object _RefreshLock = new object();
+	private bool _RefreshPending;
+	private bool _RefreshPendingFull;
 
 	private sealed partial class ParseWorkItem
 	{

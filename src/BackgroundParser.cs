@@ -253,15 +253,24 @@ internal abstract partial class BackgroundParser
 
 	/// <summary>
 	/// A new refresh starts only when no refresh thread is alive; the refresh root and item list
-	/// are replaced so the new pass never sees results from an earlier one.
+	/// are replaced so the new pass never sees results from an earlier one. A request made while a
+	/// refresh runs is kept, and that thread refreshes once more when it is done.
 	/// </summary>
 	public void BeginParse(bool isFullParse)
 	{
-		if (_GetRefreshThread() == null || !_GetRefreshThread().IsAlive)
+		lock (_RefreshLock)
 		{
-			_SetRefreshRoot(new ItemRegistry());
-			_SetRefreshItems(new List<CodeElement2>());
-			_StartRefreshThread(isFullParse);
+			if (_GetRefreshThread() == null || !_GetRefreshThread().IsAlive)
+			{
+				_SetRefreshRoot(new ItemRegistry());
+				_SetRefreshItems(new List<CodeElement2>());
+				_StartRefreshThread(isFullParse);
+			}
+			else
+			{
+				_RefreshPending = true;
+				_RefreshPendingFull = _RefreshPendingFull || isFullParse;
+			}
 		}
 	}
 

@@ -6,6 +6,10 @@ using Microsoft.VisualStudio.Text;
 using VsEditorTools.Stubs;
 using Xunit;
 
+// Mono can fail to load an assembly that two test classes load first at the same moment (Roslyn
+// here), so the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class ParserTests
 {
     private const string CSharpSource =
