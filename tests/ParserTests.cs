@@ -351,4 +351,26 @@ public class ParserTests
         Assert.Equal("enum Color { Red, Green }", Text(buffer, color.GetDisplaySpan()));
         Assert.Same(buffer.CurrentSnapshot, host.GetSnapshot());
     }
+
+    [Fact]
+    public void OtherContentGetsNoParserAndNoNodes()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse("class C { }", "text", out buffer);
+
+        Assert.Equal(LanguageKind.CMLangNA, tracker.GetTagParser());
+        Assert.Equal(TrackerState.Idle, tracker.GetParseMode());
+        Assert.Null(tracker.FindNodeAtPosition(3));
+        Assert.Null(tracker.FindNodesInSpan(new SnapshotSpan(buffer.CurrentSnapshot, 0, 5)));
+    }
+
+    [Fact]
+    public void BrokenCodeStillGivesTheElementsAroundTheError()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse("class C\n{\n    void A() { int x = ; }\n    void B() { }\n}\n", "CSharp", out buffer);
+
+        TypeDeclarationWrapper type = (TypeDeclarationWrapper)tracker.GetRootNode().GetMembers().Single();
+        Assert.Equal(new[] { "Function A", "Function B" }, type.GetMembers().Select(Describe));
+    }
 }
