@@ -201,7 +201,7 @@ internal abstract partial class BackgroundParser
 			GetOwner().GetRootNode().GetMembers().Clear();
 			GetOwner().GetTopLevelNodes().Clear();
 			_RecurseProjectItems(GetTextBuffer() == null ? null : GetTextBuffer().CurrentSnapshot);
-			GetOwner().SetParseMode(TrackerState.Idle);
+			GetOwner().SetParseMode(TrackerState.Ready);
 			return;
 		}
 
@@ -253,15 +253,24 @@ internal abstract partial class BackgroundParser
 
 	/// <summary>
 	/// A new refresh starts only when no refresh thread is alive; the refresh root and item list
-	/// are replaced so the new pass never sees results from an earlier one.
+	/// are replaced so the new pass never sees results from an earlier one. A request made while a
+	/// refresh runs is kept, and that thread refreshes once more when it is done.
 	/// </summary>
 	public void BeginParse(bool isFullParse)
 	{
-		if (_GetRefreshThread() == null || !_GetRefreshThread().IsAlive)
+		lock (_RefreshLock)
 		{
-			_SetRefreshRoot(new ItemRegistry());
-			_SetRefreshItems(new List<CodeElement2>());
-			_StartRefreshThread(isFullParse);
+			if (_GetRefreshThread() == null || !_GetRefreshThread().IsAlive)
+			{
+				_SetRefreshRoot(new ItemRegistry());
+				_SetRefreshItems(new List<CodeElement2>());
+				_StartRefreshThread(isFullParse);
+			}
+			else
+			{
+				_RefreshPending = true;
+				_RefreshPendingFull = _RefreshPendingFull || isFullParse;
+			}
 		}
 	}
 
@@ -316,7 +325,7 @@ internal abstract partial class BackgroundParser
 		}
 		// Runs on every exit path, including after a caught exception, so the owner never stays
 		// stuck in Parsing.
-		GetOwner().SetParseMode(TrackerState.Idle);
+		GetOwner().SetParseMode(TrackerState.Ready);
 	}
 
 	# region Generate SyntaxTree and related
@@ -638,6 +647,8 @@ internal abstract partial class BackgroundParser
 		if (setParserThreadAsFinished)
 		{
 			_IsParserFinished = true;
+			// Consumers read the model once they see Ready, so it is set before they are told.
+			GetOwner().SetParseMode(TrackerState.Ready);
 			// Skips the finish event while the thread is aborting, so listeners never see a
 			// half-built tree.
 			if (System.Threading.Thread.CurrentThread.ThreadState != System.Threading.ThreadState.AbortRequested &&
