@@ -293,7 +293,7 @@ internal sealed partial class ClassificationTextViewManager
     {
         // Removal later creates new delegates over the same instance methods; delegate equality
         // makes that match what was added here.
-        PackageServices.GetMasterProvider().GetEventManager().SubscribeClassificationChanged(new EventHandler(OnClassificationFormatChanged));
+        PackageServices.GetPackage().CsOptionsChanged += new EventHandler(OnClassificationFormatChanged);
         m_methodTracker.AddChanged(new EventHandler(m_methodTracker_RecalculateRequest));
         m_methodTracker.CreateEventListener_TaggerIsStillNeeded(new EventHandler<SearchEventArgs>(m_methodTracker_SearchResults));
         this.TextView.LayoutChanged += new EventHandler<TextViewLayoutChangedEventArgs>(m_textView_LayoutChanged);
@@ -326,7 +326,7 @@ internal sealed partial class ClassificationTextViewManager
     /// </summary>
     private void UnsubscribeEvents()
     {
-        PackageServices.GetMasterProvider().GetEventManager().UnsubscribeClassificationChanged(new EventHandler(OnClassificationFormatChanged));
+        PackageServices.GetPackage().CsOptionsChanged -= new EventHandler(OnClassificationFormatChanged);
         m_methodTracker.RemoveChanged(new EventHandler(m_methodTracker_RecalculateRequest));
         m_methodTracker.DeleteEventListener_TaggerIsStillNeeded(new EventHandler<SearchEventArgs>(m_methodTracker_SearchResults));
         this.TextView.LayoutChanged -= new EventHandler<TextViewLayoutChangedEventArgs>(m_textView_LayoutChanged);

@@ -41,7 +41,7 @@ internal sealed class TextViewCreationListener : IWpfTextViewCreationListener {
 		try {
 			items = new List<object>();
 			sinkManager = new TextViewSinkManager2();
-			PackageServices.GetPackage().GetDataService().cib(OnSinksReset);
+			PackageServices.GetPackage().CsOptionsChanged += OnSinksReset;
 		} catch (System.Exception ex) {
 			DebugLog.LogException(ex);
 		}
