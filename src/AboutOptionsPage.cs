@@ -48,8 +48,8 @@ internal sealed partial class AboutOptionsPage : OptionsPageBase
 		// The DPI scale is truncated to an int before use; at scale 1.0 the value is -3, at 2.0 it
 		// is -7.
 		int num = (int)TextHelpers.GetDpiScale(this) * -4 + 1;
-		chs(num, lblVisit, lnkHomepage, lblRequest, lnkSupport, null);
-		chs(num, lblRating1, lnkRating, lblRating2, null, null);
+		AlignRow(num, lblVisit, lnkHomepage, lblRequest, lnkSupport, null);
+		AlignRow(num, lblRating1, lnkRating, lblRating2, null, null);
 	}
 
 	private void OnHomepageClick(object sender, EventArgs e)

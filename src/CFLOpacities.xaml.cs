@@ -24,16 +24,16 @@ internal sealed class LineOpacitiesPage : OptionsPageBase
         InitializeComponent();
 
         // These labels and the check box are registered as category controls with the base page.
-        this.CategoryControls.AddRange(new Control[] { lblLineOpacity, lblEmphasis, lblEmphasis1, lblEmphasis2, chkEmphasisPropagate });
+        this.GetSearchableControls().AddRange(new Control[] { lblLineOpacity, lblEmphasis, lblEmphasis1, lblEmphasis2, chkEmphasisPropagate });
     }
 
     private void LineOpacitiesPage_Load(object sender, EventArgs e)
     {
         // adjust size when using zoomed in display:
-        AdjustControlSize(lblLineOpacity, trkLineOpacity, lblLineOpacityValue);
+        AlignRow(lblLineOpacity, trkLineOpacity, lblLineOpacityValue);
         // The emphasis slider sits between its two end labels, so it is sized the same way as the
         // opacity slider.
-        AdjustControlSize(lblEmphasis1, trkEmphasis, lblEmphasis2);
+        AlignRow(lblEmphasis1, trkEmphasis, lblEmphasis2);
     }
 
     public override void LoadSettings()
@@ -85,7 +85,7 @@ internal sealed class LineOpacitiesPage : OptionsPageBase
     {
         try
         {
-            SyncToTextBox((TrackBar)sender);
+            UpdateTrackBarToolTip((TrackBar)sender);
 
             lblLineOpacityValue.Text = trkLineOpacity.Value.ToString() + "%";
         }
@@ -99,7 +99,7 @@ internal sealed class LineOpacitiesPage : OptionsPageBase
     {
         try
         {
-            SyncToTextBox((TrackBar)sender);
+            UpdateTrackBarToolTip((TrackBar)sender);
         }
         catch (Exception ex)
         {

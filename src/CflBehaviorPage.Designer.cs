@@ -21,7 +21,7 @@ sealed class CflBehaviorPage : OptionsPageBase
 	public CflBehaviorPage() : base("Behavior")
 	{
 		InitializeComponent();
-        fdr().AddRange(new List<Control>{
+        GetSearchableControls().AddRange(new List<Control>{
             chkBranchLinesEnabled,
             chkEnableCflSuperEmphasis,
             lblCflSuperEmphasis,
@@ -33,7 +33,7 @@ sealed class CflBehaviorPage : OptionsPageBase
 
 	void CflBehaviorPage_Load(object sender, EventArgs e)
 	{
-		chs(lblCflSuperEmphasis, cmbCflSuperEmphasis, lblCflSuperEmphasis2, null, null);
+		AlignRow(lblCflSuperEmphasis, cmbCflSuperEmphasis, lblCflSuperEmphasis2, null, null);
 	}
 	public override void LoadSettings()
 	{

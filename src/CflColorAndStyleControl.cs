@@ -86,7 +86,7 @@ internal sealed class CflColorAndStyleControl : OptionsPageBase
         InitializeComponent();
         // Only the caption labels are registered here. The clickable sample labels are left out of
         // this list, and their position is set in PerformRefresh instead.
-        CreateFlatControlList().AddRange(new List<Control>
+        GetSearchableControls().AddRange(new List<Control>
         {
             lblTypeBodies,
             lblMemberBodies,
@@ -100,13 +100,13 @@ internal sealed class CflColorAndStyleControl : OptionsPageBase
     }
 
     /// <summary>
-    /// Runs on Load, after layout is in place. AlignLabels must run first, because every sample
+    /// Runs on Load, after layout is in place. AlignRow must run first, because every sample
     /// label takes its Left from lblMemberBodiesColor once that label has been positioned.
     /// Reversing the order would align the column to the designer position.
     /// </summary>
     private void PerformRefresh(object sender, EventArgs e)
     {
-        AlignLabels(lblMemberBodies, lblMemberBodiesColor, null, null, null);
+        AlignRow(lblMemberBodies, lblMemberBodiesColor, null, null, null);
 
         var lt = lblTypeBodiesColor;
         var le = lblSelectionIfElseColor;
@@ -400,7 +400,7 @@ internal sealed class CflColorAndStyleControl : OptionsPageBase
     /// <summary>
     /// Shared click logic for every sample label. The ref parameters point at the clicked
     /// category's own fields, so each handler updates only its own category. Alt+Click flips the
-    /// dashed flag, and a plain click passes the RGB fields on to SwitchRGBColors.
+    /// dashed flag, and a plain click passes the RGB fields on to PickColor.
     /// </summary>
     private void ShowColorAndSlect(object sender, 
         ref byte ColorR, ref byte ColorG, ref byte ColorB, ref bool DashedOrNot)
@@ -419,7 +419,7 @@ internal sealed class CflColorAndStyleControl : OptionsPageBase
                     : "━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━";
             }
         }
-        else SwitchRGBColors(ref ColorR, ref ColorG, ref ColorB, sender);                
+        else PickColor(ref ColorR, ref ColorG, ref ColorB, sender);                
     }
 
     /// <summary>

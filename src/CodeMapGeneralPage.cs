@@ -8,13 +8,13 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 	public CodeMapGeneralPage() : base("General")
 	{
 		InitializeComponent();		
-		GetRightToLeftControls().AddRange(new List<Control>{ lblLang, lblSide, chkAutoHide, chkDoNotAutohide, chkAutoHideShowOnlyOnLabelHover, chkSingleClickNavigation, chkExpandMethodOnNavigate, chkFullRebuildAtSave, chkStoreToProjectFolder});
+		GetSearchableControls().AddRange(new List<Control>{ lblLang, lblSide, chkAutoHide, chkDoNotAutohide, chkAutoHideShowOnlyOnLabelHover, chkSingleClickNavigation, chkExpandMethodOnNavigate, chkFullRebuildAtSave, chkStoreToProjectFolder});
 	}
 
 	void OnPageLoad(object sender, EventArgs e)
 	{
-		FixRightToLeftLayout(lblLang, chkEnableForCS, chkEnableForVB);
-		FixRightToLeftLayout(lblSide, cmbSide);
+		AlignRow(lblLang, chkEnableForCS, chkEnableForVB);
+		AlignRow(lblSide, cmbSide);
 	}
 
 				//------------------------------------------------------------------------------
@@ -58,12 +58,12 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 			if (chkEnableForCS.Checked != Settings.Default.CM_EnabledInCS)
 			{
 				Settings.Default.CM_EnabledInCS = chkEnableForCS.Checked;
-				RefreshCodeMapWindowsAndReloadFiles(true);
+				SetSettingsChanged(true);
 			}
 			if (chkEnableForVB.Checked != Settings.Default.CM_EnabledInVB)
 			{
 				Settings.Default.CM_EnabledInVB = chkEnableForVB.Checked;
-				RefreshCodeMapWindowsAndReloadFiles(true);
+				SetSettingsChanged(true);
 			}
 
 			// Only a change of the storage option moves project data. Other options just update
@@ -90,13 +90,13 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 							.UpdateProjectStoragePath(project , pathSettingsNew);
 					}
 
-					RefreshCodeMapWindowsAndReloadFiles(true);
+					SetSettingsChanged(true);
 				}
 			}
 			if (cmbSide.SelectedIndex != Settings.Default.CM_Side)
 			{
 				Settings.Default.CM_Side = cmbSide.SelectedIndex;
-				RefreshCodeMapWindowsAndReloadFiles(true);
+				SetSettingsChanged(true);
 			}
 			// These options need no reload and are written every time.
 			Settings.Default.CM_AutoHideMode = chkAutoHide.Checked;

@@ -17,7 +17,7 @@ internal sealed class CodeMarkerOptionsPage : OptionsPageBase
     {
         this.InitializeComponent();
         // Registers the checkboxes so the base page can apply the IDE theme to them.
-        this.GetThemedControls().AddRange((IEnumerable<Control>)new List<Control>()
+        this.GetSearchableControls().AddRange((IEnumerable<Control>)new List<Control>()
         {
             (Control) this.chkShowOnSelPopup,
             (Control) this.chkShowOnlyOnHover,

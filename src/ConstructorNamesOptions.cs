@@ -36,7 +36,7 @@ internal sealed class ConstructorNamesOptions : OptionsPageBase
   {
     InitializeComponent();
     // These controls are handed to the base page as its list of options.
-    GetListOptions().AddRange(new List<Control>
+    GetSearchableControls().AddRange(new List<Control>
       {
         chkMethodBold, chkMethodItalic, chkMethodUserColor, lblMethodColor, chkMethodUserSize, chkMethodUserTypeface
       });
@@ -45,9 +45,9 @@ internal sealed class ConstructorNamesOptions : OptionsPageBase
 
   private void ConstructorNamesOptionsLoad(object sender, EventArgs e)
   {
-    AlignControls(chkMethodUserColor, lblMethodColor, lblMethodColorClickToChange, null, null);
-    AlignControls(chkMethodUserSize, trkSizeMethods, lblSizeMethods, null, null);
-    AlignControls(chkMethodUserTypeface, cmbMethodFonts, null, null, null);
+    AlignRow(chkMethodUserColor, lblMethodColor, lblMethodColorClickToChange, null, null);
+    AlignRow(chkMethodUserSize, trkSizeMethods, lblSizeMethods, null, null);
+    AlignRow(chkMethodUserTypeface, cmbMethodFonts, null, null, null);
     // Lines the sample's bottom edge up with the bottom of the hint label. Labels of different
     // heights would otherwise sit top-aligned.
     lblMethodColor.Top = lblMethodColorClickToChange.Top - (lblMethodColor.Height - lblMethodColorClickToChange.Height);
@@ -59,7 +59,7 @@ internal sealed class ConstructorNamesOptions : OptionsPageBase
     try
     {
       // Load suggestions
-      PopulateSuggestionCombo(cmbMethodFonts);
+      FillFontFaces(cmbMethodFonts);
       chkMethodBold.Checked = EveSettings.Default.EVE_CtrNamesBold;
       chkMethodItalic.Checked = EveSettings.Default.EVE_CtrNamesItalic;
       chkMethodUserColor.Checked = EveSettings.Default.EVE_CtrNamesUserColor;
@@ -157,7 +157,7 @@ internal sealed class ConstructorNamesOptions : OptionsPageBase
   {
     try
     {
-      ColorDialogue(ref r, ref g, ref b, sender);
+      PickColor(ref r, ref g, ref b, sender);
     }
     catch (Exception ex)
     {
@@ -175,7 +175,7 @@ internal sealed class ConstructorNamesOptions : OptionsPageBase
   {
     try
     {
-      TrackBarHandler((TrackBar) sender);
+      UpdateTrackBarToolTip((TrackBar) sender);
       // For example, a value of 135 shows as "135%".
       lblSizeMethods.Text = trkSizeMethods.Value + "%";
     }

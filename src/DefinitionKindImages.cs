@@ -19,7 +19,7 @@ internal sealed class DefinitionKindImagesPage : OptionsPageBase
         InitializeComponent();
 
         // Only chkShowImages is handed to the base page's subcontrol list.
-        GetSubcontrols().AddRange(new List<Control>() { 
+        GetSearchableControls().AddRange(new List<Control>() { 
             chkShowImages 
         });
     }

@@ -20,7 +20,7 @@ internal sealed class DescriptiveLabelsOptionsPage : OptionsPageBase
     {
         InitializeComponent();
         // These are the controls whose layout is managed by the base page.
-        GetLayoutControls().AddRange(new List<Control>() { chkAddTopOfViewBranchLineLabels, lblFontSize, chkGrayLabels, lblLabelsOpacity });
+        GetSearchableControls().AddRange(new List<Control>() { chkAddTopOfViewBranchLineLabels, lblFontSize, chkGrayLabels, lblLabelsOpacity });
     }
 
     private void DescriptiveLabelsOptionsPage_Load(object sender, EventArgs e)

@@ -19,12 +19,12 @@ sealed class ExclusionsPage : OptionsPageBase
     public ExclusionsPage() : base("Exclusions")
 	{
 		InitializeComponent();
-        fdr().AddRange(new List<Control>{lblMaxLineCount, lblSkipTheseDocuments});
+        GetSearchableControls().AddRange(new List<Control>{lblMaxLineCount, lblSkipTheseDocuments});
     }
 
 	void Exclusions_Load(object sender, EventArgs e)
     {
-        chs(lblMaxLineCount, updownMaxLineCount, null, null, null);
+        AlignRow(lblMaxLineCount, updownMaxLineCount, null, null, null);
     }
 	public override void LoadSettings()
 	{
@@ -45,7 +45,7 @@ sealed class ExclusionsPage : OptionsPageBase
 		    if (Settings.Default.CM_MaxLineCountForLoading != (int)updownMaxLineCount.Value)
 		    {
 		        Settings.Default.CM_MaxLineCountForLoading = (int)updownMaxLineCount.Value;
-		        chs(true);
+		        SetSettingsChanged(true);
 		    }
             Settings.Default.CM_Exclusions = txtExclusions.Text.Trim();
 		    Settings.Default.Save();

@@ -8,14 +8,14 @@ internal sealed partial class GeneralOptionsPage : OptionsPageBase
   public GeneralOptionsPage() : base("General")
   {
     InitializeComponent();
-    ControlsToResizeDynamically.AddRange(new List<Control> {this.chkEnableSCP, this.lblOpacity, this.lblScaleDownTo}
+    GetSearchableControls().AddRange(new List<Control> {this.chkEnableSCP, this.lblOpacity, this.lblScaleDownTo}
     );
   }
 
   private void General_Load(object sender, EventArgs e)
   {
-    ResizeControlMemberForAutoVertPosition(this.lblOpacity, this.trkOpacity, this.lblOpacityValue);
-    ResizeControlMemberForAutoVertPosition(this.lblScaleDownTo, this.trkScaleDownTo, this.lblScaleDownToValue);
+    AlignRow(this.lblOpacity, this.trkOpacity, this.lblOpacityValue);
+    AlignRow(this.lblScaleDownTo, this.trkScaleDownTo, this.lblScaleDownToValue);
   }
 
   /// <summary>
@@ -48,7 +48,7 @@ internal sealed partial class GeneralOptionsPage : OptionsPageBase
   {
     try
     {
-      ResizeControlForAutoVertPosition((TrackBar) sender);
+      UpdateTrackBarToolTip((TrackBar) sender);
       // For example, a value of 75 shows "75%".
       this.lblOpacityValue.Text = this.trkOpacity.Value.ToString() + "%";
     }
@@ -62,7 +62,7 @@ internal sealed partial class GeneralOptionsPage : OptionsPageBase
   {
     try
     {
-      ResizeControlForAutoVertPosition((TrackBar) sender);
+      UpdateTrackBarToolTip((TrackBar) sender);
       this.lblScaleDownToValue.Text = this.trkScaleDownTo.Value.ToString() + "%";
     }
     catch (Exception ex)

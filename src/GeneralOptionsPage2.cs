@@ -18,12 +18,12 @@ internal sealed class GeneralOptionsPage2 : OptionsPageBase
     {
         InitializeComponent();
 
-        FocusOrder.AddRange(new List<Control> { lblMaxResultSetCount });
+        GetSearchableControls().AddRange(new List<Control> { lblMaxResultSetCount });
     }
 
     private void OnLoad(object sender, EventArgs e)
     {
-        OptimizeFormForVisualStudioZoomLevel(lblMaxResultSetCount, upDownMaxResultSetCount, null, null, null);
+        AlignRow(lblMaxResultSetCount, upDownMaxResultSetCount, null, null, null);
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ internal sealed class GeneralOptionsPage2 : OptionsPageBase
         {
             Settings.Default.PF_MaxTabCount = (int)upDownMaxResultSetCount.Value;
 
-            RaiseSettingsChanged(true);
+            SetSettingsChanged(true);
 
             Settings.Default.Save();
         }

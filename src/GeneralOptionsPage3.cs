@@ -24,7 +24,7 @@ internal sealed class GeneralOptionsPage3 : OptionsPageBase
 		this.InitializeComponent();
 		// The checkboxes are registered with the base page; keep this list in step with any
 		// checkbox added below.
-		fdr().AddRange(new List<Control>
+		GetSearchableControls().AddRange(new List<Control>
 		{
 			this.chkHideMarkers,
 			this.chkHideCommentTokenForSepLines,

@@ -7,7 +7,7 @@ sealed partial class GeneralOptionsPanel : OptionsPageBase
     {
         InitializeComponent();
         // Registers an empty control list, so this page contributes no option controls.
-        GetPageControls().AddRange(new List<Control>());
+        GetSearchableControls().AddRange(new List<Control>());
     }
     protected override void Dispose(bool disposing)
     {

@@ -41,7 +41,7 @@ internal sealed class HistorySettingsPage : OptionsPageBase
         InitializeComponent();
         AddChangedHandler(e);
 
-        GetPageControls().AddRange(
+        GetSearchableControls().AddRange(
             new List<Control> { this.lblLocalHistory, this.chkShowGlobalHistory, this.lblGlobalHistory, this.chkEmphasizeAllTime });
     }
     #endregion
@@ -95,9 +95,9 @@ internal sealed class HistorySettingsPage : OptionsPageBase
     private void OptionsHistory_Load(object sender, EventArgs e)
     {
         // Relays out each label and control row so longer text does not overlap the next control.
-        AutoWrap(lblLocalHistory, updownLocalHistory, lblLocalHistory2);
-        AutoWrap(lblGlobalHistory, updownGlobalHistory, lblGlobalHistory2);
-        AutoWrap(lblHighlightKindHistory, cmbHighlightKind);
+        AlignRow(lblLocalHistory, updownLocalHistory, lblLocalHistory2);
+        AlignRow(lblGlobalHistory, updownGlobalHistory, lblGlobalHistory2);
+        AlignRow(lblHighlightKindHistory, cmbHighlightKind);
     }
 
     #endregion
@@ -154,7 +154,7 @@ internal sealed class HistorySettingsPage : OptionsPageBase
                 Features.CodeMap.Settings.Default.CM_UseGlobalHistory = chkShowGlobalHistory.Checked;
                 // Toggling the global history combo box is reported as a change that needs the
                 // view rebuilt.
-                OnValueChanged(true);
+                SetSettingsChanged(true);
             }
 
             Features.CodeMap.Settings.Default.CM_UseAllTimeUsageData = chkEmphasizeAllTime.Checked;

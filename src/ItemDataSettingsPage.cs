@@ -67,7 +67,7 @@ sealed class ItemDataSettingsPage
        object sender,
        EventArgs e
    ) {
-        CascadeEnabledSiblings(
+        AlignRow(
            lblTooltipDelay,
            cmbTooltipDelay,
            null,

@@ -289,7 +289,7 @@ using SyvoRix.CodeSMART.Features.XComments;
 		public LineFormattingForm(): base("Line Size and Color")
 		{
 			InitializeComponent();
-			GetElementsToSave().AddRange(new List<Control> {
+			GetSearchableControls().AddRange(new List<Control> {
 				checkBoxImportant,
 				checkBoxQuestion,
 				checkBoxRemoved,
@@ -307,11 +307,27 @@ using SyvoRix.CodeSMART.Features.XComments;
 		/// </summary>
 		private void LineFormatting_Load(object sender, EventArgs e)
 		{
-			Enable_(checkBoxLarge, comboBoxSizeLarge);
-			Enable_(checkBoxXLarge, comboBoxSizeXLarge);
-			Enable_(checkBoxSmall, comboBoxSizeSmall);
-			Enable_(checkBoxXSmall, comboBoxSizeXSmall);
+			AlignRow(checkBoxLarge, comboBoxSizeLarge);
+			AlignRow(checkBoxXLarge, comboBoxSizeXLarge);
+			AlignRow(checkBoxSmall, comboBoxSizeSmall);
+			AlignRow(checkBoxXSmall, comboBoxSizeXSmall);
 			NoteAboutColors_(5, labelNoteColors, labelNoteColorsDetail1, labelNoteColorsDetail2, labelNoteColorsDetail3, labelNoteColorsDetail4, labelNoteColorsDetail5);
+		}
+		/// <summary>
+		/// Fits the note label's height to its wrapped text, which grows with the font and zoom,
+		/// and moves the first detailCount detail labels down by as much, keeping their spacing.
+		/// </summary>
+		private static void NoteAboutColors_(int detailCount, Label note, params Label[] details)
+		{
+			int height = note.GetPreferredSize(new System.Drawing.Size(note.Width, 0)).Height;
+			int shift = height - note.Height;
+			if (shift <= 0) {
+				return;
+			}
+			note.Height = height;
+			for (int i = 0; i < detailCount && i < details.Length; i++) {
+				details[i].Top += shift;
+			}
 		}
 		public override void LoadSettings()
 		{

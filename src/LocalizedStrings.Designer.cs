@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
 [DebuggerNonUserCode]
-internal sealed class LocalizedStrings {
+internal sealed partial class LocalizedStrings {
   [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
   internal LocalizedStrings() {
   }

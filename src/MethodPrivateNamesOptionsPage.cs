@@ -39,7 +39,7 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
         VInitializeComponent();
         // Registers these controls for the base page's shared styling; the size value label,
         // slider and font box are not included.
-        GetStyledControls().AddRange(new List<Control> { vChkMethodBold, vChkMethodItalic, vChkMethodUserColor, _lblMethodColor, vChkMethodUserSize, vChkMethodUserTypeface });
+        GetSearchableControls().AddRange(new List<Control> { vChkMethodBold, vChkMethodItalic, vChkMethodUserColor, _lblMethodColor, vChkMethodUserSize, vChkMethodUserTypeface });
     }
 
     #endregion
@@ -52,9 +52,9 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
     private void VBaseForm_Load(object sender, EventArgs e)
     {
         // Set tooltips
-        SetTooltip(vChkMethodUserColor, _lblMethodColor, vLblMethodColorClickToChange);
-        SetTooltip(vChkMethodUserSize, vMethodSlider, vLblMethodSizeValue);
-        SetTooltip(vChkMethodUserTypeface, vCmbMethodFonts);
+        AlignRow(vChkMethodUserColor, _lblMethodColor, vLblMethodColorClickToChange);
+        AlignRow(vChkMethodUserSize, vMethodSlider, vLblMethodSizeValue);
+        AlignRow(vChkMethodUserTypeface, vCmbMethodFonts);
         // Aligns the bottom edge of the taller sample label with the hint label. For example,
         // heights 28 and 25 with the hint at Top 100 put the sample at Top 97.
         _lblMethodColor.Top = vLblMethodColorClickToChange.Top - (_lblMethodColor.Height - vLblMethodColorClickToChange.Height);
@@ -68,7 +68,7 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
         try
         {
             // Load typefaces
-            SetTypefaces(vCmbMethodFonts);
+            FillFontFaces(vCmbMethodFonts);
 
             // Set UI controls
             vChkMethodBold.Checked = Settings.Default.EVE_MethodPrvNamesBold;
@@ -76,9 +76,9 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
             vChkMethodUserColor.Checked = Settings.Default.EVE_MethodPrvNamesUserColor;
             // Dark and light themes keep separate colors, so the theme is checked again for each
             // channel.
-            vColorR = IsColorProfileDark() ? Settings.Default.EVE_MethodPrvNamesForeColorR_DK : Settings.Default.EVE_MethodPrvNamesForeColorR_LT;
-            vColorG = IsColorProfileDark() ? Settings.Default.EVE_MethodPrvNamesForeColorG_DK : Settings.Default.EVE_MethodPrvNamesForeColorG_LT;
-            vColorB = IsColorProfileDark() ? Settings.Default.EVE_MethodPrvNamesForeColorB_DK : Settings.Default.EVE_MethodPrvNamesForeColorB_LT;
+            vColorR = IsDarkTheme() ? Settings.Default.EVE_MethodPrvNamesForeColorR_DK : Settings.Default.EVE_MethodPrvNamesForeColorR_LT;
+            vColorG = IsDarkTheme() ? Settings.Default.EVE_MethodPrvNamesForeColorG_DK : Settings.Default.EVE_MethodPrvNamesForeColorG_LT;
+            vColorB = IsDarkTheme() ? Settings.Default.EVE_MethodPrvNamesForeColorB_DK : Settings.Default.EVE_MethodPrvNamesForeColorB_LT;
             _lblMethodColor.ForeColor = Color.FromArgb(vColorR, vColorG, vColorB);
             _lblMethodColor.Enabled = vChkMethodUserColor.Checked;
             vChkMethodUserSize.Checked = Settings.Default.EVE_MethodPrvNamesUserSize;
@@ -95,7 +95,7 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
             vCmbMethodFonts.Enabled = vChkMethodUserTypeface.Checked;
             // The sample background follows the theme so the chosen color is previewed against a
             // matching editor background.
-            _lblMethodColor.BackColor = IsColorProfileDark() ? Color.FromArgb(255, 48, 48, 48) : Color.FromArgb(255, 255, 255, 255);
+            _lblMethodColor.BackColor = IsDarkTheme() ? Color.FromArgb(255, 48, 48, 48) : Color.FromArgb(255, 255, 255, 255);
         }
         catch (Exception ex)
         {
@@ -114,7 +114,7 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
             Settings.Default.EVE_MethodPrvNamesUserColor = vChkMethodUserColor.Checked;
             // Only the current theme's color is overwritten; the other theme's stored color is
             // left unchanged.
-            if (IsColorProfileDark())
+            if (IsDarkTheme())
             {
                 Settings.Default.EVE_MethodPrvNamesForeColorR_DK = vColorR;
                 Settings.Default.EVE_MethodPrvNamesForeColorG_DK = vColorG;
@@ -166,7 +166,7 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
         {
             // The picker writes the new channels back through ref; they are stored only when
             // SaveSettings runs.
-            ShowFontColorPicker(ref vColorR, ref vColorG, ref vColorB, sender);
+            PickColor(ref vColorR, ref vColorG, ref vColorB, sender);
         }
         catch (Exception ex)
         {
@@ -179,7 +179,7 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
     {
         try
         {
-            GetSliderValue((TrackBar)sender);
+            UpdateTrackBarToolTip((TrackBar)sender);
             // Slider range is 100 to 200, shown as a scale percentage; a value of 135 displays
             // "135%".
             vLblMethodSizeValue.Text = vMethodSlider.Value + "%";

@@ -44,7 +44,7 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
 
         // Only these controls follow the theme. The track bar, the font list and the "click to
         // change" hint are left out.
-        this.GetThemedControls().AddRange(new List<Control>
+        this.GetSearchableControls().AddRange(new List<Control>
             {
               this.chkMethodBold, this.chkMethodItalic, this.chkMethodUserColor, 
               this.lblMethodColor, this.chkMethodUserSize, this.chkMethodUserTypeface
@@ -57,9 +57,9 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
 
     private void HandleMethodPubColor_Load(object sender, EventArgs e)
     {
-        this.ToggleEnabled(this.chkMethodUserColor, this.lblMethodColor, this.lblMethodColorClickToChange);
-        this.ToggleEnabled(this.chkMethodUserSize, this.trkSizeMethods, this.lblSizeMethods);
-        this.ToggleEnabled(this.chkMethodUserTypeface, this.cmbMethodFonts);
+        this.AlignRow(this.chkMethodUserColor, this.lblMethodColor, this.lblMethodColorClickToChange);
+        this.AlignRow(this.chkMethodUserSize, this.trkSizeMethods, this.lblSizeMethods);
+        this.AlignRow(this.chkMethodUserTypeface, this.cmbMethodFonts);
         // Moves the taller sample label up so its bottom lines up with the hint label's bottom.
         // With the designer sizes this gives 100 - (28 - 25) = 97.
         this.lblMethodColor.Top = (this.lblMethodColorClickToChange.Top - (this.lblMethodColor.Height - this.lblMethodColorClickToChange.Height));
@@ -69,7 +69,7 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
     {
         try
         {
-            this.LoadFonts(this.cmbMethodFonts);
+            this.FillFontFaces(this.cmbMethodFonts);
 
             this.chkMethodBold.Checked = SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesBold;
             this.chkMethodItalic.Checked = SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesItalic;
@@ -78,11 +78,11 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
             // Dark and light themes keep separate RGB triples. SaveSettings writes back to the
             // triple of the same theme, so editing in one theme leaves the other theme's colour
             // alone.
-            this._red = (this.IsConfigurationDark()) ? SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorR_DK : SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorR_LT;
-            this._green = (this.IsConfigurationDark()) ? SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorG_DK : SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorG_LT;
-            this._blue = (this.IsConfigurationDark()) ? SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorB_DK : SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorB_LT;
+            this._red = (this.IsDarkTheme()) ? SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorR_DK : SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorR_LT;
+            this._green = (this.IsDarkTheme()) ? SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorG_DK : SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorG_LT;
+            this._blue = (this.IsDarkTheme()) ? SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorB_DK : SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorB_LT;
             // The sample text shows the chosen colour. The click handler edits the three fields
-            // through ChangeColor.
+            // through PickColor.
             this.lblMethodColor.ForeColor = Color.FromArgb(this._red, this._green, this._blue);
             this.lblMethodColor.Enabled = this.chkMethodUserColor.Checked;
             this.chkMethodUserSize.Checked = SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesUserSize;
@@ -104,7 +104,7 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
 
             // The sample background follows the theme, so the chosen colour is previewed against a
             // matching backdrop.
-            this.lblMethodColor.BackColor = (this.IsConfigurationDark()) ? Color.FromArgb(255, 48, 48, 48) : Color.FromArgb(255, 255, 255, 255);
+            this.lblMethodColor.BackColor = (this.IsDarkTheme()) ? Color.FromArgb(255, 48, 48, 48) : Color.FromArgb(255, 255, 255, 255);
         }
         catch (Exception e)
         {
@@ -121,7 +121,7 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
             SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesUserColor = this.chkMethodUserColor.Checked;
 
             // Writes the colour to the set for the current theme, mirroring LoadSettings.
-            if (IsConfigurationDark())
+            if (IsDarkTheme())
             {
                 SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorR_DK = this._red;
                 SyvoRix.CodeSMART.Features.EVE.Settings.Default.EVE_MethodPubNamesForeColorG_DK = this._green;
@@ -177,7 +177,7 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
     {
         try
         {
-            this.ChangeColor(ref this._red, ref this._green, ref this._blue, sender);
+            this.PickColor(ref this._red, ref this._green, ref this._blue, sender);
         }
         catch (Exception ex)
         {
@@ -189,7 +189,7 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
     {
         try
         {
-            this.RefreshControl((TrackBar)sender);
+            this.UpdateTrackBarToolTip((TrackBar)sender);
             // Shows the scale as a percentage, e.g. a value of 135 shows "135%".
             this.lblSizeMethods.Text = this.trkSizeMethods.Value + @"%";
         }

@@ -30,7 +30,7 @@ internal sealed class OptionalsPage : OptionsPageBase
 
         // chkShowApiDeclares, chkShowInterfaces and cmbVarsConstsAndEnumItems are not in this
         // list.
-        GetSubcontrols().AddRange(new List<Control>() { 
+        GetSearchableControls().AddRange(new List<Control>() { 
             lblVarsConstsAndEnumItems,
             chkShowRegions,
             chkEnableGlobalShortcuts,
@@ -42,7 +42,7 @@ internal sealed class OptionalsPage : OptionsPageBase
     private void OnLoad(object sender, EventArgs e) 
     {
         // Label first, combo second; unused slots are passed as null.
-        ResetControlZOrder(lblVarsConstsAndEnumItems, cmbVarsConstsAndEnumItems, null, null, null);
+        AlignRow(lblVarsConstsAndEnumItems, cmbVarsConstsAndEnumItems, null, null, null);
     }
 
     ///////////////////////////////////////////////////////////////////////

@@ -38,8 +38,8 @@ using SyvoRix.CodeSMART.Features.EVE;
 
 	private void OptionsPage_Load(object e, EventArgs args)
 	  {
-	  SetupTrackBarRow(lblOpacity, trkOpacity, lblOpacityValue, null, null);
-	  SetupTrackBarRow(lblScaleDownFactor, trkScaleDownFactor, lblScaleDownFactorValue, null, null);
+	  AlignRow(lblOpacity, trkOpacity, lblOpacityValue, null, null);
+	  AlignRow(lblScaleDownFactor, trkScaleDownFactor, lblScaleDownFactorValue, null, null);
 	  }
 
 
@@ -96,14 +96,14 @@ using SyvoRix.CodeSMART.Features.EVE;
 
 
 	/// <summary>
-	/// When called directly with a null sender the cast yields null, which UpdateTrackBar receives;
+	/// When called directly with a null sender the cast yields null, which UpdateTrackBarToolTip receives;
 	/// the label text is read from the field, not the sender.
 	/// </summary>
 	private void trkOpacity_ValueChanged(object e, EventArgs args)
 	  {
 	  try
 		{
-		UpdateTrackBar((TrackBar)e);
+		UpdateTrackBarToolTip((TrackBar)e);
 		lblOpacityValue.Text = trkOpacity.Value.ToString() + "%";
 		}
 	  catch (Exception ex)
@@ -117,7 +117,7 @@ using SyvoRix.CodeSMART.Features.EVE;
 	  {
 	  try
 		{
-		UpdateTrackBar((TrackBar)e);
+		UpdateTrackBarToolTip((TrackBar)e);
 		lblScaleDownFactorValue.Text = trkScaleDownFactor.Value.ToString() + "%";
 		}
 	  catch (Exception ex)

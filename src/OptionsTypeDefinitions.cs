@@ -35,7 +35,7 @@ internal sealed class TypeNamesPage : OptionsPageBase
     {
         InitializeComponent();
 
-        GetSubcontrols().AddRange(new List<Control>() { 
+        GetSearchableControls().AddRange(new List<Control>() { 
             chkClassBold,
             chkClassItalic,
             chkClassUserColor,
@@ -48,9 +48,9 @@ internal sealed class TypeNamesPage : OptionsPageBase
     ///////////////////////////////////////////////////////////////////////
     private void OnLoad(object sender, EventArgs e) 
     {
-        ResetControlZOrder(chkClassUserColor, lblClassColor, lblClassColorClickToChange, null, null);
-        ResetControlZOrder(chkClassUserSize, trkSizeClasses, lblSizeClasses, null, null);
-        ResetControlZOrder(chkClassUserTypeface, cmbClassFonts, null, null, null);
+        AlignRow(chkClassUserColor, lblClassColor, lblClassColorClickToChange, null, null);
+        AlignRow(chkClassUserSize, trkSizeClasses, lblSizeClasses, null, null);
+        AlignRow(chkClassUserTypeface, cmbClassFonts, null, null, null);
         // Aligns the bottom edges of the two labels. For example, heights 28 and 25 put the sample
         // 3 pixels above the hint's top.
         lblClassColor.Top = lblClassColorClickToChange.Top - (lblClassColor.Height-lblClassColorClickToChange.Height);
@@ -62,21 +62,21 @@ internal sealed class TypeNamesPage : OptionsPageBase
         try
         {
             // The font list must be filled before the saved typeface is put into Text.
-            PopulateTypeFaceComboList(cmbClassFonts);
+            FillFontFaces(cmbClassFonts);
 
             chkClassBold.Checked = Settings.Default.EVE_ClassNamesBold;
             chkClassItalic.Checked = Settings.Default.EVE_ClassNamesItalic;
 
             chkClassUserColor.Checked = Settings.Default.EVE_ClassNamesUserColor;
-            // Dark and light themes keep separate colour sets. SaveSettings asks IsThemeDark
+            // Dark and light themes keep separate colour sets. SaveSettings asks IsDarkTheme
             // again, so the values return to the set they came from only if both calls agree.
-            m_ForeColorR = IsThemeDark() ?
+            m_ForeColorR = IsDarkTheme() ?
                 Settings.Default.EVE_ClassNamesForeColorR_DK :
                 Settings.Default.EVE_ClassNamesForeColorR_LT;
-            m_ForeColorG = IsThemeDark() ?
+            m_ForeColorG = IsDarkTheme() ?
                 Settings.Default.EVE_ClassNamesForeColorG_DK :
                 Settings.Default.EVE_ClassNamesForeColorG_LT;
-            m_ForeColorB = IsThemeDark() ?
+            m_ForeColorB = IsDarkTheme() ?
                 Settings.Default.EVE_ClassNamesForeColorB_DK :
                 Settings.Default.EVE_ClassNamesForeColorB_LT;
             lblClassColor.ForeColor = System.Drawing.Color.FromArgb(m_ForeColorR, m_ForeColorG, m_ForeColorB);
@@ -100,7 +100,7 @@ internal sealed class TypeNamesPage : OptionsPageBase
 
             // The sample's background follows the theme, so the chosen colour is previewed against
             // a matching backdrop.
-            lblClassColor.BackColor = IsThemeDark() ?
+            lblClassColor.BackColor = IsDarkTheme() ?
                 System.Drawing.Color.FromArgb(255, 48, 48, 48) :
                 System.Drawing.Color.FromArgb(255, 255, 255, 255);
         }
@@ -117,7 +117,7 @@ internal sealed class TypeNamesPage : OptionsPageBase
 
             Settings.Default.EVE_ClassNamesUserColor = chkClassUserColor.Checked;
 
-            if (IsThemeDark())
+            if (IsDarkTheme())
             {
                 Settings.Default.EVE_ClassNamesForeColorR_DK = m_ForeColorR;
                 Settings.Default.EVE_ClassNamesForeColorG_DK = m_ForeColorG;
@@ -171,7 +171,7 @@ internal sealed class TypeNamesPage : OptionsPageBase
         try
         {
             // The fields are passed by ref so the picked colour lands in them for SaveSettings.
-            ChangeLabelColor(ref m_ForeColorR, ref m_ForeColorG, ref m_ForeColorB, sender);
+            PickColor(ref m_ForeColorR, ref m_ForeColorG, ref m_ForeColorB, sender);
         }
         catch (Exception ex) { DebugLog.LogException(ex); }
     }
@@ -181,7 +181,7 @@ internal sealed class TypeNamesPage : OptionsPageBase
     {
         try
         {
-            TrackBarResetTick((TrackBar)sender);
+            UpdateTrackBarToolTip((TrackBar)sender);
             // Shows the scale as a percentage, for example "135%".
             lblSizeClasses.Text = trkSizeClasses.Value + "%";
         }

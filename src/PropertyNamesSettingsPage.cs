@@ -36,16 +36,16 @@ internal sealed class PropertyNamesSettingsPage : OptionsPageBase
     {
         InitializeComponent();
 
-        GetPageControls().AddRange(
+        GetSearchableControls().AddRange(
             new List<Control> { this.chkMethodBold, this.chkMethodItalic, this.chkMethodUserColor, this.lblMethodColor, this.chkMethodUserSize, this.chkMethodUserTypeface, this.chkSkipSingleLineProps });
     }
 
     #region FORM EVENTS
     private void OptionsPropNames_Load(object sender, EventArgs e)
     {
-        AutoWrap(chkMethodUserColor, lblMethodColor, lblMethodColorClickToChange);
-        AutoWrap(chkMethodUserSize, trkSizeMethods, lblSizeMethods);
-        AutoWrap(chkMethodUserTypeface, cmbMethodFonts);
+        AlignRow(chkMethodUserColor, lblMethodColor, lblMethodColorClickToChange);
+        AlignRow(chkMethodUserSize, trkSizeMethods, lblSizeMethods);
+        AlignRow(chkMethodUserTypeface, cmbMethodFonts);
         // Aligns the bottoms of the sample and its hint label, since the sample uses a larger bold
         // font and is taller.
         lblMethodColor.Top = lblMethodColorClickToChange.Top - (lblMethodColor.Height - lblMethodColorClickToChange.Height);
@@ -87,7 +87,7 @@ internal sealed class PropertyNamesSettingsPage : OptionsPageBase
         {
             // Also wired to ValueChanged, so it runs for programmatic value changes as well as
             // dragging.
-            AutoFormatTrackBar((TrackBar)sender);
+            UpdateTrackBarToolTip((TrackBar)sender);
             lblSizeMethods.Text = trkSizeMethods.Value.ToString() + "%";
         }
         catch (Exception ex)
@@ -105,7 +105,7 @@ internal sealed class PropertyNamesSettingsPage : OptionsPageBase
         try
         {
             // The font list is filled before the stored face is put into the combo text.
-            AutoInitializeArray(cmbMethodFonts);
+            FillFontFaces(cmbMethodFonts);
 
             chkMethodBold.Checked = Features.EVE.Settings.Default.EVE_PropNamesBold;
             chkMethodItalic.Checked = Features.EVE.Settings.Default.EVE_PropNamesItalic;
@@ -184,7 +184,7 @@ internal sealed class PropertyNamesSettingsPage : OptionsPageBase
             if (Features.EVE.Settings.Default.EVE_SkipSingleLineProperties != chkSkipSingleLineProps.Checked)
             {
                 Features.EVE.Settings.Default.EVE_SkipSingleLineProperties = chkSkipSingleLineProps.Checked;
-                OnValueChanged(true);
+                SetSettingsChanged(true);
             }
 
             Features.EVE.Settings.Default.Save();

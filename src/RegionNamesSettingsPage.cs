@@ -60,9 +60,9 @@ sealed class RegionNamesSettingsPage
        EventArgs e
    ) {
         // Each checkbox drives the enabled state of the controls that belong to it.
-        CascadeEnabledSiblings(chkRegionUserColor, lblRegionColor, lblRegionColorClickToChange, null, null);
-        CascadeEnabledSiblings(chkRegionUserSize, trkSizeRegions, lblSizeRegions, null, null);
-        CascadeEnabledSiblings(chkRegionUserTypeface, cmbRegionFonts, null, null, null);
+        AlignRow(chkRegionUserColor, lblRegionColor, lblRegionColorClickToChange, null, null);
+        AlignRow(chkRegionUserSize, trkSizeRegions, lblSizeRegions, null, null);
+        AlignRow(chkRegionUserTypeface, cmbRegionFonts, null, null, null);
         // Aligns the bottoms of the sample and its hint label; the sample uses a larger font, so
         // it is raised by the height difference.
         lblRegionColor.Top = lblRegionColorClickToChange.Top - (lblRegionColor.Height - lblRegionColorClickToChange.Height);
@@ -74,7 +74,7 @@ sealed class RegionNamesSettingsPage
     /// </summary>
     public override void LoadSettings() {
         try {
-            PopulateCombobox(cmbRegionFonts);
+            FillFontFaces(cmbRegionFonts);
             chkRegionBold.Checked = Settings.Default.EVE_RegionNamesBold;
             chkRegionItalic.Checked = Settings.Default.EVE_RegionNamesItalic;
 
@@ -82,15 +82,15 @@ sealed class RegionNamesSettingsPage
             // The theme picks which stored set is edited; SaveSettings must use the same test so
             // the values go back to the same set.
             _fgc_r
-               = IsVsColorThemeDarktone()
+               = IsDarkTheme()
                    ? Settings.Default.EVE_RegionNamesForeColorR_DK
                    : Settings.Default.EVE_RegionNamesForeColorR_LT;
             _fgc_g
-               = IsVsColorThemeDarktone()
+               = IsDarkTheme()
                    ? Settings.Default.EVE_RegionNamesForeColorG_DK
                    : Settings.Default.EVE_RegionNamesForeColorG_LT;
             _fgc_b
-               = IsVsColorThemeDarktone()
+               = IsDarkTheme()
                    ? Settings.Default.EVE_RegionNamesForeColorB_DK
                    : Settings.Default.EVE_RegionNamesForeColorB_LT;
             lblRegionColor.ForeColor = Color.FromArgb(_fgc_r, _fgc_g, _fgc_b);
@@ -110,7 +110,7 @@ sealed class RegionNamesSettingsPage
             cmbRegionFonts.Text = sFont;
             cmbRegionFonts.Enabled = chkRegionUserTypeface.Checked;
             // Background matches the editor theme so the sample shows the colour as it will look.
-            lblRegionColor.BackColor = IsVsColorThemeDarktone()
+            lblRegionColor.BackColor = IsDarkTheme()
                ? Color.FromArgb(255, 48, 48, 48)
                : Color.FromArgb(255, 255, 255, 255);
         } catch (Exception ex) {
@@ -126,7 +126,7 @@ sealed class RegionNamesSettingsPage
             Settings.Default.EVE_RegionNamesBold = chkRegionBold.Checked;
             Settings.Default.EVE_RegionNamesItalic = chkRegionItalic.Checked;
             Settings.Default.EVE_RegionNamesUserColor = chkRegionUserColor.Checked;
-            if (IsVsColorThemeDarktone()) {
+            if (IsDarkTheme()) {
                 Settings.Default.EVE_RegionNamesForeColorR_DK = _fgc_r;
                 Settings.Default.EVE_RegionNamesForeColorG_DK = _fgc_g;
                 Settings.Default.EVE_RegionNamesForeColorB_DK = _fgc_b;
@@ -193,7 +193,7 @@ sealed class RegionNamesSettingsPage
         EventArgs e
     ) {
         try {
-            SnapTrackBar((TrackBar) sender);
+            UpdateTrackBarToolTip((TrackBar) sender);
             lblSizeRegions.Text = trkSizeRegions.Value + "%";
         } catch (Exception ex) {
             DebugLog.LogException(ex);

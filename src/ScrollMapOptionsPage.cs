@@ -26,7 +26,7 @@ sealed partial class ScrollMapOptionsPage : OptionsPageBase
     // Set UI components
     InitializeComponent();
     // Only the checkbox takes the shared styling; the description label keeps its own look.
-    GetStyledControls().AddRange(new List<Control> { chkScrollMapHistory });
+    GetSearchableControls().AddRange(new List<Control> { chkScrollMapHistory });
   }
 
   #endregion
@@ -59,7 +59,7 @@ sealed partial class ScrollMapOptionsPage : OptionsPageBase
         Settings.Default.CM_AddToScrollMapHistory = chkScrollMapHistory.Checked;
 
         // Refresh settings
-        VSaveSettings(true);
+        SetSettingsChanged(true);
 
         // Save settings
         Settings.Default.Save();

@@ -21,7 +21,7 @@ internal sealed class SeparatorLinesPanel : OptionsPageBase
 
     // Registers the three check boxes with the base page; the label is left out because it holds
     // no setting.
-    GetControls().AddRange(new List<Control>() { chkHorzLine1, chkHorzLine2, chkHorzLine3 });
+    GetSearchableControls().AddRange(new List<Control>() { chkHorzLine1, chkHorzLine2, chkHorzLine3 });
   }
 
   /// <summary>

@@ -63,23 +63,25 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 	public SettingsForm(ToolMenuHost host, System.String groupName, System.String pageName) : this()
 	{
 		toolHost = host;
-		host.LoadSettings();
+		// The pages of an earlier dialog were disposed with it; each dialog builds its own.
+		host.GetGroups().Clear();
+		host.BuildFeatureGroups();
 
-		if (host.fdw().Count == 0) {
+		if (host.GetGroups().Count == 0) {
 			return;
 		}
 
 		SuspendLayout();
 
-		Text = Text + System.String.Format(" - {0}", host.fdv());
+		Text = Text + System.String.Format(" - {0}", host.GetName());
 
-		foreach (FeatureGroup group in host.fdw()) {
-			if (group.bbi().Equals(groupName)) {
-				foreach (OptionsPageBase page in group.fal()) {
+		foreach (FeatureGroup group in host.GetGroups()) {
+			if (group.GetName().Equals(groupName)) {
+				foreach (OptionsPageBase page in group.Pages()) {
 					if (page.Name.Equals(pageName)) {
 						selectedPage = page;
 
-						AddPageNode(page, pageTree.Nodes.Add(page.chs()));
+						AddPageNode(page, pageTree.Nodes.Add(page.GetTitle()));
 						page.Visible = true;
 
 						labelSpec = new ControlLabelSpec(selectedPage, groupName, pageName);
@@ -106,8 +108,9 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 			initialCategory = category;
 			initialPage = page;
 
-			foreach (ToolMenuHost inner in PackageServices.eyv().fja()) {
-				inner.LoadSettings();
+			foreach (ToolMenuHost inner in PackageServices.GetPackage().GetHosts()) {
+				inner.GetGroups().Clear();
+				inner.BuildFeatureGroups();
 			}
 
 			SuspendLayout();
@@ -139,33 +142,33 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 
 			Action<ToolMenuHost, FeatureGroup, OptionsPageBase> addPageSettings = AddPageSettings;
 
-			foreach (ToolMenuHost inner in PackageServices.eyv().fja()) {
-				if (inner.fdw().Count > 0) {
-					var treeNode = pageTree.Nodes.Add(inner.fdv());
+			foreach (ToolMenuHost inner in PackageServices.GetPackage().GetHosts()) {
+				if (inner.GetGroups().Count > 0) {
+					var treeNode = pageTree.Nodes.Add(inner.GetName());
 					treeNode.NodeFont = new Font(Font, FontStyle.Bold);
 
 					// A host with a single group named like itself lists its pages directly,
 					// without an extra group level.
-					if (inner.fdw().Count == 1 && inner.fdw()[0].bbi() == inner.fdv()) {
-						var context1 = inner.fdw()[0];
+					if (inner.GetGroups().Count == 1 && inner.GetGroups()[0].GetName() == inner.GetName()) {
+						var context1 = inner.GetGroups()[0];
 
-						foreach (OptionsPageBase pageFrom in context1.fal()) {
-							AddPageNode(pageFrom, treeNode.Nodes.Add(pageFrom.chs()));
+						foreach (OptionsPageBase pageFrom in context1.Pages()) {
+							AddPageNode(pageFrom, treeNode.Nodes.Add(pageFrom.GetTitle()));
 							addPageSettings(inner, context1, pageFrom);
 						}
 					}
 					else {
-						foreach (FeatureGroup item in inner.fdw()) {
-							var treeNode2 = treeNode.Nodes.Add(item.bbi());
+						foreach (FeatureGroup item in inner.GetGroups()) {
+							var treeNode2 = treeNode.Nodes.Add(item.GetName());
 
-							foreach (OptionsPageBase pageFrom1 in item.fal()) {
-								AddPageNode(pageFrom1, treeNode2.Nodes.Add(pageFrom1.chs()));
+							foreach (OptionsPageBase pageFrom1 in item.Pages()) {
+								AddPageNode(pageFrom1, treeNode2.Nodes.Add(pageFrom1.GetTitle()));
 								addPageSettings(inner, item, pageFrom1);
 							}
 
 							// Throws when a group has no pages; the exception is caught and logged
 							// below, leaving the form half built.
-							treeNode2.Tag = item.fal()[0];
+							treeNode2.Tag = item.Pages()[0];
 						}
 					}
 

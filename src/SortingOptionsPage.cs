@@ -33,7 +33,7 @@ internal sealed class SortingOptionsPage : OptionsPageBase
     {
         this.InitializeComponent();
 
-        this.GetThemedControls().AddRange(new List<Control>
+        this.GetSearchableControls().AddRange(new List<Control>
             {
               this.lblSort, this.radSortAsInCode, this.radSortByName, this.chkGroupByItemKind, 
               this.chkGroupByItemScope, this.chkPlaceRegionsAtTop, this.chkPlaceClassesAtTop, 

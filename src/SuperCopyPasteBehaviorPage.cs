@@ -22,7 +22,7 @@ internal sealed class SuperCopyPasteBehaviorPage : OptionsPageBase
         InitializeComponent();
         // Registers the checkboxes with the base page so it can treat them as this page's
         // controls.
-        GetPageControls().AddRange(new List<Control> { chkExpandHistoryAtPaste, chkShowAtCopyCut, chkExpandHistoryAtCopyCut, chkUpdateCurrentBufferWIthLastHistory }
+        GetSearchableControls().AddRange(new List<Control> { chkExpandHistoryAtPaste, chkShowAtCopyCut, chkExpandHistoryAtCopyCut, chkUpdateCurrentBufferWIthLastHistory }
         );
     }
 

@@ -17,7 +17,7 @@ internal sealed class TaskCommentsPage : OptionsPageBase {
         : base("Task Comments") {
         InitializeComponent();
         // These checkboxes are handed to the base page as its managed controls.
-        ManagedControls().AddRange(new List<Control> {
+        GetSearchableControls().AddRange(new List<Control> {
                                                          chkHighlightTodo,
                                                          chkHighlightHack,
                                                          chkHighlightUndone

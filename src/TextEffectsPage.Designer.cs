@@ -35,7 +35,7 @@ internal sealed class TextEffectsPage : OptionsPageBase
         : base("Font, Text Effects")
     {
         InitializeComponent();
-        AutoSizedControls().AddRange(new List<Control>()
+        GetSearchableControls().AddRange(new List<Control>()
         {
             lblFontFace,
             lblFontSize,
@@ -51,15 +51,15 @@ internal sealed class TextEffectsPage : OptionsPageBase
 
     private void TextEffects_Load(object sender, EventArgs e)
     {
-        AlignBeside(lblFontWeight, cmbFontWeight, null, null, null);
+        AlignRow(lblFontWeight, cmbFontWeight, null, null, null);
         cmbFontSize.Left = cmbClassFonts.Left = cmbFontWeight.Left;
-        AlignBeside(chkUseCondensed, updownCondensedFont, null, null, null);
-        AlignBeside(chkCondensedParam, updownCondensedParams, null, null, null);
-        AlignBeside(chkUseWiderFontsTypes, updownWidenTypeTitles, null, null, null);
-        AlignBeside(chkUseWiderFontsInterfaceImpl, updownWidenInterfaceImplTitles, null, null, null);
-        AlignBeside(lblParametersOpacity, upDownParametersOpacity, null, null, null);
-        AlignBeside(lblRegionNames, upDownRegionsOpacity, null, null, null);
-        AlignBeside(chkTagCloudStyleHistory, upDownTagCloudStyleHistoryMinCount, null, null, null);
+        AlignRow(chkUseCondensed, updownCondensedFont, null, null, null);
+        AlignRow(chkCondensedParam, updownCondensedParams, null, null, null);
+        AlignRow(chkUseWiderFontsTypes, updownWidenTypeTitles, null, null, null);
+        AlignRow(chkUseWiderFontsInterfaceImpl, updownWidenInterfaceImplTitles, null, null, null);
+        AlignRow(lblParametersOpacity, upDownParametersOpacity, null, null, null);
+        AlignRow(lblRegionNames, upDownRegionsOpacity, null, null, null);
+        AlignRow(chkTagCloudStyleHistory, upDownTagCloudStyleHistoryMinCount, null, null, null);
     }
 
     public override void LoadSettings()
@@ -107,12 +107,12 @@ internal sealed class TextEffectsPage : OptionsPageBase
             if (cmbClassFonts.Text.Trim() != Settings.Default.CM_FontFace)
             {
                 Settings.Default.CM_FontFace = cmbClassFonts.Text.Trim();
-                SetRequiresRestart(true);
+                SetSettingsChanged(true);
             }
             if (cmbFontSize.Text.Trim() != Convert.ToString(Settings.Default.CM_FontSize))
             {
                 Settings.Default.CM_FontSize = Convert.ToInt32(cmbFontSize.Text.Trim());
-                SetRequiresRestart(true);
+                SetSettingsChanged(true);
             }
             Settings.Default.CM_OpacityParameters = (int)upDownParametersOpacity.Value;
             Settings.Default.CM_OpacityRegions = (int)upDownRegionsOpacity.Value;

@@ -21,7 +21,7 @@ internal sealed class TextSelectionOptionsPage : OptionsPageBase
   {
     this.InitializeComponent();
     // The ordered controls list holds the check box alone.
-    this.GetOrderedControls().AddRange(new List<Control> { this.chkBoldSelection });
+    this.GetSearchableControls().AddRange(new List<Control> { this.chkBoldSelection });
   }
 
   #region Event Handlers.

@@ -17,7 +17,7 @@ internal sealed partial class TrackingOptionsPage : OptionsPageBase
   public TrackingOptionsPage() : base("Tracking")
   {
     InitializeComponent();
-    ControlsToResizeDynamically.AddRange(new List<Control> {this.chkTrackActiveItem, this.lblInactiveClassOpacity, this.chkScrollToSelected, this.chkTrackEditorViewport}
+    GetSearchableControls().AddRange(new List<Control> {this.chkTrackActiveItem, this.lblInactiveClassOpacity, this.chkScrollToSelected, this.chkTrackEditorViewport}
     );
   }
 
@@ -27,7 +27,7 @@ internal sealed partial class TrackingOptionsPage : OptionsPageBase
   private void Tracking_Load(object sender, EventArgs e)
   {
     // Aligns the opacity label with its spinner. There is no third control, so null is passed.
-    ResizeControlMemberForAutoVertPosition(this.lblInactiveClassOpacity, this.udInactiveClassOpacity, null);
+    AlignRow(this.lblInactiveClassOpacity, this.udInactiveClassOpacity, null);
   }
 
   public override void LoadSettings()

@@ -32,7 +32,7 @@ internal sealed class VisualsOptionsPage : OptionsPageBase
     this.InitializeComponent();
     // This order differs from the tab order: it leaves out cmbColorTheme and trkIntensity, which
     // are chained through the enter and leave handlers on Load instead.
-    this.GetOrderedControls().AddRange(new List<Control>
+    this.GetSearchableControls().AddRange(new List<Control>
                            {
                              this.lblColorTheme,
                              this.optColorAsEditor,
@@ -52,9 +52,9 @@ internal sealed class VisualsOptionsPage : OptionsPageBase
   {
     // Chains focus enter and leave from each control to the next, covering the combo box and track
     // bar that are not in the ordered list.
-    AttachEnterLeaveHandlers(this.optColorSpecific, this.cmbColorTheme, null, null, null);
-    AttachEnterLeaveHandlers(this.cmbColorTheme, this.lblIntensity, null, null, null);
-    AttachEnterLeaveHandlers(this.lblIntensity, this.trkIntensity, null, null, null);
+    AlignRow(this.optColorSpecific, this.cmbColorTheme, null, null, null);
+    AlignRow(this.cmbColorTheme, this.lblIntensity, null, null, null);
+    AlignRow(this.lblIntensity, this.trkIntensity, null, null, null);
   }
 
   /// <summary>

@@ -15,7 +15,7 @@ internal sealed class WordFormattingPanel : OptionsPageBase {
 		InitializeComponent();
 		// Registers the four check boxes with the base page in the order italic, bold,
 		// strikethrough, underline.
-		fdr().AddRange(new List<Control> {chkMkItalic, chkMkBold, chkMkRemoved, chkMkUnderline});
+		GetSearchableControls().AddRange(new List<Control> {chkMkItalic, chkMkBold, chkMkRemoved, chkMkUnderline});
 	}
 
 	public override void LoadSettings() {

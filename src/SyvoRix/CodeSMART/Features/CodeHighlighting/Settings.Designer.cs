@@ -1,0 +1,20 @@
+namespace SyvoRix.CodeSMART.Features.CodeHighlighting
+{
+  /// <summary>
+  /// Code highlighting settings; the feature keeps its options in the CodeMarker settings.
+  /// </summary>
+  [System.Runtime.CompilerServices.CompilerGenerated()]
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "14.0.0.0")]
+  internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+  {
+    private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+
+    public static Settings Default
+    {
+      get
+      {
+        return defaultInstance;
+      }
+    }
+  }
+}
