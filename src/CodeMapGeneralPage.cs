@@ -73,11 +73,11 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 				// Read before the setting is written, so it can be compared with the location
 				// computed afterwards.
 				StorageLocation pathSettingsOld =
-					PackageServices.GetInstance().GetMapService().GetFileLocationManager().GetStorageLocation();
+					PackageServices.GetPackage().GetCodeMapState().CodeMapData.GetStorageLocation();
 
 				Settings.Default.CM_StoreVS10xFileAtProjectRoot = chkStoreToProjectFolder.Checked;
 				StorageLocation pathSettingsNew =
-					PackageServices.GetInstance().GetMapService().GetFileLocationManager().GetStorageLocation();
+					PackageServices.GetPackage().GetCodeMapState().CodeMapData.GetStorageLocation();
 
 				// Projects are updated and windows reloaded only when the computed location really
 				// differs.
@@ -86,8 +86,8 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 					// Every open project gets the new path before the windows reload the files.
 					foreach (EnvDTE.Project project in ProjectItemHelper.GetAllProjects())
 					{
-						PackageServices.GetInstance().GetMapService().GetFileLocationManager()
-							.UpdateProjectStoragePath(project , pathSettingsNew);
+						PackageServices.GetPackage().GetCodeMapState().CodeMapData
+							.MigrateFile(project , pathSettingsNew);
 					}
 
 					SetSettingsChanged(true);

@@ -35,28 +35,28 @@ using SyvoRix.CodeSMART.Features.CodeMap;
 		// members; the captions are display text only.
 		lvwPopupMenu.Items.Add("Go To Definition").Tag = (int)PopupItem.GoToDefinition;
 		lvwPopupMenu.Items.Add("Go To End").Tag = (int)PopupItem.GoToEnd;
-		lvwPopupMenu.Items.Add("Select In Code").Tag = (int)PopupItem.SelectInEditor;
+		lvwPopupMenu.Items.Add("Select In Code").Tag = (int)PopupItem.SelectInCode;
 		lvwPopupMenu.Items.Add("Rename").Tag = (int)PopupItem.Rename;
 		lvwPopupMenu.Items.Add("Cut").Tag = (int)PopupItem.Cut;
 		lvwPopupMenu.Items.Add("Copy").Tag = (int)PopupItem.Copy;
 		lvwPopupMenu.Items.Add("Copy Name").Tag = (int)PopupItem.CopyName;
 		lvwPopupMenu.Items.Add("Delete").Tag = (int)PopupItem.Delete;
-		lvwPopupMenu.Items.Add("Color Label (entire group)").Tag = (int)PopupItem.SetColorGroup;
-		lvwPopupMenu.Items.Add("Clear Color Labels In Document").Tag = (int)PopupItem.ClearColorGroups;
-		lvwPopupMenu.Items.Add("Add To User Defined MiniView").Tag = (int)PopupItem.AddToMiniView;
-		lvwPopupMenu.Items.Add("Remove From User Defined MiniView").Tag = (int)PopupItem.RemoveFromMiniView;
-		lvwPopupMenu.Items.Add("Remove All From User Defined MiniView").Tag = (int)PopupItem.RemoveAllFromMiniView;
-		lvwPopupMenu.Items.Add("Add To Global Solution Shortcuts").Tag = (int)PopupItem.AddToSolutionRoot;
-		lvwPopupMenu.Items.Add("Remove From Global Solution Shortcuts").Tag = (int)PopupItem.RemoveFromSolutionRoot;
-		lvwPopupMenu.Items.Add("Sort (entire popup)").Tag = (int)PopupItem.SortPopupMenu;
+		lvwPopupMenu.Items.Add("Color Label (entire group)").Tag = (int)PopupItem.ColorLabel;
+		lvwPopupMenu.Items.Add("Clear Color Labels In Document").Tag = (int)PopupItem.ClearColorLabelsInDocument;
+		lvwPopupMenu.Items.Add("Add To User Defined MiniView").Tag = (int)PopupItem.AddToUserDefinedMiniView;
+		lvwPopupMenu.Items.Add("Remove From User Defined MiniView").Tag = (int)PopupItem.RemoveFromUserDefinedMiniView;
+		lvwPopupMenu.Items.Add("Remove All From User Defined MiniView").Tag = (int)PopupItem.RemoveAllFromUserDefinedMiniView;
+		lvwPopupMenu.Items.Add("Add To Global Solution Shortcuts").Tag = (int)PopupItem.AddToGlobalSolutionShortcuts;
+		lvwPopupMenu.Items.Add("Remove From Global Solution Shortcuts").Tag = (int)PopupItem.RemoveFromGlobalSolutionShortcuts;
+		lvwPopupMenu.Items.Add("Sort (entire popup)").Tag = (int)PopupItem.Sort;
 		lvwPopupMenu.Items.Add("Refresh").Tag = (int)PopupItem.Refresh;
-		lvwPopupMenu.Items.Add("Expand All Regions").Tag = (int)PopupItem.ExpandRegions;
-		lvwPopupMenu.Items.Add("Expand Everything").Tag = (int)PopupItem.ExpandAll;
-		lvwPopupMenu.Items.Add("Collapse All Regions").Tag = (int)PopupItem.CollapseRegions;
-		lvwPopupMenu.Items.Add("Collapse Everything").Tag = (int)PopupItem.CollapseAll;
-		lvwPopupMenu.Items.Add("Reset This Item's Usage Count").Tag = (int)PopupItem.ResetSelfUsageCount;
-		lvwPopupMenu.Items.Add("Reset All Items' Usage Data").Tag = (int)PopupItem.ResetAllUsageData;
-		lvwPopupMenu.Items.Add("Clear Local History").Tag = (int)PopupItem.ClearMruGroup;
+		lvwPopupMenu.Items.Add("Expand All Regions").Tag = (int)PopupItem.ExpandAllRegions;
+		lvwPopupMenu.Items.Add("Expand Everything").Tag = (int)PopupItem.ExpandEverything;
+		lvwPopupMenu.Items.Add("Collapse All Regions").Tag = (int)PopupItem.CollapseAllRegions;
+		lvwPopupMenu.Items.Add("Collapse Everything").Tag = (int)PopupItem.CollapseEverything;
+		lvwPopupMenu.Items.Add("Reset This Item's Usage Count").Tag = (int)PopupItem.ResetItemUsageCount;
+		lvwPopupMenu.Items.Add("Reset All Items' Usage Data").Tag = (int)PopupItem.ClearAllTimeUsageData;
+		lvwPopupMenu.Items.Add("Clear Local History").Tag = (int)PopupItem.ClearLocalHistory;
 
 		// Now that all items are added...
 		lvwPopupMenu.Columns[0].Width = lvwPopupMenu.Width - 32; // to accommodate for scrollbar and list of checkboxes

@@ -77,7 +77,7 @@ internal sealed class TextEffectsPage : OptionsPageBase
             upDownParametersOpacity.Value = (decimal)Settings.Default.CM_OpacityParameters;
             upDownRegionsOpacity.Value = (decimal)Settings.Default.CM_OpacityRegions;
             FillFontFaces(cmbClassFonts);
-            cmbClassFonts.Text = PackageServices.GetInstance().GetFontService().MatchFontName(Settings.Default.CM_FontFace);
+            cmbClassFonts.Text = PackageServices.GetPackage().GetCodeMapState().ResolveFontFamily(Settings.Default.CM_FontFace);
             FillFontSizes(cmbFontSize);
             cmbFontSize.Text = Settings.Default.CM_FontSize.ToString();
             cmbFontWeight.SelectedIndex = Settings.Default.CM_ItemStandardFontSemiBold;
@@ -169,7 +169,7 @@ internal sealed class TextEffectsPage : OptionsPageBase
     {
         try
         {
-            cmbClassFonts.Text = PackageServices.GetInstance().GetFontService().MatchFontName(cmbClassFonts.Text);
+            cmbClassFonts.Text = PackageServices.GetPackage().GetCodeMapState().ResolveFontFamily(cmbClassFonts.Text);
         }
         catch (Exception ex)
         {
