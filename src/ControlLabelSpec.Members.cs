@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 /// <summary>
@@ -39,5 +40,33 @@ internal sealed partial class ControlLabelSpec
   public void SetToolTip(string value)
   {
     toolTip = value;
+  }
+
+  /// <summary>
+  /// A control's text as a setting name: without the mnemonic ampersands, the closing colon and
+  /// the surrounding blanks.
+  /// </summary>
+  public static string GetSettingName(Control control)
+  {
+    string name = control.Text ?? string.Empty;
+    name = name.Replace("&&", "\u0001").Replace("&", string.Empty).Replace("\u0001", "&");
+    return name.Trim().TrimEnd(':').Trim();
+  }
+
+  /// <summary>
+  /// True when every word of the search text occurs in the setting's text, ignoring case; a search
+  /// text without words matches every setting.
+  /// </summary>
+  public bool MatchesSearch(string searchText)
+  {
+    string name = text ?? string.Empty;
+    foreach (string word in searchText.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+    {
+      if (name.IndexOf(word, StringComparison.OrdinalIgnoreCase) < 0)
+      {
+        return false;
+      }
+    }
+    return true;
   }
 }

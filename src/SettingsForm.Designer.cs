@@ -181,7 +181,7 @@ internal sealed partial class SettingsForm
 	private void AddPageSettings(ToolMenuHost host, FeatureGroup group, OptionsPageBase page)
 	{
 		foreach (Control control in page.GetSearchableControls()) {
-			string name = GetSettingName(control);
+			string name = ControlLabelSpec.GetSettingName(control);
 			if (name.Length == 0) {
 				continue;
 			}
@@ -193,31 +193,6 @@ internal sealed partial class SettingsForm
 			item.ToolTipText = spec.GetToolTip();
 			settingItems.Add(item);
 		}
-	}
-
-	/// <summary>
-	/// A control's text as a setting name: without the mnemonic ampersand, the closing colon and
-	/// surrounding blanks.
-	/// </summary>
-	internal static string GetSettingName(Control control)
-	{
-		string text = control.Text ?? string.Empty;
-		text = text.Replace("&&", "\u0001").Replace("&", string.Empty).Replace("\u0001", "&");
-		return text.Trim().TrimEnd(':').Trim();
-	}
-
-	/// <summary>
-	/// True when every word of the search text occurs in the setting name, ignoring case; an
-	/// empty search matches every setting.
-	/// </summary>
-	internal static bool MatchesSearch(string settingName, string searchText)
-	{
-		foreach (string word in searchText.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)) {
-			if (settingName.IndexOf(word, StringComparison.OrdinalIgnoreCase) < 0) {
-				return false;
-			}
-		}
-		return true;
 	}
 
 	/// <summary>
@@ -233,7 +208,7 @@ internal sealed partial class SettingsForm
 			settingsList.Items.Clear();
 			if (searchText.Length > 0) {
 				foreach (ListViewItem item in settingItems) {
-					if (MatchesSearch(item.Text, searchText)) {
+					if (((ControlLabelSpec)item.Tag).MatchesSearch(searchText)) {
 						settingsList.Items.Add(item);
 					}
 				}

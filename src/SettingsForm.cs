@@ -63,8 +63,6 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 	public SettingsForm(ToolMenuHost host, System.String groupName, System.String pageName) : this()
 	{
 		toolHost = host;
-		// The pages of an earlier dialog were disposed with it; each dialog builds its own.
-		host.GetGroups().Clear();
 		host.BuildFeatureGroups();
 
 		if (host.GetGroups().Count == 0) {
@@ -109,7 +107,6 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 			initialPage = page;
 
 			foreach (ToolMenuHost inner in PackageServices.GetPackage().GetHosts()) {
-				inner.GetGroups().Clear();
 				inner.BuildFeatureGroups();
 			}
 

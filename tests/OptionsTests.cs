@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using CodeMapSettings = SyvoRix.CodeSMART.Features.CodeMap.Settings;
+using EveSettings = SyvoRix.CodeSMART.Features.EVE.Settings;
+using XcSettings = SyvoRix.CodeSMART.Features.XComments.Settings;
+
+public class OptionsTests
+{
+    private static T Find<T>(Control page, string name) where T : Control
+    {
+        return (T)page.Controls.Find(name, true).Single();
+    }
+
+    private static T DefaultOf<T>(ApplicationSettingsBase settings, string name)
+    {
+        return (T)Convert.ChangeType(settings.Properties[name].DefaultValue, typeof(T), CultureInfo.InvariantCulture);
+    }
+
+    [Fact]
+    public void BehaviorPageLoadsAndSavesCodeFlowSettings()
+    {
+        EveSettings.Default.EVE_BranchLinesEnabled = true;
+        EveSettings.Default.EVE_BranchLinesSuperEmphasisOversize = 300;
+        EveSettings.Default.EVE_CFL_CollapserEnabled = false;
+
+        using (var page = new CflBehaviorPage())
+        {
+            page.LoadSettings();
+            Assert.Equal("300", Find<ComboBox>(page, "cmbCflSuperEmphasis").Text);
+            Assert.False(Find<CheckBox>(page, "chkEnableCflCollapser").Checked);
+
+            Find<CheckBox>(page, "chkEnableCflCollapser").Checked = true;
+            Find<ComboBox>(page, "cmbCflSuperEmphasis").SelectedItem = "200";
+            page.SaveSettings();
+        }
+
+        Assert.True(EveSettings.Default.EVE_CFL_CollapserEnabled);
+        Assert.Equal(200, EveSettings.Default.EVE_BranchLinesSuperEmphasisOversize);
+    }
+
+    [Fact]
+    public void CodeFlowLinesOffDisablesTheirOptions()
+    {
+        EveSettings.Default.EVE_BranchLinesEnabled = false;
+
+        using (var page = new CflBehaviorPage())
+        {
+            page.LoadSettings();
+            Assert.False(Find<CheckBox>(page, "chkBranchLinesMethodBodies").Enabled);
+            Assert.False(Find<CheckBox>(page, "chkEnableCflCollapser").Enabled);
+
+            Find<CheckBox>(page, "chkBranchLinesEnabled").Checked = true;
+            Assert.True(Find<CheckBox>(page, "chkBranchLinesMethodBodies").Enabled);
+        }
+    }
+
+    [Fact]
+    public void LinePercentsAreSavedAsNumbers()
+    {
+        XcSettings.Default.XC_XL = true;
+        XcSettings.Default.XC_PercentXL = 150;
+        XcSettings.Default.XC_PercentXXL = 200;
+
+        using (var page = new LineFormattingForm())
+        {
+            page.LoadSettings();
+            Assert.Equal("150", Find<ComboBox>(page, "cmbSizeLarge").Text);
+            Assert.True(Find<ComboBox>(page, "cmbSizeLarge").Enabled);
+
+            Find<ComboBox>(page, "cmbSizeLarge").Text = "130";
+            Find<ComboBox>(page, "cmbSizeXLarge").Text = "240";
+            page.SaveSettings();
+        }
+
+        Assert.Equal(130, XcSettings.Default.XC_PercentXL);
+        Assert.Equal(240, XcSettings.Default.XC_PercentXXL);
+    }
+
+    [Fact]
+    public void ExclusionsPageReportsOnlyARealLineCountChange()
+    {
+        CodeMapSettings.Default.CM_MaxLineCountForLoading = 30000;
+
+        using (var page = new ExclusionsPage())
+        {
+            // Its description comes from the page's resources.
+            Assert.NotEqual(string.Empty, Find<Label>(page, "lblCodeMap").Text);
+
+            page.LoadSettings();
+            page.SaveSettings();
+            Assert.False(page.GetSettingsChanged());
+
+            Find<NumericUpDown>(page, "updownMaxLineCount").Value = 50000;
+            page.SaveSettings();
+            Assert.True(page.GetSettingsChanged());
+        }
+
+        Assert.Equal(50000, CodeMapSettings.Default.CM_MaxLineCountForLoading);
+    }
+
+    [Fact]
+    public void EobPageTakesTheDefaultOpacityAndScale()
+    {
+        int opacity = DefaultOf<int>(EveSettings.Default, "EVE_EobOpacity");
+        int scale = DefaultOf<int>(EveSettings.Default, "EVE_EobScaleDownFactor");
+        EveSettings.Default.EVE_EobOpacity = opacity;
+        EveSettings.Default.EVE_EobScaleDownFactor = scale;
+
+        using (var page = new EobDetailsOptionsPage())
+        {
+            page.LoadSettings();
+            Assert.Equal(opacity, Find<TrackBar>(page, "trkOpacity").Value);
+            Assert.Equal(scale, Find<TrackBar>(page, "trkScaleDownFactor").Value);
+        }
+    }
+
+    [Fact]
+    public void DefaultNameSizesLieInTheSizeSliderRange()
+    {
+        string[] sizes = { "EVE_ClassNamesSize", "EVE_CtrNamesSize", "EVE_MethodPrvNamesSize",
+            "EVE_MethodPubNamesSize", "EVE_PropNamesSize", "EVE_RegionNamesSize", "EVE_AttributesSize" };
+
+        foreach (string name in sizes)
+        {
+            int size = DefaultOf<int>(EveSettings.Default, name);
+            Assert.InRange(size, 100, 200);
+        }
+    }
+
+    [Fact]
+    public void SettingsListSortsByNameThenByHostGroupAndPage()
+    {
+        var items = new List<ListViewItem>
+        {
+            new ListViewItem(new[] { "opacity", "Editor Enhancements", "Other", "Details" }),
+            new ListViewItem(new[] { "Opacity", "CodeMAP", "Behavior", "Tracking" }),
+            new ListViewItem(new[] { "Add code flow lines", "Editor Enhancements", "Code Flow Lines", "Behavior" }),
+        };
+
+        items.Sort(new ListViewItemComparer());
+
+        Assert.Equal(new[] { "Add code flow lines", "Opacity", "opacity" }, items.Select(i => i.Text).ToArray());
+        Assert.Equal("CodeMAP", items[1].SubItems[1].Text);
+    }
+
+    [Fact]
+    public void SearchMatchesEveryWordOfThePageSettingNames()
+    {
+        using (var page = new ExclusionsPage())
+        {
+            string[] names = page.GetSearchableControls().Select(ControlLabelSpec.GetSettingName).ToArray();
+            Assert.Contains("Completely skip parsing documents bigger than (line count)", names);
+
+            var spec = new ControlLabelSpec(page.GetSearchableControls()[0], "Exclusions", names[0], string.Empty);
+            Assert.True(spec.MatchesSearch("PARSING  line"));
+            Assert.True(spec.MatchesSearch(" "));
+            Assert.False(spec.MatchesSearch("parsing regions"));
+        }
+
+        var label = new Label { Text = "&Opacity:" };
+        Assert.Equal("Opacity", ControlLabelSpec.GetSettingName(label));
+    }
+}
