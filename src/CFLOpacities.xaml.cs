@@ -23,7 +23,7 @@ internal sealed class LineOpacitiesPage : OptionsPageBase
     {
         InitializeComponent();
 
-        // These labels and the check box are registered as category controls with the base page.
+        // These labels and the check box are registered with the base page for the options search.
         this.GetSearchableControls().AddRange(new Control[] { lblLineOpacity, lblEmphasis, lblEmphasis1, lblEmphasis2, chkEmphasisPropagate });
     }
 

@@ -16,7 +16,7 @@ internal sealed class CodeMarkerOptionsPage : OptionsPageBase
         : base("General")
     {
         this.InitializeComponent();
-        // Registers the checkboxes so the base page can apply the IDE theme to them.
+        // Registers the checkboxes so the options search lists them.
         this.GetSearchableControls().AddRange((IEnumerable<Control>)new List<Control>()
         {
             (Control) this.chkShowOnSelPopup,

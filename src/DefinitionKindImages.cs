@@ -18,7 +18,7 @@ internal sealed class DefinitionKindImagesPage : OptionsPageBase
     {
         InitializeComponent();
 
-        // Only chkShowImages is handed to the base page's subcontrol list.
+        // Only chkShowImages is handed to the base page's searchable list.
         GetSearchableControls().AddRange(new List<Control>() { 
             chkShowImages 
         });

@@ -19,7 +19,7 @@ internal sealed class DescriptiveLabelsOptionsPage : OptionsPageBase
         : base("Descriptive Labels")
     {
         InitializeComponent();
-        // These are the controls whose layout is managed by the base page.
+        // These are the controls the options search lists.
         GetSearchableControls().AddRange(new List<Control>() { chkAddTopOfViewBranchLineLabels, lblFontSize, chkGrayLabels, lblLabelsOpacity });
     }
 

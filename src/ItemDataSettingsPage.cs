@@ -60,8 +60,8 @@ sealed class ItemDataSettingsPage
     #region Codemap
 
     /// <summary>
-    /// Runs on Load, after the designer has built the controls, so the sibling cascade sees final
-    /// control state.
+    /// Runs on Load, after the designer has built the controls, so the row is laid out with the
+    /// final control sizes.
     /// </summary>
     void LateInit(
        object sender,

@@ -302,8 +302,8 @@ using SyvoRix.CodeSMART.Features.XComments;
 			});
 		}
 		/// <summary>
-		/// Syncs each percent combo box's enabled state with its check box when the page loads. The
-		/// five detail labels are then passed to the colour note helper.
+		/// Lays out each size check box with its percent combo box when the page loads. The five
+		/// detail labels are then passed to the colour note helper.
 		/// </summary>
 		private void LineFormatting_Load(object sender, EventArgs e)
 		{

@@ -37,7 +37,7 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
     {
         // Initialize UI components
         VInitializeComponent();
-        // Registers these controls for the base page's shared styling; the size value label,
+        // Registers these controls for the options search; the size value label,
         // slider and font box are not included.
         GetSearchableControls().AddRange(new List<Control> { vChkMethodBold, vChkMethodItalic, vChkMethodUserColor, _lblMethodColor, vChkMethodUserSize, vChkMethodUserTypeface });
     }
@@ -51,7 +51,7 @@ sealed partial class MethodPrivateNamesOptionsPage : OptionsPageBase
     // Form loaded
     private void VBaseForm_Load(object sender, EventArgs e)
     {
-        // Set tooltips
+        // Lay out the rows
         AlignRow(vChkMethodUserColor, _lblMethodColor, vLblMethodColorClickToChange);
         AlignRow(vChkMethodUserSize, vMethodSlider, vLblMethodSizeValue);
         AlignRow(vChkMethodUserTypeface, vCmbMethodFonts);

@@ -42,8 +42,8 @@ internal sealed class MethodPublicNamesOptionsPage : OptionsPageBase
     {
         this.InitializeComponent();
 
-        // Only these controls follow the theme. The track bar, the font list and the "click to
-        // change" hint are left out.
+        // Only these controls are listed in the options search. The track bar, the font list and
+        // the "click to change" hint are left out.
         this.GetSearchableControls().AddRange(new List<Control>
             {
               this.chkMethodBold, this.chkMethodItalic, this.chkMethodUserColor, 

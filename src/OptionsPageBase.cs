@@ -51,8 +51,7 @@ internal abstract class OptionsPageBase : UserControl {
     /// <summary>
     /// Lays out one row of controls after scaling: each control after the first is moved to the
     /// right of the one before it, separated by their margins, so that longer texts at a larger
-    /// zoom or font do not overlap. The controls keep their vertical positions. When the row
-    /// starts with a check box, the rest of the row is enabled as the check box is checked.
+    /// zoom or font do not overlap. The controls keep their vertical positions.
     /// </summary>
     protected void AlignRow(Control first, Control second, Control third = null, Control fourth = null, Control fifth = null) {
         LayOutRow(null, first, second, third, fourth, fifth);
@@ -67,15 +66,12 @@ internal abstract class OptionsPageBase : UserControl {
 
     private static void LayOutRow(int? gap, params Control[] row) {
         Control previous = null;
-        CheckBox leader = row[0] as CheckBox;
         foreach (Control control in row) {
             if (control == null)
                 continue;
             if (previous != null) {
                 int space = gap ?? previous.Margin.Right + control.Margin.Left;
                 control.Left = previous.Right + space;
-                if (leader != null)
-                    control.Enabled = leader.Checked && leader.Enabled;
             }
             previous = control;
         }

@@ -25,7 +25,7 @@ sealed partial class ScrollMapOptionsPage : OptionsPageBase
   {
     // Set UI components
     InitializeComponent();
-    // Only the checkbox takes the shared styling; the description label keeps its own look.
+    // Only the checkbox is listed in the options search; the description label names no setting.
     GetSearchableControls().AddRange(new List<Control> { chkScrollMapHistory });
   }
 

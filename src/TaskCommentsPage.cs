@@ -16,7 +16,7 @@ internal sealed class TaskCommentsPage : OptionsPageBase {
     public TaskCommentsPage()
         : base("Task Comments") {
         InitializeComponent();
-        // These checkboxes are handed to the base page as its managed controls.
+        // These checkboxes are handed to the base page for the options search.
         GetSearchableControls().AddRange(new List<Control> {
                                                          chkHighlightTodo,
                                                          chkHighlightHack,

@@ -20,7 +20,7 @@ internal sealed class TextSelectionOptionsPage : OptionsPageBase
   public TextSelectionOptionsPage() : base("Text Selection")
   {
     this.InitializeComponent();
-    // The ordered controls list holds the check box alone.
+    // The searchable list holds the check box alone.
     this.GetSearchableControls().AddRange(new List<Control> { this.chkBoldSelection });
   }
 

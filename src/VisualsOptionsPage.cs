@@ -30,8 +30,8 @@ internal sealed class VisualsOptionsPage : OptionsPageBase
   public VisualsOptionsPage() : base("Theme, etc")
   {
     this.InitializeComponent();
-    // This order differs from the tab order: it leaves out cmbColorTheme and trkIntensity, which
-    // are chained through the enter and leave handlers on Load instead.
+    // This order differs from the tab order: it leaves out cmbColorTheme and trkIntensity, whose
+    // texts name no setting.
     this.GetSearchableControls().AddRange(new List<Control>
                            {
                              this.lblColorTheme,
@@ -50,8 +50,8 @@ internal sealed class VisualsOptionsPage : OptionsPageBase
 
   private void VisualsOptionsPage_Load(object sender, EventArgs e)
   {
-    // Chains focus enter and leave from each control to the next, covering the combo box and track
-    // bar that are not in the ordered list.
+    // Lays out the theme row, each control after the one before it, down to the intensity track
+    // bar.
     AlignRow(this.optColorSpecific, this.cmbColorTheme, null, null, null);
     AlignRow(this.cmbColorTheme, this.lblIntensity, null, null, null);
     AlignRow(this.lblIntensity, this.trkIntensity, null, null, null);

@@ -133,6 +133,25 @@ public class OptionsTests
     }
 
     [Fact]
+    public void RowLayoutPutsEachControlAfterTheOneBefore()
+    {
+        using (var page = new CflBehaviorPage())
+        {
+            var label = Find<Label>(page, "lblCflSuperEmphasis");
+            var combo = Find<ComboBox>(page, "cmbCflSuperEmphasis");
+            var percent = Find<Label>(page, "lblCflSuperEmphasis2");
+            label.Text = "A much longer caption for the super emphasis line thickness increase:";
+            combo.Left = percent.Left = 0;
+
+            // Creating the page raises its Load, which lays out the super emphasis row.
+            page.CreateControl();
+
+            Assert.Equal(label.Right + label.Margin.Right + combo.Margin.Left, combo.Left);
+            Assert.Equal(combo.Right + combo.Margin.Right + percent.Margin.Left, percent.Left);
+        }
+    }
+
+    [Fact]
     public void SettingsListSortsByNameThenByHostGroupAndPage()
     {
         var items = new List<ListViewItem>
