@@ -82,6 +82,29 @@ public class OptionsTests
     }
 
     [Fact]
+    public void SeparatorLinesPageSavesEachLineStyle()
+    {
+        XcSettings.Default.XC_HorzLine1 = true;
+        XcSettings.Default.XC_HorzLine2 = false;
+
+        using (var page = new SeparatorLinesPanel())
+        {
+            Assert.NotEqual(string.Empty, Find<Label>(page, "label1").Text);
+
+            page.LoadSettings();
+            Assert.True(Find<CheckBox>(page, "chkHorzLine1").Checked);
+            Assert.False(Find<CheckBox>(page, "chkHorzLine2").Checked);
+
+            Find<CheckBox>(page, "chkHorzLine1").Checked = false;
+            Find<CheckBox>(page, "chkHorzLine2").Checked = true;
+            page.SaveSettings();
+        }
+
+        Assert.False(XcSettings.Default.XC_HorzLine1);
+        Assert.True(XcSettings.Default.XC_HorzLine2);
+    }
+
+    [Fact]
     public void ExclusionsPageReportsOnlyARealLineCountChange()
     {
         CodeMapSettings.Default.CM_MaxLineCountForLoading = 30000;
