@@ -105,6 +105,26 @@ public class OptionsTests
     }
 
     [Fact]
+    public void HighlightPageSavesTheBackgroundOpacityAsAByte()
+    {
+        CodeMapSettings.Default.CM_HighlightHistoryInCode = false;
+        CodeMapSettings.Default.CM_OpacityCodeBackground = 16;
+
+        using (var page = new HighlightOption())
+        {
+            page.LoadSettings();
+            Assert.Equal(16m, Find<NumericUpDown>(page, "updownCodeBackgroundOpacity").Value);
+
+            Find<CheckBox>(page, "chkHighlightHistoryInCode").Checked = true;
+            Find<NumericUpDown>(page, "updownCodeBackgroundOpacity").Value = 48;
+            page.SaveSettings();
+        }
+
+        Assert.True(CodeMapSettings.Default.CM_HighlightHistoryInCode);
+        Assert.Equal((byte)48, CodeMapSettings.Default.CM_OpacityCodeBackground);
+    }
+
+    [Fact]
     public void ExclusionsPageReportsOnlyARealLineCountChange()
     {
         CodeMapSettings.Default.CM_MaxLineCountForLoading = 30000;
