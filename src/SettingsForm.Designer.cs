@@ -150,6 +150,7 @@ internal sealed partial class SettingsForm
 		this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 		this.Text = "Options";
 		this.Load += new System.EventHandler(this.OnFormLoad);
+		this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnFormClosed);
 		this.ResumeLayout(false);
 		this.PerformLayout();
 
@@ -382,6 +383,15 @@ internal sealed partial class SettingsForm
 		catch (Exception ex) {
 			DebugLog.LogException(ex);
 		}
+	}
+
+	/// <summary>
+	/// A search or selection still pending when the dialog closes is dropped.
+	/// </summary>
+	private void OnFormClosed(object sender, FormClosedEventArgs e)
+	{
+		searchTimer.Stop();
+		selectionTimer.Stop();
 	}
 
 	private static TreeNode FindNode(TreeNodeCollection nodes, string text)
