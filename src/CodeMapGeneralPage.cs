@@ -8,13 +8,13 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 	public CodeMapGeneralPage() : base("General")
 	{
 		InitializeComponent();		
-		GetRightToLeftControls().AddRange(new List<Control>{ lblLang, lblSide, chkAutoHide, chkDoNotAutohide, chkAutoHideShowOnlyOnLabelHover, chkSingleClickNavigation, chkExpandMethodOnNavigate, chkFullRebuildAtSave, chkStoreToProjectFolder});
+		GetSearchableControls().AddRange(new List<Control>{ lblLang, lblSide, chkAutoHide, chkDoNotAutohide, chkAutoHideShowOnlyOnLabelHover, chkSingleClickNavigation, chkExpandMethodOnNavigate, chkFullRebuildAtSave, chkStoreToProjectFolder});
 	}
 
 	void OnPageLoad(object sender, EventArgs e)
 	{
-		FixRightToLeftLayout(lblLang, chkEnableForCS, chkEnableForVB);
-		FixRightToLeftLayout(lblSide, cmbSide);
+		AlignRow(lblLang, chkEnableForCS, chkEnableForVB);
+		AlignRow(lblSide, cmbSide);
 	}
 
 				//------------------------------------------------------------------------------
@@ -58,12 +58,12 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 			if (chkEnableForCS.Checked != Settings.Default.CM_EnabledInCS)
 			{
 				Settings.Default.CM_EnabledInCS = chkEnableForCS.Checked;
-				RefreshCodeMapWindowsAndReloadFiles(true);
+				SetSettingsChanged(true);
 			}
 			if (chkEnableForVB.Checked != Settings.Default.CM_EnabledInVB)
 			{
 				Settings.Default.CM_EnabledInVB = chkEnableForVB.Checked;
-				RefreshCodeMapWindowsAndReloadFiles(true);
+				SetSettingsChanged(true);
 			}
 
 			// Only a change of the storage option moves project data. Other options just update
@@ -73,11 +73,11 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 				// Read before the setting is written, so it can be compared with the location
 				// computed afterwards.
 				StorageLocation pathSettingsOld =
-					PackageServices.GetInstance().GetMapService().GetFileLocationManager().GetStorageLocation();
+					PackageServices.GetPackage().GetCodeMapState().CodeMapData.GetStorageLocation();
 
 				Settings.Default.CM_StoreVS10xFileAtProjectRoot = chkStoreToProjectFolder.Checked;
 				StorageLocation pathSettingsNew =
-					PackageServices.GetInstance().GetMapService().GetFileLocationManager().GetStorageLocation();
+					PackageServices.GetPackage().GetCodeMapState().CodeMapData.GetStorageLocation();
 
 				// Projects are updated and windows reloaded only when the computed location really
 				// differs.
@@ -86,17 +86,17 @@ internal sealed partial class CodeMapGeneralPage : OptionsPageBase
 					// Every open project gets the new path before the windows reload the files.
 					foreach (EnvDTE.Project project in ProjectItemHelper.GetAllProjects())
 					{
-						PackageServices.GetInstance().GetMapService().GetFileLocationManager()
-							.UpdateProjectStoragePath(project , pathSettingsNew);
+						PackageServices.GetPackage().GetCodeMapState().CodeMapData
+							.MigrateFile(project , pathSettingsNew);
 					}
 
-					RefreshCodeMapWindowsAndReloadFiles(true);
+					SetSettingsChanged(true);
 				}
 			}
 			if (cmbSide.SelectedIndex != Settings.Default.CM_Side)
 			{
 				Settings.Default.CM_Side = cmbSide.SelectedIndex;
-				RefreshCodeMapWindowsAndReloadFiles(true);
+				SetSettingsChanged(true);
 			}
 			// These options need no reload and are written every time.
 			Settings.Default.CM_AutoHideMode = chkAutoHide.Checked;

@@ -18,8 +18,8 @@ internal sealed class DefinitionKindImagesPage : OptionsPageBase
     {
         InitializeComponent();
 
-        // Only chkShowImages is handed to the base page's subcontrol list.
-        GetSubcontrols().AddRange(new List<Control>() { 
+        // Only chkShowImages is handed to the base page's searchable list.
+        GetSearchableControls().AddRange(new List<Control>() { 
             chkShowImages 
         });
     }

@@ -19,8 +19,8 @@ internal sealed class DescriptiveLabelsOptionsPage : OptionsPageBase
         : base("Descriptive Labels")
     {
         InitializeComponent();
-        // These are the controls whose layout is managed by the base page.
-        GetLayoutControls().AddRange(new List<Control>() { chkAddTopOfViewBranchLineLabels, lblFontSize, chkGrayLabels, lblLabelsOpacity });
+        // These are the controls the options search lists.
+        GetSearchableControls().AddRange(new List<Control>() { chkAddTopOfViewBranchLineLabels, lblFontSize, chkGrayLabels, lblLabelsOpacity });
     }
 
     private void DescriptiveLabelsOptionsPage_Load(object sender, EventArgs e)

@@ -25,8 +25,8 @@ sealed partial class ScrollMapOptionsPage : OptionsPageBase
   {
     // Set UI components
     InitializeComponent();
-    // Only the checkbox takes the shared styling; the description label keeps its own look.
-    GetStyledControls().AddRange(new List<Control> { chkScrollMapHistory });
+    // Only the checkbox is listed in the options search; the description label names no setting.
+    GetSearchableControls().AddRange(new List<Control> { chkScrollMapHistory });
   }
 
   #endregion
@@ -59,7 +59,7 @@ sealed partial class ScrollMapOptionsPage : OptionsPageBase
         Settings.Default.CM_AddToScrollMapHistory = chkScrollMapHistory.Checked;
 
         // Refresh settings
-        VSaveSettings(true);
+        SetSettingsChanged(true);
 
         // Save settings
         Settings.Default.Save();

@@ -20,8 +20,8 @@ internal sealed class TextSelectionOptionsPage : OptionsPageBase
   public TextSelectionOptionsPage() : base("Text Selection")
   {
     this.InitializeComponent();
-    // The ordered controls list holds the check box alone.
-    this.GetOrderedControls().AddRange(new List<Control> { this.chkBoldSelection });
+    // The searchable list holds the check box alone.
+    this.GetSearchableControls().AddRange(new List<Control> { this.chkBoldSelection });
   }
 
   #region Event Handlers.

@@ -226,12 +226,4 @@ internal sealed partial class ListViewItemComparer : System.Collections.Generic.
     public ListViewItemComparer()
     {
     }
-
-    /// <summary>
-    /// Orders the settings list by the item text, ignoring case.
-    /// </summary>
-    public int Compare(System.Windows.Forms.ListViewItem x, System.Windows.Forms.ListViewItem y)
-    {
-        return string.Compare(x == null ? null : x.Text, y == null ? null : y.Text, System.StringComparison.CurrentCultureIgnoreCase);
-    }
 }
