@@ -90,13 +90,11 @@ internal abstract class OptionsPageBase : UserControl {
     }
 
     /// <summary>
-    /// True when Visual Studio uses a dark colour theme; pages keep a separate colour set for each.
-    /// The theme counts as dark when the average channel of its window background is below 100,
-    /// the same limit the editor features apply to the editor background.
+    /// True when Visual Studio uses a dark colour theme (ThemeHelper's rule, as the editor features
+    /// use it); pages keep a separate colour set for each.
     /// </summary>
     protected bool IsDarkTheme() {
-        Color background = VSColorTheme.GetThemedColor(EnvironmentColors.ToolWindowBackgroundColorKey);
-        return (background.R + background.G + background.B) / 3 < 100;
+        return ThemeHelper.IsDarkTheme();
     }
 
     /// <summary>
