@@ -15,7 +15,7 @@ internal sealed class ClearFiltersCommand : ContextCommand
             // Clears results, secondary data and selection, then refreshes command states so they
             // reflect the empty results.
             GetContext().GetResults().Clear();
-            this.GetContext().GetSecondaryData().Reset();
+            this.GetContext().GetSecondaryData().ClearAllMarkers();
             this.GetContext().SelectItem(null);
             PackageServices.RefreshCommands();
         }

@@ -79,7 +79,7 @@ internal sealed class ClearResultsCommand2 : ContextualCommandBase
         GetHost().ResultCollections()[index].Clear();
         if (GetHost().GetToolWindow().GetCurrentIndex() == index)
         {
-            GetHost().GetSecondaryData().Reset();
+            GetHost().GetSecondaryData().ClearMarkers();
         }
         GetHost().StatusTexts()[index] = null;
     }

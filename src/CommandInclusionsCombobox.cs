@@ -24,7 +24,7 @@ internal sealed class CommandInclusionsCombobox : ContextualCommandBase {
                DebugLog.LogMessage("Illegal parameters in CommandInclusionsCombobox.OnExecute");
             } else if (vOut != IntPtr.Zero) {
                // The selected column's inclusion is written into vOut as a native VARIANT.
-               Marshal.GetNativeVariantForObject(this.GetHost().ResultsModel().GetInclusionList()[this.GetHost().GetColumnCombo().GetSelectedIndex()], vOut);
+               Marshal.GetNativeVariantForObject(this.GetHost().ResultsModel().InclusionFilters[this.GetHost().GetToolWindow().GetCurrentIndex()], vOut);
             } else if (inParam != null) {
                // new value was selected or typed in
 
@@ -32,9 +32,9 @@ internal sealed class CommandInclusionsCombobox : ContextualCommandBase {
 
                // Stores the choice as the inclusion for the selected column, then refreshes the
                // items source and rebuilds the tree.
-               this.GetHost().ResultsModel().SetInclusion(this.GetHost().ResultsModel().GetColumnList()[this.GetHost().GetColumnCombo().GetSelectedIndex()], newChoice);
+               this.GetHost().ResultsModel().ApplyFilter(this.GetHost().ResultsModel().ExclusionFilters[this.GetHost().GetToolWindow().GetCurrentIndex()], newChoice);
                PackageServices.RefreshCommands();
-               this.GetHost().GetResultsList().RebuildHierarchyList();
+               this.GetHost().GetToolWindow().GetCurrentResultSet().Items.Refresh();
             }
          }
       } catch (Exception ex) {

@@ -31,7 +31,7 @@ using System;
          {
             if (_conditionDependingOnSelection)
             {
-               bool check = GetContext() == null || GetContext().GetToolWindow() == null || GetContext().GetToolWindow().GetItemsControl() == null || GetContext().GetToolWindow().GetItemsView().Items == null || GetContext().GetToolWindow().GetItemsView().Items.Count == 0;
+               bool check = GetContext() == null || GetContext().GetToolWindow() == null || GetContext().GetToolWindow().GetCurrentResultSet() == null || GetContext().GetToolWindow().GetCurrentResultSet().Items == null || GetContext().GetToolWindow().GetCurrentResultSet().Items.Count == 0;
                Enabled = !check;
             }
          }

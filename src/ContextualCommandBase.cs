@@ -41,9 +41,9 @@ internal class ContextualCommandBase : OleCommandBase
             {
                 // True when there is nothing to act on: no host, window, data or result items.
                 bool enabled = (this.GetHost() == null) || (this.GetHost().GetToolWindow() == null)
-                            || (this.GetHost().GetToolWindow().GetData() == null)
-                            || (this.GetHost().GetToolWindow().GetResultsList().Items == null)
-                            || (this.GetHost().GetToolWindow().GetResultsList().Items.Count == 0);
+                            || (this.GetHost().GetToolWindow().GetCurrentResultSet() == null)
+                            || (this.GetHost().GetToolWindow().GetCurrentResultSet().Items == null)
+                            || (this.GetHost().GetToolWindow().GetCurrentResultSet().Items.Count == 0);
                 // With ignoreResources, an empty result list still enables the command if the
                 // current row has a status text.
                 if (enabled && this.ignoreResources)
@@ -51,7 +51,7 @@ internal class ContextualCommandBase : OleCommandBase
                     bool flag2 = ((this.GetHost() == null) 
                                || (this.GetHost().GetToolWindow() == null)) 
                                || (this.GetHost().StatusTexts() == null) 
-                               || (this.GetHost().StatusTexts()[this.GetHost().GetToolWindow().GetRowId()] != null);
+                               || (this.GetHost().StatusTexts()[this.GetHost().GetToolWindow().GetCurrentIndex()] != null);
                     this.Enabled = flag2;
                 }
                 else
@@ -65,8 +65,8 @@ internal class ContextualCommandBase : OleCommandBase
                 // disabled.
                 bool visible = ((this.GetHost() == null) || (this.GetHost().ResultSlots() == null))
                            || ((this.GetHost().GetToolWindow() == null) 
-                           || (this.GetHost().ResultSlots()[this.GetHost().GetToolWindow().GetRowId()] == null))
-                           || (this.GetHost().ResultSlots()[this.GetHost().GetToolWindow().GetRowId()].GetState() == CodeElementState.Disabled);
+                           || (this.GetHost().ResultSlots()[this.GetHost().GetToolWindow().GetCurrentIndex()] == null))
+                           || (this.GetHost().ResultSlots()[this.GetHost().GetToolWindow().GetCurrentIndex()].Scope2() == CodeElementState.Disabled);
                 this.Visible = !visible;
             }
         }

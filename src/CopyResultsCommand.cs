@@ -34,7 +34,7 @@ internal sealed class CopyResultsCommand : ContextualCommandBase
                 if (value == null && out3 != IntPtr.Zero)
                 {
                     // Return the result list of the active document.
-                    Marshal.GetNativeVariantForObject(GetHost().ResultsModel().GetResultLists()[GetHost().GetToolWindow().GetDocumentKey()].ToArray(), out3);
+                    Marshal.GetNativeVariantForObject(GetHost().ResultsModel().InclusionLists[GetHost().GetToolWindow().GetCurrentIndex()].ToArray(), out3);
                 }
             }
         }

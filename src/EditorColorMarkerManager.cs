@@ -58,7 +58,7 @@ internal sealed class EditorColorMarkerManager
     internal void UpdateActiveDocumentMarkers(bool trackLocations)
     {
         // When highlighting is off, nothing is added. Markers already shown are not cleared here.
-        if (!GetOwner().GetFilter().GetHighlightMatches())
+        if (!GetOwner().GetFilter().IsEnabled())
         {
             return;
         }
@@ -81,7 +81,7 @@ internal sealed class EditorColorMarkerManager
             ObservableCollection<SearchResultItem> items = null;
 
             // Only the first results header for the active project item is used.
-            foreach (ResultHeader header in GetOwner().GetResultsControl().GetResultsTree().Items)
+            foreach (ResultHeader header in GetOwner().GetToolWindow().GetCurrentResultSet().Items)
             {
                 if (header.ProjectItem != projectItem)
                 {
@@ -117,7 +117,7 @@ internal sealed class EditorColorMarkerManager
     {
         // Headers are matched by the view their project item opens in. Only the first match is
         // updated.
-        foreach (ResultHeader header in GetOwner().GetResultsControl().GetResultsTree().Items)
+        foreach (ResultHeader header in GetOwner().GetToolWindow().GetCurrentResultSet().Items)
         {
             if (TextViewHelpers.GetWpfTextViewForItem(header.ProjectItem) != view)
             {
@@ -155,7 +155,7 @@ internal sealed class EditorColorMarkerManager
 
                 // A match is skipped when it has no tracking point, when its point is in another
                 // buffer, or when it is excluded.
-                if (point == null || point.TextBuffer != view.TextBuffer || match.IsExcluded())
+                if (point == null || point.TextBuffer != view.TextBuffer || match.IsFilteredOut || match.IsFilteredOutIndividually)
                 {
                     continue;
                 }
@@ -179,7 +179,7 @@ internal sealed class EditorColorMarkerManager
         }
 
         // All collected spans for the view are passed in one call, even when the list is empty.
-        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().SetMarkers(spans, view);
+        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().AddMarker(spans, view);
     }
 
     /// <summary>
@@ -189,7 +189,7 @@ internal sealed class EditorColorMarkerManager
     {
         // The flags on headers and items are reset so they agree with the tagger once every marker
         // is cleared.
-        foreach (ResultHeader header in GetOwner().GetResultsControl().GetResultsTree().Items)
+        foreach (ResultHeader header in GetOwner().GetToolWindow().GetCurrentResultSet().Items)
         {
             header.EditorColorMarkersAdded = false;
 
@@ -199,7 +199,7 @@ internal sealed class EditorColorMarkerManager
             }
         }
 
-        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().ClearMarkers();
+        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().ClearAllMarkers();
     }
 
     /// <summary>
@@ -214,7 +214,7 @@ internal sealed class EditorColorMarkerManager
 
         // Only the first header shown in this view has its flags reset. The tagger is cleared for
         // the view whether or not such a header exists.
-        foreach (ResultHeader header in GetOwner().GetResultsControl().GetResultsTree().Items)
+        foreach (ResultHeader header in GetOwner().GetToolWindow().GetCurrentResultSet().Items)
         {
             if (TextViewHelpers.GetWpfTextViewForItem(header.ProjectItem) != view)
             {

@@ -60,7 +60,7 @@ internal sealed class EditorMarkerCoordinator
   {
     // Returns early when the current result slot cannot filter, so no markers are drawn for that
     // slot.
-    if (!this.GetSuperFind().ResultSlots()[this.GetSuperFind().GetToolWindow().GetCurrentIndex()].GetFilterCapability())
+    if (!this.GetSuperFind().ResultSlots()[this.GetSuperFind().GetToolWindow().GetCurrentIndex()].ShowPreview2())
     {
       return;
     }

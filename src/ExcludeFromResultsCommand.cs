@@ -25,12 +25,12 @@ internal sealed class ExcludeFromResultsCommand : ContextualCommandBase
         try
         {
             // Exclude the selected result.
-            GetHost().GetHelper().GetSelectedItem().IsFilteredOutIndividually = true;
-            GetHost().ResultsModel().GetExclusionFlags()[GetHost().GetToolWindow().GetDocumentKey()] = true;
+            GetHost().GetHelper().GetSecondValue().IsFilteredOutIndividually = true;
+            GetHost().ResultsModel().FilterActive[GetHost().GetToolWindow().GetCurrentIndex()] = true;
             // Rebuild the results.
             PackageServices.RefreshCommands();
             // Update the display.
-            GetHost().GetPrimaryData().Refresh();
+            GetHost().GetPrimaryData().RefreshActiveDocument();
         }
         catch (Exception ex)
         {

@@ -25,7 +25,7 @@ internal sealed class ExpandTreeItemsOptionsPage : ContextualCommandBase
         {
             // The collection is looked up by the tool window's text view. If that view has no
             // entry, the error is only logged and nothing expands.
-            foreach (ReplaceModeItem item in this.GetHost().ResultCollections()[this.GetHost().GetToolWindow().GetTextView()])
+            foreach (ReplaceModeItem item in this.GetHost().ResultCollections()[this.GetHost().GetToolWindow().GetCurrentIndex()])
             {
                 item.IsExpanded = true;
             }

@@ -25,13 +25,13 @@ sealed class FeatureToggleItem : ContextualCommandBase
 			// The check state flips first, so the slot and the data calls below all see the new
 			// value.
 			Checked = !Checked;
-			GetHost().ResultSlots()[GetHost().GetToolWindow().GetSelectedKey()].SetEnabled(Checked);
+			GetHost().ResultSlots()[GetHost().GetToolWindow().GetCurrentIndex()].ShowPreview2(Checked);
 			// Turning the feature on rebuilds the primary data; turning it off only resets the
 			// secondary data.
 			if (Checked)
-				GetHost().GetPrimaryData().Rebuild(false);
+				GetHost().GetPrimaryData().HighlightActiveDocument(false);
 			else
-				GetHost().GetSecondaryData().Reset();
+				GetHost().GetSecondaryData().ClearMarkers();
 		}
 		catch (Exception ex)
 		{
@@ -49,7 +49,7 @@ sealed class FeatureToggleItem : ContextualCommandBase
 			// With no host, slot list or tool window to ask, the toggle shows as checked rather
 			// than leaving its previous state.
 			if (GetHost() == null || GetHost().ResultSlots() == null || GetHost().GetToolWindow() == null) { Checked = true; return; }
-			Checked = GetHost().ResultSlots()[GetHost().GetToolWindow().GetSelectedKey()].IsEnabled();
+			Checked = GetHost().ResultSlots()[GetHost().GetToolWindow().GetCurrentIndex()].ShowPreview2();
 		}
 		catch (Exception ex) { DebugLog.LogException(ex); }
 	}

@@ -17,9 +17,9 @@ sealed class FilterOutMatchesCommand : ContextualCommandBase
         try { 
             // Marks the selected match filtered out and clears its run's background and cursor, so
             // it no longer looks active.
-            TreeNodeItem cfog = this.GetHost().dhj().GetFirstValue();
+            TreeNodeItem cfog = this.GetHost().GetHelper().GetFirstValue();
             cfog.IsFilteredOutIndividually = true;
-            System.Windows.Documents.Run cfoc = this.GetHost().dhj().GetRun();
+            System.Windows.Documents.Run cfoc = this.GetHost().GetHelper().GetRun();
             cfoc.Background = null;
             cfoc.Cursor = null;
 
@@ -27,7 +27,7 @@ sealed class FilterOutMatchesCommand : ContextualCommandBase
             // Matches list counts as all filtered.
             bool allItemsFilteredOut = true;
             
-            SearchResultItem2 cfoi = cfog.cut();
+            SearchResultItem2 cfoi = cfog.GetTag();
             foreach (TreeNodeItem child in cfoi.Matches)
             {
                 allItemsFilteredOut = allItemsFilteredOut && (child.IsFilteredOut || child.IsFilteredOutIndividually);           
@@ -47,11 +47,11 @@ sealed class FilterOutMatchesCommand : ContextualCommandBase
                 header.IsFilteredOutIndividually = allItemsFilteredOut;            
            }
 
-            this.GetHost().ResultsModel().fhc()[this.GetHost().dhh().ewk()] = true;
+            this.GetHost().ResultsModel().FilterActive[this.GetHost().GetToolWindow().GetCurrentIndex()] = true;
             
             PackageServices.RefreshCommands();
 
-            this.GetHost().dhc().dgn();
+            this.GetHost().GetPrimaryData().RefreshActiveDocument();
 
         }
         catch (System.Exception exc)

@@ -21,7 +21,7 @@ internal sealed class GoToPreviousMatchCommand : ContextualCommandBase
         {
             if (Visible)
             {
-                TreeNodeItem selectedItem = GetHost().GetHelper().GetSelectedItem();
+                TreeNodeItem selectedItem = GetHost().GetHelper().GetFirstValue();
 
                 // The command is hidden when the selected item's text equals its category.
                 Visible = !selectedItem.Text.Equals(selectedItem.Category());
@@ -46,8 +46,8 @@ internal sealed class GoToPreviousMatchCommand : ContextualCommandBase
         {
             // The item is reselected in the host before navigating, so the backward search runs
             // from it.
-            GetHost().SelectItem(GetHost().GetHelper().GetSelectedItem());
-            GetHost().SearchSession().Navigate(SearchDirection.Backward, false);
+            GetHost().SelectItem(GetHost().GetHelper().GetFirstValue());
+            GetHost().SearchSession().SelectEdgeMatch(SearchDirection.Backward, false);
         }
         catch (Exception ex) { DebugLog.LogException(ex); }
     }

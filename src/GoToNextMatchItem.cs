@@ -22,7 +22,7 @@ sealed class GoToNextMatchItem
             // Hidden when the selected node's text is its own category, i.e. a category node
             // rather than a match.
             if (Visible) {
-                TreeNodeItem regname = GetHost().GetHelper().GetSelectedNode();
+                TreeNodeItem regname = GetHost().GetHelper().GetFirstValue();
                 Visible = !regname.Text.Equals(regname.Category());
                 if (Visible)
                     Text = string.Format("Go To Next Match Found In {0}", regname == null ? "This Whole Word" : string.Format("'{0}'", regname.Category()));
@@ -38,8 +38,8 @@ sealed class GoToNextMatchItem
     protected override void ExecuteCommand(EventArgs e) {
         base.ExecuteCommand(e);
         try {
-            GetHost().SelectItem(GetHost().GetHelper().GetSelectedNode());
-            GetHost().SearchSession().GoToMatch(SearchDirection.Next, false);
+            GetHost().SelectItem(GetHost().GetHelper().GetFirstValue());
+            GetHost().SearchSession().SelectEdgeMatch(SearchDirection.Next, false);
         } catch (Exception ex) {
             DebugLog.LogException(ex);
         }

@@ -1,4 +1,3 @@
-using SyvoRix.CodeSMART.Features.EVE;
 using System.Windows.Media;
 
 #region static class HighlightColors

@@ -19,7 +19,7 @@ internal sealed class IncludeMatchesOnlyCommand : ContextualCommandBase
         {
             if (this.Visible)
             {
-                TreeNodeItem node = this.GetHost().GetHelper().GetSelectedNode();
+                TreeNodeItem node = this.GetHost().GetHelper().GetFirstValue();
                 this.Visible = !node.Text.Equals(node.Category());
                 if (this.Visible)
                 {
@@ -38,10 +38,10 @@ internal sealed class IncludeMatchesOnlyCommand : ContextualCommandBase
         base.ExecuteCommand(e);
         try
         {
-            TreeNodeItem node = this.GetHost().GetHelper().GetSelectedNode();
-            this.GetHost().ResultsModel().SetFilter(string.Empty, node.Category());
+            TreeNodeItem node = this.GetHost().GetHelper().GetFirstValue();
+            this.GetHost().ResultsModel().ApplyFilter(string.Empty, node.Category());
             PackageServices.RefreshCommands();
-            this.GetHost().GetPrimaryData().Refresh();
+            this.GetHost().GetPrimaryData().RefreshActiveDocument();
         }
         catch (Exception exception)
         {

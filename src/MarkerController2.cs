@@ -50,7 +50,7 @@ internal sealed class MarkerController2
             foreach (KeyValuePair<IWpfTextView, StringsReviewScrollMap> x in _spanListProviders)
             {
                 // Clear markers for the current view
-                x.Value.VUpdateMarkerSpans(0);
+                x.Value.ClearSlot(0);
             }
         }
         catch (Exception ex)
@@ -71,7 +71,7 @@ internal sealed class MarkerController2
 
             // Get span list provider for current view
             if (_spanListProviders.TryGetValue(textView, out spanListProvider))
-                spanListProvider.VUpdateMarkerSpans(0);
+                spanListProvider.ClearSlot(0);
         }
         catch (Exception ex)
         {
@@ -109,7 +109,7 @@ internal sealed class MarkerController2
 
             // Provide spans to the new span list provider
             if (spanListProvider != null)
-                spanListProvider.VUpdateMarkerSpans(snapshotSpans, 0);
+                spanListProvider.SetSpans(snapshotSpans, 0);
             else
                 DebugLog.LogMessage("MarkerController.AddMarker - spanListProvider is null");
         }

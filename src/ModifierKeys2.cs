@@ -1,4 +1,3 @@
-using SyvoRix.CodeSMART.Features.EVE;
 using System.Windows.Input;
 
 #region static class ModifierKeys2

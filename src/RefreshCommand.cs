@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Command that reruns the current search forward.
+/// Command 12834: goes to the previous match and opens it (12833 goes to the next one).
 /// </summary>
 internal sealed class RefreshCommand : ContextualCommandBase
 {
@@ -11,11 +11,11 @@ internal sealed class RefreshCommand : ContextualCommandBase
 
     protected override void ExecuteCommand(EventArgs e)
     {
-        // The base handling runs before the search is rerun.
+        // The base handling runs before the selection moves.
         base.ExecuteCommand(e);
         try
         {
-            GetHost().SearchSession().RunSearch(SearchDirection.Forward, true);
+            GetHost().SearchSession().SelectEdgeMatch(SearchDirection.Backward, true);
         }
         catch (Exception ex)
         {

@@ -28,15 +28,15 @@ internal sealed class ResultsFilter2
     {
         this.Package = package;
 
-        _viewFilterExclusionsText = new string[Package.ResultsListingState.CacheSetCount];
-        _viewFilterInclusionsText = new string[Package.ResultsListingState.CacheSetCount];
-        _viewFilterIsFiltering = new bool[Package.ResultsListingState.CacheSetCount];
+        _viewFilterExclusionsText = new string[Package.GetToolWindow().GetMaxResultSetCount()];
+        _viewFilterInclusionsText = new string[Package.GetToolWindow().GetMaxResultSetCount()];
+        _viewFilterIsFiltering = new bool[Package.GetToolWindow().GetMaxResultSetCount()];
 
-        _filenameOnlyExclude = new List<string>[Package.ResultsListingState.CacheSetCount];
-        _filenameOnlyInclude = new List<string>[Package.ResultsListingState.CacheSetCount];
+        _filenameOnlyExclude = new List<string>[Package.GetToolWindow().GetMaxResultSetCount()];
+        _filenameOnlyInclude = new List<string>[Package.GetToolWindow().GetMaxResultSetCount()];
 
         //Exclusions
-        for (int i = 0; i < Package.ResultsListingState.CacheSetCount; i++)
+        for (int i = 0; i < Package.GetToolWindow().GetMaxResultSetCount(); i++)
         {
             _filenameOnlyExclude[i] = new List<string>();
             // Setting names are 1-based while the arrays are 0-based, so index 0 reads
@@ -55,7 +55,7 @@ internal sealed class ResultsFilter2
         }
 
         //Inclusions
-        for (int i = 0; i < Package.ResultsListingState.CacheSetCount; i++)
+        for (int i = 0; i < Package.GetToolWindow().GetMaxResultSetCount(); i++)
         {
             _filenameOnlyInclude[i] = new List<string>();
             string resultsInclustionsString = Convert.ToString(SyvoRix.CodeSMART.Features.ProFind.Settings.Default.
@@ -116,17 +116,17 @@ internal sealed class ResultsFilter2
 
     void UpdateSettingsAfterListingChange(string exclude, string include)
     {
-        // Saves the edited texts into the current set's lists and settings, passing 10 as the
-        // limit for each.
+        // Saves the edited texts into the current set's lists and settings (PF_ResultsExclusions1
+        // for set 0, and so on), passing 10 as the limit for each.
         Action<List<string>, string, string, int> Lambda = (textparts, updatedText, settingName, maxValues) =>
         {
             ProFindSettings.SaveInclusionExlusionToListAndFile(textparts, updatedText, settingName, maxValues);
         };
 
-        int currentCacheSet = Package.ResultsListingState.GetCurCacheSet();
+        int currentCacheSet = Package.GetToolWindow().GetCurrentIndex();
 
-        Lambda(_filenameOnlyExclude[currentCacheSet], exclude, "PF_ResultsExclusions", MaxExclusions);
-        Lambda(_filenameOnlyInclude[currentCacheSet], include, "PF_ResultsInclusions", MaxInclusions);
+        Lambda(_filenameOnlyExclude[currentCacheSet], exclude, "PF_ResultsExclusions" + (currentCacheSet + 1), MaxExclusions);
+        Lambda(_filenameOnlyInclude[currentCacheSet], include, "PF_ResultsInclusions" + (currentCacheSet + 1), MaxInclusions);
     }
 
     //Applies changed filter state to all items given
@@ -137,11 +137,11 @@ internal sealed class ResultsFilter2
         if (exclude.Length == 0 && include.Length == 0)
         {
             ClearFilter();
-            Package.OutliningManagerService.UpdateFilteredOutState(false);
+            Package.GetPrimaryData().HighlightActiveDocument(false);
             return;
         }
 
-        int currentCacheSet = Package.ResultsListingState.GetCurCacheSet();
+        int currentCacheSet = Package.GetToolWindow().GetCurrentIndex();
         List<SearchResultItem2> lastToChange = null;
 
         // When include is given it takes precedence. In that case exclude is still saved to
@@ -151,12 +151,12 @@ internal sealed class ResultsFilter2
             _viewFilterInclusionsText[currentCacheSet] = include;
             UpdateSettingsAfterListingChange(exclude, include);
 
-            Package.OutliningManagerService.InvalidateFilteredOutState();
+            Package.GetPrimaryData().ClearAllMarkers();
 
             lastToChange = new List<SearchResultItem2>();
             //Only matches of the included category stay visible
 
-            foreach (ReplaceModeItem files in Package.ResultCollections[currentCacheSet])
+            foreach (ReplaceModeItem files in Package.ResultCollections()[currentCacheSet])
             {
                 // Parents start out hidden and are shown again as soon as any of their matches
                 // stays visible.
@@ -173,7 +173,7 @@ internal sealed class ResultsFilter2
                         bool oldval = match.IsFilteredOut;
                         // The category must equal the include text exactly, using a case-sensitive
                         // comparison.
-                        match.IsFilteredOut = !include.Equals(match.Category);
+                        match.IsFilteredOut = !include.Equals(match.Category());
 
                         if (!match.IsFilteredOut)
                         {
@@ -197,13 +197,13 @@ internal sealed class ResultsFilter2
             //Use the exclude state to hide matching items
             _viewFilterExclusionsText[currentCacheSet] = exclude;
             UpdateSettingsAfterListingChange(exclude, include);
-            Package.OutliningManagerService.InvalidateFilteredOutState();
+            Package.GetPrimaryData().ClearAllMarkers();
 
             //Split
             string[] excludes = exclude.Split(new string[] { " ", ";", "," }, StringSplitOptions.RemoveEmptyEntries);
 
             lastToChange = new List<SearchResultItem2>();
-            foreach (ReplaceModeItem files in Package.ResultCollections[currentCacheSet])
+            foreach (ReplaceModeItem files in Package.ResultCollections()[currentCacheSet])
             {
                 files.IsFilteredOut = true;
 
@@ -220,7 +220,7 @@ internal sealed class ResultsFilter2
 
                         foreach (string filter in excludes)
                         {
-                            match.IsFilteredOut = match.Category.Equals(filter);
+                            match.IsFilteredOut = match.Category().Equals(filter);
                             if (match.IsFilteredOut)
                             {
                                 shouldBeLastSorted = match.IsFilteredOut != oldval && !match.IsFilteredOutIndividually;
@@ -245,7 +245,7 @@ internal sealed class ResultsFilter2
         if (lastToChange != null && lastToChange.Count > 0)
         {
             ItemsHighlightPrint(lastToChange);
-            Package.OutliningManagerService.UpdateFilteredOutState(false);
+            Package.GetPrimaryData().HighlightActiveDocument(false);
         }
 
     }
@@ -273,13 +273,13 @@ internal sealed class ResultsFilter2
     internal void ClearFilter()
     {
         // Only the current result set is reset. The other sets keep their filter texts.
-        int currentCacheSet = Package.ResultsListingState.GetCurCacheSet();
+        int currentCacheSet = Package.GetToolWindow().GetCurrentIndex();
         _viewFilterExclusionsText[currentCacheSet] = string.Empty;
         _viewFilterInclusionsText[currentCacheSet] = string.Empty;
-        Package.OutliningManagerService.InvalidateFilteredOutState();
+        Package.GetPrimaryData().ClearAllMarkers();
 
         List<SearchResultItem2> lastToChange = new List<SearchResultItem2>();
-        foreach (ReplaceModeItem files in Package.ResultCollections[currentCacheSet])
+        foreach (ReplaceModeItem files in Package.ResultCollections()[currentCacheSet])
         {
             files.IsFilteredOut = false;
             files.IsFilteredOutIndividually = false;

@@ -39,12 +39,12 @@ internal sealed class SearchResultNavigator : NavigationBase<StringsReviewPane, 
     {
       // The parent group is expanded and selected so the chosen match is visible in the tree.
       GetController().SelectItem(match);
-      if (!match.GetParentItem().Header.IsExpanded)
-        match.GetParentItem().Header.IsExpanded = true;
-      match.GetParentItem().IsSelected = true;
+      if (!match.GetTag().Header.IsExpanded)
+        match.GetTag().Header.IsExpanded = true;
+      match.GetTag().IsSelected = true;
       // Stamping the current ticks gives the parent a fresh value on every call, even when the
       // same item is chosen twice.
-      match.GetParentItem().CallHighlightNow = HiResDateTime.UtcNow.Ticks;
+      match.GetTag().CallHighlightNow = HiResDateTime.UtcNow.Ticks;
       if (setForFocus)
         GetController().GetToolWindow().NavigateToMatch(match, true, false);
     }
@@ -57,7 +57,7 @@ internal sealed class SearchResultNavigator : NavigationBase<StringsReviewPane, 
     ResultTreeItem result;
     // Searching begins at the group holding the current match, or at the first or last header when
     // nothing is selected.
-    var current = fromMatch == null ? null : fromMatch.GetParentItem();
+    var current = fromMatch == null ? null : fromMatch.GetTag();
     var docPanel = GetController().GetToolWindow().GetCurrentResultSet();
     for (var currentRule = current == null
                            ? docPanel.Items[dir == SearchDirection.Down ? 0 : docPanel.Items.Count - 1] as ResultHeader
@@ -92,7 +92,7 @@ internal sealed class SearchResultNavigator : NavigationBase<StringsReviewPane, 
   {
     // The search moves from the current match's position only inside its own group. Any other
     // group is entered at its first or last match.
-    var sameRule = fromMatch != null && searchRuleCut == fromMatch.GetParentItem();
+    var sameRule = fromMatch != null && searchRuleCut == fromMatch.GetTag();
     var indexInCut = searchRuleCut == null ? 0 : searchRuleCut.Matches.IndexOf(fromMatch);
     var resultsInMatchCut = searchRuleCut.Matches;
     // For example, going down from index 2 in a group of 3 gives 3. That is out of range, so null
@@ -134,11 +134,11 @@ internal sealed class SearchResultNavigator : NavigationBase<StringsReviewPane, 
   protected override ResultTreeItem ResolveTarget(ResultTreeItem fromMatch, SearchDirection dir)
   {
     // Starts at the group next to the current match's group, not at the current group.
-    var searchMatch = fromMatch == null ? null : GetAdjacentItem<SearchResultItem>(fromMatch.GetParentItem(), dir, fromMatch.GetParentItem().Header.Items);
+    var searchMatch = fromMatch == null ? null : GetAdjacentItem<SearchResultItem>(fromMatch.GetTag(), dir, fromMatch.GetTag().Header.Items);
     var docPanel = GetController().GetToolWindow().GetCurrentResultSet();
     for (var currentRule = fromMatch == null
                            ? docPanel.Items[dir == SearchDirection.Down ? 0 : docPanel.Items.Count - 1] as ResultHeader
-                           : (searchMatch == null ? GetAdjacentItem<ResultHeader>(fromMatch.GetParentItem().Header, dir, GetController().GetResults()) : searchMatch.Header);
+                           : (searchMatch == null ? GetAdjacentItem<ResultHeader>(fromMatch.GetTag().Header, dir, GetController().GetResults()) : searchMatch.Header);
       currentRule != null;
       currentRule = GetAdjacentItem<ResultHeader>(currentRule, dir, GetController().GetResults()))
     {

@@ -36,18 +36,18 @@ internal sealed class ShowContextMenuItem : ContextualCommandBase
       SyvoRix.CodeSMART.Features.ProFind.Settings.Default.PF_ShowContext = this.Checked;
       SyvoRix.CodeSMART.Features.ProFind.Settings.Default.Save();
 
-      this.GetHost().ResultSlots()[this.GetHost().GetToolWindow().GetTextView()].Switch(this.Checked);
+      this.GetHost().ResultSlots()[this.GetHost().GetToolWindow().GetCurrentIndex()].ShowContext2(this.Checked);
 
-      foreach (ReplaceModeItem cntList in this.GetHost().GetToolWindow().GetResultsView().Items)
+      foreach (ReplaceModeItem cntList in this.GetHost().GetToolWindow().GetCurrentResultSet().Items)
       {
         foreach (SearchResultItem2 child in cntList.Items)
         {
           child.ShowContext = this.Checked;
-          child.RefreshInfo();
+          child.UpdateContextFlags();
         }
 
         // The group is refreshed after its children so it redraws with their updated info.
-        cntList.RefreshItems();
+        cntList.LinkAdjacentResults();
       }
     }
     catch (Exception ex)
@@ -70,7 +70,7 @@ internal sealed class ShowContextMenuItem : ContextualCommandBase
       }
       else
       {
-        this.Checked = this.GetHost().ResultSlots()[this.GetHost().GetToolWindow().GetTextView()].IsSwitched();
+        this.Checked = this.GetHost().ResultSlots()[this.GetHost().GetToolWindow().GetCurrentIndex()].ShowContext2();
       }
     }
     catch (Exception e)

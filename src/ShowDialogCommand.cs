@@ -16,7 +16,7 @@ internal sealed class ShowDialogCommand : ContextCommand
         try
         {
             StringSearch search = new StringSearch(GetContext());
-            search.RunSearch(true);
+            search.RefreshListOfStrings(true);
         }
         catch (Exception excCmn)
         {

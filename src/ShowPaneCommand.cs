@@ -23,7 +23,7 @@ internal sealed class ShowPaneCommand : ContextualCommandBase
 
     try
     {
-      this.GetHost().SearchSession().Navigate(SearchDirection.Forward, true);
+      this.GetHost().SearchSession().SelectEdgeMatch(SearchDirection.Forward, true);
     }
     catch (Exception ex)
     {

@@ -66,23 +66,23 @@ internal sealed partial class StringSearch
     {
         ResultsFilter filter = Pan_Get().GetFilter();
 
-        Pan_Get().GetToolWindow().ChangeStatus("Strings review in progress...");
+        Pan_Get().GetToolWindow().ShowMessage("Strings review in progress...");
 
         if (hasPositionToRestore)
         {
             Pan_Get().GetToolWindow().ScrollViewerSaveOffsets();
 
             // make sure we don't flicker when we restore position:
-            Pan_Get().GetToolWindow().GetItemsPanel().Visibility = Visibility.Hidden;
+            Pan_Get().GetToolWindow().GetCurrentResultSet().Visibility = Visibility.Hidden;
         }
 
         Pan_Get().GetResults().Clear();
 
         // The items source is detached while results are rebuilt and reattached after the status
         // updates below.
-        Pan_Get().GetToolWindow().Get_icvItems()[0].ItemsSource = null;
+        Pan_Get().GetToolWindow().GetResultSets()[0].ItemsSource = null;
 
-        Pan_Get().GetSecondaryData().Clear();
+        Pan_Get().GetSecondaryData().ClearAllMarkers();
 
         Pan_Get().SelectItem(null);
 
@@ -91,11 +91,11 @@ internal sealed partial class StringSearch
         // review all documents:
         SpecifyStringsToReview(filter);
 
-        Pan_Get().GetPrimaryData().Refresh(true);
+        Pan_Get().GetPrimaryData().UpdateActiveDocumentMarkers(true);
 
         if (Pan_Get().GetResults().Count == 0)
         {
-            Pan_Get().GetToolWindow().ChangeStatus("No matches");
+            Pan_Get().GetToolWindow().ShowMessage("No matches");
         }
         else
         {
@@ -109,14 +109,14 @@ internal sealed partial class StringSearch
                 Pan_Get().GetToolWindow().ScrollToLastSavedOffsets();
             }
 
-            Pan_Get().GetToolWindow().UpdateStatus(null);
+            Pan_Get().GetToolWindow().ShowStatus(null);
 
-            Pan_Get().GetToolWindow().GetItemsPanel().Focus();
+            Pan_Get().GetToolWindow().GetCurrentResultSet().Focus();
 
-            Pan_Get().GetToolWindow().UpdateStatus();
+            Pan_Get().GetToolWindow().StartCounting();
         }
 
-        Pan_Get().GetToolWindow().Get_icvItems()[0].ItemsSource = Pan_Get().GetResults();
+        Pan_Get().GetToolWindow().GetResultSets()[0].ItemsSource = Pan_Get().GetResults();
 
         // reset highlighting:
         Pan_Get().SetSelectedId(HiResDateTime.UtcNow.Ticks);
@@ -138,7 +138,7 @@ internal sealed partial class StringSearch
         if (PackageServices.Activation == ActivationState.Expired)
         {
             Pan_Get().GetResults().Clear();
-            Pan_Get().GetToolWindow().UpdateStatus("Expired");
+            Pan_Get().GetToolWindow().ShowStatus("Expired");
         }
     }
 
@@ -402,7 +402,7 @@ internal sealed partial class StringSearch
         // Files without matches are left out of the results.
         if (fvi.Items.Count > 0)
         {
-            fvi.ClearAllHighlighting();
+            fvi.LinkAdjacentResults();
             fvi.IsExpanded = true;
             cbItems.Add(fvi);
         }

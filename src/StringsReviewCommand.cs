@@ -43,12 +43,14 @@ internal sealed class StringsReviewCommand : ContextCommand
       {
       }
 
-      var dialog = new StringsReviewDialog(selectedText, GetContext().GetToolWindow().GetItems(), GetContext().GetToolWindow().GetOptions());
-      // Requesting a review closes the dialog and brings up the results window.
-      dialog.AddReviewRequestedHandler(new EventHandler<EmptyEventArgs2>((sender, args) =>
+      var dialog = new StringsReviewDialog(selectedText, GetContext().GetToolWindow().GetCurrentIndex(), GetContext().GetToolWindow().GetMaxResultSetCount());
+      // Requesting a review closes the dialog, brings up the results window and reviews the scope
+      // the dialog saved.
+      dialog.AddFindEventHandler(new EventHandler<StringsReviewEventArgs>((sender, args) =>
       {
         dialog.Close();
         frame.Show();
+        new StringSearch(GetContext()).RefreshListOfStrings(false);
       }));
       dialog.AddClosedHandler(new EventHandler((sender, args) => dialog.Close()));
       dialog.ShowDialog();

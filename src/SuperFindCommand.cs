@@ -46,7 +46,7 @@ internal sealed partial class SuperFindCommand : ContextualCommandBase
             context.owner = this;
 
             // Setup SuperFind window
-            context.resultsFrame = GetHost().GetResultsWindow().Frame as IVsWindowFrame;
+            context.resultsFrame = GetHost().GetToolWindowPane().Frame as IVsWindowFrame;
 
             // Without a results frame there is nowhere to show results, so the command stops
             // before it opens the dialog.
@@ -78,14 +78,14 @@ internal sealed partial class SuperFindCommand : ContextualCommandBase
 
             // The selected tab is the default target. It is kept when auto-next is off, and also
             // when no tab is free and the maximum tab count is reached.
-            int tabIndex = GetHost().GetResultsControl().GetSelectedTabIndex();
+            int tabIndex = GetHost().GetToolWindow().GetCurrentIndex();
 
             if (Settings.Default.PF_OptAutoNextTab)
             {
                 // Find next closed tab
                 bool found = false;
 
-                for (int i = 0; i < GetHost().GetResultsControl().GetTabCount(); i++)
+                for (int i = 0; i < GetHost().GetToolWindow().GetSelectedIndex(); i++)
                 {
                     // A tab with status text is in use. The first tab whose status text is null is
                     // taken.
@@ -102,20 +102,20 @@ internal sealed partial class SuperFindCommand : ContextualCommandBase
 
                 // When every tab is in use and there is room, the index equals the tab count and
                 // points at a new tab. For example, 3 busy tabs with a maximum of 5 give index 3.
-                if (!found && GetHost().GetResultsControl().GetTabCount() < GetHost().GetResultsControl().GetMaxTabCount())
+                if (!found && GetHost().GetToolWindow().GetSelectedIndex() < GetHost().GetToolWindow().GetMaxResultSetCount())
                 {
-                    tabIndex = GetHost().GetResultsControl().GetTabCount();
+                    tabIndex = GetHost().GetToolWindow().GetSelectedIndex();
                 }
             }
 
             // The tab count is passed with the index because the index may equal the count when a
             // new tab was chosen.
             context.searchDialog =
-                new ProFindDialog(selectedText, tabIndex, GetHost().GetResultsControl().GetTabCount());
+                new ProFindDialog(selectedText, tabIndex, GetHost().GetToolWindow().GetSelectedIndex());
 
             // The handlers are attached before the dialog is shown, so the context receives every
             // search request and the close.
-            context.searchDialog.AddSearchRequestedHandler(new EventHandler<IndexedItemEventArgs>(context.OnSearchRequested));
+            context.searchDialog.AddFindEventHandler(new EventHandler<FindDialogEventArgs>(context.OnSearchRequested));
             context.searchDialog.AddClosedHandler(new EventHandler(context.OnDialogClosed));
 
             context.searchDialog.ShowDialog();

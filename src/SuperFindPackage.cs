@@ -22,7 +22,6 @@ internal sealed class SuperFindPackage : ToolWindowHostBase<TreeNodeItem, Search
 
     protected override void Initialize() {
         GetCommands().Add(new SuperFindCommand(this));
-        GetCommands().Add(new MapSettingsCommand(this));
         GetCommands().Add(new ResetToolWindow(this));
         GetCommands().Add(new ToolWindowPane3(this));
         GetCommands().Add(new CommandExclusionsComboCommand(this));

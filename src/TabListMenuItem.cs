@@ -27,7 +27,7 @@ internal sealed class TabListMenuItem : ContextualCommandBase
                 {
                     // Throws if the active tab index is outside the result list; the catch below
                     // logs it and leaves the out value unset.
-                    System.Runtime.InteropServices.Marshal.GetNativeVariantForObject(GetHost().ResultsModel().GetTabResults()[GetHost().GetToolWindow().GetActiveTabIndex()].ToArray(), outValue);
+                    System.Runtime.InteropServices.Marshal.GetNativeVariantForObject(GetHost().ResultsModel().ExclusionLists[GetHost().GetToolWindow().GetCurrentIndex()].ToArray(), outValue);
                 }
             }
         }

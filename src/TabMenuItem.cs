@@ -33,10 +33,10 @@ internal class TabMenuItem : ContextualCommandBase
             }
             else
             {
-                if (this.tabIndex < GetHost().GetToolWindow().GetMaxTabCount())
+                if (this.tabIndex < GetHost().GetToolWindow().GetMaxResultSetCount())
                 {
-                    this.Checked = GetHost().GetToolWindow().GetActiveTabIndex() == this.tabIndex;
-                    this.Visible = (this.tabIndex == 0) || GetHost().GetToolWindow().GetUsedTabCount() > this.tabIndex;
+                    this.Checked = GetHost().GetToolWindow().GetCurrentIndex() == this.tabIndex;
+                    this.Visible = (this.tabIndex == 0) || GetHost().GetToolWindow().GetSelectedIndex() > this.tabIndex;
                     // A null status text falls back to a one-based label, so tabIndex 2 gives "
                     // Set 3".
                     this.Text = GetHost().StatusTexts()[this.tabIndex] ?? string.Format(" Set {0}", this.tabIndex + 1);
@@ -61,10 +61,10 @@ internal class TabMenuItem : ContextualCommandBase
         {
             // Selecting the tab that is already active does nothing, which avoids a redundant
             // refresh.
-            if (this.GetHost().GetToolWindow().GetActiveTabIndex() != this.tabIndex)
+            if (this.GetHost().GetToolWindow().GetCurrentIndex() != this.tabIndex)
             {
                 this.GetHost().GetToolWindow().SetActiveTab(this.tabIndex);
-                this.GetHost().GetToolWindow().RefreshActiveTab();
+                this.GetHost().GetToolWindow().StartCountingResults();
                 PackageServices.RefreshCommands();
             }
         }

@@ -19,13 +19,13 @@ internal sealed class ToggleCommentCommand : ContextualCommandBase
          {
             int index = GetHost().GetToolWindow().GetCurrentIndex();
             var model = GetHost().ResultsModel();
-            if (model.GetPendingStates()[index])
+            if (model.FilterActive[index])
             {
                Enabled = true;
             }
-            else if (model.GetValues() != null && model.GetValues()[index] != null && model.GetOriginalValues()[index] != null)
+            else if (model.ExclusionFilters != null && model.ExclusionFilters[index] != null && model.InclusionFilters[index] != null)
             {
-               Enabled = model.GetValues()[index].Trim().Length > 0 || model.GetOriginalValues()[index].Length > 0;
+               Enabled = model.ExclusionFilters[index].Trim().Length > 0 || model.InclusionFilters[index].Length > 0;
             }
          }
       }
@@ -40,10 +40,11 @@ internal sealed class ToggleCommentCommand : ContextualCommandBase
       base.ExecuteCommand(e);
       try
       {
-         // Toggling changes results, so all views and the primary data are refreshed afterwards.
-         GetHost().ResultsModel().ToggleCurrent();
+         // Switching the filter off shows every result again, so the commands and the editor markers
+         // are refreshed afterwards.
+         GetHost().ResultsModel().ClearFilter();
          PackageServices.RefreshCommands();
-         GetHost().GetPrimaryData().Refresh();
+         GetHost().GetPrimaryData().RefreshActiveDocument();
       }
       catch (Exception ex)
       {

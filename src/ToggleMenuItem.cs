@@ -23,11 +23,11 @@ internal sealed class ToggleMenuItem : ContextCommand
 
             if (this.Checked)
             {
-                GetContext().GetPrimaryData().Refresh(false);
+                GetContext().GetPrimaryData().UpdateActiveDocumentMarkers(false);
             }
             else
             {
-                GetContext().GetSecondaryData().Clear();
+                GetContext().GetSecondaryData().ClearAllMarkers();
             }
         }
         catch (Exception ex)

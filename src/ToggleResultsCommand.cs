@@ -13,7 +13,7 @@ sealed class ToggleResultsCommand : ContextCommand
         try 
         {   
 			// The base handler runs first; failures in the controller call are only logged.
-			this.GetContext().GetController().bgp(SearchDirection.Forward, true); 
+			this.GetContext().GetController().SelectEdgeMatch(SearchDirection.Backward, true); 
 		}
         catch (System.Exception exc)
         {

@@ -26,7 +26,7 @@ internal sealed class TreeCollapseControl : ContextualCommandBase
         try
         {
             // Collapse all items of the active result collection
-            foreach (ReplaceModeItem x in GetHost().ResultCollections()[GetHost().GetToolWindow().ActiveResultIndex()])
+            foreach (ReplaceModeItem x in GetHost().ResultCollections()[GetHost().GetToolWindow().GetCurrentIndex()])
                 x.IsExpanded = false;
         }
         catch (Exception ex)

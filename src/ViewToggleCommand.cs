@@ -14,7 +14,7 @@ using System;
          base.ExecuteCommand(e);
          try
          {
-            GetContext().GetController().Find(SearchDirection.Next, true);
+            GetContext().GetController().SelectEdgeMatch(SearchDirection.Next, true);
          }
          catch (Exception ex)
          {

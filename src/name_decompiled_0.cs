@@ -24,7 +24,7 @@ internal sealed class ResetToolWindow : ContextualCommandBase
 			// collection at the current index is cleared.
 			GetHost().GetToolWindow().DisconnectWindowEvents();
 			GetHost().ResultCollections()[GetHost().GetToolWindow().GetCurrentIndex()].Clear();
-			GetHost().GetSecondaryData().Reset();
+			GetHost().GetSecondaryData().ClearMarkers();
 			GetHost().SetStatusText(null, 0);
 			GetHost().SelectItem(null);
 			PackageServices.RefreshCommands();

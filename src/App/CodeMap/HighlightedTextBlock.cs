@@ -98,12 +98,12 @@ namespace App.CodeMap
       }
 
       if (matches == null || matches.Count == 0) {
-        DebugLog.LogMessageAt(LogLevel.P5, string.Format("Highlight: no matches, exiting, '{0}'", OriginalText));
+        DebugLog.LogMessageAt(LogLevel.P, string.Format("Highlight: no matches, exiting, '{0}'", OriginalText));
         return;
       }
 
       if (OriginalText.Length == 0) {
-        DebugLog.LogMessageAt(LogLevel.P5, "Highlight: OriginalText is empty, exiting");
+        DebugLog.LogMessageAt(LogLevel.P, "Highlight: OriginalText is empty, exiting");
         return;
       }
 
@@ -112,7 +112,7 @@ namespace App.CodeMap
       var unmatchedString = OriginalText;
 
       if (MatchRuns == null) {
-        DebugLog.LogMessageAt(LogLevel.P5, string.Format("Highlight: MatchRuns is null (OriginalText not empty!), exiting, '{0}'", OriginalText));
+        DebugLog.LogMessageAt(LogLevel.P, string.Format("Highlight: MatchRuns is null (OriginalText not empty!), exiting, '{0}'", OriginalText));
         return;
       }
 

@@ -25,7 +25,7 @@ namespace App.CodeMap
                 // Scope buttons are disabled in steps: no code element disables Active document,
                 // no active document also disables Open documents, and no projects also disables
                 // Solution. All files always stays available.
-                if (DocumentHelper.GetCodeElement(DteAccess.GetDte().ActiveDocument) == null)
+                if (CodeElementFinder.FindElementAtActivePoint(PackageServices.GetDte().ActiveDocument) == null)
                 {
                     scopeActiveDocument.IsEnabled = false;
 
@@ -33,7 +33,7 @@ namespace App.CodeMap
 
                     try
                     {
-                        activeDocument = DteAccess.GetDte().ActiveDocument;
+                        activeDocument = PackageServices.GetDte().ActiveDocument;
                     }
                     catch
                     {
@@ -49,7 +49,7 @@ namespace App.CodeMap
                         {
                             // A null or non-array result throws and is swallowed, so it counts as
                             // no projects.
-                            hasProjects = (DteAccess.GetDte().ActiveSolutionProjects as Array).Length > 0;
+                            hasProjects = (PackageServices.GetDte().ActiveSolutionProjects as Array).Length > 0;
                         }
                         catch
                         {
@@ -102,7 +102,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
         } /* end-constructor */
 
@@ -197,7 +197,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
 
             try
@@ -208,7 +208,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
 
             OnReviewRequested();
@@ -226,7 +226,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
 
             try
@@ -235,7 +235,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
 
             OnClosed();

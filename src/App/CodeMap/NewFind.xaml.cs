@@ -93,7 +93,7 @@ namespace App.CodeMap
                 // Scope buttons are disabled in steps: no code element disables Active document,
                 // no active document also disables Open documents, and no projects also disables
                 // Solution. All files is never disabled.
-                if (DocumentHelper.GetCodeElement(DteAccess.GetDte().ActiveDocument) == null)
+                if (CodeElementFinder.FindElementAtActivePoint(PackageServices.GetDte().ActiveDocument) == null)
                 {
                     scopeActiveDocument.IsEnabled = false;
 
@@ -103,7 +103,7 @@ namespace App.CodeMap
                     // leaves the document as null rather than aborting the rest of the setup.
                     try
                     {
-                        activeDocument = DteAccess.GetDte().ActiveDocument;
+                        activeDocument = PackageServices.GetDte().ActiveDocument;
                     }
                     catch
                     {
@@ -119,7 +119,7 @@ namespace App.CodeMap
                         {
                             // A null or non-array result throws here and is swallowed, so it
                             // counts as having no projects.
-                            hasProjects = (DteAccess.GetDte().ActiveSolutionProjects as Array).Length > 0;
+                            hasProjects = (PackageServices.GetDte().ActiveSolutionProjects as Array).Length > 0;
                         }
                         catch
                         {
@@ -203,7 +203,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
         } /* end-constructor */
 
@@ -317,9 +317,9 @@ namespace App.CodeMap
                     }
                 }
 
-                // The items are joined with the UC.sMs separator. Aggregate without a seed throws
-                // on an empty list; the outer catch logs that and skips the remaining saves.
-                Func<ComboBox, string> query = x => x.Items.Cast<string>().Aggregate((i, j) => i + UC.sMs + j);
+                // The history is the box's current text followed by the earlier entries without it,
+                // joined with the UC.sMs separator and kept to the newest UC.HistoryLength entries.
+                Func<ComboBox, string> query = x => string.Join(UC.sMs, new[] { x.Text }.Concat(x.Items.Cast<string>().Where(i => i != x.Text)).Take(UC.HistoryLength));
 
                 if (findTextBox.Text.Length > 0)
                 {
@@ -351,7 +351,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
 
             // Close
@@ -364,7 +364,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
 
             OnSearchRequested(action);
@@ -381,7 +381,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
 
             try
@@ -390,7 +390,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
 
             // Cancel still stores the position, but it leaves the search options as they were.
@@ -439,7 +439,7 @@ namespace App.CodeMap
             }
             catch (Exception ex)
             {
-                ErrorLog.Log(ex);
+                DebugLog.LogException(ex);
             }
         }
 

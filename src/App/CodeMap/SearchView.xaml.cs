@@ -24,8 +24,8 @@ namespace App.CodeMap {
         #region DependencyProperty CallHighlightNow
 
         /// <summary>
-        /// Any change to this number repaints the control and refreshes every highlight tagger, so
-        /// callers bump it to force a refresh.
+        /// Any change to this number repaints the control's match runs, so callers bump it to force
+        /// a refresh.
         /// </summary>
         public static readonly DependencyProperty CallHighlightNowProperty = DependencyProperty.Register(
             "CallHighlightNow",
@@ -34,7 +34,7 @@ namespace App.CodeMap {
             new FrameworkPropertyMetadata(
                 0L,
                 FrameworkPropertyMetadataOptions.AffectsRender,
-                delegate { P.HighlightTagger.UpdateAll();}
+                (d, e) => ((MatchHighlightControl)d).Highlight<TreeNodeItem, SearchResultItem2>(((MatchHighlightControl)d).Matches)
             )
         );
 
@@ -92,15 +92,15 @@ namespace App.CodeMap {
                             // it closes.
                             uiElement.Background=BkgBrushMatchSelected;
                             uiElement.Foreground=FgBrushMatchSelected;
-                            PackageServices.GetPackage().GetSuperFind().GetPanelContext().SetSelectedRun(uiElement);
-                            PackageServices.GetPackage().GetSuperFind().GetPanelContext().SetShownMatch(Matches[(int) uiElement.Tag]);
+                            PackageServices.GetPackage().GetSuperFind().GetHelper().SetRun(uiElement);
+                            PackageServices.GetPackage().GetSuperFind().GetHelper().SetFirstValue(Matches[(int) uiElement.Tag]);
                             var p=PointToScreen(e.GetPosition(uiElement));
                             var command=new System.ComponentModel.Design.CommandID(ViewGuids.FirstGuid, 12848);
                             ((System.ComponentModel.Design.MenuCommandService)PackageServices.GetCommandService()).ShowContextMenu(command, (int)p.X, (int)p.Y);
                             // Cleared right after the menu closes so later commands do not act on
                             // this run.
-                            PackageServices.GetPackage().GetSuperFind().GetPanelContext().SetSelectedRun(null);
-                            PackageServices.GetPackage().GetSuperFind().GetPanelContext().SetShownMatch(null);
+                            PackageServices.GetPackage().GetSuperFind().GetHelper().SetRun(null);
+                            PackageServices.GetPackage().GetSuperFind().GetHelper().SetFirstValue(null);
                             // Background is restored only if it was not cleared while the menu was
                             // open.
                             if(uiElement.Background!=null) {
@@ -114,7 +114,7 @@ namespace App.CodeMap {
                 };
             }
             else if(tag.Equals("R0")) {
-                uiElement.TextDecorations=new TextDecorationCollection(TextDecorations.Strikethrough);
+                uiElement.TextDecorations=new TextDecorationCollection(System.Windows.TextDecorations.Strikethrough);
                 uiElement.Background=item.Background;
             }
             else if(tag.Equals("R1")) {

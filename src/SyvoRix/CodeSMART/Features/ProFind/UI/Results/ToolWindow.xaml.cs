@@ -102,7 +102,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                 if (GetSuperFind().ResultCollections()[GetCurrentIndex()].Count > 0)
                     DisconnectWindowEvents();
 
-                GetSuperFind().GetPrimaryData().ClearHighlights();
+                GetSuperFind().GetPrimaryData().ClearAllMarkers();
 
                 SetCurrentIndex(newTab);
 
@@ -121,7 +121,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                     ConnectWindowEvents();
                 }
 
-                GetSuperFind().GetPrimaryData().RefreshMarkers(false);
+                GetSuperFind().GetPrimaryData().HighlightActiveDocument(false);
             }
         }
 
@@ -234,27 +234,27 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                 switch (e.Key)
                 {
                     case Key.Down:
-                        GetSuperFind().SearchSession().MoveToMatch(SearchDirection.Next);
+                        GetSuperFind().SearchSession().Execute(SearchDirection.Next);
                         break;
 
                     case Key.Up:
-                        GetSuperFind().SearchSession().MoveToMatch(SearchDirection.Previous);
+                        GetSuperFind().SearchSession().Execute(SearchDirection.Previous);
                         break;
 
                     case Key.Right:
                         {
                             if (!ModifierKeys2.IsCtrlDown())
-                                GetSuperFind().SearchSession().MoveToFile(SearchDirection.Next, false);
+                                GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Next, false);
                             else
-                                GetSuperFind().SearchSession().MoveToGroup(SearchDirection.Next, false);
+                                GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Next, false);
                         }
                         break;
 
                     case Key.Left:
                         if (!ModifierKeys2.IsCtrlDown())
-                            GetSuperFind().SearchSession().MoveToFile(SearchDirection.Previous, false);
+                            GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Previous, false);
                         else
-                            GetSuperFind().SearchSession().MoveToGroup(SearchDirection.Previous, false);
+                            GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Previous, false);
                         break;
                     case Key.Return:
                         {
@@ -319,8 +319,8 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                                 if (!raw1.MatchLocationsGenerated)
                                     SearchMatchTracker.TrackMatchPositions(node.Items, textView);
                             }
-                            GetSuperFind().GetPrimaryData().AttachTextView(textView);
-                            GetSuperFind().GetPrimaryData().RefreshMarkers(node.Items, textView);
+                            GetSuperFind().GetPrimaryData().ClearView(textView);
+                            GetSuperFind().GetPrimaryData().HighlightMatches(node.Items, textView);
                             break;
                         }
                     }
@@ -352,13 +352,13 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                     matchBkup.Add(textblock.MatchRuns[i].Background);
                     textblock.MatchRuns[i].Background = textblock.BkgBrushMatchSelected;
                 }
-                GetSuperFind().GetHelper().SetCurrentRow(matchCurrent);
+                GetSuperFind().GetHelper().SetSecondValue(matchCurrent);
                 CommandID contextMenuId;
                 var point = this.PointToScreen(e.GetPosition(this));
 
                 contextMenuId = new CommandID(ViewGuids.FirstGuid, 12853);
                 ((MenuCommandService)PackageServices.GetCommandService()).ShowContextMenu(contextMenuId, (int)point.X, (int)point.Y);
-                GetSuperFind().GetHelper().SetCurrentRow(null);
+                GetSuperFind().GetHelper().SetSecondValue(null);
                 // Remove result-match highlighting
                 if (!matchCurrent.IsFilteredOut)
                 {
@@ -418,7 +418,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                 SearchMatchTracker.TrackMatchPositions(result.Header.Items, textView);
                 // Color markers are lost on content change, need to re-apply
                 result.EditorColorMarkersAdded = false;
-                GetSuperFind().GetPrimaryData().RefreshMarkers(result.Header.Items, textView);
+                GetSuperFind().GetPrimaryData().HighlightMatches(result.Header.Items, textView);
 
                 // try to get point after sync
                 nullablePoint = GotoNextMatchInDoc(result, NextIx, textView);
@@ -454,7 +454,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                     else
                     {
                         curMatch.SetIsVisible(true);
-                        GetSuperFind().GetPrimaryData().InvalidateMarkers();
+                        GetSuperFind().GetPrimaryData().RefreshActiveDocument();
                         textView.Caret.MoveTo(nullablePoint.Value.GetContainingLine().Start);
                     }
                 }

@@ -86,7 +86,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
       // fire only on a real switch.
       if (GetCurrentIndex() != newTab)
       {
-        GetDataLayer().GetPrimaryData().DataLayer_OnChanging();
+        GetDataLayer().GetPrimaryData().ClearAllMarkers();
 
         SetCurrentIndex(newTab);
         // Every slot is hidden first, so exactly one result set is visible afterwards; each slot
@@ -97,7 +97,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
         }
         GetResultSets()[newTab].Visibility = Visibility.Visible;
 
-        GetDataLayer().GetPrimaryData().DataLayer_OnChanged(false);
+        GetDataLayer().GetPrimaryData().UpdateActiveDocumentMarkers(false);
       }
     }
 
@@ -225,16 +225,16 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
         switch (e.Key)
         {
           case Key.Down:
-            GetDataLayer().GetController().ResultTreeGoto(SearchDirection.Next);
+            GetDataLayer().GetController().Execute(SearchDirection.Next);
             break;
           case Key.Up:
-            GetDataLayer().GetController().ResultTreeGoto(SearchDirection.Previous);
+            GetDataLayer().GetController().Execute(SearchDirection.Previous);
             break;
           case Key.Right:
-            GetDataLayer().GetController().MoveSelectedMatchResult(SearchDirection.Next, false);
+            GetDataLayer().GetController().SelectEdgeMatch(SearchDirection.Next, false);
             break;
           case Key.Left:
-            GetDataLayer().GetController().MoveSelectedMatchResult(SearchDirection.Previous, false);
+            GetDataLayer().GetController().SelectEdgeMatch(SearchDirection.Previous, false);
             break;
           case Key.Return:
             var fileMatchResult = GetDataLayer().GetSelectedItem();
@@ -315,8 +315,8 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
               {
                 global::MatchHighlighter.TrackMatchLocations(fileResults.Items, currentTextView);
               }
-              GetDataLayer().GetPrimaryData().SelectResultItem(currentTextView);
-              GetDataLayer().GetPrimaryData().generateEditorColorMarkup(fileResults.Items, currentTextView);
+              GetDataLayer().GetPrimaryData().ClearMarkersForView(currentTextView);
+              GetDataLayer().GetPrimaryData().ApplyMarkers(fileResults.Items, currentTextView);
               break;
             }
           }
@@ -355,7 +355,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
           resultItemHyperlink.MatchRuns[i].Background = resultItemHyperlink.BkgBrushMatchSelected;
         }
 
-        GetDataLayer().GetHelper().SetSelectedMatchResult(matchResult);
+        GetDataLayer().GetHelper().SetSecondValue(matchResult);
             
         // Show Options context menu
         var point = PointToScreen(e.GetPosition(this));
@@ -365,7 +365,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
         PackageServices.GetCommandService().ShowContextMenu(id, (int) point.X, (int) point.Y);
         // The selected match is cleared after the menu returns, so menu commands see it only while
         // the menu is open.
-        GetDataLayer().GetHelper().SetSelectedMatchResult(null);
+        GetDataLayer().GetHelper().SetSecondValue(null);
 
         for (int i = 0; i < backgrounds.Count; ++i)
         {
@@ -432,7 +432,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
         resultItem.MatchLocationsGenerated = false;
         global::MatchHighlighter.TrackMatchLocations(resultItem.Header.Items, view);
         resultItem.EditorColorMarkersAdded = false;
-        GetDataLayer().GetPrimaryData().generateEditorColorMarkup(resultItem.Header.Items, view);
+        GetDataLayer().GetPrimaryData().ApplyMarkers(resultItem.Header.Items, view);
         matchPoint = AdjustForView(resultItem, matchIndex, view);
       }
           
@@ -462,7 +462,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
         else
         {
           matchData.SetIsVisible(true);
-          GetDataLayer().GetPrimaryData().ActiveSearchResult();
+          GetDataLayer().GetPrimaryData().ResetActiveDocumentMarkers();
           // When the text has changed, only the caret moves, to the start of the line, with no
           // selection.
           view.Caret.MoveTo(matchPoint.Value.GetContainingLine().Start);

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+/// <summary>
+/// The find feature's matcher: finds the search text in a document's text line by line, with the
+/// dialog's options (match case, whole words, regular expression), and gives each match its
+/// 0-based column, the text found, the whole word around it and the replacement text. Matches in
+/// comments or string literals can be skipped, or only those in strings kept.
+/// </summary>
+internal sealed class FindTextMatcher
+{
+    private static readonly Regex LineBreak = new Regex("\r\n|\r|\n");
+
+    private readonly Regex regex;
+    private readonly string replacement;
+    private readonly bool useRegex;
+
+    /// <summary>
+    /// An invalid regular expression throws ArgumentException.
+    /// </summary>
+    public FindTextMatcher(string findText, string replaceText, bool matchCase, bool wholeWords, bool useRegex)
+    {
+        if (string.IsNullOrEmpty(findText))
+            throw new ArgumentException("The search text is empty.", "findText");
+        this.useRegex = useRegex;
+        replacement = replaceText ?? string.Empty;
+        string pattern = useRegex ? findText : Regex.Escape(findText);
+        if (wholeWords)
+            pattern = string.Format(@"(?<![\w]){0}(?![\w])", "(?:" + pattern + ")");
+        regex = new Regex(pattern, GetRegexOptions(matchCase));
+    }
+
+    internal static RegexOptions GetRegexOptions(bool matchCase)
+    {
+        return matchCase ? RegexOptions.CultureInvariant : RegexOptions.CultureInvariant | RegexOptions.IgnoreCase;
+    }
+
+    public Regex GetRegex()
+    {
+        return regex;
+    }
+
+    public static string[] SplitLines(string text)
+    {
+        return LineBreak.Split(text ?? string.Empty);
+    }
+
+    /// <summary>
+    /// The matches of the text, grouped by line in line order; lines without a match are left out.
+    /// skip, when given, tells for a text offset whether a match starting there is passed over.
+    /// </summary>
+    public List<LineMatches> FindInText(string text, Func<int, bool> skip)
+    {
+        List<LineMatches> result = new List<LineMatches>();
+        string[] lines = SplitLines(text);
+        int lineStart = 0;
+        Match lineBreak = LineBreak.Match(text ?? string.Empty);
+        for (int i = 0; i < lines.Length; i++)
+        {
+            string line = lines[i];
+            LineMatches found = null;
+            foreach (Match match in regex.Matches(line))
+            {
+                // Empty matches (such as ^ or \b alone) mark nothing.
+                if (match.Length == 0)
+                    continue;
+                if (skip != null && skip(lineStart + match.Index))
+                    continue;
+                if (found == null)
+                    found = new LineMatches(i, line, ContextLine(lines, i - 2), ContextLine(lines, i - 1), ContextLine(lines, i + 1), ContextLine(lines, i + 2));
+                found.Matches.Add(new TextMatch(match.Index, match.Value, GetWord(line, match.Index, match.Length),
+                    useRegex ? match.Result(replacement) : replacement));
+            }
+            if (found != null)
+                result.Add(found);
+
+            // The next line starts after this line's break, whatever its length.
+            if (lineBreak.Success)
+            {
+                lineStart = lineBreak.Index + lineBreak.Length;
+                lineBreak = lineBreak.NextMatch();
+            }
+        }
+        return result;
+    }
+
+    private static string ContextLine(string[] lines, int index)
+    {
+        return index >= 0 && index < lines.Length ? lines[index] : null;
+    }
+
+    /// <summary>
+    /// The whole word the match lies in: the match widened over letters, digits and underscores on
+    /// both sides, e.g. "Name" found in "GetNameOf(x)" gives "GetNameOf".
+    /// </summary>
+    public static string GetWord(string line, int start, int length)
+    {
+        int begin = start;
+        while (begin > 0 && IsWordChar(line[begin - 1]))
+            begin--;
+        int end = start + length;
+        while (end < line.Length && IsWordChar(line[end]))
+            end++;
+        return line.Substring(begin, end - begin);
+    }
+
+    private static bool IsWordChar(char c)
+    {
+        return char.IsLetterOrDigit(c) || c == '_';
+    }
+}
+
+/// <summary>
+/// The matches on one line, with the two lines above and below (null beyond the text).
+/// </summary>
+internal sealed class LineMatches
+{
+    public LineMatches(int lineIndex, string line, string above2, string above1, string below1, string below2)
+    {
+        LineIndex = lineIndex;
+        Line = line;
+        Above2 = above2;
+        Above1 = above1;
+        Below1 = below1;
+        Below2 = below2;
+        Matches = new List<TextMatch>();
+    }
+
+    /// <summary>
+    /// 0-based line number.
+    /// </summary>
+    public int LineIndex { get; private set; }
+    public string Line { get; private set; }
+    public string Above2 { get; private set; }
+    public string Above1 { get; private set; }
+    public string Below1 { get; private set; }
+    public string Below2 { get; private set; }
+    public List<TextMatch> Matches { get; private set; }
+}
+
+/// <summary>
+/// One match: its 0-based column in the line, the text found, the whole word around it and the
+/// text that replaces it.
+/// </summary>
+internal sealed class TextMatch
+{
+    public TextMatch(int column, string text, string word, string replacement)
+    {
+        Column = column;
+        Text = text;
+        Word = word;
+        Replacement = replacement;
+    }
+
+    public int Column { get; private set; }
+    public string Text { get; private set; }
+    public string Word { get; private set; }
+    public string Replacement { get; private set; }
+}

@@ -1,0 +1,40 @@
+/// <summary>
+/// Strings Review options for a run: the scope saved by the dialog and whether the literals found
+/// are highlighted in the editor (command 13063).
+/// </summary>
+internal sealed class ResultsFilter
+{
+  private bool _enabled;
+
+  public ResultsFilter()
+  {
+    _enabled = true;
+  }
+
+  /// <summary>
+  /// The scope last chosen in the dialog; a saved code outside 0 to 3 means the solution.
+  /// </summary>
+  internal ScopeKind2 GetScope()
+  {
+    return ToScope(SyvoRix.CodeSMART.Features.StringsReview.Settings.Default.StrRev_LastScope);
+  }
+
+  internal static ScopeKind2 ToScope(int savedScope)
+  {
+    if (savedScope < (int)ScopeKind2.SelectionOnly || savedScope > (int)ScopeKind2.SolutionWide)
+    {
+      return ScopeKind2.SolutionWide;
+    }
+    return (ScopeKind2)savedScope;
+  }
+
+  internal bool IsEnabled()
+  {
+    return _enabled;
+  }
+
+  internal void SetEnabled(bool value)
+  {
+    _enabled = value;
+  }
+}

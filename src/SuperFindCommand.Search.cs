@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using App.CodeMap;
+using SyvoRix.CodeSMART.Features.ProFind;
+using SyvoRix.CodeSMART.Features.ProFind.UI.Results;
+using SyvoRix.CodeSMART.Helpers;
+using Microsoft.VisualStudio.Text.Editor;
+
+internal sealed partial class SuperFindCommand
+{
+    /// <summary>
+    /// The search run when the dialog closes with Find or Replace: the documents of the chosen
+    /// scope are searched with the dialog's options and the results replace those of the chosen
+    /// set (tab), one row per line with matches, grouped by file. Replace only previews the
+    /// replacement text; documents are not changed.
+    /// </summary>
+    private sealed partial class DialogContext
+    {
+        private const string PhysicalFileKind = "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}";
+
+        public void OnSearchRequested(object sender, FindDialogEventArgs e)
+        {
+            try
+            {
+                SuperFindPackage host = owner.GetHost();
+                host.InitializeToolWindow();
+                ToolWindow toolWindow = host.GetToolWindow();
+                if (toolWindow == null)
+                {
+                    DebugLog.LogMessage("SuperFind: the results window is not ready");
+                    return;
+                }
+
+                int set = Math.Max(0, Math.Min(e.Index(), toolWindow.GetMaxResultSetCount() - 1));
+                string findText = searchDialog.findTextBox.Text;
+                string replaceText = e.Action() == FindAction.REPLACE ? searchDialog.replaceTextBox.Text : null;
+
+                // The dialog saved its options just before raising the request.
+                Settings settings = Settings.Default;
+                FindFilter scope = (FindFilter)Math.Max(0, Math.Min(settings.PF_LastScope, (int)FindFilter.AllFiles));
+
+                FindOptionsState slot = host.ResultSlots()[set];
+                slot.Scope2(e.Action() == FindAction.REPLACE ? CodeElementState.Replace : CodeElementState.Find);
+                slot.Filter2(scope);
+                slot.Query2(findText);
+                slot.ReplaceText2(replaceText);
+                slot.MatchCase2(settings.PF_OptMatchCase);
+                slot.UseRegex2(settings.PF_OptUseRegex);
+                slot.IncludeComments2(!settings.PF_OptSkipComments);
+                slot.IncludeStrings2(!settings.PF_OptSkipStrings);
+                slot.SearchAllFiles2(scope == FindFilter.AllFiles);
+
+                // A set beyond the tabs in use opens the tabs up to it.
+                if (set >= toolWindow.GetSelectedIndex())
+                    toolWindow.SetSelectedIndex(set + 1);
+                toolWindow.SetActiveTab(set);
+                host.ResultsModel().ClearFilter();
+                host.GetPrimaryData().ClearAllMarkers();
+
+                ObservableCollection<ReplaceModeItem> results = host.ResultCollections()[set];
+                results.Clear();
+
+                FindTextMatcher matcher;
+                try
+                {
+                    matcher = new FindTextMatcher(findText, replaceText, settings.PF_OptMatchCase, settings.PF_OptWholeWords, settings.PF_OptUseRegex);
+                }
+                catch (ArgumentException ex)
+                {
+                    host.SetStatusText(null, 0);
+                    toolWindow.SetStatusText(string.Format("Invalid search: {0}", ex.Message));
+                    resultsFrame.Show();
+                    return;
+                }
+                host.GetHelper().SetPattern(matcher.GetRegex().ToString());
+                host.GetHelper().SetRegexOptions(matcher.GetRegex().Options);
+
+                HighlightPalette palette = new HighlightPalette();
+                int count = 0;
+                foreach (EnvDTE.ProjectItem item in GetScopeItems(scope))
+                {
+                    ReplaceModeItem file = SearchFile(item, matcher, palette, replaceText != null, settings);
+                    if (file == null)
+                        continue;
+                    results.Add(file);
+                    foreach (SearchResultItem2 row in file.Items)
+                        count += row.Matches.Count;
+                }
+
+                // A new stamp tells the editor views to track the new matches when next activated.
+                host.ResultOffsets()[set] = HiResDateTime.UtcNow.Ticks;
+                host.SetStatusText(findText, count);
+                toolWindow.SetStatusText(count == 0 ? "No matches" : null);
+                if (count > 0)
+                {
+                    toolWindow.ConnectWindowEvents();
+                    host.GetPrimaryData().HighlightActiveDocument(false);
+                    toolWindow.StartCountingResults();
+                }
+                PackageServices.RefreshCommands();
+                resultsFrame.Show();
+            }
+            catch (Exception ex)
+            {
+                DebugLog.LogException(ex);
+            }
+            finally
+            {
+                CloseDialog();
+            }
+        }
+
+        public void OnDialogClosed(object sender, EventArgs e)
+        {
+            CloseDialog();
+        }
+
+        private void CloseDialog()
+        {
+            try
+            {
+                if (searchDialog != null)
+                    searchDialog.Close();
+            }
+            catch (Exception ex)
+            {
+                DebugLog.LogException(ex);
+            }
+            searchDialog = null;
+        }
+
+        /// <summary>
+        /// One file's results, or null when nothing matched or the file can't be read.
+        /// </summary>
+        private static ReplaceModeItem SearchFile(EnvDTE.ProjectItem item, FindTextMatcher matcher, HighlightPalette palette, bool replaceMode, Settings settings)
+        {
+            string fileName = ProjectItemHelper.GetFileName(item);
+            if (fileName == null)
+                return null;
+            string text = ReadText(item, fileName);
+            // Files that hold NUL characters are binary.
+            if (text == null || text.IndexOf('\0') >= 0)
+                return null;
+
+            Func<int, bool> skip = null;
+            if (settings.PF_OptSkipComments || settings.PF_OptSkipStrings || settings.PF_OptOnlyStrings)
+                skip = FindCodeRegions.Parse(text, Path.GetExtension(fileName))
+                    .CreateSkip(settings.PF_OptSkipComments, settings.PF_OptSkipStrings, settings.PF_OptOnlyStrings);
+
+            List<LineMatches> lines = matcher.FindInText(text, skip);
+            if (lines.Count == 0)
+                return null;
+
+            ReplaceModeItem file = new ReplaceModeItem(item, fileName);
+            file.IsReplaceMode = replaceMode;
+            int count = 0;
+            foreach (LineMatches line in lines)
+            {
+                List<TreeNodeItem> matches = new List<TreeNodeItem>();
+                foreach (TextMatch match in line.Matches)
+                {
+                    TreeNodeItem node = new TreeNodeItem(match.Column + 1, match.Text, match.Word, matches);
+                    node.Label(match.Replacement);
+                    BrushIndex slot = palette.GetColorSlot(match.Word);
+                    node.Background = slot.GetBrush();
+                    node.Depth(slot.GetIndex());
+                    matches.Add(node);
+                }
+                SearchResultItem2 row = new SearchResultItem2(line.Line, line.Above1, line.Above2, line.Below1, line.Below2,
+                    line.LineIndex + 1, matches, palette, file);
+                row.IsReplaceMode = replaceMode;
+                file.Items.Add(row);
+                count += matches.Count;
+            }
+            file.LinkAdjacentResults();
+            file.MatchCount = string.Format("({0}x)", count);
+            file.IsExpanded = true;
+            return file;
+        }
+
+        /// <summary>
+        /// The open editor's text (unsaved edits included), else the file on disk; null when
+        /// neither can be read.
+        /// </summary>
+        private static string ReadText(EnvDTE.ProjectItem item, string fileName)
+        {
+            try
+            {
+                IWpfTextView view = TextViewHelpers.GetWpfTextViewForItem(item);
+                if (view != null)
+                    return view.TextBuffer.CurrentSnapshot.GetText();
+            }
+            catch (Exception ex)
+            {
+                DebugLog.LogException(ex);
+            }
+            try
+            {
+                return File.Exists(fileName) ? File.ReadAllText(fileName) : null;
+            }
+            catch (Exception ex)
+            {
+                DebugLog.LogException(ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The files of the scope, each once: the active document; the open documents; the
+        /// solution's project files; all files = the solution's files and the open documents.
+        /// </summary>
+        private static List<EnvDTE.ProjectItem> GetScopeItems(FindFilter scope)
+        {
+            List<EnvDTE.ProjectItem> items = new List<EnvDTE.ProjectItem>();
+            HashSet<string> seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            EnvDTE80.DTE2 dte = PackageServices.GetDte();
+            switch (scope)
+            {
+                case FindFilter.ActiveDocument:
+                    if (dte.ActiveDocument != null)
+                        AddItem(dte.ActiveDocument.ProjectItem, items, seen);
+                    break;
+                case FindFilter.OpenDocuments:
+                    AddOpenDocuments(dte, items, seen);
+                    break;
+                case FindFilter.Solution:
+                    foreach (EnvDTE.Project project in ProjectItemHelper.GetAllProjects())
+                        AddProjectItems(project.ProjectItems, items, seen);
+                    break;
+                case FindFilter.AllFiles:
+                    foreach (EnvDTE.Project project in ProjectItemHelper.GetAllProjects())
+                        AddProjectItems(project.ProjectItems, items, seen);
+                    AddOpenDocuments(dte, items, seen);
+                    break;
+            }
+            return items;
+        }
+
+        private static void AddOpenDocuments(EnvDTE80.DTE2 dte, List<EnvDTE.ProjectItem> items, HashSet<string> seen)
+        {
+            foreach (EnvDTE.Document document in dte.Documents)
+            {
+                try
+                {
+                    AddItem(document.ProjectItem, items, seen);
+                }
+                catch (Exception ex)
+                {
+                    DebugLog.LogException(ex);
+                }
+            }
+        }
+
+        private static void AddProjectItems(EnvDTE.ProjectItems projectItems, List<EnvDTE.ProjectItem> items, HashSet<string> seen)
+        {
+            if (projectItems == null)
+                return;
+            foreach (EnvDTE.ProjectItem item in projectItems)
+            {
+                try
+                {
+                    if (item.SubProject != null)
+                    {
+                        AddProjectItems(item.SubProject.ProjectItems, items, seen);
+                        continue;
+                    }
+                    if (string.Equals(item.Kind, PhysicalFileKind, StringComparison.OrdinalIgnoreCase))
+                        AddItem(item, items, seen);
+                    AddProjectItems(item.ProjectItems, items, seen);
+                }
+                catch (Exception ex)
+                {
+                    DebugLog.LogException(ex);
+                }
+            }
+        }
+
+        private static void AddItem(EnvDTE.ProjectItem item, List<EnvDTE.ProjectItem> items, HashSet<string> seen)
+        {
+            if (item == null)
+                return;
+            string fileName = ProjectItemHelper.GetFileName(item);
+            if (fileName != null && seen.Add(fileName))
+                items.Add(item);
+        }
+    }
+}
