@@ -111,8 +111,17 @@ abstract class SearchResultGroup<T> : ResultItemBase where T : SearchResultBase
         {
         }
 
-        // Show the project name when there is more than one project.
-        if (item.ContainingProject.Collection.Count > 1)
+        // Show the project name when there is more than one project. A file outside any project
+        // (such as an open miscellaneous file) has none to show.
+        bool manyProjects = false;
+        try
+        {
+            manyProjects = item.ContainingProject.Collection.Count > 1;
+        }
+        catch
+        {
+        }
+        if (manyProjects)
         {
             // Get project name to the left of the item.
             var projectName = string.Empty;

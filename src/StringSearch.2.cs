@@ -36,31 +36,6 @@ internal sealed partial class StringSearch
     /// </summary>
     private static int CompareByFileNameNoExtension(ResultHeader x, ResultHeader y)
     {
-        return StringSearchOrder.CompareFileNames(x.ProjectItemFileName, y.ProjectItemFileName);
-    }
-}
-
-/// <summary>
-/// File order of the Strings Review results.
-/// </summary>
-internal static class StringSearchOrder
-{
-    internal static int CompareFileNames(string x, string y)
-    {
-        int result = String.Compare(NameOnly(x), NameOnly(y), StringComparison.OrdinalIgnoreCase);
-        if (result != 0)
-        {
-            return result;
-        }
-        return String.Compare(x ?? String.Empty, y ?? String.Empty, StringComparison.OrdinalIgnoreCase);
-    }
-
-    private static string NameOnly(string path)
-    {
-        if (String.IsNullOrEmpty(path))
-        {
-            return String.Empty;
-        }
-        return Path.GetFileNameWithoutExtension(path);
+        return StringSearchRules.CompareFileNames(x.ProjectItemFileName, y.ProjectItemFileName);
     }
 }

@@ -335,6 +335,12 @@ internal sealed partial class StringSearch
             Dictionary<int, int> dict_tmpStartLine_tmpEndLine = new Dictionary<int, int>();
             foreach (Microsoft.CodeAnalysis.SyntaxNode sn in streeEvaluator.CollectNodes())
             {
+                // In the selection scope only the literals inside the code element are reviewed.
+                if (iEndOffsetIfAny > 0 && !StringSearchRules.IsInDteRange(strBufferFromIDE, sn.SpanStart, iStartOffsetIfAny, iEndOffsetIfAny))
+                {
+                    continue;
+                }
+
                 String text = sn.GetText().ToString().Trim();
                 // Text of two characters or fewer, such as an empty literal "", is skipped.
                 if (text.Length <= 2)
