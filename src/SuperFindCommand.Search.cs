@@ -96,7 +96,7 @@ internal sealed partial class SuperFindCommand
                 if (count > 0)
                 {
                     toolWindow.ConnectWindowEvents();
-                    host.GetPrimaryData().HighlightActiveDocument(false);
+                    host.GetPrimaryData().HighlightActiveDocument(true);
                     toolWindow.StartCountingResults();
                 }
                 PackageServices.RefreshCommands();
@@ -171,6 +171,8 @@ internal sealed partial class SuperFindCommand
                 SearchResultItem2 row = new SearchResultItem2(line.Line, line.Above1, line.Above2, line.Below1, line.Below2,
                     line.LineIndex + 1, matches, palette, file);
                 row.IsReplaceMode = replaceMode;
+                // A new stamp makes the row's match runs draw once the tree shows it.
+                row.CallHighlightNow = HiResDateTime.UtcNow.Ticks;
                 file.Items.Add(row);
                 count += matches.Count;
             }
