@@ -11,8 +11,8 @@ namespace App.CodeMap
       /// aLine is the first matched line and bLine the last; the context lines are two above the
       /// first and two below the last, e.g. aLine 10 and bLine 12 give 8, 9, 13 and 14.
       /// </summary>
-      public SearchResultItem(string fileName, string solName, string projName, string projProp, string projPropV, int aLine, int bLine, IList<ResultTreeItem> aMatches, ResultHeader header)
-         : base(fileName, solName, projName, projProp, projPropV, SyvoRix.CodeSMART.Features.StringsReview.Settings.Default.StrRev_ShowContext)
+      public SearchResultItem(string line, string above, string above2, string below, string below2, int aLine, int bLine, IList<ResultTreeItem> aMatches, ResultHeader header)
+         : base(line, above, above2, below, below2, SyvoRix.CodeSMART.Features.StringsReview.Settings.Default.StrRev_ShowContext)
       {
          // Each match is tagged back to this item, so aMatches must be non-null.
          foreach (ResultTreeItem match in aMatches)

@@ -10,8 +10,8 @@ namespace App.CodeMap
         private ReplaceModeItem header;
         private HighlightPalette matchColorServer;
 
-        public SearchResultItem2(string title, string path, string name, string text, string context, int lineNumber, IList<TreeNodeItem> matchItems, HighlightPalette colorServer, ReplaceModeItem headerItem)
-                : base(title, path, name, text, context, SyvoRix.CodeSMART.Features.ProFind.Settings.Default.PF_ShowContext)
+        public SearchResultItem2(string line, string above, string above2, string below, string below2, int lineNumber, IList<TreeNodeItem> matchItems, HighlightPalette colorServer, ReplaceModeItem headerItem)
+                : base(line, above, above2, below, below2, SyvoRix.CodeSMART.Features.ProFind.Settings.Default.PF_ShowContext)
         {
             // Each match is tagged with this result so it can find its owning entry. A null
             // matchItems throws here.
