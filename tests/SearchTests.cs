@@ -97,3 +97,37 @@ public class SearchTests
         return matcher.FindInText(Code, skip).SelectMany(l => l.Matches).Select(m => m.Column).ToArray();
     }
 }
+
+public class StringsReviewGroupingTests
+{
+    [Fact]
+    public void LiteralsAreGroupedByStartLineWithContext()
+    {
+        string source =
+            "class C {\n" +
+            "  string a = \"one\", b = @\"two\";\n" +
+            "  string c = \"\";\n" +
+            "  string d = @\"three\n" +
+            "four\";\n" +
+            "}\n";
+        CSharpSourceParser parser = new CSharpSourceParser();
+        Assert.True(parser.ContainsNode(source));
+
+        List<StringLiteralLine> lines = StringLiteralLine.Group(source, parser.CollectNodes(), 0, 0);
+
+        // The empty literal is left out; a literal over two lines ends its row on the second.
+        Assert.Equal(new[] { 1, 3 }, lines.Select(l => l.GetStartLine()));
+        Assert.Equal(4, lines[1].GetEndLine());
+        Assert.Equal(new[] { "one", "two" }, lines[0].GetLiterals().Select(l => l.Text));
+        // Columns are 1-based and point after the opening quote (after @" for verbatim text).
+        Assert.Equal(new[] { 15, 27 }, lines[0].GetLiterals().Select(l => l.Column));
+        Assert.Equal("class C {", lines[0].GetAbove());
+        Assert.Null(lines[0].GetAbove2());
+        Assert.Equal("}", lines[1].GetBelow());
+        Assert.Equal("", lines[1].GetBelow2());
+
+        // In the selection scope (EnvDTE offsets 1-based) only the literals inside the range count.
+        List<StringLiteralLine> selected = StringLiteralLine.Group(source, parser.CollectNodes(), 40, 200);
+        Assert.Equal(new[] { 3 }, selected.Select(l => l.GetStartLine()));
+    }
+}
