@@ -80,8 +80,9 @@ internal sealed class EditorColorMarkerManager
         {
             ObservableCollection<SearchResultItem> items = null;
 
-            // Only the first results header for the active project item is used.
-            foreach (ResultHeader header in GetOwner().GetToolWindow().GetCurrentResultSet().Items)
+            // Only the first results header for the active project item is used. The results are
+            // read from the pane, since a run detaches them from the tree while it rebuilds them.
+            foreach (ResultHeader header in GetOwner().GetResults())
             {
                 if (header.ProjectItem != projectItem)
                 {
