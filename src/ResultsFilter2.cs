@@ -173,7 +173,7 @@ internal sealed class ResultsFilter2
                         bool oldval = match.IsFilteredOut;
                         // The category must equal the include text exactly, using a case-sensitive
                         // comparison.
-                        match.IsFilteredOut = !include.Equals(match.Category());
+                        match.IsFilteredOut = !ResultsFilterRule.IsIncluded(match.Category(), include);
 
                         if (!match.IsFilteredOut)
                         {
@@ -200,7 +200,7 @@ internal sealed class ResultsFilter2
             Package.GetPrimaryData().ClearAllMarkers();
 
             //Split
-            string[] excludes = exclude.Split(new string[] { " ", ";", "," }, StringSplitOptions.RemoveEmptyEntries);
+            string[] excludes = ResultsFilterRule.SplitExclusions(exclude);
 
             lastToChange = new List<SearchResultItem2>();
             foreach (ReplaceModeItem files in Package.ResultCollections()[currentCacheSet])
@@ -216,19 +216,12 @@ internal sealed class ResultsFilter2
                     foreach (TreeNodeItem match in file.Matches)
                     {
                         bool oldval = match.IsFilteredOut;
-                        match.IsFilteredOut = false;
+                        match.IsFilteredOut = ResultsFilterRule.IsExcluded(match.Category(), excludes);
 
-                        foreach (string filter in excludes)
-                        {
-                            match.IsFilteredOut = match.Category().Equals(filter);
-                            if (match.IsFilteredOut)
-                            {
-                                shouldBeLastSorted = match.IsFilteredOut != oldval && !match.IsFilteredOutIndividually;
-                                // The loop stops at the first equal term so that a later term
-                                // cannot reset the hidden state.
-                                break;
-                            }
-                        }
+                        // As with inclusions, a file is collected when one of its matches changed
+                        // visibility and that match was not hidden individually.
+                        if (!shouldBeLastSorted)
+                            shouldBeLastSorted = match.IsFilteredOut != oldval && !match.IsFilteredOutIndividually;
                         // A file, and likewise its group, stays hidden only if every child is
                         // hidden.
                         file.IsFilteredOut = file.IsFilteredOut && match.IsFilteredOut;

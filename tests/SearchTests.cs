@@ -131,3 +131,20 @@ public class StringsReviewGroupingTests
         Assert.Equal(new[] { 3 }, selected.Select(l => l.GetStartLine()));
     }
 }
+
+public class ResultsFilterRuleTests
+{
+    [Fact]
+    public void InclusionKeepsOneCategoryAndExclusionsHideAnyOfTheirTerms()
+    {
+        string[] exclusions = ResultsFilterRule.SplitExclusions("Foo; Bar,,Baz ");
+
+        Assert.Equal(new[] { "Foo", "Bar", "Baz" }, exclusions);
+        Assert.True(ResultsFilterRule.IsExcluded("Bar", exclusions));
+        // Whole categories only, and case counts.
+        Assert.False(ResultsFilterRule.IsExcluded("BarX", exclusions));
+        Assert.False(ResultsFilterRule.IsExcluded("bar", exclusions));
+        Assert.True(ResultsFilterRule.IsIncluded("GetName", "GetName"));
+        Assert.False(ResultsFilterRule.IsIncluded("GetNameOf", "GetName"));
+    }
+}
