@@ -47,7 +47,7 @@ internal sealed class GoToPreviousMatchCommand : ContextualCommandBase
             // The item is reselected in the host before navigating, so the backward search runs
             // from it.
             GetHost().SelectItem(GetHost().GetHelper().GetFirstValue());
-            GetHost().SearchSession().SelectEdgeMatch(SearchDirection.Backward, false);
+            GetHost().SearchSession().SelectEdgeMatch(SearchDirection.Backward, false, GetHost().GetHelper().GetFirstValue().Category());
         }
         catch (Exception ex) { DebugLog.LogException(ex); }
     }

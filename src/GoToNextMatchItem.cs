@@ -39,7 +39,7 @@ sealed class GoToNextMatchItem
         base.ExecuteCommand(e);
         try {
             GetHost().SelectItem(GetHost().GetHelper().GetFirstValue());
-            GetHost().SearchSession().SelectEdgeMatch(SearchDirection.Next, false);
+            GetHost().SearchSession().SelectEdgeMatch(SearchDirection.Next, false, GetHost().GetHelper().GetFirstValue().Category());
         } catch (Exception ex) {
             DebugLog.LogException(ex);
         }

@@ -13,6 +13,11 @@ using SyvoRix.CodeSMART.Helpers;
 /// </summary>
 internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNodeItem, SearchResultItem2, ToolWindow, Pane, SearchOptions, EditorMarkerCoordinator, FindMarkerController>
 {
+  /// <summary>
+  /// While set, only matches of this category count as targets.
+  /// </summary>
+  private string _category;
+
   public ProFindNavigator(SuperFindPackage owner) : base(owner)
   {
   }
@@ -23,13 +28,27 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
   /// </summary>
   internal void SelectEdgeMatch(SearchDirection dir, bool setForFocus)
   {
+    SelectEdgeMatch(dir, setForFocus, null);
+  }
+
+  /// <summary>
+  /// As SelectEdgeMatch, passing over the matches whose category (the whole word they lie in)
+  /// differs from the given one; a null category passes over none.
+  /// </summary>
+  internal void SelectEdgeMatch(SearchDirection dir, bool setForFocus, string category)
+  {
     try
     {
+      _category = category;
       OnExecuted(GetTarget(GetController().GetSelectedItem(), dir), setForFocus);
     }
     catch (Exception ex)
     {
       DebugLog.LogException(ex);
+    }
+    finally
+    {
+      _category = null;
     }
   }
 
@@ -57,9 +76,10 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
     return !item.IsFilteredOut && !item.IsFilteredOutIndividually;
   }
 
-  private static bool IsShown(TreeNodeItem match)
+  private bool IsShown(TreeNodeItem match)
   {
-    return !match.IsFilteredOut && !match.IsFilteredOutIndividually;
+    return !match.IsFilteredOut && !match.IsFilteredOutIndividually
+      && (_category == null || _category.Equals(match.Category()));
   }
 
   /// <summary>
@@ -98,7 +118,7 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
   /// The next shown match inside one row: after fromMatch when it is in this row, else the first
   /// (or, going up, the last) one.
   /// </summary>
-  private static TreeNodeItem GetTarget(TreeNodeItem fromMatch, SearchResultItem2 row, SearchDirection dir)
+  private TreeNodeItem GetTarget(TreeNodeItem fromMatch, SearchResultItem2 row, SearchDirection dir)
   {
     if (!IsShown(row))
       return null;
