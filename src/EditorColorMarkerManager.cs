@@ -58,7 +58,7 @@ internal sealed class EditorColorMarkerManager
     internal void UpdateActiveDocumentMarkers(bool trackLocations)
     {
         // When highlighting is off, nothing is added. Markers already shown are not cleared here.
-        if (!GetOwner().GetFilter().GetHighlightMatches())
+        if (!GetOwner().GetFilter().IsEnabled())
         {
             return;
         }
@@ -80,8 +80,9 @@ internal sealed class EditorColorMarkerManager
         {
             ObservableCollection<SearchResultItem> items = null;
 
-            // Only the first results header for the active project item is used.
-            foreach (ResultHeader header in GetOwner().GetResultsControl().GetResultsTree().Items)
+            // Only the first results header for the active project item is used. The results are
+            // read from the pane, since a run detaches them from the tree while it rebuilds them.
+            foreach (ResultHeader header in GetOwner().GetResults())
             {
                 if (header.ProjectItem != projectItem)
                 {
@@ -117,7 +118,7 @@ internal sealed class EditorColorMarkerManager
     {
         // Headers are matched by the view their project item opens in. Only the first match is
         // updated.
-        foreach (ResultHeader header in GetOwner().GetResultsControl().GetResultsTree().Items)
+        foreach (ResultHeader header in GetOwner().GetToolWindow().GetCurrentResultSet().Items)
         {
             if (TextViewHelpers.GetWpfTextViewForItem(header.ProjectItem) != view)
             {
@@ -155,7 +156,7 @@ internal sealed class EditorColorMarkerManager
 
                 // A match is skipped when it has no tracking point, when its point is in another
                 // buffer, or when it is excluded.
-                if (point == null || point.TextBuffer != view.TextBuffer || match.IsExcluded())
+                if (point == null || point.TextBuffer != view.TextBuffer || match.IsFilteredOut || match.IsFilteredOutIndividually)
                 {
                     continue;
                 }
@@ -179,7 +180,7 @@ internal sealed class EditorColorMarkerManager
         }
 
         // All collected spans for the view are passed in one call, even when the list is empty.
-        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().SetMarkers(spans, view);
+        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().AddMarker(spans, view);
     }
 
     /// <summary>
@@ -189,7 +190,7 @@ internal sealed class EditorColorMarkerManager
     {
         // The flags on headers and items are reset so they agree with the tagger once every marker
         // is cleared.
-        foreach (ResultHeader header in GetOwner().GetResultsControl().GetResultsTree().Items)
+        foreach (ResultHeader header in GetOwner().GetToolWindow().GetCurrentResultSet().Items)
         {
             header.EditorColorMarkersAdded = false;
 
@@ -199,7 +200,7 @@ internal sealed class EditorColorMarkerManager
             }
         }
 
-        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().ClearMarkers();
+        PackageServices.GetPackage().GetStringsReview().GetSecondaryData().ClearAllMarkers();
     }
 
     /// <summary>
@@ -214,7 +215,7 @@ internal sealed class EditorColorMarkerManager
 
         // Only the first header shown in this view has its flags reset. The tagger is cleared for
         // the view whether or not such a header exists.
-        foreach (ResultHeader header in GetOwner().GetResultsControl().GetResultsTree().Items)
+        foreach (ResultHeader header in GetOwner().GetToolWindow().GetCurrentResultSet().Items)
         {
             if (TextViewHelpers.GetWpfTextViewForItem(header.ProjectItem) != view)
             {

@@ -66,23 +66,23 @@ internal sealed partial class StringSearch
     {
         ResultsFilter filter = Pan_Get().GetFilter();
 
-        Pan_Get().GetToolWindow().ChangeStatus("Strings review in progress...");
+        Pan_Get().GetToolWindow().ShowMessage("Strings review in progress...");
 
         if (hasPositionToRestore)
         {
             Pan_Get().GetToolWindow().ScrollViewerSaveOffsets();
 
             // make sure we don't flicker when we restore position:
-            Pan_Get().GetToolWindow().GetItemsPanel().Visibility = Visibility.Hidden;
+            Pan_Get().GetToolWindow().GetCurrentResultSet().Visibility = Visibility.Hidden;
         }
 
         Pan_Get().GetResults().Clear();
 
         // The items source is detached while results are rebuilt and reattached after the status
         // updates below.
-        Pan_Get().GetToolWindow().Get_icvItems()[0].ItemsSource = null;
+        Pan_Get().GetToolWindow().GetResultSets()[0].ItemsSource = null;
 
-        Pan_Get().GetSecondaryData().Clear();
+        Pan_Get().GetSecondaryData().ClearAllMarkers();
 
         Pan_Get().SelectItem(null);
 
@@ -91,11 +91,11 @@ internal sealed partial class StringSearch
         // review all documents:
         SpecifyStringsToReview(filter);
 
-        Pan_Get().GetPrimaryData().Refresh(true);
+        Pan_Get().GetPrimaryData().UpdateActiveDocumentMarkers(true);
 
         if (Pan_Get().GetResults().Count == 0)
         {
-            Pan_Get().GetToolWindow().ChangeStatus("No matches");
+            Pan_Get().GetToolWindow().ShowMessage("No matches");
         }
         else
         {
@@ -109,14 +109,14 @@ internal sealed partial class StringSearch
                 Pan_Get().GetToolWindow().ScrollToLastSavedOffsets();
             }
 
-            Pan_Get().GetToolWindow().UpdateStatus(null);
+            Pan_Get().GetToolWindow().ShowStatus(null);
 
-            Pan_Get().GetToolWindow().GetItemsPanel().Focus();
+            Pan_Get().GetToolWindow().GetCurrentResultSet().Focus();
 
-            Pan_Get().GetToolWindow().UpdateStatus();
+            Pan_Get().GetToolWindow().StartCounting();
         }
 
-        Pan_Get().GetToolWindow().Get_icvItems()[0].ItemsSource = Pan_Get().GetResults();
+        Pan_Get().GetToolWindow().GetResultSets()[0].ItemsSource = Pan_Get().GetResults();
 
         // reset highlighting:
         Pan_Get().SetSelectedId(HiResDateTime.UtcNow.Ticks);
@@ -138,7 +138,7 @@ internal sealed partial class StringSearch
         if (PackageServices.Activation == ActivationState.Expired)
         {
             Pan_Get().GetResults().Clear();
-            Pan_Get().GetToolWindow().UpdateStatus("Expired");
+            Pan_Get().GetToolWindow().ShowStatus("Expired");
         }
     }
 
@@ -330,71 +330,19 @@ internal sealed partial class StringSearch
         }
         if (streeEvaluator != null && streeEvaluator.ContainsNode(strBufferFromIDE))
         {
-            Dictionary<int, List<ResultTreeItem>> fdBFStartLine_TestmatchList =
-                new Dictionary<int, List<ResultTreeItem>>();
-            Dictionary<int, int> dict_tmpStartLine_tmpEndLine = new Dictionary<int, int>();
-            foreach (Microsoft.CodeAnalysis.SyntaxNode sn in streeEvaluator.CollectNodes())
+            // The literals are grouped by the line they start on; each group becomes one row with
+            // its context lines.
+            foreach (StringLiteralLine line in StringLiteralLine.Group(strBufferFromIDE, streeEvaluator.CollectNodes(),
+                iStartOffsetIfAny, iEndOffsetIfAny))
             {
-                String text = sn.GetText().ToString().Trim();
-                // Text of two characters or fewer, such as an empty literal "", is skipped.
-                if (text.Length <= 2)
+                List<ResultTreeItem> testLineMatchList = new List<ResultTreeItem>();
+                foreach (StringLiteralLine.Literal literal in line.GetLiterals())
                 {
-                    continue;
+                    testLineMatchList.Add(new ResultTreeItem(literal.Column, literal.Text, testLineMatchList));
                 }
-
-                int iQuoatIndex = text.IndexOf('"');
-                if (iQuoatIndex >= 0)
-                {
-                    // Drops everything up to the first quote and the last character. For "@\"ab\""
-                    // the quote is at 1 and the result is "ab".
-                    text = text.Substring(iQuoatIndex + 1, text.Length - iQuoatIndex - 2);
-                }
-
-                // Determine Line Number and offset and store which match it is for
-                int tmpStartLine = sn.GetLocation().GetLineSpan().StartLinePosition.Line;
-                int tmpEndLine = sn.GetLocation().GetLineSpan().EndLinePosition.Line;
-
-                List<ResultTreeItem> testLineMatchList;
-                if (!fdBFStartLine_TestmatchList.TryGetValue(tmpStartLine, out testLineMatchList))
-                {
-                    testLineMatchList = new List<ResultTreeItem>();
-                    fdBFStartLine_TestmatchList.Add(tmpStartLine, testLineMatchList);
-                    dict_tmpStartLine_tmpEndLine.Add(tmpStartLine, tmpEndLine);
-                }
-                else
-                {
-                    // Handle multi lined elements by only keeping the last line in the dictionary entry tmpEndLine
-                    int _dict_tmpEndLine = tmpStartLine;
-                    if (
-                        dict_tmpStartLine_tmpEndLine.TryGetValue(tmpStartLine, out _dict_tmpEndLine)
-                        && (tmpEndLine > _dict_tmpEndLine)
-                        )
-                    {
-                        dict_tmpStartLine_tmpEndLine.Remove(tmpStartLine);
-                        dict_tmpStartLine_tmpEndLine.Add(tmpStartLine, tmpEndLine);
-                    }
-                }
-
-                // determine offset, by using the line offset
-                int tmpOffset = sn.GetLocation().GetLineSpan().StartLinePosition.Character + iQuoatIndex + 2;
-                testLineMatchList.Add(new ResultTreeItem(tmpOffset, text, testLineMatchList));
-            }
-
-            String[] arr = TextHelpers.SplitLines(strBufferFromIDE, StringSplitOptions.None);
-            foreach (KeyValuePair<int, List<ResultTreeItem>> pair in fdBFStartLine_TestmatchList)
-            {
-                int tmpStartLine = pair.Key;
-                int tmpEndLine = tmpStartLine;
-                dict_tmpStartLine_tmpEndLine.TryGetValue(tmpStartLine,
-                    out tmpEndLine);
-                // Determine Above and Below Line for Context in the List window
-                String strAboveTmpEndLine = tmpStartLine - 2 >= 0 ? arr[tmpStartLine - 2] : null;
-                String strAboveTmpStartLine = tmpStartLine - 1 >= 0 ? arr[tmpStartLine - 1] : null;
-                String strBelowTmpStartLine = tmpEndLine + 1 < arr.Length ? arr[tmpEndLine + 1] : null;
-                String strBelowTmpEndLine = tmpEndLine + 2 < arr.Length ? arr[tmpEndLine + 2] : null;
-                SearchResultItem paneMatchListItem = new SearchResultItem(arr[tmpStartLine],
-                    strAboveTmpStartLine, strAboveTmpEndLine, strBelowTmpStartLine, strBelowTmpEndLine,
-                    tmpStartLine + 1, tmpEndLine + 1, pair.Value, fvi);
+                SearchResultItem paneMatchListItem = new SearchResultItem(line.GetLine(),
+                    line.GetAbove(), line.GetAbove2(), line.GetBelow(), line.GetBelow2(),
+                    line.GetStartLine() + 1, line.GetEndLine() + 1, testLineMatchList, fvi);
                 fvi.Items.Add(paneMatchListItem);
             }
         }
@@ -402,7 +350,7 @@ internal sealed partial class StringSearch
         // Files without matches are left out of the results.
         if (fvi.Items.Count > 0)
         {
-            fvi.ClearAllHighlighting();
+            fvi.LinkAdjacentResults();
             fvi.IsExpanded = true;
             cbItems.Add(fvi);
         }
