@@ -155,16 +155,16 @@ internal class OutlineNodeBuilder
     Microsoft.VisualStudio.Text.ITextSnapshot snapshot = textView.TextBuffer.CurrentSnapshot;
     int valuePos = pgmr.GetValuePos(node);
     int lineNumber = pgmr.GetInputLineNumber(valuePos);
-    // Column is 1-based from the line start, e.g. value position 25 on a line starting at 20 gives
-    // 6.
-    int column = valuePos - pgmr.GetInputLinePos(lineNumber) + 1;
+    // Column is 0-based from the line start, e.g. value position 25 on a line starting at 20 gives
+    // 5.
+    int column = valuePos - pgmr.GetInputLinePos(lineNumber);
 
     Microsoft.VisualStudio.Text.ITextSnapshotLine line = null;
     try
     {
-      // Parser lines are 1-based and lineOffset shifts them to snapshot lines; an out-of-range
-      // line yields null.
-      line = snapshot.GetLineFromLineNumber(lineOffset + lineNumber - 1);
+      // Parser lines and lineOffset (the member's first line) are 1-based, snapshot lines 0-based;
+      // an out-of-range line yields null.
+      line = snapshot.GetLineFromLineNumber(lineOffset + lineNumber - 2);
     }
     catch
     {

@@ -4,7 +4,6 @@ namespace SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results {
     using System;
     using System.Runtime.InteropServices;
     using System.ComponentModel.Design;
-    using PgmrX121.AxtIop;
 
     using Guid = System.Guid;
 
