@@ -334,6 +334,7 @@ internal sealed class VbBlockSyntaxMapper : OutlineNodeBuilder
                     item = this.AddItem("Case Else", "", node, parentItem, false, false);
                     break;
                 case "EndLoop":
+                    string loopText = string.Empty;
                     // For "Do ... Loop While/Until" the condition follows the Loop keyword as its
                     // next sibling.
                     if (this.pgmr.GetSymbolName(
@@ -363,6 +364,10 @@ internal sealed class VbBlockSyntaxMapper : OutlineNodeBuilder
                         item = this.AddItem("Loop", "", node, parentItem.ParentItem, false, true);
                         item.IsWhileBlock = true;
                     }
+
+                    // A second, empty-text entry is always added after the Loop entry, and it
+                    // replaces item as the parent for any children.
+                    item = this.AddItem(loopText, node, parentItem.ParentItem, false, false);
                     break;
                 case "EndIf":
                     item = this.AddItem("End If", "", node, parentItem, false, true);

@@ -227,7 +227,9 @@ public class CodeFlowExplorerTests
             "  Case 1, 2 ... @14\n" +
             "  Case Else ... @16\n" +
             "Do ... @19\n" +
-            "Loop While n > 0 ... @21\n",
+            "Loop While n > 0 ... @21\n" +
+            // The VB builder adds an empty row after each Loop line.
+            " ... @21\n",
             outline);
     }
 }
