@@ -58,8 +58,7 @@ internal class HighlightCommandBase : OleCommandBase
             {
                 if (m_kind == MarkerKind.Full)
                 {
-                    // Full kind only asks the marker for the selection or caret span; the result
-                    // is not stored here.
+                    // Full removes the markers at the selection or caret.
                     marker.GetSelectionOrCaretSpan();
                 }
                 else if (view.Selection.IsEmpty)

@@ -792,7 +792,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
 
                     // Marks the newly pasted text. Any earlier marks were removed just above, so
                     // only this paste is shown.
-                    _super.ForceShape(0, new SnapshotSpan(tsFixedHistory, (Span)pasteTrackingSpan.GetSpan(tsFixedHistory)));
+                    _super.AddSpan(0, new SnapshotSpan(tsFixedHistory, (Span)pasteTrackingSpan.GetSpan(tsFixedHistory)));
                     _superPasted = true;
                     // The marks are cleared by the timer about 5 seconds after the last paste,
                     // unless something dismisses them sooner.
@@ -850,7 +850,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
 
                     foreach (ITrackingSpan ttsSpan in _tts)
                     {
-                        _super.ForceShape(0, new SnapshotSpan(tsFixedHistory, (Span)ttsSpan.GetSpan(tsFixedHistory)));
+                        _super.AddSpan(0, new SnapshotSpan(tsFixedHistory, (Span)ttsSpan.GetSpan(tsFixedHistory)));
                     }
 
                     _superPasted = true;
@@ -912,7 +912,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
                 _omitingEventsTimer.Stop();
             }
 
-            _super.ForceShape(0);
+            _super.ClearSlot(0);
             _superPasted = false;
         }
     }

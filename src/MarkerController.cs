@@ -25,7 +25,7 @@ internal sealed partial class MarkerController {
         try {
             foreach (KeyValuePair<IWpfTextView, ScrollMapView> pair in _providers) {
                 // Clears the markers at index 0 of every provider this controller has seen.
-                pair.Value.ClearSpans(0);
+                pair.Value.ClearSlot(0);
             }
         }
         catch (Exception ex) {
@@ -41,7 +41,7 @@ internal sealed partial class MarkerController {
             ScrollMapView provider = null;
             // Views never passed to AddMarker have no provider and are ignored.
             if (_providers.TryGetValue(textView, out provider)) {
-                provider.ClearSpans(0);
+                provider.ClearSlot(0);
             }
         }
         catch (Exception ex) {

@@ -28,7 +28,7 @@ internal abstract class MarkerTagger<T0> where T0 : ScrollMapBase
 				DebugLog.LogMessage("MarkerTagger constructor - markerSpansProvider is null");
 			}
 			else {
-				GetSpansProvider().cij(OnProviderTagsChanged);
+				GetSpansProvider().AddSpansChangedHandler(OnProviderTagsChanged);
 			}
 
 		}
@@ -90,7 +90,7 @@ internal abstract class MarkerTagger<T0> where T0 : ScrollMapBase
 	protected List<TagSpan<T>> GetMarkerTags<T>(NormalizedSnapshotSpanCollection spans, System.Int32 index) where T : TextMarkerTag, new()
 	{
 		try {
-			return TextViewHelpers.CreateTagSpans<T>(spans, GetSpansProvider().cij()[index]);
+			return TextViewHelpers.CreateTagSpans<T>(spans, GetSpansProvider().GetSpanLists()[index]);
 		}
 		catch (Exception ex) {
 			DebugLog.LogException(ex);

@@ -12,7 +12,7 @@ using App.CodeMap;
 
 internal sealed class ScrollMapMargin2 : ITextViewMargin, IWpfTextViewMargin
 {
-    private ScrollMapView mc;
+    private App.CodeMap.ScrollMapView mc;
     private IWpfTextViewHost mViewHost;
     private ITextBuffer _buffer;
     private int _numKinds;
@@ -50,7 +50,7 @@ internal sealed class ScrollMapMargin2 : ITextViewMargin, IWpfTextViewMargin
             //  Recreational events init
             RegisterRecreationalEvents();
 
-            mc = new ScrollMapView();
+            mc = new App.CodeMap.ScrollMapView();
             mc.AddSpanClicked(OnSelectionChangeRequest);
         }
         catch (Exception e) { DebugLog.LogException(e); }
@@ -248,11 +248,11 @@ internal sealed class ScrollMapMargin2 : ITextViewMargin, IWpfTextViewMargin
         }
     }
 
-    private void OnSelectionChangeRequest(object sender, ScrollMapView.SpanClickEventArgs e)
+    private void OnSelectionChangeRequest(object sender, App.CodeMap.ScrollMapView.SpanClickEventArgs e)
     {
         try
         {
-            ITrackingSpan trackingGetFromSpan = e.TrackingGetTheSpan();
+            ITrackingSpan trackingGetFromSpan = e.GetTrackingSpan();
             var targetSpan = new SnapshotSpan(_buffer.CurrentSnapshot, trackingGetFromSpan.GetSpan(_buffer.CurrentSnapshot));
 
             //  If a LND_Tick corresponds to a region which is collapsed, we just expand it (The user apparently wants us to)
@@ -361,6 +361,7 @@ internal sealed class ScrollMapMargin2 : ITextViewMargin, IWpfTextViewMargin
     /// <param name="kind">The kind of provider to clear off spans from</param>
     public void ClearSpans(ScrollMapKind kind)
     {
+        _spans[(int)kind].Clear();
         _NormalizedSpanCollections[(int)kind] = new NormalizedSnapshotSpanCollection();
         if (mc != null && GetNumberOfMarginStoredItems() == 0)
         {

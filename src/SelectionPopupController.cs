@@ -290,7 +290,7 @@ internal sealed class SelectionPopupController : IDisposable
             // Sets the popup opacity and the resource the template reads to the same non-hovered
             // value.
             this.popup.Resources[(object)"opacityNonhovered"] = (object)(this.popup.Opacity = nonHoveredOpacity);
-            this.popup.AddActionHandler(new EventHandler<SelectionPopup.PopupActionEventArgs>(this.OnPopupAction));
+            this.popup.AddSelectionChanged(new EventHandler<SelectionPopup.PopupActionEventArgs>(this.OnPopupAction));
             this.popup.MouseEnter += new MouseEventHandler(this.OnPopupMouseEnter);
             this.popup.MouseLeave += new MouseEventHandler(this.OnPopupMouseLeave);
             // Anchored to the first span, so the layer drops the adornment when that text is
@@ -374,7 +374,7 @@ internal sealed class SelectionPopupController : IDisposable
             return;
         this.adornmentLayer.RemoveAdornmentsByTag((object)"CS14SelectionPopup");
         // Detaches the action handler so a discarded popup cannot apply markers.
-        this.popup.RemoveActionHandler(new EventHandler<SelectionPopup.PopupActionEventArgs>(this.OnPopupAction));
+        this.popup.RemoveSelectionChanged(new EventHandler<SelectionPopup.PopupActionEventArgs>(this.OnPopupAction));
         this.popup = (SelectionPopup)null;
     }
 
@@ -405,27 +405,27 @@ internal sealed class SelectionPopupController : IDisposable
             return;
         try
         {
-            switch (args.GetAction())
+            switch (args.Action)
             {
-                case SelectionPopup.PopupAction.Marker1:
-                    spansProvider.AddSelectionSpan(MarkerKind.Marker1);
+                case SelectionPopup.PopupAction.Yellow:
+                    spansProvider.AddSelectionSpan(MarkerKind.Yellow);
                     break;
-                case SelectionPopup.PopupAction.Marker2:
-                    spansProvider.AddSelectionSpan(MarkerKind.Marker2);
+                case SelectionPopup.PopupAction.Green:
+                    spansProvider.AddSelectionSpan(MarkerKind.Green);
                     break;
-                case SelectionPopup.PopupAction.Marker3:
-                    spansProvider.AddSelectionSpan(MarkerKind.Marker3);
+                case SelectionPopup.PopupAction.Cyan:
+                    spansProvider.AddSelectionSpan(MarkerKind.Cyan);
                     break;
-                case SelectionPopup.PopupAction.Marker4:
-                    spansProvider.AddSelectionSpan(MarkerKind.Marker4);
+                case SelectionPopup.PopupAction.Magenta:
+                    spansProvider.AddSelectionSpan(MarkerKind.Magenta);
                     break;
-                case SelectionPopup.PopupAction.Marker5:
-                    spansProvider.AddSelectionSpan(MarkerKind.Marker5);
+                case SelectionPopup.PopupAction.Red:
+                    spansProvider.AddSelectionSpan(MarkerKind.Red);
                     break;
-                case SelectionPopup.PopupAction.Marker6:
-                    spansProvider.AddSelectionSpan(MarkerKind.Marker6);
+                case SelectionPopup.PopupAction.Gray:
+                    spansProvider.AddSelectionSpan(MarkerKind.Gray);
                     break;
-                case SelectionPopup.PopupAction.SelectionOrCaret:
+                case SelectionPopup.PopupAction.Remove:
                     spansProvider.GetSelectionOrCaretSpan();
                     break;
             }

@@ -53,7 +53,7 @@ internal sealed class SelectionPopupListener : IWpfTextViewCreationListener
 	{
 		try {
 			IEditorOperations operations = EditorOperationsFactory.GetEditorOperations(textView);
-			popupController.cim(textView, operations);
+			popupController.AttachView(textView, operations);
 		}
 		catch (System.Exception ex) {
 			DebugLog.LogException(ex);

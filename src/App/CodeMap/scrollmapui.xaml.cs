@@ -198,6 +198,19 @@ namespace App.CodeMap
             {
                 SetSpan(span);
             }
+
+            /// <summary>
+            /// The span of the clicked marker, tracked from the snapshot it was drawn on.
+            /// </summary>
+            public ITrackingSpan GetTrackingSpan()
+            {
+                return span;
+            }
+
+            private void SetSpan(ITrackingSpan value)
+            {
+                span = value;
+            }
         }
 
         #endregion

@@ -31,7 +31,7 @@ namespace SyvoRix.CodeSMART.Features.SelPopup.Engine
       {
         // The key is the type of the created object, so a second call for this view returns the
         // same tracker.
-        return e.Properties.GetOrCreateSingletonProperty(() => new MouseClickTracker(e));
+        return e.Properties.GetOrCreateSingletonProperty(() => MouseClickTracker.Create(e.VisualElement));
       }
       catch (Exception exception)
       {

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.VisualStudio.Text;
+using Microsoft.VisualStudio.Text.Editor;
+using Microsoft.VisualStudio.Text.Tagging;
+using VsEditorTools.Stubs;
+using Xunit;
+
+public class MarkerTests
+{
+    private const string Code = "int a = 1;\nint b = 2;\nint c = 3;\n";
+
+    /// <summary>
+    /// A marker tagger over slot 0 of the per-view provider, as the copy/paste tagger reads it.
+    /// </summary>
+    private sealed class SlotTagger : MarkerTagger<ScrollMapView>
+    {
+        public SlotTagger(ITextView view) : base(view, "MarkerTests.Provider") { }
+
+        public List<TagSpan<YellowMarkerTag>> GetTags(NormalizedSnapshotSpanCollection spans)
+        {
+            return GetMarkerTags<YellowMarkerTag>(spans, 0);
+        }
+    }
+
+    /// <summary>
+    /// Marker levels as the find markers keep them, without a scroll map kind: the scroll map
+    /// control is WPF, which the test host lacks.
+    /// </summary>
+    private sealed class LevelMap : ScrollMapBase
+    {
+        public LevelMap(ITextView view) : base(view, 3, SyvoRix.CodeSMART.Features.ScrollMap.UI.ScrollMapKind.None) { }
+    }
+
+    private static SnapshotSpan Span(ITextBuffer buffer, int start, int length)
+    {
+        return new SnapshotSpan(buffer.CurrentSnapshot, start, length);
+    }
+
+    [Fact]
+    public void ScrollMapSlotsAddClearReplaceAndRaiseForTheWholeView()
+    {
+        StubTextBuffer buffer = new StubTextBuffer(Code, "CSharp");
+        LevelMap map = new LevelMap(new StubTextView(buffer));
+        List<Span> raised = new List<Span>();
+        map.AddSpansChangedHandler((s, e) => raised.Add(e.Span.Span));
+
+        map.Update(new List<Tuple<SnapshotSpan, int>>
+        {
+            Tuple.Create(Span(buffer, 0, 3), 0),
+            Tuple.Create(Span(buffer, 11, 3), 2),
+            // Levels beyond the slots are dropped.
+            Tuple.Create(Span(buffer, 22, 3), 3),
+            Tuple.Create(Span(buffer, 22, 3), -1),
+        });
+        map.AddSpan(2, Span(buffer, 15, 1));
+
+        Assert.Single(map.GetSpanLists()[0]);
+        Assert.Equal(new[] { 11, 15 }, map.GetSpanLists()[2].Select(s => s.Start.Position));
+        Assert.Empty(map.GetSpanLists()[1]);
+
+        map.SetSpans(new List<SnapshotSpan> { Span(buffer, 4, 1) }, 2);
+        Assert.Equal(4, map.GetSpanLists()[2].Single().Start.Position);
+        map.ClearSlot(0);
+        Assert.Empty(map.GetSpanLists()[0]);
+        // Clearing an empty slot or one out of range changes nothing and raises nothing.
+        map.ClearSlot(0);
+        map.ClearSlot(3);
+        map.AddSpan(-1, Span(buffer, 0, 1));
+
+        Assert.Equal(4, raised.Count);
+        Assert.All(raised, s => Assert.Equal(new Span(0, Code.Length), s));
+    }
+
+    [Fact]
+    public void MarkerTaggerTagsTheSlotSpansInsideTheRequestAfterEdits()
+    {
+        StubTextBuffer buffer = new StubTextBuffer(Code, "CSharp");
+        StubTextView view = new StubTextView(buffer);
+        SlotTagger tagger = new SlotTagger(view);
+        int changes = 0;
+        tagger.TagsChanged += (s, e) => changes++;
+
+        // The tagger and whoever adds markers share one provider per view and key.
+        ScrollMapView provider = view.Properties.GetProperty<ScrollMapView>("MarkerTests.Provider");
+        Assert.Null(tagger.GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, Code.Length))));
+
+        provider.AddSpan(0, Span(buffer, 4, 1));
+        provider.AddSpan(0, Span(buffer, 15, 1));
+        Assert.Equal(2, changes);
+
+        // Only marked spans that meet the request are tagged, each once.
+        NormalizedSnapshotSpanCollection firstLine = new NormalizedSnapshotSpanCollection(new[] { Span(buffer, 0, 3), Span(buffer, 4, 6) });
+        TagSpan<YellowMarkerTag> tag = tagger.GetTags(firstLine).Single();
+        Assert.Equal(new Span(4, 1), tag.Span.Span);
+        Assert.Equal("CS14YellowMarkerFormat", tag.Tag.Type);
+
+        // After an edit above them, the markers follow their text.
+        buffer.Insert(0, "// x\n");
+        List<TagSpan<YellowMarkerTag>> tags = tagger.GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, buffer.CurrentSnapshot.Length)));
+        Assert.Equal(new[] { "a", "b" }, tags.Select(t => t.Span.GetText()));
+        Assert.Equal(2, new SlotTagger(view).GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, 20))).Count);
+    }
+}
