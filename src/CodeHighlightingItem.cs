@@ -1,7 +1,7 @@
 internal sealed class CodeHighlightingItem : HighlightCommandBase
 {
 	/// <summary>
-	/// Binds command id 8211 to the code highlight marker kind.
+	/// Applies the magenta marker (command 8211, the selection popup's fourth colour).
 	/// </summary>
-	public CodeHighlightingItem(CodeHighlightingSettingsPage page) : base(page, 8211, MarkerKind.CodeHighlight) { }
+	public CodeHighlightingItem(CodeHighlightingSettingsPage page) : base(page, 8211, MarkerKind.Magenta) { }
 }

@@ -4,10 +4,10 @@ using System.ComponentModel.Design;
 internal sealed class DashSeparatorCommand : HighlightCommandBase
 {
     /// <summary>
-    /// Passes 8212 and the separator marker kind to the base.
+    /// Applies the red marker (command 8212, the selection popup's fifth colour).
     /// </summary>
     public DashSeparatorCommand(CodeHighlightingSettingsPage settingsPage)
-        : base(settingsPage, 8212, MarkerKind.Separator)
+        : base(settingsPage, 8212, MarkerKind.Red)
     {
     }
 }

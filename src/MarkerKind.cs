@@ -1,7 +1,8 @@
 /// <summary>
-/// Colour of a code marker. The six colours index MarkerSpansProvider's span lists (0 to 5);
-/// Marker1 to Marker6 are the selection popup's colours in its order, and the highlight commands
-/// 8208 to 8213 use the same order. Full asks for the marked span at the caret; None clears.
+/// Colour of a code marker. The six colours index MarkerSpansProvider's span lists (0 to 5). The
+/// selection popup shows them in the order Yellow, Green, Cyan, Magenta, Red, Gray, and the
+/// highlight commands 8208 to 8213 use the same order. Full (command 8217) removes the markers at
+/// the selection or caret; None clears the markers in a span without adding one.
 /// </summary>
 internal enum MarkerKind
 {
@@ -14,14 +15,5 @@ internal enum MarkerKind
     Gray = 5,
     Full = 6,
     Blue = Cyan,
-    Purple = Magenta,
-    Marker1 = Yellow,
-    Marker2 = Green,
-    Marker3 = Cyan,
-    Marker4 = Magenta,
-    Marker5 = Red,
-    Marker6 = Gray,
-    Product = Cyan,
-    CodeHighlight = Magenta,
-    Separator = Red
+    Purple = Magenta
 }

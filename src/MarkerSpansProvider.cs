@@ -93,7 +93,9 @@ internal sealed class MarkerSpansProvider {
                if (iMax < markerTranslated.End.Position) {
                   iMax = markerTranslated.End.Position;
                }
-               removeList.Add(markerTranslated);
+               // The stored span is removed as stored; after an edit its translation is a
+               // different value.
+               removeList.Add(locMarker);
             }
          }
          if (removeList.Count > 0) {

@@ -1,10 +1,10 @@
 /// <summary>
-/// A highlight command bound to command id 8210 and the Product marker kind.
+/// Applies the cyan marker (command 8210, the selection popup's third colour).
 /// </summary>
 internal sealed class ProductCommand : HighlightCommandBase
 {
 	public ProductCommand(CodeHighlightingSettingsPage settingsPage)
-		: base(settingsPage, 8210, MarkerKind.Product)
+		: base(settingsPage, 8210, MarkerKind.Cyan)
 	{
 	}
 }
