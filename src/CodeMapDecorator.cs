@@ -118,7 +118,7 @@ using SyvoRix.CodeSMART.Features.CodeMap;
               case CodeElementKind.Operator: _item.ItemKind = CodeMapItemKind.Operator; imgSourceBaseName = "xoperator"; if (_isSorting) _item.SortKeyField_Kind = "d"; break;
               default:
                 if (mIcon.GetKind() == CodeElementKind.Function && EventArgsChecker.IsEventArgsMethod(mIcon as FunctionNode)) { _item.ItemKind = CodeMapItemKind.MethodEventHandler; imgSourceBaseName = "xmethod-eventhandler"; if (_isSorting) _item.SortKeyField_Kind = "g"; } else {
-                  imgSourceBaseName = isDeclareDecl ? "xapi" : mIcon.IsOverride() ? "xmethod-override" : "xmethod"; _item.ItemKind = mIcon.IsOverride() ? CodeMapItemKind.MethodOverridden : CodeMapItemKind.Method;
+                  imgSourceBaseName = isDeclareDecl ? "xapi" : mIcon.IsOverride() ? "xmethod-override" : "xmethod"; _item.ItemKind = mIcon.IsOverride() ? CodeMapItemKind.MethodOverride : CodeMapItemKind.Method;
                   // Sort keys are compared as strings, so "_a" (API declarations) and the digit
                   // keys for fields order differently from the letter keys. Changing a key moves
                   // that group in the grouped list.
@@ -136,7 +136,7 @@ using SyvoRix.CodeSMART.Features.CodeMap;
           _item.IsPublic = access != 0; _item.ItemInstancing = _item.CodeElement.GetIsStatic() ? InstancingKind.Static : InstancingKind.None;
           if (_item.CodeElement.GetIsStatic()) _item.ImageSourceInstancing = "img\\xinstancing-static" + IconNames.GetIconFileName(accessColorMode);
           PropertyCodeItem pnn = _item.CodeElement as PropertyCodeItem; imgSourceBaseName = pnn.IsOverride() ? "xproperty-override" : "xproperty";
-          _item.ItemKind = pnn.IsOverride() ? CodeMapItemKind.PropertyOverridden : CodeMapItemKind.Property; if (_isSorting) _item.SortKeyField_Kind = "e";
+          _item.ItemKind = pnn.IsOverride() ? CodeMapItemKind.PropertyOverride : CodeMapItemKind.Property; if (_isSorting) _item.SortKeyField_Kind = "e";
           if (SearchScopeState.TryLoad(_item.CodeElement)) { SetParentName(SearchScopeState.CurrentFilter()); SetInterfaceName(SearchScopeState.CurrentScope()); SetImplementor(SearchScopeState.IsActive()); }
           break;
         case CodeElementKind.Field:

@@ -9,7 +9,7 @@ using App.CodeMap;
 /// Scrolls the code map margin with the mouse wheel while the mouse is over it.
 /// </summary>
 internal sealed class CodeMapMouseProcessor : MouseProcessorBase {
-    private CodeMapMargin codeMapMargin;
+    private App.CodeMap.CodeMapMargin codeMapMargin;
     private readonly IWpfTextView textView;
 
     public CodeMapMouseProcessor(IWpfTextView textView) {
@@ -21,7 +21,7 @@ internal sealed class CodeMapMouseProcessor : MouseProcessorBase {
             if (codeMapMargin == null) {
                 // The margin is looked up lazily because it may be created after this processor;
                 // it is retried until found.
-                textView.Properties.TryGetProperty<CodeMapMargin>("CS14CodeMapMarginUI", out codeMapMargin);
+                textView.Properties.TryGetProperty<App.CodeMap.CodeMapMargin>("CS14CodeMapMarginUI", out codeMapMargin);
             }
             if (codeMapMargin != null && codeMapMargin.IsMouseOver) {
                 int offset = 0;

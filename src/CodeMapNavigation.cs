@@ -20,7 +20,7 @@ static class CodeMapNavigation
     /// <summary>
     /// Navigate to a target item in a given direction
     /// </summary>
-    public static bool NavigateToItem(CodeMapItem item, bool toEnd, IWpfTextView textView, HistoryManager history, CodeMapOutliningSync outliningSync, ScrollMapMargin scrollMap, CodeMapMargin margin, ITextSearchService textSearchService, CodeContextKind contextKind, bool fromMap)
+    public static bool NavigateToItem(CodeMapItem item, bool toEnd, IWpfTextView textView, HistoryManager history, CodeMapOutliningSync outliningSync, ScrollMapMargin scrollMap, App.CodeMap.CodeMapMargin margin, ITextSearchService textSearchService, CodeContextKind contextKind, bool fromMap)
     {
         // This starts as the passed view but is replaced by the view of the opened file for
         // workbench items, so later marking and history use the view where the caret actually

@@ -441,5 +441,10 @@ internal sealed class CodeMapOutliningSync
         {
             this.nvm = nvm;
         }
+
+        public CodeMapItem GetItem()
+        {
+            return this.nvm;
+        }
     }
 }

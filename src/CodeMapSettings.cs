@@ -262,7 +262,7 @@ internal sealed class CodeMapSettings
     /// The margin may be null. In that case only this object's fields are loaded and no margin
     /// resources change.
     /// </summary>
-    public void LoadSettings(CodeMapMargin margin)
+    public void LoadSettings(App.CodeMap.CodeMapMargin margin)
     {
         #region User settings
 

@@ -12,9 +12,44 @@ internal sealed class CodeMapState : ToolMenuHost
 {
     private EnvDTE.SolutionEvents _solutionEvents;
 
+    /// <summary>
+    /// Each store keeps its data in its own stream of the project's ".vs10x" file. The stores
+    /// follow the solution: all projects load when a solution opens and save before it closes;
+    /// an added project loads, a removed one saves.
+    /// </summary>
     public CodeMapState()
         : base("CodeMAP", SyvoRix.CodeSMART.Features.CodeMap.Settings.Default, null)
     {
+        CodeMapData = new ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.ProjectData>("CodeMapData");
+        HistoryData = new ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.GlobalHistory.ProjectData>("GlobalHistoryData");
+        WorkbenchData = new ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.Workbench.ProjectData>("WorkbenchData");
+        Layout = new ItemHolder();
+
+        try
+        {
+            EnvDTE80.DTE2 dte = PackageServices.GetDte();
+            if (dte != null)
+            {
+                // The events object is kept in a field: DTE drops the handlers of an events object
+                // that is garbage collected.
+                _solutionEvents = dte.Events.SolutionEvents;
+                _solutionEvents.Opened += LoadAllProjects;
+                _solutionEvents.BeforeClosing += SaveAllProjects;
+                _solutionEvents.ProjectAdded += LoadProject;
+                _solutionEvents.ProjectRemoved += SaveProject;
+                _solutionEvents.ProjectRenamed += OnProjectRenamed;
+
+                // A solution already open when the package loads gets its data now.
+                if (dte.Solution != null && dte.Solution.IsOpen)
+                {
+                    LoadAllProjects();
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
     }
 
     #region ZoomLevel

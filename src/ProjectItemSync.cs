@@ -53,7 +53,7 @@ internal sealed class ProjectItemSync
       foreach (var item in projectData.DataItems)
       {
         // Items already present by name are skipped, so repeated calls add no duplicates.
-        if (m_wItems.Find(l => l.ItemName == item.ItemName) == null)
+        if (m_wItems.Find(l => l.Text == item.ItemName) == null)
         {
           var outlineItem = new CodeMapItem(item.ItemName, null, null, null, (CodeContextKind)item.Language);
           outlineItem.ApplyWorkbenchData(item, project, this.Depth());

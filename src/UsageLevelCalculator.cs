@@ -43,6 +43,25 @@ internal sealed partial class UsageLevelCalculator
         worker.Start(item);
     }
 
+    /// <summary>
+    /// Worker thread body: recomputes the highest usage count over the whole tree and then every
+    /// member's level from it. The item that started the update already carries its new count, so
+    /// the argument is only a trigger.
+    /// </summary>
+    private void UpdateUsageLevels(object item)
+    {
+        try
+        {
+            SetMaxUsage(-1);
+            ComputeMaxUsage(items);
+            ApplyUsageLevels(items);
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
     private void ComputeMaxUsage(ObservableCollection<CodeMapItem> list)
     {
         foreach (CodeMapItem item in list)

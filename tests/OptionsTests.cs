@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
-using CodeMapSettings = SyvoRix.CodeSMART.Features.CodeMap.Settings;
+using CodeMapUserSettings = SyvoRix.CodeSMART.Features.CodeMap.Settings;
 using EveSettings = SyvoRix.CodeSMART.Features.EVE.Settings;
 using XcSettings = SyvoRix.CodeSMART.Features.XComments.Settings;
 
@@ -107,8 +107,8 @@ public class OptionsTests
     [Fact]
     public void HighlightPageSavesTheBackgroundOpacityAsAByte()
     {
-        CodeMapSettings.Default.CM_HighlightHistoryInCode = false;
-        CodeMapSettings.Default.CM_OpacityCodeBackground = 16;
+        CodeMapUserSettings.Default.CM_HighlightHistoryInCode = false;
+        CodeMapUserSettings.Default.CM_OpacityCodeBackground = 16;
 
         using (var page = new HighlightOption())
         {
@@ -120,14 +120,14 @@ public class OptionsTests
             page.SaveSettings();
         }
 
-        Assert.True(CodeMapSettings.Default.CM_HighlightHistoryInCode);
-        Assert.Equal((byte)48, CodeMapSettings.Default.CM_OpacityCodeBackground);
+        Assert.True(CodeMapUserSettings.Default.CM_HighlightHistoryInCode);
+        Assert.Equal((byte)48, CodeMapUserSettings.Default.CM_OpacityCodeBackground);
     }
 
     [Fact]
     public void ExclusionsPageReportsOnlyARealLineCountChange()
     {
-        CodeMapSettings.Default.CM_MaxLineCountForLoading = 30000;
+        CodeMapUserSettings.Default.CM_MaxLineCountForLoading = 30000;
 
         using (var page = new ExclusionsPage())
         {
@@ -143,7 +143,7 @@ public class OptionsTests
             Assert.True(page.GetSettingsChanged());
         }
 
-        Assert.Equal(50000, CodeMapSettings.Default.CM_MaxLineCountForLoading);
+        Assert.Equal(50000, CodeMapUserSettings.Default.CM_MaxLineCountForLoading);
     }
 
     [Fact]

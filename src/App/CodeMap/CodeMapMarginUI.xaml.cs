@@ -159,7 +159,7 @@ namespace App.CodeMap
         /// </summary>
         public void ApplyOptions()
         {
-            this.collapsedMode = this.options.AutoHideMode;
+            this.collapsedMode = this.options.AutoHideMode();
             this.useAnimations = this.options.useAnimations;
 
             // Setup the width splitter if the fly-in effect is turned on
@@ -478,7 +478,7 @@ namespace App.CodeMap
                         {
                             // This queue expects to be populated in descending
                             // order starting from the desired most ancestor item
-                            if (this.options.BreadcrumbsHoverHighlighting)
+                            if (this.options.BreadcrumbsHoverHighlighting())
                             {
                                 var workingItemHierarchy = new List<CodeMapItem>();
                                 var newItemHierarchy = new List<CodeMapItem>();
@@ -827,7 +827,7 @@ namespace App.CodeMap
 
                     // Remove highlighting for mini view item
                     if (this.highlightedItem == item &&
-                        this.options.BreadcrumbsHoverHighlighting)
+                        this.options.BreadcrumbsHoverHighlighting())
                     {
                         if (this.hoverTimer == null)
                         {
@@ -3131,13 +3131,13 @@ namespace App.CodeMap
                     return;
                 }
 
-                if ((this.options.ShowTooltips || (hasToolTipDetail3 && this.options.AlwaysShowTooltipsForTrimmedNames)))
+                if ((this.options.ShowTooltips() || (hasToolTipDetail3 && this.options.AlwaysShowTooltipsForTrimmedNames())))
                 {
                     var tip = ToolTipService.GetToolTip(sender as FrameworkElement) as ToolTip;
                     // The timer is recreated when the configured delay changes. Tooltips start
                     // fully transparent and are made visible only when the delay elapses, which
                     // gives a custom delay on top of WPF's own.
-                    if (this.tooltipTimer == null || this.tooltipTimer.Interval.Milliseconds != this.options.ToolTipDelay)
+                    if (this.tooltipTimer == null || this.tooltipTimer.Interval.Milliseconds != this.options.ToolTipDelay())
                     {
                         if (this.tooltipTimer == null &&
                             tip != null)
@@ -3150,7 +3150,7 @@ namespace App.CodeMap
                         {
                             this.tooltipTimer.Stop();
                         }
-                        this.tooltipTimer = new DispatcherTimer(new TimeSpan(0, 0, 0, 0, this.options.ToolTipDelay), DispatcherPriority.Normal,
+                        this.tooltipTimer = new DispatcherTimer(new TimeSpan(0, 0, 0, 0, this.options.ToolTipDelay()), DispatcherPriority.Normal,
                             this.OnToolTipDelayElapsed, Dispatcher.CurrentDispatcher);
                     }
 

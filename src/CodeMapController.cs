@@ -1,0 +1,834 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using App.CodeMap;
+using Microsoft.VisualStudio.Text;
+using Microsoft.VisualStudio.Text.Editor;
+using Microsoft.VisualStudio.Text.Outlining;
+using SyvoRix.CodeSMART.Features.CodeMap;
+
+/// <summary>
+/// Drives one code map pane: builds its items from the document's code model after each parse,
+/// decorates and sorts them, filters them by kind and by the filter text, follows the caret, keeps
+/// expansion in step with outlining, and carries out the pane's commands. Navigation, history and
+/// the editing commands live in the controller's navigation part.
+/// </summary>
+internal sealed partial class CodeMapController
+{
+    private readonly IWpfTextView textView;
+    private readonly App.CodeMap.CodeMapMargin margin;
+    private readonly CodeMapSettings settings;
+    private readonly CodeContextKind language;
+    private readonly BufferMethodTracker tracker;
+    private readonly CodeMapSynchronizer synchronizer = new CodeMapSynchronizer();
+    private readonly ObservableCollection<CodeMapItem> items = new ObservableCollection<CodeMapItem>();
+    private readonly Dictionary<CodeElement2, CodeMapItem> itemsByElement = new Dictionary<CodeElement2, CodeMapItem>();
+    private readonly CodeMapOutliningSync outliningSync;
+    private readonly UsageLevelCalculator usageCalculator;
+    private string filterText = string.Empty;
+    private MiniViewMode viewMode = MiniViewMode.Normal;
+    private CodeMapItem cursorItem;
+    private int itemCount;
+    private bool isClosed;
+
+    public CodeMapController(IWpfTextView textView, App.CodeMap.CodeMapMargin margin, CodeMapSettings settings, CodeContextKind language, IOutliningManagerService outliningService)
+    {
+        this.textView = textView;
+        this.margin = margin;
+        this.settings = settings;
+        this.language = language;
+        this.tracker = ViewCacheAccessor.GetViewCache(textView);
+        this.usageCalculator = new UsageLevelCalculator(this.items, settings);
+
+        margin.MainTree.ItemsSource = this.items;
+        margin.MiniViewTree.ItemsSource = this.items;
+        margin.HistoryTree.ItemsSource = this.items;
+        margin.LabeledTree.ItemsSource = this.items;
+
+        if (outliningService != null)
+        {
+            this.outliningSync = new CodeMapOutliningSync(outliningService, textView, this.tracker, margin.MainTree, this.itemsByElement);
+            this.outliningSync.LoadSyncSettings();
+            this.outliningSync.HookOutliningEvents();
+            this.outliningSync.AddRegionChanged(this.OnRegionChanged);
+        }
+
+        margin.FilterChanged += this.OnFilterChanged;
+        margin.CommandRequested += this.OnCommandRequested;
+        margin.ViewModeChanged += this.OnViewModeChanged;
+        margin.WidthChanged += this.OnWidthChanged;
+        margin.ItemSelectionChanged += this.OnItemSelectionChanged;
+        this.AttachNavigation();
+
+        textView.Caret.PositionChanged += this.OnCaretPositionChanged;
+        textView.LayoutChanged += this.OnLayoutChanged;
+        textView.Closed += this.OnViewClosed;
+        this.tracker.AddChanged(this.OnDocumentParsed);
+
+        // The parse may already be done (another feature asked first); otherwise it starts here
+        // and the map is built when it completes.
+        this.Refresh();
+        this.tracker.SetParserFlag(true);
+    }
+
+    /// <summary>
+    /// Hooks the navigation part to the pane's item events (ItemSelected, ItemStateChanged,
+    /// ItemMoved) and creates the document's history.
+    /// </summary>
+    partial void AttachNavigation();
+
+    /// <summary>
+    /// Carries out a command of the navigation part (go to, select, rename, cut, copy, delete, the
+    /// history and the in-code highlight); sets handled when it knew the command.
+    /// </summary>
+    partial void ExecuteNavigationCommand(PopupCommand command, CodeMapItem item, ref bool handled);
+
+    /// <summary>
+    /// Lets the navigation part take its history back from a rebuilt tree.
+    /// </summary>
+    partial void OnItemsRebuilt();
+
+    public ObservableCollection<CodeMapItem> GetItems()
+    {
+        return this.items;
+    }
+
+    /// <summary>
+    /// The number of items in the map (members and containers), as counted at the last build; the
+    /// tag-cloud history sizes apply only to maps with enough items.
+    /// </summary>
+    public int GetItemCount()
+    {
+        return this.itemCount;
+    }
+
+    public CodeMapSettings GetSettings()
+    {
+        return this.settings;
+    }
+
+    public App.CodeMap.CodeMapMargin GetMargin()
+    {
+        return this.margin;
+    }
+
+    public EnvDTE.ProjectItem GetProjectItem()
+    {
+        return this.tracker.GetProjectItem();
+    }
+
+    #region Building
+
+    /// <summary>
+    /// Rebuilds the map from the document's current code model, keeping the stored per-item state
+    /// (labels, mini view, expansion, usage, history) and reapplying the filters and the sort.
+    /// </summary>
+    public void Refresh()
+    {
+        try
+        {
+            if (this.isClosed)
+            {
+                return;
+            }
+
+            this.SaveItemData();
+            this.BuildItems(this.tracker);
+            this.synchronizer.ApplyItemData(this.GetProjectItem(), this.items);
+            this.ApplyFilters();
+            this.OnItemsRebuilt();
+            this.UpdateCursorItem();
+            this.usageCalculator.StartUpdateThread(null);
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// Builds the items of a parsed document: one container per type (namespaces are not shown,
+    /// their types are), the type's members inside it, grouped under the #region that holds them
+    /// when regions are shown, and under the implemented interface when interfaces are shown.
+    /// Property accessors are not items. Each level is sorted by the items' sort keys.
+    /// </summary>
+    public void BuildItems(EditorDocumentBase document)
+    {
+        this.items.Clear();
+        this.itemsByElement.Clear();
+        this.cursorItem = null;
+        this.itemCount = 0;
+
+        if (document == null || document.GetRootNode() == null)
+        {
+            return;
+        }
+
+        this.AddElements(document, document.GetRootNode().GetMembers(), null, this.items);
+        this.SortItems(this.items);
+    }
+
+    private void AddElements(EditorDocumentBase document, List<CodeElement2> elements, CodeMapItem parent, ObservableCollection<CodeMapItem> target)
+    {
+        if (elements == null)
+        {
+            return;
+        }
+
+        Dictionary<TrackedSpanNode, CodeMapItem> regionItems = new Dictionary<TrackedSpanNode, CodeMapItem>();
+        Dictionary<string, CodeMapItem> interfaceItems = new Dictionary<string, CodeMapItem>();
+
+        foreach (CodeElement2 element in elements)
+        {
+            switch (element.GetKind())
+            {
+                case CodeElementKind.Namespace:
+                    CodeModelContext ns = element as CodeModelContext;
+                    if (ns != null)
+                    {
+                        this.AddElements(document, ns.GetMembers(), parent, target);
+                    }
+                    break;
+
+                case CodeElementKind.Class:
+                case CodeElementKind.Module:
+                case CodeElementKind.Struct:
+                case CodeElementKind.Interface:
+                case CodeElementKind.Enum:
+                case CodeElementKind.Delegate:
+                    CodeMapItem typeItem = this.CreateTypeItem(element, parent);
+                    this.GetContainerItems(document, element, parent, target, regionItems).Add(typeItem);
+                    CodeModelContext members = element as CodeModelContext;
+                    if (members != null)
+                    {
+                        this.AddElements(document, members.GetMembers(), typeItem, typeItem.Items);
+                    }
+                    typeItem.HasChildren = typeItem.Items.Count > 0;
+                    break;
+
+                case CodeElementKind.PropertyAccessor:
+                case CodeElementKind.NotSet:
+                    break;
+
+                default:
+                    CodeMapDecorator decorator;
+                    CodeMapItem memberItem = this.CreateMemberItem(element, parent, out decorator);
+                    if (memberItem == null)
+                    {
+                        break;
+                    }
+
+                    ObservableCollection<CodeMapItem> container = this.GetContainerItems(document, element, parent, target, regionItems);
+                    string interfaceName = decorator.GetInterfaceName();
+                    if (this.settings.showInterfaces && parent != null && !string.IsNullOrEmpty(interfaceName))
+                    {
+                        CodeMapItem interfaceItem;
+                        if (!interfaceItems.TryGetValue(interfaceName, out interfaceItem))
+                        {
+                            interfaceItem = this.NewItem(interfaceName);
+                            interfaceItem.ParentItem = parent;
+                            interfaceItem.RegionItem = memberItem.RegionItem;
+                            interfaceItem.IsImplementedInterface = true;
+                            interfaceItem.Visibility = Visibility.Visible;
+                            interfaceItems.Add(interfaceName, interfaceItem);
+                            container.Add(interfaceItem);
+                        }
+                        memberItem.InterfaceItem = interfaceItem;
+                        interfaceItem.Items.Add(memberItem);
+                        interfaceItem.HasChildren = true;
+                    }
+                    else
+                    {
+                        container.Add(memberItem);
+                    }
+                    break;
+            }
+        }
+
+        foreach (CodeMapItem region in regionItems.Values)
+        {
+            region.HasChildren = region.Items.Count > 0;
+        }
+    }
+
+    /// <summary>
+    /// The list an element's item goes in: the item list of the innermost #region of the same
+    /// container that holds the element (creating the region items on first use), or the
+    /// container's own list.
+    /// </summary>
+    private ObservableCollection<CodeMapItem> GetContainerItems(EditorDocumentBase document, CodeElement2 element, CodeMapItem parent, ObservableCollection<CodeMapItem> target, Dictionary<TrackedSpanNode, CodeMapItem> regionItems)
+    {
+        if (!this.settings.showRegions || parent == null)
+        {
+            return target;
+        }
+
+        TrackedSpanNode region = null;
+        try
+        {
+            region = CodeMapFilter.FindRegion(document, element, parent.CodeElement);
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+
+        if (region == null)
+        {
+            return target;
+        }
+
+        return this.GetRegionItem(region, parent, target, regionItems).Items;
+    }
+
+    private CodeMapItem GetRegionItem(TrackedSpanNode region, CodeMapItem parent, ObservableCollection<CodeMapItem> target, Dictionary<TrackedSpanNode, CodeMapItem> regionItems)
+    {
+        CodeMapItem regionItem;
+        if (regionItems.TryGetValue(region, out regionItem))
+        {
+            return regionItem;
+        }
+
+        ObservableCollection<CodeMapItem> container = target;
+        CodeMapItem outer = null;
+        if (region.GetParent() != null && CodeMapFilter.IsInside(region.GetParent(), parent.CodeElement, this.textView.TextBuffer.CurrentSnapshot))
+        {
+            outer = this.GetRegionItem(region.GetParent(), parent, target, regionItems);
+            container = outer.Items;
+        }
+
+        string name = region.GetName() ?? string.Empty;
+        if (this.language == CodeContextKind.VB)
+        {
+            name = name.Trim('"');
+        }
+        regionItem = this.NewItem(this.settings.diezRegions ? "#" + name : name);
+        regionItem.ParentItem = parent;
+        regionItem.RegionItem = outer;
+        regionItem.Region = region;
+        ITextSnapshot snapshot = this.textView.TextBuffer.CurrentSnapshot;
+        regionItem.RegionExtent = region.GetEndTrackingSpan() ?? snapshot.CreateTrackingSpan(region.GetEndSpanFor(snapshot), SpanTrackingMode.EdgeExclusive);
+        regionItem.IsRegion = true;
+        regionItem.Visibility = Visibility.Visible;
+        regionItems.Add(region, regionItem);
+        container.Add(regionItem);
+        return regionItem;
+    }
+
+    private CodeMapItem NewItem(string text)
+    {
+        this.itemCount++;
+        return new CodeMapItem(text, this, this.settings, this.textView, this.language);
+    }
+
+    private CodeMapItem CreateTypeItem(CodeElement2 element, CodeMapItem parent)
+    {
+        CodeMapItem item = this.NewItem(element.GetName());
+        item.CodeElement = element;
+        item.ParentItem = parent;
+        item.IsRootElement = parent == null;
+        item.IsClassType = true;
+        item.IsPublic = element.GetAccess() != AccessModifier.Private;
+        item.Visibility = Visibility.Visible;
+        CodeMapDecorator decorator = new CodeMapDecorator(item, this.settings);
+        decorator.ApplyClassTypeColor((int)element.GetAccess(), this.settings.theme, this.settings.darkTheme, false, false);
+        this.itemsByElement[element] = item;
+        return item;
+    }
+
+    /// <summary>
+    /// Null for a member the settings hide: API declarations when they are off, and variables,
+    /// constants and enum items below their "show" level.
+    /// </summary>
+    private CodeMapItem CreateMemberItem(CodeElement2 element, CodeMapItem parent, out CodeMapDecorator decorator)
+    {
+        decorator = null;
+        if (!CodeMapFilter.IsMemberShown(element, this.settings))
+        {
+            return null;
+        }
+
+        CodeMapItem item = new CodeMapItem(element.GetName(), this, this.settings, this.textView, this.language);
+        item.CodeElement = element;
+        item.ParentItem = parent;
+        item.Visibility = Visibility.Visible;
+        decorator = new CodeMapDecorator(item, this.settings);
+        decorator.ApplyElementKind(this.settings.darkTheme);
+        if (item.ItemKind == CodeMapItemKind._Unknown && element.GetKind() == CodeElementKind.Field)
+        {
+            return null;
+        }
+
+        this.itemCount++;
+        this.itemsByElement[element] = item;
+        return item;
+    }
+
+    /// <summary>
+    /// Sorts every level by SortKey (ordinal unless sorting ignores case).
+    /// </summary>
+    private void SortItems(ObservableCollection<CodeMapItem> list)
+    {
+        SortKeyComparer comparer = new SortKeyComparer();
+        comparer.SetOrdinal(!this.settings.sortingIgnoreCase);
+        List<CodeMapItem> sorted = list.ToList();
+        // A stable sort keeps the code order of equal keys.
+        sorted = sorted.Select((item, index) => new { item, index })
+            .OrderBy(x => x.item, Comparer<CodeMapItem>.Create((a, b) => comparer.Compare(a, b)))
+            .ThenBy(x => x.index)
+            .Select(x => x.item)
+            .ToList();
+        for (int index = 0; index < sorted.Count; index++)
+        {
+            int current = list.IndexOf(sorted[index]);
+            if (current != index)
+            {
+                list.Move(current, index);
+            }
+        }
+        foreach (CodeMapItem item in sorted)
+        {
+            if (item.Items.Count > 0)
+            {
+                this.SortItems(item.Items);
+            }
+        }
+    }
+
+    #endregion
+
+    #region Filtering
+
+    /// <summary>
+    /// Shows the items whose kind is shown and whose text contains the filter text, with the
+    /// containers leading to them; containers are expanded while a text filter is on.
+    /// </summary>
+    public void ApplyFilters()
+    {
+        bool filtering = this.filterText.Length > 0;
+        this.margin.MainTree.IsFiltering = filtering;
+        foreach (CodeMapItem item in this.items)
+        {
+            this.ApplyFilter(item, false);
+        }
+    }
+
+    private bool ApplyFilter(CodeMapItem item, bool containerMatched)
+    {
+        bool isContainer = item.IsClassType || item.IsRegion || item.IsImplementedInterface;
+        bool matched = CodeMapFilter.MatchesText(item.Text, this.filterText);
+        bool anyChild = false;
+        foreach (CodeMapItem child in item.Items)
+        {
+            anyChild |= this.ApplyFilter(child, containerMatched || (isContainer && matched && this.filterText.Length > 0));
+        }
+
+        bool visible;
+        if (isContainer)
+        {
+            visible = anyChild || (matched && (this.filterText.Length > 0 || item.Items.Count == 0 || item.IsClassType));
+            if (this.filterText.Length > 0 && anyChild)
+            {
+                item.IsExpanded = true;
+            }
+        }
+        else
+        {
+            visible = CodeMapFilter.IsKindShown(this.settings.ShowItemKinds(), item.ItemKind) && (matched || containerMatched);
+        }
+
+        item.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+        return visible;
+    }
+
+    private void OnFilterChanged(object sender, App.CodeMap.CodeMapMargin.FilterChangedEventArgs e)
+    {
+        try
+        {
+            this.filterText = (e.GetText() ?? string.Empty).Trim();
+            this.ApplyFilters();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    #endregion
+
+    #region Caret and viewport
+
+    private void OnCaretPositionChanged(object sender, CaretPositionChangedEventArgs e)
+    {
+        this.UpdateCursorItem();
+    }
+
+    /// <summary>
+    /// Marks the item of the element holding the caret (the innermost one with an item).
+    /// </summary>
+    private void UpdateCursorItem()
+    {
+        try
+        {
+            if (!this.settings.TrackActiveItem() || this.itemsByElement.Count == 0)
+            {
+                return;
+            }
+
+            CodeMapItem found = null;
+            CodeElement2 element = this.tracker.FindNodeAtCaret(this.textView);
+            while (element != null && !this.itemsByElement.TryGetValue(element, out found))
+            {
+                element = element.GetParent() as CodeElement2;
+            }
+
+            if (found != this.cursorItem)
+            {
+                if (this.cursorItem != null)
+                {
+                    this.cursorItem.IsWithCursor = false;
+                }
+                this.cursorItem = found;
+                if (found != null)
+                {
+                    found.IsWithCursor = true;
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// Marks the members whose start is on screen, when the viewport is tracked.
+    /// </summary>
+    private void OnLayoutChanged(object sender, TextViewLayoutChangedEventArgs e)
+    {
+        try
+        {
+            if (!this.settings.trackCurrentViewport || this.textView.TextViewLines == null)
+            {
+                return;
+            }
+
+            Span visible = Span.FromBounds(this.textView.TextViewLines.FirstVisibleLine.Start.Position, this.textView.TextViewLines.LastVisibleLine.End.Position);
+            foreach (KeyValuePair<CodeElement2, CodeMapItem> pair in this.itemsByElement)
+            {
+                bool inViewport = !pair.Value.IsClassType && visible.Contains(pair.Key.GetElementSpan().Start);
+                if (pair.Value.IsInViewport != inViewport)
+                {
+                    pair.Value.IsInViewport = inViewport;
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    #endregion
+
+    #region Pane events
+
+    private void OnDocumentParsed(object sender, EventArgs e)
+    {
+        if (this.isClosed)
+        {
+            return;
+        }
+        // The parser completes on its own thread; the items belong to the pane's thread.
+        this.margin.Dispatcher.BeginInvoke(new Action(this.Refresh));
+    }
+
+    private void OnViewModeChanged(object sender, App.CodeMap.CodeMapMargin.ViewModeChangedEventArgs e)
+    {
+        try
+        {
+            this.viewMode = e.GetViewMode();
+            this.margin.MainTree.Visibility = this.viewMode == MiniViewMode.Normal ? Visibility.Visible : Visibility.Collapsed;
+            this.margin.MiniViewTree.Visibility = this.viewMode == MiniViewMode.UserDefined ? Visibility.Visible : Visibility.Collapsed;
+            this.margin.HistoryTree.Visibility = this.viewMode == MiniViewMode.History ? Visibility.Visible : Visibility.Collapsed;
+            this.margin.LabeledTree.Visibility = this.viewMode == MiniViewMode.Labeled ? Visibility.Visible : Visibility.Collapsed;
+
+            // The message explaining an empty view shows only while that view has no items.
+            bool empty;
+            switch (this.viewMode)
+            {
+                case MiniViewMode.UserDefined:
+                    empty = !CodeMapSynchronizer.Flatten(this.items).Any(i => i.IsInMiniView);
+                    break;
+                case MiniViewMode.History:
+                    empty = !CodeMapSynchronizer.Flatten(this.items).Any(i => i.IsInHistory);
+                    break;
+                case MiniViewMode.Labeled:
+                    empty = !CodeMapSynchronizer.Flatten(this.items).Any(i => i.IsFlagged);
+                    break;
+                default:
+                    empty = false;
+                    break;
+            }
+            this.margin.MiniViewMessage.Visibility = empty ? Visibility.Visible : Visibility.Collapsed;
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// Resizing stores the new width; collapsing narrows the pane to its collapsed width and
+    /// remembers it; restoring brings back the stored width.
+    /// </summary>
+    private void OnWidthChanged(object sender, App.CodeMap.CodeMapMargin.WidthChangedEventArgs e)
+    {
+        try
+        {
+            SyvoRix.CodeSMART.Features.CodeMap.Settings settingsStore = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default;
+            switch (e.GetAction())
+            {
+                case SplitterAction.Resize:
+                    this.margin.Width = e.GetWidth();
+                    settingsStore.CM_Width = e.GetWidth();
+                    settingsStore.CM_Minimized = false;
+                    break;
+                case SplitterAction.Collapse:
+                case SplitterAction.Hide:
+                    this.margin.Width = this.margin.CollapsedWidth();
+                    settingsStore.CM_Minimized = true;
+                    break;
+                case SplitterAction.Restore:
+                case SplitterAction.Show:
+                    this.margin.Width = settingsStore.CM_Width > this.margin.CollapsedWidth() ? settingsStore.CM_Width : 200;
+                    settingsStore.CM_Minimized = false;
+                    break;
+            }
+            settingsStore.Save();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// A container opened or closed in the pane: the editor's outlining follows when that sync is
+    /// on, and the expanded state is stored.
+    /// </summary>
+    private void OnItemSelectionChanged(object sender, App.CodeMap.CodeMapMargin.ItemSelectionChangedEventArgs e)
+    {
+        try
+        {
+            CodeMapItem item = e.GetItem();
+            if (item == null)
+            {
+                return;
+            }
+            if (this.outliningSync != null && this.settings.syncEnabled && SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncCollapsingCodeMapToEditor)
+            {
+                if (e.GetFlag())
+                {
+                    this.outliningSync.CollapseItem(item);
+                }
+                else
+                {
+                    this.outliningSync.ExpandItem(item);
+                }
+            }
+            this.SaveItemData();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// An editor fold changed an item's expansion: animations come back on and the state is
+    /// stored.
+    /// </summary>
+    private void OnRegionChanged(object sender, CodeMapOutliningSync.RegionEventArgs e)
+    {
+        this.margin.MainTree.UseAnimations = this.settings.useAnimations;
+        this.SaveItemData();
+    }
+
+    private void OnCommandRequested(object sender, App.CodeMap.CodeMapMargin.CommandRequestedEventArgs e)
+    {
+        try
+        {
+            this.ExecuteCommand(e.GetCommand(), e.GetItem());
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// The pane's own commands: colour labels, mini view, sorting, refresh, expand/collapse and
+    /// the usage data; the rest go to the navigation part.
+    /// </summary>
+    public void ExecuteCommand(PopupCommand command, CodeMapItem item)
+    {
+        switch (command)
+        {
+            case PopupCommand.FlagRed: this.SetFlag(item, Flags.Red); break;
+            case PopupCommand.FlagGreen: this.SetFlag(item, Flags.Green); break;
+            case PopupCommand.FlagYellow: this.SetFlag(item, Flags.Yellow); break;
+            case PopupCommand.FlagBlue: this.SetFlag(item, Flags.Blue); break;
+            case PopupCommand.FlagPurple: this.SetFlag(item, Flags.Purple); break;
+            case PopupCommand.FlagGray: this.SetFlag(item, Flags.Gray); break;
+            case PopupCommand.FlagClear: this.SetFlag(item, Flags._None); break;
+
+            case PopupCommand.ClearColorLabelsInDocument:
+                foreach (CodeMapItem labelled in CodeMapSynchronizer.Flatten(this.items).Where(i => i.IsFlagged).ToList())
+                {
+                    CodeMapSynchronizer.SetFlag(labelled, Flags._None);
+                }
+                this.SaveItemData();
+                break;
+
+            case PopupCommand.AddToUserDefinedMiniView:
+            case PopupCommand.RemoveFromUserDefinedMiniView:
+                foreach (CodeMapItem selected in this.GetCommandItems(item))
+                {
+                    selected.IsInMiniView = command == PopupCommand.AddToUserDefinedMiniView;
+                }
+                this.SaveItemData();
+                break;
+
+            case PopupCommand.RemoveAllFromUserDefinedMiniView:
+                foreach (CodeMapItem inMiniView in CodeMapSynchronizer.Flatten(this.items).Where(i => i.IsInMiniView).ToList())
+                {
+                    inMiniView.IsInMiniView = false;
+                }
+                this.SaveItemData();
+                break;
+
+            case PopupCommand.SortAsInCode:
+            case PopupCommand.SortByName:
+                SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_Sort = (int)(command == PopupCommand.SortAsInCode ? SortMethod.AsInCode : SortMethod.ScopeAndRegionNameOnly);
+                SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.Save();
+                this.settings.sortOrder = (SortMethod)SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_Sort;
+                this.Refresh();
+                break;
+
+            case PopupCommand.Refresh:
+                this.settings.LoadSettings(this.margin);
+                this.Refresh();
+                break;
+
+            case PopupCommand.ExpandAll:
+            case PopupCommand.CollapseAll:
+                foreach (CodeMapItem container in CodeMapSynchronizer.Flatten(this.items).Where(i => i.HasChildren))
+                {
+                    container.IsExpanded = command == PopupCommand.ExpandAll;
+                }
+                this.SaveItemData();
+                break;
+
+            case PopupCommand.ExpandAllRegions:
+            case PopupCommand.CollapseAllRegions:
+                foreach (CodeMapItem region in CodeMapSynchronizer.Flatten(this.items).Where(i => i.IsRegion))
+                {
+                    region.IsExpanded = command == PopupCommand.ExpandAllRegions;
+                }
+                this.SaveItemData();
+                break;
+
+            case PopupCommand.ClearAllTimeUsageData:
+                foreach (CodeMapItem used in CodeMapSynchronizer.Flatten(this.items))
+                {
+                    used.UsageCount = 0;
+                    used.UsageLevel = 0d;
+                }
+                this.SaveItemData();
+                break;
+
+            case PopupCommand.ResetItemUsageCount:
+                if (item != null)
+                {
+                    item.UsageCount = 0;
+                    this.usageCalculator.StartUpdateThread(item);
+                    this.SaveItemData();
+                }
+                break;
+
+            case PopupCommand.DisplayAutoHideModeOptions:
+                this.settings.AutoHideMode(SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_AutoHideMode);
+                this.margin.ApplyOptions();
+                this.margin.UpdatePinState();
+                break;
+
+            default:
+                bool handled = false;
+                this.ExecuteNavigationCommand(command, item, ref handled);
+                if (!handled)
+                {
+                    DebugLog.LogFormat("CodeMAP command {0} is not available", command);
+                }
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The multi-selected items of the pane when there are any, else the item the command came
+    /// with.
+    /// </summary>
+    private IEnumerable<CodeMapItem> GetCommandItems(CodeMapItem item)
+    {
+        if (this.margin.SelectedItems.Count > 0)
+        {
+            return this.margin.SelectedItems.Values.ToList();
+        }
+        return item != null ? new[] { item } : new CodeMapItem[0];
+    }
+
+    private void SetFlag(CodeMapItem item, Flags flag)
+    {
+        foreach (CodeMapItem selected in this.GetCommandItems(item))
+        {
+            CodeMapSynchronizer.SetFlag(selected, flag);
+        }
+        this.SaveItemData();
+    }
+
+    private void SaveItemData()
+    {
+        if (this.items.Count > 0)
+        {
+            this.synchronizer.SaveItemData(this.GetProjectItem(), this.items);
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Stores the document's state and lets go of the view's and the parser's events.
+    /// </summary>
+    private void OnViewClosed(object sender, EventArgs e)
+    {
+        try
+        {
+            this.SaveItemData();
+            this.isClosed = true;
+            this.tracker.RemoveChanged(this.OnDocumentParsed);
+            this.textView.Caret.PositionChanged -= this.OnCaretPositionChanged;
+            this.textView.LayoutChanged -= this.OnLayoutChanged;
+            this.textView.Closed -= this.OnViewClosed;
+            if (this.outliningSync != null)
+            {
+                this.outliningSync.RemoveRegionChanged(this.OnRegionChanged);
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using Microsoft.VisualStudio.Text.Editor;
+using Microsoft.VisualStudio.Text.Outlining;
+
+internal partial class CodeMapMarginProvider2
+{
+   /// <summary>
+   /// A view gets a code map only for C# or VB text when the map is enabled for that language, the
+   /// file is not excluded by name (CM_Exclusions, AssemblyInfo files always are) and the document
+   /// has no more lines than CM_MaxLineCountForLoading (0 means no limit). On success the
+   /// document's language and the view's outlining manager are kept for the margin.
+   /// </summary>
+   protected bool CanCreateMargin(IWpfTextViewHost textViewHost, IOutliningManagerService outliningService)
+   {
+      try
+      {
+         IWpfTextView view = textViewHost.TextView;
+         SyvoRix.CodeSMART.Features.CodeMap.Settings settings = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default;
+
+         string contentType = view.TextBuffer.ContentType.TypeName;
+         if (string.Equals(contentType, "CSharp", StringComparison.OrdinalIgnoreCase))
+         {
+            if (!settings.CM_EnabledInCS)
+            {
+               return false;
+            }
+            SetTracker(CodeContextKind.CSharp);
+         }
+         else if (string.Equals(contentType, "Basic", StringComparison.OrdinalIgnoreCase))
+         {
+            if (!settings.CM_EnabledInVB)
+            {
+               return false;
+            }
+            SetTracker(CodeContextKind.VB);
+         }
+         else
+         {
+            return false;
+         }
+
+         if (FileNameFilter.IsFileExcluded(textViewHost, settings.CM_Exclusions))
+         {
+            return false;
+         }
+
+         if (settings.CM_MaxLineCountForLoading > 0 && view.TextSnapshot.LineCount > settings.CM_MaxLineCountForLoading)
+         {
+            DebugLog.LogMessage("CodeMAP not loaded: the document has more lines than the configured maximum");
+            return false;
+         }
+
+         SetOutliningManager(outliningService != null ? outliningService.GetOutliningManager(view) : null);
+         return true;
+      }
+      catch (Exception ex)
+      {
+         DebugLog.LogException(ex);
+         return false;
+      }
+   }
+
+   /// <summary>
+   /// The language found by the last successful CanCreateMargin, for the margin it lets through.
+   /// </summary>
+   internal CodeContextKind GetLanguage()
+   {
+      return GetTracker();
+   }
+}
