@@ -6,6 +6,7 @@ using System.Windows;
 using App.CodeMap;
 using Microsoft.VisualStudio.Text;
 using Microsoft.VisualStudio.Text.Editor;
+using Microsoft.VisualStudio.Text.Operations;
 using Microsoft.VisualStudio.Text.Outlining;
 using SyvoRix.CodeSMART.Features.CodeMap;
 
@@ -27,15 +28,19 @@ internal sealed partial class CodeMapController
     private readonly Dictionary<CodeElement2, CodeMapItem> itemsByElement = new Dictionary<CodeElement2, CodeMapItem>();
     private readonly CodeMapOutliningSync outliningSync;
     private readonly UsageLevelCalculator usageCalculator;
+    private readonly ITextSearchService textSearchService;
+    private readonly IEditorOperations editorOperations;
     private string filterText = string.Empty;
     private MiniViewMode viewMode = MiniViewMode.Normal;
     private CodeMapItem cursorItem;
     private int itemCount;
     private bool isClosed;
 
-    public CodeMapController(IWpfTextView textView, App.CodeMap.CodeMapMargin margin, CodeMapSettings settings, CodeContextKind language, IOutliningManagerService outliningService)
+    public CodeMapController(IWpfTextView textView, App.CodeMap.CodeMapMargin margin, CodeMapSettings settings, CodeContextKind language, IOutliningManagerService outliningService, ITextSearchService textSearchService, IEditorOperationsFactoryService operationsFactory)
     {
         this.textView = textView;
+        this.textSearchService = textSearchService;
+        this.editorOperations = operationsFactory != null ? operationsFactory.GetEditorOperations(textView) : null;
         this.margin = margin;
         this.settings = settings;
         this.language = language;
@@ -55,6 +60,7 @@ internal sealed partial class CodeMapController
             this.outliningSync.AddRegionChanged(this.OnRegionChanged);
         }
 
+        margin.ItemSelected += this.OnItemSelected;
         margin.FilterChanged += this.OnFilterChanged;
         margin.CommandRequested += this.OnCommandRequested;
         margin.ViewModeChanged += this.OnViewModeChanged;
@@ -74,8 +80,7 @@ internal sealed partial class CodeMapController
     }
 
     /// <summary>
-    /// Hooks the navigation part to the pane's item events (ItemSelected, ItemStateChanged,
-    /// ItemMoved) and creates the document's history.
+    /// Hooks the navigation part to the pane's item events (ItemStateChanged, ItemMoved).
     /// </summary>
     partial void AttachNavigation();
 
@@ -86,7 +91,7 @@ internal sealed partial class CodeMapController
     partial void ExecuteNavigationCommand(PopupCommand command, CodeMapItem item, ref bool handled);
 
     /// <summary>
-    /// Lets the navigation part take its history back from a rebuilt tree.
+    /// Lets the navigation part take the document's history back onto a rebuilt tree.
     /// </summary>
     partial void OnItemsRebuilt();
 
@@ -543,6 +548,25 @@ internal sealed partial class CodeMapController
         }
         // The parser completes on its own thread; the items belong to the pane's thread.
         this.margin.Dispatcher.BeginInvoke(new Action(this.Refresh));
+    }
+
+    /// <summary>
+    /// The pointer rests on an item: its tooltip texts are built then, when tooltips are shown.
+    /// </summary>
+    private void OnItemSelected(object sender, App.CodeMap.CodeMapMargin.ItemSelectedEventArgs e)
+    {
+        try
+        {
+            CodeMapItem item = e.GetItem();
+            if (item != null && (this.settings.ShowTooltips() || this.settings.AlwaysShowTooltipsForTrimmedNames()))
+            {
+                item.BuildToolTip();
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
     }
 
     private void OnViewModeChanged(object sender, App.CodeMap.CodeMapMargin.ViewModeChangedEventArgs e)

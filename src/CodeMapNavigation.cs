@@ -187,7 +187,7 @@ static class CodeMapNavigation
                 ITextSnapshot snapshot = activeTextView.TextBuffer.CurrentSnapshot;
                 // The tracking span maps the bookmark onto the current snapshot, so edits made
                 // since it was set are taken into account.
-                Span bookmarkSpan = item.NamedBookmark.GetTrackingSpan().GetSpan(snapshot);
+                Span bookmarkSpan = item.NamedBookmark.GetSpan().GetSpan(snapshot);
                 SnapshotSpan bookmarkSnapshotSpan = new SnapshotSpan(snapshot, bookmarkSpan);
                 // Outlining is expanded at the bookmark before scrolling, so the target is not
                 // hidden inside a collapsed block.
@@ -677,7 +677,7 @@ static class CodeMapNavigation
                 if (item.Region == null) return;
                 // For regions the extent comes from the region itself; for elements the whole
                 // element span is used.
-                span = item.Region.GetExtent().GetSpan(srctv.TextBuffer.CurrentSnapshot);
+                span = item.Region.GetEndTrackingSpan().GetSpan(srctv.TextBuffer.CurrentSnapshot);
             }
             else
             {

@@ -18,17 +18,11 @@ internal sealed class CodeMapMargin : IWpfTextViewMargin
     private readonly App.CodeMap.CodeMapMargin pane;
     private readonly CodeMapController controller;
     private readonly CodeMapSettings settings = new CodeMapSettings();
-    private readonly ITextSearchService textSearchService;
-    private readonly ITextDocumentFactoryService documentFactory;
-    private readonly IEditorOperationsFactoryService operationsFactory;
     private bool isDisposed;
 
     public CodeMapMargin(IWpfTextViewHost textViewHost, IOutliningManagerService outliningService, ITextSearchService textSearchService, ITextDocumentFactoryService documentFactory, IEditorOperationsFactoryService operationsFactory, CodeMapMarginProvider2 provider)
     {
         this.textViewHost = textViewHost;
-        this.textSearchService = textSearchService;
-        this.documentFactory = documentFactory;
-        this.operationsFactory = operationsFactory;
 
         IWpfTextView view = textViewHost.TextView;
         this.settings.LoadSettings(null);
@@ -38,7 +32,7 @@ internal sealed class CodeMapMargin : IWpfTextViewMargin
         this.pane.SetFontSize(this.settings.FontSize);
         view.Properties.AddProperty("CS14CodeMapMarginUI", this.pane);
 
-        this.controller = new CodeMapController(view, this.pane, this.settings, provider.GetLanguage(), outliningService);
+        this.controller = new CodeMapController(view, this.pane, this.settings, provider.GetLanguage(), outliningService, textSearchService, operationsFactory);
 
         // The stored width is applied once the pane is laid out; a pane left minimized starts at
         // its collapsed width.
@@ -49,21 +43,6 @@ internal sealed class CodeMapMargin : IWpfTextViewMargin
     public CodeMapController GetController()
     {
         return this.controller;
-    }
-
-    public ITextSearchService GetTextSearchService()
-    {
-        return this.textSearchService;
-    }
-
-    public ITextDocumentFactoryService GetDocumentFactory()
-    {
-        return this.documentFactory;
-    }
-
-    public IEditorOperationsFactoryService GetOperationsFactory()
-    {
-        return this.operationsFactory;
     }
 
     /// <summary>
