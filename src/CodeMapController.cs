@@ -33,6 +33,7 @@ internal sealed partial class CodeMapController
     private string filterText = string.Empty;
     private MiniViewMode viewMode = MiniViewMode.Normal;
     private CodeMapItem cursorItem;
+    private CodeElement2 lastEditedElement;
     private int itemCount;
     private bool isClosed;
 
@@ -71,6 +72,7 @@ internal sealed partial class CodeMapController
         textView.Caret.PositionChanged += this.OnCaretPositionChanged;
         textView.LayoutChanged += this.OnLayoutChanged;
         textView.Closed += this.OnViewClosed;
+        textView.TextBuffer.Changed += this.OnTextChanged;
         this.tracker.AddChanged(this.OnDocumentParsed);
 
         // The parse may already be done (another feature asked first); otherwise it starts here
@@ -536,6 +538,32 @@ internal sealed partial class CodeMapController
         }
     }
 
+    /// <summary>
+    /// An edit inside a member puts that member in the global history, once for each change of
+    /// the edited member.
+    /// </summary>
+    private void OnTextChanged(object sender, TextContentChangedEventArgs e)
+    {
+        try
+        {
+            CodeMapItem item = this.cursorItem;
+            if (item == null || item.IsClassType || item.CodeElement == null || item.CodeElement == this.lastEditedElement)
+            {
+                return;
+            }
+            this.lastEditedElement = item.CodeElement;
+            CodeMapState state = PackageServices.GetPackage().GetCodeMapState();
+            if (state != null)
+            {
+                state.OnElementActivated(item.CodeElement);
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
     #endregion
 
     #region Pane events
@@ -632,6 +660,17 @@ internal sealed partial class CodeMapController
                     break;
             }
             settingsStore.Save();
+
+            // The history bar docked on the same side follows the pane's width.
+            CodeMapState state = PackageServices.GetPackage().GetCodeMapState();
+            if (state != null)
+            {
+                state.OnZoomChanged((int)this.margin.Width, this);
+                if (e.GetAction() != SplitterAction.Resize)
+                {
+                    state.OnVisibilityChanged(!settingsStore.CM_Minimized, this);
+                }
+            }
         }
         catch (Exception ex)
         {
@@ -745,6 +784,10 @@ internal sealed partial class CodeMapController
             case PopupCommand.Refresh:
                 this.settings.LoadSettings(this.margin);
                 this.Refresh();
+                if (PackageServices.GetPackage().GetCodeMapState() != null)
+                {
+                    PackageServices.GetPackage().GetCodeMapState().OnRefreshed();
+                }
                 break;
 
             case PopupCommand.ExpandAll:
@@ -845,6 +888,7 @@ internal sealed partial class CodeMapController
             this.textView.Caret.PositionChanged -= this.OnCaretPositionChanged;
             this.textView.LayoutChanged -= this.OnLayoutChanged;
             this.textView.Closed -= this.OnViewClosed;
+            this.textView.TextBuffer.Changed -= this.OnTextChanged;
             if (this.outliningSync != null)
             {
                 this.outliningSync.RemoveRegionChanged(this.OnRegionChanged);

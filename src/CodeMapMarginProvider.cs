@@ -25,11 +25,19 @@ internal partial class CodeMapMarginProvider
   #region Construction.
 
   /// <summary>
-  /// The handler is never detached here, so the package keeps this provider alive.
+  /// The handlers are never detached here, so the package keeps this provider alive. The history
+  /// is read again whenever the stores have loaded (a solution or project opened) and when the IDE
+  /// options change.
   /// </summary>
   public CodeMapMarginProvider()
   {
     PackageServices.GetPackage().VsOptionsChanged += this.OnVsOptionsChanged;
+    CodeMapState state = PackageServices.GetPackage().GetCodeMapState();
+    if (state != null)
+    {
+      state.Invalidated += this.OnVsOptionsChanged;
+      this.LoadHistory();
+    }
   }
 
   #endregion
@@ -37,7 +45,7 @@ internal partial class CodeMapMarginProvider
   #region Event Handlers.
 
   /// <summary>
-  /// The history is rebuilt only when the IDE options change; nothing else here loads it.
+  /// Rebuilds the list from the history store.
   /// </summary>
   private void OnVsOptionsChanged(object sender, EventArgs e)
   {

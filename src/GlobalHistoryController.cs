@@ -35,7 +35,7 @@ internal sealed partial class GlobalHistoryController
       _TextView = e;
       _History = @as;
       // The sync object gets the same collection by ref, so it and the panel work on one list.
-      _GlobalHistory = new ProjectHistorySync(PackageServices.GetPackage().GetCodeMapState().HistoryData(), ref _History);
+      _GlobalHistory = new ProjectHistorySync(PackageServices.GetPackage().GetCodeMapState().HistoryData, ref _History);
 
       // Adds the info placeholder only when the list is empty, before the view binds to the list.
       init_HistoryInformationItem();
@@ -60,19 +60,19 @@ internal sealed partial class GlobalHistoryController
       // options are in place.
       _GlobalHistoryUI.Visibility = Visibility.Hidden;
       // ItemsSource is assigned only when it differs, so an existing binding is not reset.
-      if (_GlobalHistoryUI._GlobalHistoryUI.ItemsSource != _History) _GlobalHistoryUI._GlobalHistoryUI.ItemsSource = _History;
+      if (_GlobalHistoryUI.HistoryComboBox.ItemsSource != _History) _GlobalHistoryUI.HistoryComboBox.ItemsSource = _History;
 
-      _GlobalHistoryUI.AddItemDoubleClickHandler(_GlobalHistory_ItemDoubleClick);
-      _GlobalHistoryUI.AddItemRightClickHandler(_GlobalHistory_ItemRightClick);
-      _GlobalHistoryUI.AddRemoveItemsBelowHandler(_GlobalHistory_RemoveItemsBelow);
-      _GlobalHistoryUI.AddClearRealHistoryHandler(_GlobalHistory_ClearRealHistory);
+      _GlobalHistoryUI.ItemSelected += _GlobalHistory_ItemDoubleClick;
+      _GlobalHistoryUI.PinToggled += _GlobalHistory_ItemRightClick;
+      _GlobalHistoryUI.DropDownShown += _GlobalHistory_RemoveItemsBelow;
+      _GlobalHistoryUI.ClearAllRequested += _GlobalHistory_ClearRealHistory;
 
-      PackageServices.GetPackage().GetCodeMapState().AddSelectionChangedHandler(_GlobalHistory_SelectionChanged);
-      PackageServices.GetPackage().GetCodeMapState().AddZoomChangedHandler(_GlobalHistory_ZoomChanged);
-      PackageServices.GetPackage().GetCodeMapState().AddElementActivatedHandler(_GlobalHistory_ElementActivated);
-      PackageServices.GetPackage().GetCodeMapState().AddAppearanceChangedHandler(_GlobalHistory_TextBufferChanged);
+      PackageServices.GetPackage().GetCodeMapState().SelectionChanged += _GlobalHistory_SelectionChanged;
+      PackageServices.GetPackage().GetCodeMapState().ZoomChanged += _GlobalHistory_ZoomChanged;
+      PackageServices.GetPackage().GetCodeMapState().ElementActivated += _GlobalHistory_ElementActivated;
+      PackageServices.GetPackage().GetCodeMapState().Refreshed += _GlobalHistory_TextBufferChanged;
       PackageServices.GetPackage().VsOptionsChanged += _GlobalHistory_OptionsChanged;
-      SetPanelWidth(PackageServices.GetPackage().GetCodeMapState().ZoomLevel());
+      SetPanelWidth(PackageServices.GetPackage().GetCodeMapState().ZoomLevel);
       // Applies theme resources once now. Later calls come from the options and appearance events.
       _GlobalHistory_OptionsChanged();
 
@@ -80,7 +80,7 @@ internal sealed partial class GlobalHistoryController
 
       // Starts from the saved setting. The max-items event overwrites this value later.
       globalHistoryCount = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_MaxGlobalHistoryItems;
-      PackageServices.GetPackage().GetCodeMapState().AddMaxItemsChangedHandler(Settings_SettingsChanged);
+      PackageServices.GetPackage().GetCodeMapState().DataLoaded += Settings_SettingsChanged;
     }
     catch (Exception ex)
     {
@@ -163,7 +163,7 @@ internal sealed partial class GlobalHistoryController
   /// </summary>
   private void _GlobalHistory_ItemDoubleClick(object sender, HistoryView.ItemActivatedArgs e)
   {
-    RecentItem ni = e.selectedNavItem();
+    RecentItem ni = e.GetItem();
     if (ni == null || string.IsNullOrEmpty(ni.ID))
     {
       return;
@@ -292,7 +292,7 @@ internal sealed partial class GlobalHistoryController
     try
     {
       // Only a left-docked panel follows zoom. In other layouts the width stays fixed.
-      if (_Side == DockSide.Left) SetPanelWidth((double)e.GetValue());
+      if (_Side == DockSide.Left) SetPanelWidth((double)e.Zoom);
     }
     catch (Exception ex)
     {
@@ -326,14 +326,14 @@ internal sealed partial class GlobalHistoryController
     {
       SignatureContext context = new SignatureContext();
       context.Parent = closure;
-      // Elements of kind None are ignored.
-      if (context.Parent.Args.GetElement().GetKind() == CodeElementKind.None)
+      // Elements of no kind (NotSet) are ignored.
+      if (context.Parent.Args.Element.GetKind() == CodeElementKind.NotSet)
       {
         return;
       }
       int themeIndex = ThemeHelper.IsDarkTheme() ? 1 : 0;
-      CodeMapDecorator.GetImageSources(context.Parent.Args.GetElement(), themeIndex, out context.TextBefore, out context.TextAfter);
-      AccessModifier access = context.Parent.Args.GetElement().GetAccess();
+      CodeMapDecorator.GetImageSources(context.Parent.Args.Element, themeIndex, out context.TextBefore, out context.TextAfter);
+      AccessModifier access = context.Parent.Args.Element.GetAccess();
       // Internal and protected internal count as public here, alongside public.
       context.IsPublic = access == AccessModifier.Internal || access == AccessModifier.ProtectedInternal || access == AccessModifier.Public;
       GetRootElement().Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(context.Apply));
@@ -587,5 +587,60 @@ internal sealed partial class GlobalHistoryController
     public string TextAfter;
     public bool IsPublic;
     public ElementClosure Parent;
+  }
+
+  private sealed partial class ViewClosure
+  {
+    /// <summary>
+    /// Runs on the panel's thread: the item the code map navigated to goes to the front of the
+    /// history, with the icons it shows in the map.
+    /// </summary>
+    public void Apply()
+    {
+      try
+      {
+        CodeMapItem item = Args.Item;
+        if (item == null || item.CodeElement == null)
+        {
+          return;
+        }
+        Owner.addCodeMapItemToGlobalHistory(item.CodeElement, item.ImageSource, item.ImageSourceScope, item.IsPublic);
+      }
+      catch (Exception ex)
+      {
+        DebugLog.LogException(ex);
+      }
+    }
+  }
+
+  private sealed partial class SignatureContext
+  {
+    /// <summary>
+    /// Runs on the panel's thread: the activated element goes to the front of the history, with
+    /// the declaration and access icons worked out for it.
+    /// </summary>
+    public void Apply()
+    {
+      try
+      {
+        Parent.Owner.addCodeMapItemToGlobalHistory(Parent.Args.Element, TextBefore, TextAfter, IsPublic);
+      }
+      catch (Exception ex)
+      {
+        DebugLog.LogException(ex);
+      }
+    }
+  }
+
+  private sealed partial class ItemContext
+  {
+    /// <summary>
+    /// An entry stands for the element when it has the element's key.
+    /// </summary>
+    public bool IsSameItem(RecentItem candidate)
+    {
+      return candidate != null && !candidate.IsSeparator && !candidate.IsInfoItem &&
+        string.Equals(candidate.ID, SymbolKeyFormatter.FormatKey(Element), StringComparison.Ordinal);
+    }
   }
 }

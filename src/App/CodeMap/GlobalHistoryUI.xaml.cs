@@ -272,6 +272,16 @@ namespace App.CodeMap
 			{
 				SetItem(item);
 			}
+
+			public RecentItem GetItem()
+			{
+				return item;
+			}
+
+			public void SetItem(RecentItem value)
+			{
+				item = value;
+			}
 		}
 	}
 }
