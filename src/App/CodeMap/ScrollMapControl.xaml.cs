@@ -213,6 +213,16 @@ namespace App.CodeMap
           {
               SetSpan(visibleArea);
           }
+
+          public Microsoft.VisualStudio.Text.Span GetSpan()
+          {
+              return _previewSpan;
+          }
+
+          public void SetSpan(Microsoft.VisualStudio.Text.Span value)
+          {
+              _previewSpan = value;
+          }
       }
 
       #endregion // SpanClicked

@@ -40,7 +40,7 @@ namespace SyvoRix.CodeSMART.Features.CodeMap {
 					// One scroll map margin per view: the property bag returns the existing
 					// instance if the provider is asked again for the same view.
 					var marginContainer = wpfTextViewHost.TextView.Properties.GetOrCreateSingletonProperty<ScrollMapMargin>("CS14ScrollMapMargin", () => {
-						return new ScrollMapMargin(wpfTextViewHost);
+						return new ScrollMapMargin(wpfTextViewHost, outliningManagerService.GetOutliningManager(wpfTextViewHost.TextView));
 					});
 
 					return marginContainer;
