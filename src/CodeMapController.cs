@@ -74,6 +74,8 @@ internal sealed partial class CodeMapController
         textView.Closed += this.OnViewClosed;
         textView.TextBuffer.Changed += this.OnTextChanged;
         this.tracker.AddChanged(this.OnDocumentParsed);
+        PackageServices.GetPackage().CsOptionsChanged += this.OnOptionsChanged;
+        PackageServices.GetPackage().VsOptionsChanged += this.OnOptionsChanged;
 
         // The parse may already be done (another feature asked first); otherwise it starts here
         // and the map is built when it completes.
@@ -87,8 +89,8 @@ internal sealed partial class CodeMapController
     partial void AttachNavigation();
 
     /// <summary>
-    /// Carries out a command of the navigation part (go to, select, rename, cut, copy, delete, the
-    /// history and the in-code highlight); sets handled when it knew the command.
+    /// Carries out a command of the navigation part (go to, select, rename, cut, copy, delete, clear
+    /// the history); sets handled when it knew the command.
     /// </summary>
     partial void ExecuteNavigationCommand(PopupCommand command, CodeMapItem item, ref bool handled);
 
@@ -97,11 +99,6 @@ internal sealed partial class CodeMapController
     /// </summary>
     partial void OnItemsRebuilt();
 
-    public ObservableCollection<CodeMapItem> GetItems()
-    {
-        return this.items;
-    }
-
     /// <summary>
     /// The number of items in the map (members and containers), as counted at the last build; the
     /// tag-cloud history sizes apply only to maps with enough items.
@@ -109,16 +106,6 @@ internal sealed partial class CodeMapController
     public int GetItemCount()
     {
         return this.itemCount;
-    }
-
-    public CodeMapSettings GetSettings()
-    {
-        return this.settings;
-    }
-
-    public App.CodeMap.CodeMapMargin GetMargin()
-    {
-        return this.margin;
     }
 
     public EnvDTE.ProjectItem GetProjectItem()
@@ -597,6 +584,29 @@ internal sealed partial class CodeMapController
         }
     }
 
+    /// <summary>
+    /// Saved options or a changed Visual Studio theme: the pane takes the settings again (theme,
+    /// fonts, contents, sorting) and the map is rebuilt with them.
+    /// </summary>
+    private void OnOptionsChanged(object sender, EventArgs e)
+    {
+        try
+        {
+            this.settings.LoadSettings(this.margin);
+            this.margin.ApplyOptions();
+            this.margin.SetFontSize(this.settings.FontSize);
+            if (this.outliningSync != null)
+            {
+                this.outliningSync.LoadSyncSettings();
+            }
+            this.Refresh();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
     private void OnViewModeChanged(object sender, App.CodeMap.CodeMapMargin.ViewModeChangedEventArgs e)
     {
         try
@@ -782,7 +792,7 @@ internal sealed partial class CodeMapController
                 break;
 
             case PopupCommand.Refresh:
-                this.settings.LoadSettings(this.margin);
+                // The settings in memory are kept: the item kind filter changes only them.
                 this.Refresh();
                 if (PackageServices.GetPackage().GetCodeMapState() != null)
                 {
@@ -885,6 +895,8 @@ internal sealed partial class CodeMapController
             this.SaveItemData();
             this.isClosed = true;
             this.tracker.RemoveChanged(this.OnDocumentParsed);
+            PackageServices.GetPackage().CsOptionsChanged -= this.OnOptionsChanged;
+            PackageServices.GetPackage().VsOptionsChanged -= this.OnOptionsChanged;
             this.textView.Caret.PositionChanged -= this.OnCaretPositionChanged;
             this.textView.LayoutChanged -= this.OnLayoutChanged;
             this.textView.Closed -= this.OnViewClosed;

@@ -40,11 +40,6 @@ internal sealed class CodeMapMargin : IWpfTextViewMargin
         this.pane.QueueRender(width, provider.GetLanguage());
     }
 
-    public CodeMapController GetController()
-    {
-        return this.controller;
-    }
-
     /// <summary>
     /// Shows the pane (restoring it when it was collapsed to its splitter).
     /// </summary>
