@@ -11,29 +11,14 @@ internal partial class CodeMapMarginProvider
   #region Methods.
 
   /// <summary>
-  /// The history bar goes with the code map: only C# or VB views for which the code map is enabled,
-  /// whose file is not excluded (CM_Exclusions; AssemblyInfo files always are) and whose document
-  /// has no more lines than CM_MaxLineCountForLoading (0 means no limit).
+  /// The history bar goes with the code map: the same views qualify.
   /// </summary>
   protected bool IsValidHost(IWpfTextViewHost viewHost)
   {
     try
     {
-      SyvoRix.CodeSMART.Features.CodeMap.Settings settings = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default;
-      string contentType = viewHost.TextView.TextBuffer.ContentType.TypeName;
-      bool enabled = string.Equals(contentType, "CSharp", StringComparison.OrdinalIgnoreCase) ? settings.CM_EnabledInCS
-        : string.Equals(contentType, "Basic", StringComparison.OrdinalIgnoreCase) && settings.CM_EnabledInVB;
-      if (!enabled)
-      {
-        return false;
-      }
-
-      if (FileNameFilter.IsFileExcluded(viewHost, settings.CM_Exclusions))
-      {
-        return false;
-      }
-
-      return settings.CM_MaxLineCountForLoading <= 0 || viewHost.TextView.TextSnapshot.LineCount <= settings.CM_MaxLineCountForLoading;
+      CodeContextKind language;
+      return CodeMapMarginProvider2.IsCodeMapView(viewHost, out language);
     }
     catch (Exception ex)
     {

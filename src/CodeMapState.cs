@@ -286,6 +286,9 @@ internal sealed class CodeMapState : ToolMenuHost
     {
         try
         {
+            CodeMapData.RenameProject(project, oldName);
+            HistoryData.RenameProject(project, oldName);
+            WorkbenchData.RenameProject(project, oldName);
         }
         catch (Exception ex)
         {

@@ -122,6 +122,20 @@ internal sealed class ProjectStore<T> where T : class, ProjectDataBase, new() {
 		entries.Add(project.Name, created);
 	}
 
+	/// <summary>
+	/// Entries are keyed by project name, so a renamed project's entry moves to its new name.
+	/// </summary>
+	public void RenameProject(Project project, string oldName) {
+		if (!isEnabled || project == null || string.IsNullOrEmpty(oldName)) {
+			return;
+		}
+		T entry;
+		if (entries.TryGetValue(oldName, out entry)) {
+			entries.Remove(oldName);
+			entries[project.Name] = entry;
+		}
+	}
+
 	public void SaveAll() {
 		if (!isEnabled) {
 			return;
