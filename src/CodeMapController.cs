@@ -75,6 +75,10 @@ internal sealed partial class CodeMapController
         textView.TextBuffer.Changed += this.OnTextChanged;
         this.tracker.AddChanged(this.OnDocumentParsed);
         PackageServices.GetPackage().CsOptionsChanged += this.OnOptionsChanged;
+        if (PackageServices.GetPackage().GetCodeMapState() != null)
+        {
+            PackageServices.GetPackage().GetCodeMapState().Invalidated += this.OnDocumentParsed;
+        }
         PackageServices.GetPackage().VsOptionsChanged += this.OnOptionsChanged;
 
         // The parse may already be done (another feature asked first); otherwise it starts here
@@ -160,8 +164,38 @@ internal sealed partial class CodeMapController
             return;
         }
 
+        this.AddWorkbench();
         this.AddElements(document, document.GetRootNode().GetMembers(), null, this.items);
         this.SortItems(this.items);
+    }
+
+    /// <summary>
+    /// The "Global Solution Shortcuts" container, when shown, holds a copy of every shortcut of
+    /// the workbench; its key sorts it to the top.
+    /// </summary>
+    private void AddWorkbench()
+    {
+        CodeMapState state = PackageServices.GetPackage().GetCodeMapState();
+        if (!this.settings.workbenchVisible || state == null || state.Layout == null)
+        {
+            return;
+        }
+
+        CodeMapItem container = this.NewItem("Global Solution Shortcuts");
+        container.IsRootElement = true;
+        container.IsWorkbenchContainer = true;
+        container.IsExpanded = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_GlobalSolutionShortcutsExpanded;
+        container.Visibility = Visibility.Visible;
+        foreach (CodeMapItem source in state.Layout.Items)
+        {
+            CodeMapItem shortcut = this.NewItem(source.Text);
+            shortcut.ParentItem = container;
+            shortcut.CopyWorkbenchFrom(source);
+            shortcut.Visibility = Visibility.Visible;
+            container.Items.Add(shortcut);
+        }
+        container.HasChildren = container.Items.Count > 0;
+        this.items.Add(container);
     }
 
     private void AddElements(EditorDocumentBase document, List<CodeElement2> elements, CodeMapItem parent, ObservableCollection<CodeMapItem> target)
@@ -411,7 +445,7 @@ internal sealed partial class CodeMapController
 
     private bool ApplyFilter(CodeMapItem item, bool containerMatched)
     {
-        bool isContainer = item.IsClassType || item.IsRegion || item.IsImplementedInterface;
+        bool isContainer = item.IsClassType || item.IsRegion || item.IsImplementedInterface || item.IsWorkbenchContainer;
         bool matched = CodeMapFilter.MatchesText(item.Text, this.filterText);
         bool anyChild = false;
         foreach (CodeMapItem child in item.Items)
@@ -422,7 +456,7 @@ internal sealed partial class CodeMapController
         bool visible;
         if (isContainer)
         {
-            visible = anyChild || (matched && (this.filterText.Length > 0 || item.Items.Count == 0 || item.IsClassType));
+            visible = anyChild || (matched && (this.filterText.Length > 0 || item.Items.Count == 0 || item.IsClassType || item.IsWorkbenchContainer));
             if (this.filterText.Length > 0 && anyChild)
             {
                 item.IsExpanded = true;
@@ -555,6 +589,9 @@ internal sealed partial class CodeMapController
 
     #region Pane events
 
+    /// <summary>
+    /// A finished parse, or stored data loaded or changed (Invalidated): the map is built again.
+    /// </summary>
     private void OnDocumentParsed(object sender, EventArgs e)
     {
         if (this.isClosed)
@@ -783,6 +820,20 @@ internal sealed partial class CodeMapController
                 this.SaveItemData();
                 break;
 
+            case PopupCommand.AddToGlobalSolutionShortcuts:
+                foreach (CodeMapItem selected in this.GetCommandItems(item).Where(i => i.CodeElement != null && !i.IsWorkbenchItem).ToList())
+                {
+                    PackageServices.GetPackage().GetCodeMapState().AddWorkbenchItem(selected, this.language);
+                }
+                break;
+
+            case PopupCommand.RemoveFromGlobalSolutionShortcuts:
+                foreach (CodeMapItem selected in this.GetCommandItems(item).Where(i => i.IsWorkbenchItem).ToList())
+                {
+                    PackageServices.GetPackage().GetCodeMapState().RemoveWorkbenchItem(selected);
+                }
+                break;
+
             case PopupCommand.SortAsInCode:
             case PopupCommand.SortByName:
                 SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_Sort = (int)(command == PopupCommand.SortAsInCode ? SortMethod.AsInCode : SortMethod.ScopeAndRegionNameOnly);
@@ -896,6 +947,10 @@ internal sealed partial class CodeMapController
             this.isClosed = true;
             this.tracker.RemoveChanged(this.OnDocumentParsed);
             PackageServices.GetPackage().CsOptionsChanged -= this.OnOptionsChanged;
+            if (PackageServices.GetPackage().GetCodeMapState() != null)
+            {
+                PackageServices.GetPackage().GetCodeMapState().Invalidated -= this.OnDocumentParsed;
+            }
             PackageServices.GetPackage().VsOptionsChanged -= this.OnOptionsChanged;
             this.textView.Caret.PositionChanged -= this.OnCaretPositionChanged;
             this.textView.LayoutChanged -= this.OnLayoutChanged;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using App.CodeMap;
 using EnvDTE;
@@ -248,6 +249,11 @@ internal sealed class CodeMapState : ToolMenuHost
             HistoryData.LoadAllProjects();
             OnInvalidated();
             WorkbenchData.LoadAllProjects();
+            Layout.Items.Clear();
+            foreach (Project project in ProjectItemHelper.GetAllProjects())
+            {
+                AddWorkbenchItems(project);
+            }
         }
         catch (Exception ex)
         {
@@ -269,6 +275,10 @@ internal sealed class CodeMapState : ToolMenuHost
         {
             CodeMapData.SaveAll();
             HistoryData.SaveAll();
+            foreach (Project project in ProjectItemHelper.GetAllProjects())
+            {
+                SyncWorkbenchItems(project);
+            }
             WorkbenchData.SaveAll();
             Layout.Items.Clear();
         }
@@ -306,6 +316,7 @@ internal sealed class CodeMapState : ToolMenuHost
         {
             CodeMapData.SaveProject(project);
             HistoryData.SaveProject(project);
+            SyncWorkbenchItems(project);
             WorkbenchData.SaveProject(project);
         }
         catch (Exception ex)
@@ -329,11 +340,110 @@ internal sealed class CodeMapState : ToolMenuHost
             HistoryData.LoadProject(project);
             OnInvalidated();
             WorkbenchData.LoadProject(project);
+            AddWorkbenchItems(project);
         }
         catch (Exception ex)
         {
             DebugLog.LogException(ex);
         }
+    }
+
+    #endregion
+
+    #region Workbench
+
+    /// <summary>
+    /// Layout holds the workbench (the solution-wide shortcuts) of all open projects; a project's
+    /// stored shortcuts join it when the project loads, with the icons of the current theme.
+    /// </summary>
+    private void AddWorkbenchItems(Project project)
+    {
+        List<CodeMapItem> items = Layout.Items;
+        ProjectItemSync sync = new ProjectItemSync(WorkbenchData, ref items);
+        sync.Depth(ThemeHelper.IsDarkTheme() ? 1 : 0);
+        sync.AddProjectItems(project);
+    }
+
+    /// <summary>
+    /// Stores the project's part of the workbench in its data.
+    /// </summary>
+    private void SyncWorkbenchItems(Project project)
+    {
+        List<CodeMapItem> items = Layout.Items;
+        new ProjectItemSync(WorkbenchData, ref items).SyncProjectItems(project);
+    }
+
+    /// <summary>
+    /// Adds a shortcut to the item's member unless the workbench has one; the maps show it after
+    /// their next refresh, which Invalidated asks for.
+    /// </summary>
+    internal void AddWorkbenchItem(CodeMapItem item, CodeContextKind language)
+    {
+        try
+        {
+            CodeMapItem shortcut = new CodeMapItem(item.Text, null, null, null, language);
+            shortcut.CopyWorkbenchFrom(item);
+            if (FindWorkbenchItem(shortcut) != null)
+            {
+                return;
+            }
+            Layout.Items.Add(shortcut);
+            SyncWorkbenchItems(FindProject(shortcut.WorkbenchProjectFullName));
+            OnInvalidated();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// Removes the shortcut a map shows for this workbench item.
+    /// </summary>
+    internal void RemoveWorkbenchItem(CodeMapItem item)
+    {
+        try
+        {
+            CodeMapItem shortcut = FindWorkbenchItem(item);
+            if (shortcut == null)
+            {
+                return;
+            }
+            Layout.Items.Remove(shortcut);
+            SyncWorkbenchItems(FindProject(shortcut.WorkbenchProjectFullName));
+            OnInvalidated();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// A shortcut stands for one member: same name, same containing path, same project.
+    /// </summary>
+    private CodeMapItem FindWorkbenchItem(CodeMapItem item)
+    {
+        return Layout.Items.Find(l => l.Text == item.Text && l.WorkbenchItemPath == item.WorkbenchItemPath &&
+            string.Equals(l.WorkbenchProjectFullName, item.WorkbenchProjectFullName, StringComparison.CurrentCultureIgnoreCase));
+    }
+
+    private static Project FindProject(string fullName)
+    {
+        foreach (Project project in ProjectItemHelper.GetAllProjects())
+        {
+            try
+            {
+                if (string.Equals(project.FullName, fullName, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    return project;
+                }
+            }
+            catch
+            {
+            }
+        }
+        return null;
     }
 
     #endregion

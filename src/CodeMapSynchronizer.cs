@@ -210,6 +210,10 @@ internal sealed class CodeMapSynchronizer
 
 			foreach (CodeMapItem item in Flatten(items))
 			{
+				if (IsWorkbench(item))
+				{
+					continue;
+				}
 				string path = item.Path;
 				string parameters = item.ParameterList;
 				if (item.HasChildren)
@@ -300,6 +304,14 @@ internal sealed class CodeMapSynchronizer
 		return ((IEnumerable)tree.ItemsSource).OfType<CodeMapItem>();
 	}
 
+	/// <summary>
+	/// The workbench's items belong to the solution, not to the document.
+	/// </summary>
+	private static bool IsWorkbench(CodeMapItem item)
+	{
+		return item.IsWorkbenchItem || item.IsWorkbenchContainer || item.IsWorkbenchItemIndicator;
+	}
+
 	private static string GetKey(string path, string parameterList)
 	{
 		return (path ?? string.Empty) + "(" + (parameterList ?? string.Empty) + ")";
@@ -313,7 +325,7 @@ internal sealed class CodeMapSynchronizer
 		Dictionary<string, CodeMapItem> byKey = new Dictionary<string, CodeMapItem>();
 		foreach (CodeMapItem item in Flatten(items))
 		{
-			if (item.IsWorkbenchItem || item.IsWorkbenchContainer || item.IsWorkbenchItemIndicator)
+			if (IsWorkbench(item))
 			{
 				continue;
 			}
