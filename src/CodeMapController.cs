@@ -73,6 +73,7 @@ internal sealed partial class CodeMapController
         textView.LayoutChanged += this.OnLayoutChanged;
         textView.Closed += this.OnViewClosed;
         textView.TextBuffer.Changed += this.OnTextChanged;
+        textView.ZoomLevelChanged += this.OnZoomLevelChanged;
         this.tracker.AddChanged(this.OnDocumentParsed);
         PackageServices.GetPackage().CsOptionsChanged += this.OnOptionsChanged;
         if (PackageServices.GetPackage().GetCodeMapState() != null)
@@ -644,6 +645,25 @@ internal sealed partial class CodeMapController
         }
     }
 
+    /// <summary>
+    /// The pane's scale follows the editor's zoom (100% is a scale of 1) when zoom sync is on.
+    /// </summary>
+    private void OnZoomLevelChanged(object sender, ZoomLevelChangedEventArgs e)
+    {
+        try
+        {
+            this.settings.zoomScale = e.NewZoomLevel / 100d;
+            if (SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncZoom)
+            {
+                this.margin.Resources["scale"] = this.settings.zoomScale;
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
     private void OnViewModeChanged(object sender, App.CodeMap.CodeMapMargin.ViewModeChangedEventArgs e)
     {
         try
@@ -956,6 +976,7 @@ internal sealed partial class CodeMapController
             this.textView.LayoutChanged -= this.OnLayoutChanged;
             this.textView.Closed -= this.OnViewClosed;
             this.textView.TextBuffer.Changed -= this.OnTextChanged;
+            this.textView.ZoomLevelChanged -= this.OnZoomLevelChanged;
             if (this.outliningSync != null)
             {
                 this.outliningSync.RemoveRegionChanged(this.OnRegionChanged);

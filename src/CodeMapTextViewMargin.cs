@@ -26,6 +26,7 @@ internal sealed class CodeMapMargin : IWpfTextViewMargin
 
         IWpfTextView view = textViewHost.TextView;
         this.settings.LoadSettings(null);
+        this.settings.zoomScale = view.ZoomLevel / 100d;
         this.pane = new App.CodeMap.CodeMapMargin(view, this.settings);
         this.settings.LoadSettings(this.pane);
         this.pane.ApplyOptions();

@@ -79,6 +79,8 @@ public class CodeMapTests
             file.DataItems.Add(new HistoryDataItem2("Widget#Run", "int", 3, 12, 4, new DateTime(2020, 1, 2)));
             data.ProjectHistory2Data.Add("Widget.cs", file);
 
+            // A longer content written first must not survive the save that replaces it.
+            AdsStorage.WriteStream(new MemoryStream(new byte[64 * 1024]), path, "CodeMapData");
             MemoryStream stream = new MemoryStream();
             new DataContractSerializer(typeof(ProjectData)).WriteObject(stream, data);
             AdsStorage.WriteStream(stream, path, "CodeMapData");
