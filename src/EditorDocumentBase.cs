@@ -558,4 +558,31 @@ abstract class EditorDocumentBase
     {
         return editorService.GetNodeTracker().FindDeepestItem(location, GetTextBuffer().CurrentSnapshot);
     }
+
+    /// <summary>
+    /// Gives the document's elements the tracking spans the lookups make on first use, on the
+    /// current snapshot, so spans read right after a file is opened follow its later edits. With
+    /// deep set the members of the elements get them too.
+    /// </summary>
+    /// <param name="deep">Whether members are included.</param>
+    public void ApplyStoredStateToCodeElement(bool deep)
+    {
+        ApplyStoredState(GetRootNode().GetMembers(), GetTextBuffer().CurrentSnapshot, deep);
+    }
+
+    private static void ApplyStoredState(List<CodeElement2> elements, ITextSnapshot snapshot, bool deep)
+    {
+        foreach (CodeElement2 element in elements)
+        {
+            if (element.GetElementTrackingSpan() == null && !(element is EnumMemberModel))
+            {
+                element.CreateTrackingSpans(snapshot);
+            }
+            CodeModelContext members = element as CodeModelContext;
+            if (deep && members != null)
+            {
+                ApplyStoredState(members.GetMembers(), snapshot, deep);
+            }
+        }
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using Microsoft.VisualStudio.Text;
 using SyvoRix.CodeSMART.Features.CodeMap;
 using VsEditorTools.Stubs;
 using Xunit;
@@ -65,6 +66,22 @@ public class CodeMapTests
         Assert.Equal("Outer", CodeMapFilter.FindRegion(tracker, Member(type, "B"), type).GetName());
         // D lies only in the region around the whole class, which is not one of the class's.
         Assert.Null(CodeMapFilter.FindRegion(tracker, Member(type, "D"), type));
+    }
+
+    [Fact]
+    public void StoredStateMakesMemberSpansFollowEdits()
+    {
+        StubTextBuffer buffer = new StubTextBuffer("class C\n{\n    void A() { }\n}\n", "CSharp");
+        BufferMethodTracker tracker = new BufferMethodTracker(buffer);
+        tracker.SetParserFlag(true);
+        CodeElement2 a = Member(tracker.GetRootNode().GetMembers().Single(), "A");
+        int before = a.GetElementSpan().Start;
+
+        tracker.ApplyStoredStateToCodeElement(true);
+        buffer.Replace(new Span(0, 0), "// note\n");
+
+        Assert.Equal(before + "// note\n".Length, a.GetElementSpan().Start);
+        Assert.Equal("A", buffer.CurrentSnapshot.GetText(a.GetElementSpan()));
     }
 
     [Fact]
