@@ -207,7 +207,7 @@ internal sealed partial class CodeMapController
         }
 
         Dictionary<TrackedSpanNode, CodeMapItem> regionItems = new Dictionary<TrackedSpanNode, CodeMapItem>();
-        Dictionary<string, CodeMapItem> interfaceItems = new Dictionary<string, CodeMapItem>();
+        Dictionary<Tuple<CodeMapItem, string>, CodeMapItem> interfaceItems = new Dictionary<Tuple<CodeMapItem, string>, CodeMapItem>();
 
         foreach (CodeElement2 element in elements)
         {
@@ -228,7 +228,8 @@ internal sealed partial class CodeMapController
                 case CodeElementKind.Enum:
                 case CodeElementKind.Delegate:
                     CodeMapItem typeItem = this.CreateTypeItem(element, parent);
-                    this.GetContainerItems(document, element, parent, target, regionItems).Add(typeItem);
+                    typeItem.RegionItem = this.FindRegionItem(document, element, parent, target, regionItems);
+                    (typeItem.RegionItem != null ? typeItem.RegionItem.Items : target).Add(typeItem);
                     CodeModelContext members = element as CodeModelContext;
                     if (members != null)
                     {
@@ -249,19 +250,22 @@ internal sealed partial class CodeMapController
                         break;
                     }
 
-                    ObservableCollection<CodeMapItem> container = this.GetContainerItems(document, element, parent, target, regionItems);
+                    memberItem.RegionItem = this.FindRegionItem(document, element, parent, target, regionItems);
+                    ObservableCollection<CodeMapItem> container = memberItem.RegionItem != null ? memberItem.RegionItem.Items : target;
                     string interfaceName = decorator.GetInterfaceName();
                     if (this.settings.showInterfaces && parent != null && !string.IsNullOrEmpty(interfaceName))
                     {
+                        // Members of one interface are grouped per region.
+                        Tuple<CodeMapItem, string> key = Tuple.Create(memberItem.RegionItem, interfaceName);
                         CodeMapItem interfaceItem;
-                        if (!interfaceItems.TryGetValue(interfaceName, out interfaceItem))
+                        if (!interfaceItems.TryGetValue(key, out interfaceItem))
                         {
                             interfaceItem = this.NewItem(interfaceName);
                             interfaceItem.ParentItem = parent;
                             interfaceItem.RegionItem = memberItem.RegionItem;
                             interfaceItem.IsImplementedInterface = true;
                             interfaceItem.Visibility = Visibility.Visible;
-                            interfaceItems.Add(interfaceName, interfaceItem);
+                            interfaceItems.Add(key, interfaceItem);
                             container.Add(interfaceItem);
                         }
                         memberItem.InterfaceItem = interfaceItem;
@@ -283,15 +287,15 @@ internal sealed partial class CodeMapController
     }
 
     /// <summary>
-    /// The list an element's item goes in: the item list of the innermost #region of the same
-    /// container that holds the element (creating the region items on first use), or the
-    /// container's own list.
+    /// The item of the innermost #region of the same container that holds the element (creating
+    /// the region items on first use), or null when the element is in none or regions are not
+    /// shown.
     /// </summary>
-    private ObservableCollection<CodeMapItem> GetContainerItems(EditorDocumentBase document, CodeElement2 element, CodeMapItem parent, ObservableCollection<CodeMapItem> target, Dictionary<TrackedSpanNode, CodeMapItem> regionItems)
+    private CodeMapItem FindRegionItem(EditorDocumentBase document, CodeElement2 element, CodeMapItem parent, ObservableCollection<CodeMapItem> target, Dictionary<TrackedSpanNode, CodeMapItem> regionItems)
     {
         if (!this.settings.showRegions || parent == null)
         {
-            return target;
+            return null;
         }
 
         TrackedSpanNode region = null;
@@ -306,10 +310,10 @@ internal sealed partial class CodeMapController
 
         if (region == null)
         {
-            return target;
+            return null;
         }
 
-        return this.GetRegionItem(region, parent, target, regionItems).Items;
+        return this.GetRegionItem(region, parent, target, regionItems);
     }
 
     private CodeMapItem GetRegionItem(TrackedSpanNode region, CodeMapItem parent, ObservableCollection<CodeMapItem> target, Dictionary<TrackedSpanNode, CodeMapItem> regionItems)
@@ -358,8 +362,10 @@ internal sealed partial class CodeMapController
         item.CodeElement = element;
         item.ParentItem = parent;
         item.IsRootElement = parent == null;
-        item.IsClassType = true;
+        // IsClassType comes last: its scope key (classes at the top or the bottom) wins over the
+        // one IsPublic sets.
         item.IsPublic = element.GetAccess() != AccessModifier.Private;
+        item.IsClassType = true;
         item.Visibility = Visibility.Visible;
         CodeMapDecorator decorator = new CodeMapDecorator(item, this.settings);
         decorator.ApplyClassTypeColor((int)element.GetAccess(), this.settings.theme, this.settings.darkTheme, false, false);
@@ -402,13 +408,8 @@ internal sealed partial class CodeMapController
     {
         SortKeyComparer comparer = new SortKeyComparer();
         comparer.SetOrdinal(!this.settings.sortingIgnoreCase);
-        List<CodeMapItem> sorted = list.ToList();
-        // A stable sort keeps the code order of equal keys.
-        sorted = sorted.Select((item, index) => new { item, index })
-            .OrderBy(x => x.item, Comparer<CodeMapItem>.Create((a, b) => comparer.Compare(a, b)))
-            .ThenBy(x => x.index)
-            .Select(x => x.item)
-            .ToList();
+        // OrderBy is a stable sort: equal keys keep their code order.
+        List<CodeMapItem> sorted = list.OrderBy(item => item, Comparer<CodeMapItem>.Create((a, b) => comparer.Compare(a, b))).ToList();
         for (int index = 0; index < sorted.Count; index++)
         {
             int current = list.IndexOf(sorted[index]);
