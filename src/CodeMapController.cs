@@ -507,13 +507,7 @@ internal sealed partial class CodeMapController
                 return;
             }
 
-            CodeMapItem found = null;
-            CodeElement2 element = this.tracker.FindNodeAtCaret(this.textView);
-            while (element != null && !this.itemsByElement.TryGetValue(element, out found))
-            {
-                element = element.GetParent() as CodeElement2;
-            }
-
+            CodeMapItem found = this.FindItemAtCaret();
             if (found != this.cursorItem)
             {
                 if (this.cursorItem != null)
@@ -531,6 +525,20 @@ internal sealed partial class CodeMapController
         {
             DebugLog.LogException(ex);
         }
+    }
+
+    /// <summary>
+    /// The item of the innermost element holding the caret that has one, or null.
+    /// </summary>
+    private CodeMapItem FindItemAtCaret()
+    {
+        CodeMapItem found = null;
+        CodeElement2 element = this.tracker.FindNodeAtCaret(this.textView);
+        while (element != null && !this.itemsByElement.TryGetValue(element, out found))
+        {
+            element = element.GetParent() as CodeElement2;
+        }
+        return found;
     }
 
     /// <summary>
@@ -569,7 +577,7 @@ internal sealed partial class CodeMapController
     {
         try
         {
-            CodeMapItem item = this.cursorItem;
+            CodeMapItem item = this.FindItemAtCaret();
             if (item == null || item.IsClassType || item.CodeElement == null || item.CodeElement == this.lastEditedElement)
             {
                 return;
