@@ -33,7 +33,8 @@ internal sealed partial class CodeMapController
     }
 
     /// <summary>
-    /// Goes to the item's start (or end) and records it in the history; the usage levels follow.
+    /// Goes to the item's start (or end) and records it in the history; the usage levels follow
+    /// and the new usage count is stored.
     /// </summary>
     private bool Navigate(CodeMapItem item, bool toEnd, bool fromMap)
     {
@@ -41,6 +42,7 @@ internal sealed partial class CodeMapController
         if (done)
         {
             this.usageCalculator.StartUpdateThread(item);
+            this.SaveItemData();
         }
         return done;
     }

@@ -710,7 +710,8 @@ internal sealed partial class CodeMapController
 
     /// <summary>
     /// Resizing stores the new width; collapsing narrows the pane to its collapsed width and
-    /// remembers it; restoring brings back the stored width.
+    /// remembers it; restoring brings back the stored width. In auto-hide mode the pane hides to
+    /// its label strip and shows at the stored width.
     /// </summary>
     private void OnWidthChanged(object sender, App.CodeMap.CodeMapMargin.WidthChangedEventArgs e)
     {
@@ -725,14 +726,20 @@ internal sealed partial class CodeMapController
                     settingsStore.CM_Minimized = false;
                     break;
                 case SplitterAction.Collapse:
-                case SplitterAction.Hide:
                     this.margin.Width = this.margin.CollapsedWidth();
                     settingsStore.CM_Minimized = true;
                     break;
                 case SplitterAction.Restore:
-                case SplitterAction.Show:
                     this.margin.Width = settingsStore.CM_Width > this.margin.CollapsedWidth() ? settingsStore.CM_Width : 200;
                     settingsStore.CM_Minimized = false;
+                    break;
+                case SplitterAction.Hide:
+                    // Auto-hide: the pane folds to its label strip; the docked state is not
+                    // touched.
+                    this.margin.Width = this.margin.ExpandedWidth();
+                    break;
+                case SplitterAction.Show:
+                    this.margin.Width = settingsStore.CM_Width > this.margin.CollapsedWidth() ? settingsStore.CM_Width : 200;
                     break;
             }
             settingsStore.Save();
@@ -744,7 +751,7 @@ internal sealed partial class CodeMapController
                 state.OnZoomChanged((int)this.margin.Width, this);
                 if (e.GetAction() != SplitterAction.Resize)
                 {
-                    state.OnVisibilityChanged(!settingsStore.CM_Minimized, this);
+                    state.OnVisibilityChanged(e.GetAction() == SplitterAction.Restore || e.GetAction() == SplitterAction.Show, this);
                 }
             }
         }
@@ -891,9 +898,21 @@ internal sealed partial class CodeMapController
 
             case PopupCommand.ExpandAllRegions:
             case PopupCommand.CollapseAllRegions:
-                foreach (CodeMapItem region in CodeMapSynchronizer.Flatten(this.items).Where(i => i.IsRegion))
+                bool syncEditor = this.outliningSync != null && this.settings.syncEnabled && SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncCollapsingCodeMapToEditor;
+                foreach (CodeMapItem region in CodeMapSynchronizer.Flatten(this.items).Where(i => i.IsRegion).ToList())
                 {
                     region.IsExpanded = command == PopupCommand.ExpandAllRegions;
+                    if (syncEditor)
+                    {
+                        if (region.IsExpanded)
+                        {
+                            this.outliningSync.ExpandItem(region);
+                        }
+                        else
+                        {
+                            this.outliningSync.CollapseItem(region);
+                        }
+                    }
                 }
                 this.SaveItemData();
                 break;
