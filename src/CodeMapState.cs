@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using App.CodeMap;
 using EnvDTE;
@@ -12,9 +13,44 @@ internal sealed class CodeMapState : ToolMenuHost
 {
     private EnvDTE.SolutionEvents _solutionEvents;
 
+    /// <summary>
+    /// Each store keeps its data in its own stream of the project's ".vs10x" file. The stores
+    /// follow the solution: all projects load when a solution opens and save before it closes;
+    /// an added project loads, a removed one saves.
+    /// </summary>
     public CodeMapState()
         : base("CodeMAP", SyvoRix.CodeSMART.Features.CodeMap.Settings.Default, null)
     {
+        CodeMapData = new ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.ProjectData>("CodeMapData");
+        HistoryData = new ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.GlobalHistory.ProjectData>("GlobalHistoryData");
+        WorkbenchData = new ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.Workbench.ProjectData>("WorkbenchData");
+        Layout = new ItemHolder();
+
+        try
+        {
+            EnvDTE80.DTE2 dte = PackageServices.GetDte();
+            if (dte != null)
+            {
+                // The events object is kept in a field: DTE drops the handlers of an events object
+                // that is garbage collected.
+                _solutionEvents = dte.Events.SolutionEvents;
+                _solutionEvents.Opened += LoadAllProjects;
+                _solutionEvents.BeforeClosing += SaveAllProjects;
+                _solutionEvents.ProjectAdded += LoadProject;
+                _solutionEvents.ProjectRemoved += SaveProject;
+                _solutionEvents.ProjectRenamed += OnProjectRenamed;
+
+                // A solution already open when the package loads gets its data now.
+                if (dte.Solution != null && dte.Solution.IsOpen)
+                {
+                    LoadAllProjects();
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
     }
 
     #region ZoomLevel
@@ -213,6 +249,11 @@ internal sealed class CodeMapState : ToolMenuHost
             HistoryData.LoadAllProjects();
             OnInvalidated();
             WorkbenchData.LoadAllProjects();
+            Layout.Items.Clear();
+            foreach (Project project in ProjectItemHelper.GetAllProjects())
+            {
+                AddWorkbenchItems(project);
+            }
         }
         catch (Exception ex)
         {
@@ -234,6 +275,10 @@ internal sealed class CodeMapState : ToolMenuHost
         {
             CodeMapData.SaveAll();
             HistoryData.SaveAll();
+            foreach (Project project in ProjectItemHelper.GetAllProjects())
+            {
+                SyncWorkbenchItems(project);
+            }
             WorkbenchData.SaveAll();
             Layout.Items.Clear();
         }
@@ -251,6 +296,9 @@ internal sealed class CodeMapState : ToolMenuHost
     {
         try
         {
+            CodeMapData.RenameProject(project, oldName);
+            HistoryData.RenameProject(project, oldName);
+            WorkbenchData.RenameProject(project, oldName);
         }
         catch (Exception ex)
         {
@@ -268,6 +316,7 @@ internal sealed class CodeMapState : ToolMenuHost
         {
             CodeMapData.SaveProject(project);
             HistoryData.SaveProject(project);
+            SyncWorkbenchItems(project);
             WorkbenchData.SaveProject(project);
         }
         catch (Exception ex)
@@ -291,11 +340,110 @@ internal sealed class CodeMapState : ToolMenuHost
             HistoryData.LoadProject(project);
             OnInvalidated();
             WorkbenchData.LoadProject(project);
+            AddWorkbenchItems(project);
         }
         catch (Exception ex)
         {
             DebugLog.LogException(ex);
         }
+    }
+
+    #endregion
+
+    #region Workbench
+
+    /// <summary>
+    /// Layout holds the workbench (the solution-wide shortcuts) of all open projects; a project's
+    /// stored shortcuts join it when the project loads, with the icons of the current theme.
+    /// </summary>
+    private void AddWorkbenchItems(Project project)
+    {
+        List<CodeMapItem> items = Layout.Items;
+        ProjectItemSync sync = new ProjectItemSync(WorkbenchData, ref items);
+        sync.Depth(ThemeHelper.IsDarkTheme() ? 1 : 0);
+        sync.AddProjectItems(project);
+    }
+
+    /// <summary>
+    /// Stores the project's part of the workbench in its data.
+    /// </summary>
+    private void SyncWorkbenchItems(Project project)
+    {
+        List<CodeMapItem> items = Layout.Items;
+        new ProjectItemSync(WorkbenchData, ref items).SyncProjectItems(project);
+    }
+
+    /// <summary>
+    /// Adds a shortcut to the item's member unless the workbench has one; the maps show it after
+    /// their next refresh, which Invalidated asks for.
+    /// </summary>
+    internal void AddWorkbenchItem(CodeMapItem item, CodeContextKind language)
+    {
+        try
+        {
+            CodeMapItem shortcut = new CodeMapItem(item.Text, null, null, null, language);
+            shortcut.CopyWorkbenchFrom(item);
+            if (FindWorkbenchItem(shortcut) != null)
+            {
+                return;
+            }
+            Layout.Items.Add(shortcut);
+            SyncWorkbenchItems(FindProject(shortcut.WorkbenchProjectFullName));
+            OnInvalidated();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// Removes the shortcut a map shows for this workbench item.
+    /// </summary>
+    internal void RemoveWorkbenchItem(CodeMapItem item)
+    {
+        try
+        {
+            CodeMapItem shortcut = FindWorkbenchItem(item);
+            if (shortcut == null)
+            {
+                return;
+            }
+            Layout.Items.Remove(shortcut);
+            SyncWorkbenchItems(FindProject(shortcut.WorkbenchProjectFullName));
+            OnInvalidated();
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// A shortcut stands for one member: same name, same containing path, same project.
+    /// </summary>
+    private CodeMapItem FindWorkbenchItem(CodeMapItem item)
+    {
+        return Layout.Items.Find(l => l.Text == item.Text && l.WorkbenchItemPath == item.WorkbenchItemPath &&
+            string.Equals(l.WorkbenchProjectFullName, item.WorkbenchProjectFullName, StringComparison.CurrentCultureIgnoreCase));
+    }
+
+    private static Project FindProject(string fullName)
+    {
+        foreach (Project project in ProjectItemHelper.GetAllProjects())
+        {
+            try
+            {
+                if (string.Equals(project.FullName, fullName, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    return project;
+                }
+            }
+            catch
+            {
+            }
+        }
+        return null;
     }
 
     #endregion
