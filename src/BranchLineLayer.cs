@@ -8,8 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using SyvoRix.CodeSMART.Infra;
-using SyvoRix.CodeSMART.Infra.PSE;
 using SyvoRix.CodeSMART.Features.EVE;
 using Microsoft.VisualStudio.Text;
 using Microsoft.VisualStudio.Text.Editor;

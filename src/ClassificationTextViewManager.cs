@@ -63,7 +63,7 @@ internal sealed partial class ClassificationTextViewManager
         m_outlineManager = outlineManagerService.GetOutliningManager(textView);
         // The format map comes from the per-view state cache rather than the classification format
         // map service, so formatting is written where that cache reads it.
-        m_classificationFormatMap = PackageServices.GetFormatCache().GetClassificationFormatMap(textView);
+        m_classificationFormatMap = PackageServices.GetFormatCache().GetFormatMap(textView);
         m_classificationTypeRegistry = classificationTypeRegistry;
         // Formatting is applied before the layers are built, so the end-of-block layer receives a
         // map that already holds the user's fonts and colours.
@@ -401,8 +401,8 @@ internal sealed partial class ClassificationTextViewManager
     {
         try
         {
-            //Turn off caching for this document
-            PackageServices.GetFormatCache().TurnOffTextViewCaching(this.TextView);
+            // The cache forgets this view's format map
+            PackageServices.GetFormatCache().RemoveView(this.TextView);
 
             RaiseTextMarkersChanged();
 
@@ -438,10 +438,9 @@ internal sealed partial class ClassificationTextViewManager
         try
         {
             bool dark = ThemeHelper.IsDarkTheme();
-            // The return value is discarded; the call appears to be needed only to make sure the
-            // per-view map exists before formatting. The finally block turns caching back on even
-            // if one class fails.
-            PackageServices.GetFormatCache().GetMapPerTextView(this.TextView);
+            // All classes are set in one batch update of the view's map, so the view reformats once.
+            // The finally block closes the batch even if one class fails.
+            PackageServices.GetFormatCache().BeginBatch(this.TextView);
             SetClassFormatting("CS14ClassDefClassification", "ClassNames", dark);
             SetClassFormatting("CS14MethodPrvDefClassification", "MethodPrvNames", dark);
             SetClassFormatting("CS14MethodPubDefClassification", "MethodPubNames", dark);
@@ -456,7 +455,7 @@ internal sealed partial class ClassificationTextViewManager
         }
         finally
         {
-            PackageServices.GetFormatCache().TurnOnTextViewCaching(this.TextView);
+            PackageServices.GetFormatCache().EndBatch(this.TextView);
         }
     }
 

@@ -8,6 +8,8 @@ using Microsoft.VisualStudio.Text;
 using Microsoft.VisualStudio.Text.Projection;
 using System.Windows;
 using System.Windows.Threading;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
 using App.CodeMap;
 
 internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
@@ -216,6 +218,54 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     }
 
     /// <summary>
+    /// Places the item's icon left of the first non-blank character of the declaration line; the
+    /// icon is made on first placement and reused after that. A line that is not formatted now
+    /// leaves the icon off the layer.
+    /// </summary>
+    private void AdjustPositionOfAdornment(ElementImageItem elementImage)
+    {
+        ImageLayout2? layout = this.GetAdjustedPositionOfAdornment(elementImage);
+        ElementImageView image = elementImage.ElImageUI;
+        if (image != null)
+            this.adornmentLayer.RemoveAdornment(image);
+        if (layout == null)
+            return;
+
+        if (image == null)
+        {
+            image = new ElementImageView(elementImage.CodeElement.GetElementTrackingSpan(), this.darkTheme);
+            elementImage.ElImageUI = image;
+        }
+        else
+        {
+            image.SetCurrentSpan(elementImage.CodeElement.GetElementTrackingSpan());
+        }
+
+        // Taking the icon off the layer unloads it, which detaches both handlers; they are attached
+        // again on every placement, once each.
+        image.Unloaded -= new RoutedEventHandler(this.ElementImage_Unloaded);
+        image.Unloaded += new RoutedEventHandler(this.ElementImage_Unloaded);
+        image.RemoveElementActivated(new EventHandler<TrackingSpanEventArgs>(this.ElementImage_ActionExecuted));
+        image.AddElementActivated(new EventHandler<TrackingSpanEventArgs>(this.ElementImage_ActionExecuted));
+
+        try
+        {
+            image.previewImage.Source = new BitmapImage(new Uri(elementImage.ImgSrc, UriKind.Relative));
+            image.mnuGoToEndTag.Icon = new Image { Source = new BitmapImage(new Uri(elementImage.GoToEndTagImgSrc, UriKind.Relative)), Width = ImageWidthGlyph, Height = ImageWidthGlyph };
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+
+        image.Width = ImageWidthGlyph;
+        image.Height = ImageWidthGlyph;
+        Canvas.SetLeft(image, layout.Value.left);
+        Canvas.SetTop(image, layout.Value.top + layout.Value.verticalOffset);
+        this.adornmentLayer.AddAdornment(AdornmentPositioningBehavior.TextRelative, layout.Value.span, null, image, null);
+    }
+
+    /// <summary>
     /// Adds another item for the element without removing an existing one.
     /// </summary>
     public override void OnElementUpdated(CodeElement2 element)
@@ -301,7 +351,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
         {
             switch (e.GetSource())
             {
-                case ClipboardSource.GoToEndPoint:
+                case ClipboardSource.GoToEndTag:
                     ITextSnapshot textSnaptshot = this.GetTextView().TextBuffer.CurrentSnapshot;
                     SnapshotSpan span = e.GetTrackingSpan().GetSpan(textSnaptshot);
                     if (span.IsEmpty)

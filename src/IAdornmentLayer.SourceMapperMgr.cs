@@ -435,7 +435,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
             return;
         }
         // Navigation goes by line number only, so the column inside the span is not used.
-        EditorNavigator.GotoLine(spanToGo.Start.GetContainingLine().LineNumber);
+        editorOperations.GotoLine(spanToGo.Start.GetContainingLine().LineNumber);
     }
     /// <summary>
     /// Remove all adornments.

@@ -104,7 +104,7 @@ sealed partial class MethodBlockMarker2
 		    // exist yet when this method returns.
 		    this.m_view.VisualElement.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(() =>
 			    {
-				    this.m_orMaybeCreateMethodMarker(ce,color);
+				    this.AddMethodMarker(ce,color);
 			    }));
         }
         catch (System.Exception exc)
@@ -142,7 +142,7 @@ sealed partial class MethodBlockMarker2
 			this.m_view.VisualElement.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(() =>
 			{
 				// Timed marks always use Yellow.
-				this.m_orMaybeCreateMethodMarker(ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor.Yellow);
+				this.AddTimedMethodMarker(ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor.Yellow);
 			})); 
         }
         catch (System.Exception exc)
@@ -249,7 +249,7 @@ sealed partial class MethodBlockMarker2
         }
 		this.m_view.VisualElement.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(() =>
 			{
-				this.m_maybeRemoveMethodMarker(ce,true);
+				this.RemoveMethodMarker(ce,true);
 			}));
 	}
 
@@ -257,7 +257,7 @@ sealed partial class MethodBlockMarker2
 	{
 		this.m_view.VisualElement.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(() =>
 			{
-                m_MaybeRemoveMethodMarkersColor(color);
+                RemoveColorMarkers(color);
 			}));
 	}
 
@@ -278,7 +278,7 @@ sealed partial class MethodBlockMarker2
         }
 		this.m_view.VisualElement.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(() =>
 			{
-				this.m_maybeRemoveMethodMarker(ce,false,color);
+				this.RemoveMethodMarker(ce,false,color);
 			})); 
 	}
 
@@ -291,7 +291,7 @@ sealed partial class MethodBlockMarker2
         }
 		this.m_view.VisualElement.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(() =>
 			{
-				this.m_maybeRemoveMethodMarker(ce, false);
+				this.RemoveMethodMarker(ce, false);
 			})); 
 	}
 

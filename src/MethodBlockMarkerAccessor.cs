@@ -17,7 +17,7 @@ internal static class MethodBlockMarkerAccessor
       }
 
       // The factory runs only once per view, so later calls share the same marker instance.
-      var marker = wpfTextView.Properties.GetOrCreateSingletonProperty(() => new MethodBlockMarker2(wpfTextView));
+      var marker = wpfTextView.Properties.GetOrCreateSingletonProperty(() => new MethodBlockMarker2(layer, wpfTextView));
       if (marker == null)
       {
          DebugLog.LogMessage("MethodBlockMarkerAccessor - marker is null");

@@ -28,6 +28,14 @@ namespace App.CodeMap {
             public TrackingSpanEventArgs(ITrackingSpan sp) {
                 SetSpan(sp);
             }
+
+            public ITrackingSpan GetTrackingSpan() {
+                return span;
+            }
+
+            private void SetSpan(ITrackingSpan value) {
+                span=value;
+            }
         }
 
         public EobDetailPanel(ITrackingSpan sp) {

@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.VisualStudio.Text;
+using Microsoft.VisualStudio.Text.Tagging;
+using VsEditorTools.Stubs;
+using Xunit;
+
+// The code flow lines draw in WPF, which Mono lacks; their click path ends in a region stored on the
+// buffer, which the outlining tagger turns into the collapsible tag. These tests take that path
+// from the parsed block tree on.
+public class CodeFlowLinesTests
+{
+    private const string Source =
+        "class C\r\n" +
+        "{\r\n" +
+        "    void Run(int n)\r\n" +
+        "    {\r\n" +
+        "        if (n > 0)\r\n" +
+        "        {\r\n" +
+        "            n--;\r\n" +
+        "        }\r\n" +
+        "    }\r\n" +
+        "}\r\n";
+
+    private static List<CollapsibleRegion> Collapsers(ITextBuffer buffer)
+    {
+        return buffer.Properties.GetOrCreateSingletonProperty("CS14CollapserData", () => new List<CollapsibleRegion>());
+    }
+
+    private static List<ITagSpan<IOutliningRegionTag>> Tags(OutliningTagger tagger, ITextSnapshot snapshot)
+    {
+        return tagger.GetTags(new NormalizedSnapshotSpanCollection(new SnapshotSpan(snapshot, 0, snapshot.Length))).ToList();
+    }
+
+    [Fact]
+    public void ClickedBlockBecomesACollapsibleRegionThatFollowsEdits()
+    {
+        StubTextBuffer buffer = new StubTextBuffer(Source, "CSharp");
+        BufferMethodTracker tracker = new BufferMethodTracker(buffer);
+        tracker.SetParserFlag(true);
+        OutliningTagger tagger = new OutliningTagger(buffer);
+
+        // What the line's click stores for a block without preview markers: its span, first line
+        // and keyword; the layer then tells the tagger registered on the buffer.
+        HighlightNode ifBlock = ((IEventDeclaration)tracker.FindNodesInSpan(new SnapshotSpan(buffer.CurrentSnapshot, 0, Source.Length)).Single())
+            .GetEntries().Single().GetEntries().Single().GetEntries().Single();
+        Assert.Equal(CommentCategory.If, ifBlock.GetCategory());
+        List<SnapshotSpan> changed = new List<SnapshotSpan>();
+        tagger.TagsChanged += (sender, e) => changed.Add(e.Span);
+        Collapsers(buffer).Add(new CollapsibleRegion(ifBlock.GetFullSpan(), ifBlock.GetTitle(), ifBlock.GetKeyword()));
+        OutliningTagger registered;
+        Assert.True(buffer.Properties.TryGetProperty("CS14Collapser", out registered));
+        registered.RaiseTagsChanged(ifBlock.GetFullSpan());
+        Assert.Equal(ifBlock.GetFullSpan(), changed.Single());
+
+        // Text typed above the block moves the region with it.
+        buffer.Insert(0, "// note\r\n");
+        ITagSpan<IOutliningRegionTag> tag = Tags(tagger, buffer.CurrentSnapshot).Single();
+        Assert.Same(buffer.CurrentSnapshot, tag.Span.Snapshot);
+        Assert.StartsWith("if (n > 0)", tag.Span.GetText());
+        Assert.EndsWith("}", tag.Span.GetText());
+        Assert.Equal(ifBlock.GetTitle(), tag.Tag.CollapsedForm);
+        Assert.Equal("if", tag.Tag.CollapsedHintForm);
+    }
+
+    [Fact]
+    public void RegionWhoseTextWasDeletedGivesNoTag()
+    {
+        StubTextBuffer buffer = new StubTextBuffer("a\r\n{\r\nb\r\n}\r\nc\r\n", "CSharp");
+        OutliningTagger tagger = new OutliningTagger(buffer);
+        Collapsers(buffer).Add(new CollapsibleRegion(new SnapshotSpan(buffer.CurrentSnapshot, 3, 7), "{...}", "block"));
+        Collapsers(buffer).Add(new CollapsibleRegion(new SnapshotSpan(buffer.CurrentSnapshot, 0, 0), "empty", "none"));
+
+        buffer.Delete(new Span(3, 7));
+
+        Assert.Empty(Tags(tagger, buffer.CurrentSnapshot));
+    }
+
+    [Fact]
+    public void TagsAreGivenForTheRequestedSnapshot()
+    {
+        StubTextBuffer buffer = new StubTextBuffer("a\r\n{\r\nb\r\n}\r\n", "CSharp");
+        ITextSnapshot before = buffer.CurrentSnapshot;
+        OutliningTagger tagger = new OutliningTagger(buffer);
+        buffer.Insert(0, "xx");
+        // Stored on the newer snapshot, asked for on the older one.
+        Collapsers(buffer).Add(new CollapsibleRegion(new SnapshotSpan(buffer.CurrentSnapshot, 5, 7), "{...}", "block"));
+
+        ITagSpan<IOutliningRegionTag> tag = Tags(tagger, before).Single();
+        Assert.Same(before, tag.Span.Snapshot);
+        Assert.Equal("{\r\nb\r\n}", tag.Span.GetText());
+        Assert.Empty(tagger.GetTags(new NormalizedSnapshotSpanCollection()));
+    }
+}
