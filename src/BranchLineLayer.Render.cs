@@ -171,6 +171,28 @@ internal sealed partial class BranchLineLayer
 
     //-----------------------------------------------------------------------//
 
+    /// <summary>
+    /// Gives a newly collected block the outlining region made by an earlier click on one of its
+    /// sections, so a second click toggles that region instead of storing the section again.
+    /// </summary>
+    private void ReattachCollapsible(CodeMapNode node)
+    {
+        foreach (SearchRequest entry in node.GetEntries())
+        {
+            CollapseTarget target = new CollapseTarget();
+            target.Owner = this;
+            target.Anchor = entry;
+            ICollapsible region = trackedCollapsibles.Find(target.IsMatch);
+            if (region != null)
+            {
+                node.SetCollapsible(region);
+                return;
+            }
+        }
+    }
+
+    //-----------------------------------------------------------------------//
+
     private TextBlock CreateLabel(string text, Typeface typeface, double fontSize, SolidColorBrush brush, double maxWidth)
     {
         TextBlock label = new TextBlock();
@@ -204,7 +226,6 @@ internal sealed partial class BranchLineLayer
                     return;
                 }
                 Owner.ClearCanvases();
-                Canvas.SetTop(Owner.viewportCanvas, Owner.GetTextView().ViewportTop);
                 Owner.SetCachedScrollOffset(Owner.GetTextView().ViewportTop);
                 if (Segments == null)
                 {
@@ -224,6 +245,7 @@ internal sealed partial class BranchLineLayer
                 Owner.ClassifyByCaret(nodes, VisibleSpan.Snapshot);
                 foreach (CodeMapNode node in nodes)
                 {
+                    Owner.ReattachCollapsible(node);
                     Owner.DrawNode(node, this);
                     bool propagated = (Owner.caretOuterNodes.Contains(node) || Owner.caretInnerNodes.Contains(node)) && Owner.caretEmphasisPropagation;
                     bool emphasized = node.GetStyle().GetIsExpanded();
@@ -252,7 +274,16 @@ internal sealed partial class BranchLineLayer
             {
                 return false;
             }
-            SnapshotSpan extent = region.Extent.GetSpan(region.Extent.TextBuffer.CurrentSnapshot);
+            SnapshotSpan extent;
+            try
+            {
+                extent = region.Extent.GetSpan(region.Extent.TextBuffer.CurrentSnapshot);
+            }
+            catch (ObjectDisposedException)
+            {
+                // A region the outlining manager has dropped.
+                return false;
+            }
             SnapshotSpan anchorSpan = Anchor.GetSpan().TranslateTo(extent.Snapshot, SpanTrackingMode.EdgeExclusive);
             return extent == anchorSpan && Equals(region.CollapsedForm, Anchor.GetText());
         }
