@@ -16,12 +16,19 @@ internal sealed partial class ClassificationTextViewManager
     /// <summary>
     /// Hands every element and region the tracker holds to each layer as an update, so the layers
     /// know them before any add, remove or rename event arrives; they are drawn on the next span
-    /// change.
+    /// change. The parse tracks only the top-level nodes' spans; the nested ones are tracked here,
+    /// on first use, as the tracker's own position lookups do.
     /// </summary>
     private void RegisterAllElements()
     {
         List<CodeElement2> elements = new List<CodeElement2>();
         CollectElements(m_methodTracker.GetRootNode().GetMembers(), elements, new HashSet<CodeElement2>());
+        ITextSnapshot snapshot = m_methodTracker.GetTextBuffer().CurrentSnapshot;
+        foreach (CodeElement2 element in elements)
+        {
+            if (element.GetElementTrackingSpan() == null)
+                element.CreateTrackingSpans(snapshot);
+        }
         List<TrackedSpanNode> regions = new List<TrackedSpanNode>();
         if (m_methodTracker.GetMarkers() != null)
             CollectRegions(m_methodTracker.GetMarkers(), regions, new HashSet<TrackedSpanNode>());
