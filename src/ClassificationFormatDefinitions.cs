@@ -46,3 +46,19 @@ internal sealed class ClassDefClassificationFormat : ClassificationFormatDefinit
 [Order(After = "High Priority")]
 internal sealed class RegionDefClassificationFormat : ClassificationFormatDefinition {
 }
+
+[Export(typeof(EditorFormatDefinition))]
+[ClassificationType(ClassificationTypeNames = "CS14CtrDefClassification")]
+[Name("CS14CtrDefClassificationFormat")]
+[UserVisible(false)]
+[Order(After = "High Priority")]
+internal sealed class CtrDefClassificationFormat : ClassificationFormatDefinition {
+}
+
+[Export(typeof(EditorFormatDefinition))]
+[ClassificationType(ClassificationTypeNames = "CS14PropDefClassification")]
+[Name("CS14PropDefClassificationFormat")]
+[UserVisible(false)]
+[Order(After = "High Priority")]
+internal sealed class PropDefClassificationFormat : ClassificationFormatDefinition {
+}

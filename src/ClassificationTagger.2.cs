@@ -9,7 +9,7 @@ internal sealed partial class ClassificationTagger : ITagger<ClassificationTag>
     {
         // Returns no tags when there is no provider, the provider is inactive, or there is nothing
         // to tag.
-        if (classificationProvider == null || !classificationProvider.IsActive() || spans == null || spans.Count == 0)
+        if (classificationProvider == null || !classificationProvider.IsRefreshing() || spans == null || spans.Count == 0)
         {
             yield break;
         }
@@ -20,7 +20,7 @@ internal sealed partial class ClassificationTagger : ITagger<ClassificationTag>
         // The classified spans are requested for the snapshot of the first span, which all
         // requested spans share.
         ITextSnapshot snapshot = spans[0].Snapshot;
-        NormalizedSnapshotSpanCollection classifiedSpans = classificationProvider.GetClassificationSpans(snapshot, classificationKind);
+        NormalizedSnapshotSpanCollection classifiedSpans = classificationProvider.GetSpansForKind(snapshot, classificationKind);
         // Stays null if computing the overlap throws, and then no tags are returned.
         NormalizedSnapshotSpanCollection overlap = null;
         try

@@ -37,7 +37,7 @@ internal sealed class ClassificationTaggerProvider : IViewTaggerProvider
 		{
 			// A failure here must not reach the editor; it is logged and the view simply gets no
 			// tagger.
-			return this.taggerFactory.CreateTaggerForView<T>(textView, buffer, this.classificationRegistry, TaggerKind.XC2_ctXMLAttrib);
+			return this.taggerFactory.CreateTaggerForView<T>(textView, buffer, this.classificationRegistry, TaggerKind.Attribute);
 		}
 		catch (Exception ex)
 		{

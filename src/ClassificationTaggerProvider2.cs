@@ -34,7 +34,7 @@ internal sealed class ClassificationTaggerProvider2 : IViewTaggerProvider
     {
         try
         {
-            return mng.CreateTaggerForView<T>(textView, buffer, classificationRegistry, TaggerKind.Redolines);
+            return mng.CreateTaggerForView<T>(textView, buffer, classificationRegistry, TaggerKind.PropertyDefinition);
         }
         catch (Exception err)
         {

@@ -26,19 +26,19 @@ internal sealed partial class CodeElementTagger
 
 	private bool refreshing;
 
-	private NormalizedSnapshotSpanCollection richCommentSpans = new NormalizedSnapshotSpanCollection();
+	private NormalizedSnapshotSpanCollection classDefSpans = new NormalizedSnapshotSpanCollection();
 
-	private NormalizedSnapshotSpanCollection arSpans = new NormalizedSnapshotSpanCollection();
+	private NormalizedSnapshotSpanCollection methodPrivateDefSpans = new NormalizedSnapshotSpanCollection();
 
-	private NormalizedSnapshotSpanCollection sourceSpans = new NormalizedSnapshotSpanCollection();
+	private NormalizedSnapshotSpanCollection methodPublicDefSpans = new NormalizedSnapshotSpanCollection();
 
-	private NormalizedSnapshotSpanCollection docSpans = new NormalizedSnapshotSpanCollection();
+	private NormalizedSnapshotSpanCollection constructorDefSpans = new NormalizedSnapshotSpanCollection();
 
-	private NormalizedSnapshotSpanCollection allSpans = new NormalizedSnapshotSpanCollection();
+	private NormalizedSnapshotSpanCollection propertyDefSpans = new NormalizedSnapshotSpanCollection();
 
-	private NormalizedSnapshotSpanCollection notInterestedSpans = new NormalizedSnapshotSpanCollection();
+	private NormalizedSnapshotSpanCollection regionDefSpans = new NormalizedSnapshotSpanCollection();
 
-	private NormalizedSnapshotSpanCollection xmlAttribSpans = new NormalizedSnapshotSpanCollection();
+	private NormalizedSnapshotSpanCollection attributeSpans = new NormalizedSnapshotSpanCollection();
 
 	private BufferMethodTracker methodTracker;
 
@@ -178,20 +178,20 @@ internal sealed partial class CodeElementTagger
 	{
 		switch (kind)
 		{
-			case TaggerKind.XC2_ssSrc:
-				return this.TranslateSpans(ref this.sourceSpans, snapshot);
-			case TaggerKind.XC2_ssDoc:
-				return this.TranslateSpans(ref this.docSpans, snapshot);
-			case TaggerKind.XC2_ssAll:
-				return this.TranslateSpans(ref this.allSpans, snapshot);
-			case TaggerKind.XC2_ctRichComment:
-				return this.TranslateSpans(ref this.richCommentSpans, snapshot);
-			case TaggerKind.XC2_ctAR:
-				return this.TranslateSpans(ref this.arSpans, snapshot);
-			case TaggerKind.XC2_ctNotInterested:
-				return this.TranslateSpans(ref this.notInterestedSpans, snapshot);
-			case TaggerKind.XC2_ctXMLAttrib:
-				return this.TranslateSpans(ref this.xmlAttribSpans, snapshot);
+			case TaggerKind.MethodPublicDefinition:
+				return this.TranslateSpans(ref this.methodPublicDefSpans, snapshot);
+			case TaggerKind.ConstructorDefinition:
+				return this.TranslateSpans(ref this.constructorDefSpans, snapshot);
+			case TaggerKind.PropertyDefinition:
+				return this.TranslateSpans(ref this.propertyDefSpans, snapshot);
+			case TaggerKind.ClassDefinition:
+				return this.TranslateSpans(ref this.classDefSpans, snapshot);
+			case TaggerKind.MethodPrivateDefinition:
+				return this.TranslateSpans(ref this.methodPrivateDefSpans, snapshot);
+			case TaggerKind.RegionDefinition:
+				return this.TranslateSpans(ref this.regionDefSpans, snapshot);
+			case TaggerKind.Attribute:
+				return this.TranslateSpans(ref this.attributeSpans, snapshot);
 			default:
 				return null;
 		}
@@ -260,28 +260,28 @@ internal sealed partial class CodeElementTagger
 			{
 				if (context.changeArgs.tags.Symbols.Count > 0)
 				{
-					ElementWorker elementWorker = new ElementWorker();
-					elementWorker.context = context;
-					elementWorker.worker = new Thread(new ThreadStart(elementWorker.csj));
-					elementWorker.worker.Start();
+					AddedRegionsWorker addedRegionsWorker = new AddedRegionsWorker();
+					addedRegionsWorker.context = context;
+					addedRegionsWorker.worker = new Thread(new ThreadStart(addedRegionsWorker.Run));
+					addedRegionsWorker.worker.Start();
 				}
 				if (context.changeArgs.tags.References.Count > 0 || context.changeArgs.tags.Labeled.Count > 0)
 				{
-					this.StartScan(qs.Doc);
+					this.StartScan(ScanScope.Regions);
 				}
 			}
 			if (context.changeArgs.document != null)
 			{
 				if (context.changeArgs.document.primarySpans.Count > 0)
 				{
-					SpanWorker spanWorker = new SpanWorker();
-					spanWorker.context = context;
-					spanWorker.worker = new Thread(new ThreadStart(spanWorker.cso));
-					spanWorker.worker.Start();
+					AddedElementsWorker addedElementsWorker = new AddedElementsWorker();
+					addedElementsWorker.context = context;
+					addedElementsWorker.worker = new Thread(new ThreadStart(addedElementsWorker.Run));
+					addedElementsWorker.worker.Start();
 				}
 				if (context.changeArgs.document.secondarySpans.Count > 0 || context.changeArgs.document.labeledSpans.Count > 0)
 				{
-					this.StartScan(qs.One);
+					this.StartScan(ScanScope.Elements);
 				}
 			}
 		}
@@ -315,13 +315,13 @@ internal sealed partial class CodeElementTagger
 			return;
 		}
 		this.initialScanStarted = true;
-		this.StartScan(qs.Three);
+		this.StartScan(ScanScope.All);
 	}
 
 	/// <summary>
 	/// Every call starts its own thread, so scans requested close together can run side by side.
 	/// </summary>
-	private void StartScan(qs kind)
+	private void StartScan(ScanScope kind)
 	{
 		ScanContext context = new ScanContext();
 		context.owner = this;
@@ -330,7 +330,7 @@ internal sealed partial class CodeElementTagger
 		{
 			ScanWorker scanWorker = new ScanWorker();
 			scanWorker.context = context;
-			scanWorker.worker = new Thread(new ThreadStart(scanWorker.csr));
+			scanWorker.worker = new Thread(new ThreadStart(scanWorker.Run));
 			scanWorker.worker.Start();
 		}
 		catch (Exception ex)
@@ -408,7 +408,7 @@ internal sealed partial class CodeElementTagger
 		public CodeElementTagger owner;
 	}
 
-	private sealed partial class ElementWorker
+	private sealed partial class AddedRegionsWorker
 	{
 		public Thread worker;
 
@@ -417,12 +417,12 @@ internal sealed partial class CodeElementTagger
 
 	private sealed class ScanContext
 	{
-		public qs kind;
+		public ScanScope kind;
 
 		public CodeElementTagger owner;
 	}
 
-	private sealed partial class SpanWorker
+	private sealed partial class AddedElementsWorker
 	{
 		public Thread worker;
 

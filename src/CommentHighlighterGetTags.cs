@@ -405,9 +405,8 @@ internal sealed partial class CommentHighlighter
 					else if( lineThickness != LineThickness.None )
 					{
 						lineTagger = new SearchSession( null );
-						// Both branches give Level2, which is the value used when no level
-						// character is present.
-						HeaderLevel headerLevel = ThemeHelper.IsDarkTheme() ? HeaderLevel.Level2 : HeaderLevel.Level2;
+						// Level2 is the value used when no level character is present.
+						HeaderLevel headerLevel = HeaderLevel.Level2;
 						bool noLevelChar = false;
 						try
 						{
@@ -438,8 +437,9 @@ internal sealed partial class CommentHighlighter
 						{
 							curStart = spanIn.Start.Position + leftWhitespace + commentTextStartIndex + len;
 							// The styled text runs from just after the marker to the end of the
-							// span. Example: "//! hi" with len 1 gives start 3 and length 3.
-							curLen = spanIn.Length - commentTextStartIndex - len;
+							// span, leading white space left out. Example: "//! hi" with len 1
+							// gives start 3 and length 3.
+							curLen = spanIn.Length - leftWhitespace - commentTextStartIndex - len;
 						}
 						catch( Exception exc )
 						{
@@ -518,6 +518,42 @@ internal sealed partial class CommentHighlighter
 				lineTagger = new SearchSession( null );
 			}
 			lineTagger.GetItems().Add( curMDItem );
+		}
+	}
+
+	/// <summary>
+	/// Maps the letter after a separator's three marker characters to the line's colour, case
+	/// insensitive; white space means the plain line. Any other character gives None, and no line
+	/// is drawn. Example: "//---R" is a thin red line, "//***K" a thick black one.
+	/// </summary>
+	private static HeaderLevel ToHeaderLevel( char levelChar )
+	{
+		if( char.IsWhiteSpace( levelChar ) )
+		{
+			return HeaderLevel.Level2;
+		}
+		switch( char.ToUpperInvariant( levelChar ) )
+		{
+			case 'R':
+				return HeaderLevel.Red;
+			case 'G':
+				return HeaderLevel.Green;
+			case 'A':
+				return HeaderLevel.Gray;
+			case 'B':
+				return HeaderLevel.Blue;
+			case 'C':
+				return HeaderLevel.Cyan;
+			case 'M':
+				return HeaderLevel.Magenta;
+			case 'Y':
+				return HeaderLevel.Yellow;
+			case 'K':
+				return HeaderLevel.Black;
+			case 'W':
+				return HeaderLevel.White;
+			default:
+				return HeaderLevel.None;
 		}
 	}
 

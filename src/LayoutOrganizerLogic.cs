@@ -31,7 +31,7 @@ internal sealed class RegionTaggerProvider : IViewTaggerProvider
     try
     {
       return _tagIt.CreateTaggerForView<T>(
-        textView, buffer, _iclas, TaggerKind.Regions);
+        textView, buffer, _iclas, TaggerKind.RegionDefinition);
     }
     catch (Exception ex)
     {

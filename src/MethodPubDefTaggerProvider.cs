@@ -35,7 +35,7 @@ internal sealed class MethodPubDefTaggerProvider : IViewTaggerProvider {
         (ITextView textView, ITextBuffer buffer)
         where T : ITag {
         try {
-            return _factory.CreateTaggerForView<T>(textView, buffer, _service, TaggerKind.MethodPubDef);
+            return _factory.CreateTaggerForView<T>(textView, buffer, _service, TaggerKind.MethodPublicDefinition);
         } catch (Exception e) {
             DebugLog.LogException(e);
             return null;

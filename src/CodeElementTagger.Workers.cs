@@ -1,0 +1,227 @@
+using Microsoft.VisualStudio.Text;
+using System;
+using System.Collections.Generic;
+
+internal sealed partial class CodeElementTagger
+{
+	/// <summary>
+	/// What a full scan rebuilds: the region spans, the code element spans, or both.
+	/// </summary>
+	private enum ScanScope
+	{
+		Regions,
+		Elements,
+		All
+	}
+
+	/// <summary>
+	/// Spans of one pass over code elements, one list per element kind.
+	/// </summary>
+	private sealed class ElementSpans
+	{
+		public List<SnapshotSpan> classDef = new List<SnapshotSpan>();
+		public List<SnapshotSpan> methodPrivateDef = new List<SnapshotSpan>();
+		public List<SnapshotSpan> methodPublicDef = new List<SnapshotSpan>();
+		public List<SnapshotSpan> constructorDef = new List<SnapshotSpan>();
+		public List<SnapshotSpan> propertyDef = new List<SnapshotSpan>();
+		public List<SnapshotSpan> attribute = new List<SnapshotSpan>();
+	}
+
+	private ITextSnapshot GetCurrentSnapshot()
+	{
+		return this.methodTracker.GetTextBuffer().CurrentSnapshot;
+	}
+
+	/// <summary>
+	/// Rebuilds the span collections of the scope from the parsed model: regions from the flat
+	/// region list, elements from the element tree. Listeners are not told here.
+	/// </summary>
+	private void ScanNow(ScanScope scope, ITextSnapshot snapshot)
+	{
+		if (scope != ScanScope.Elements)
+		{
+			List<SnapshotSpan> regions = new List<SnapshotSpan>();
+			foreach (TrackedSpanNode region in this.methodTracker.GetPendingMarkers().ToArray())
+			{
+				AddRegionSpan(region, snapshot, regions);
+			}
+			lock (this)
+			{
+				this.regionDefSpans = new NormalizedSnapshotSpanCollection(regions);
+			}
+		}
+		if (scope != ScanScope.Regions)
+		{
+			ElementSpans found = new ElementSpans();
+			CollectElements(this.methodTracker.GetRootNode().GetMembers(), snapshot, found);
+			lock (this)
+			{
+				this.classDefSpans = new NormalizedSnapshotSpanCollection(found.classDef);
+				this.methodPrivateDefSpans = new NormalizedSnapshotSpanCollection(found.methodPrivateDef);
+				this.methodPublicDefSpans = new NormalizedSnapshotSpanCollection(found.methodPublicDef);
+				this.constructorDefSpans = new NormalizedSnapshotSpanCollection(found.constructorDef);
+				this.propertyDefSpans = new NormalizedSnapshotSpanCollection(found.propertyDef);
+				this.attributeSpans = new NormalizedSnapshotSpanCollection(found.attribute);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Depth first through the members, so nested types and their members are found too.
+	/// </summary>
+	private void CollectElements(List<CodeElement2> elements, ITextSnapshot snapshot, ElementSpans found)
+	{
+		foreach (CodeElement2 element in elements.ToArray())
+		{
+			CollectElement(element, snapshot, found);
+			CodeModelContext context = element as CodeModelContext;
+			if (context != null)
+			{
+				CollectElements(context.GetMembers(), snapshot, found);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Puts the element's name span into the list of its kind (types as classes; methods and
+	/// operators public unless private; constructors and destructors; properties) and its
+	/// attribute lists into the attribute spans. Other kinds add only their attributes.
+	/// </summary>
+	private void CollectElement(CodeElement2 element, ITextSnapshot snapshot, ElementSpans found)
+	{
+		List<SnapshotSpan> target = null;
+		switch (element.GetKind())
+		{
+			case CodeElementKind.Class:
+			case CodeElementKind.Struct:
+			case CodeElementKind.Interface:
+			case CodeElementKind.Enum:
+			case CodeElementKind.Module:
+				target = found.classDef;
+				break;
+			case CodeElementKind.Function:
+			case CodeElementKind.Operator:
+				target = element.GetAccess() == AccessModifier.Private ? found.methodPrivateDef : found.methodPublicDef;
+				break;
+			case CodeElementKind.Constructor:
+			case CodeElementKind.Destructor:
+				target = found.constructorDef;
+				break;
+			case CodeElementKind.Property:
+				target = found.propertyDef;
+				break;
+		}
+		if (target != null)
+		{
+			AddSpan(element.GetElementSpanAt(snapshot), snapshot, target);
+		}
+		foreach (SyntaxNodeSpan attributeList in element.GetChildren().ToArray())
+		{
+			AddSpan(attributeList.GetSpanForSnapshot(snapshot), snapshot, found.attribute);
+		}
+	}
+
+	private void AddRegionSpan(TrackedSpanNode region, ITextSnapshot snapshot, List<SnapshotSpan> target)
+	{
+		AddSpan(region.GetSpanFor(snapshot), snapshot, target);
+	}
+
+	/// <summary>
+	/// Empty spans and spans beyond the snapshot (from an older parse) are left out.
+	/// </summary>
+	private static void AddSpan(Span span, ITextSnapshot snapshot, List<SnapshotSpan> target)
+	{
+		if (span.Length > 0 && span.End <= snapshot.Length)
+		{
+			target.Add(new SnapshotSpan(snapshot, span));
+		}
+	}
+
+	/// <summary>
+	/// Adds the regions the last parse found new (with their nested regions) to the region spans.
+	/// </summary>
+	private sealed partial class AddedRegionsWorker
+	{
+		public void Run()
+		{
+			try
+			{
+				CodeElementTagger owner = this.context.owner;
+				ITextSnapshot snapshot = owner.GetCurrentSnapshot();
+				List<SnapshotSpan> regions = new List<SnapshotSpan>();
+				AddRegions(owner, this.context.changeArgs.tags.Symbols, snapshot, regions);
+				lock (owner)
+				{
+					owner.MergeSpans(regions, ref owner.regionDefSpans, snapshot);
+				}
+			}
+			catch (Exception ex)
+			{
+				DebugLog.LogException(ex);
+			}
+		}
+
+		private static void AddRegions(CodeElementTagger owner, List<TrackedSpanNode> regions, ITextSnapshot snapshot, List<SnapshotSpan> target)
+		{
+			foreach (TrackedSpanNode region in regions.ToArray())
+			{
+				owner.AddRegionSpan(region, snapshot, target);
+				AddRegions(owner, region.GetChildren(), snapshot, target);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Adds the elements the last parse found new to the span collections of their kinds.
+	/// </summary>
+	private sealed partial class AddedElementsWorker
+	{
+		public void Run()
+		{
+			try
+			{
+				CodeElementTagger owner = this.context.owner;
+				ITextSnapshot snapshot = owner.GetCurrentSnapshot();
+				ElementSpans found = new ElementSpans();
+				foreach (CodeElement2 element in this.context.changeArgs.document.primarySpans.ToArray())
+				{
+					owner.CollectElement(element, snapshot, found);
+				}
+				lock (owner)
+				{
+					owner.MergeSpans(found.classDef, ref owner.classDefSpans, snapshot);
+					owner.MergeSpans(found.methodPrivateDef, ref owner.methodPrivateDefSpans, snapshot);
+					owner.MergeSpans(found.methodPublicDef, ref owner.methodPublicDefSpans, snapshot);
+					owner.MergeSpans(found.constructorDef, ref owner.constructorDefSpans, snapshot);
+					owner.MergeSpans(found.propertyDef, ref owner.propertyDefSpans, snapshot);
+					owner.MergeSpans(found.attribute, ref owner.attributeSpans, snapshot);
+				}
+			}
+			catch (Exception ex)
+			{
+				DebugLog.LogException(ex);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Rebuilds the spans of its scope (after removals and renames, or on the first parse) and
+	/// marks the whole buffer as changed.
+	/// </summary>
+	private sealed partial class ScanWorker
+	{
+		public void Run()
+		{
+			try
+			{
+				CodeElementTagger owner = this.context.owner;
+				owner.ScanNow(this.context.kind, owner.GetCurrentSnapshot());
+				owner.RaiseTagsChangedForAll();
+			}
+			catch (Exception ex)
+			{
+				DebugLog.LogException(ex);
+			}
+		}
+	}
+}
