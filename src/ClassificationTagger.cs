@@ -101,12 +101,4 @@ internal sealed partial class ClassificationTagger : ITagger<ClassificationTag>
 			while ((System.Object)current != (System.Object)previous);
 		}
 	}
-
-	/// <summary>
-	/// Always returns no tags; only the change events are forwarded.
-	/// </summary>
-	IEnumerable<ITagSpan<ClassificationTag>> ITagger<ClassificationTag>.GetTags(Microsoft.VisualStudio.Text.NormalizedSnapshotSpanCollection spans)
-	{
-		yield break;
-	}
 }

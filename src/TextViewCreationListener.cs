@@ -68,6 +68,8 @@ internal sealed class TextViewCreationListener : IWpfTextViewCreationListener {
 
 	private void OnGotAggregateFocus(object sender, System.EventArgs args) {
 		try {
+			// Only the first focus attaches a sink.
+			((IWpfTextView)sender).GotAggregateFocus -= OnGotAggregateFocus;
 			// ReSharper disable once UseNullPropagation
 			if (PackageServices.GetFormatCache().GetFormatMapService() == null) {
 				PackageServices.GetFormatCache().SetFormatMapService(formatMapService);

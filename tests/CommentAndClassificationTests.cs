@@ -289,4 +289,28 @@ public class CommentAndClassificationTests
         Assert.Equal(new[] { "DoRun", "+" }, Texts(tagger, edited, TaggerKind.MethodPublicDefinition));
         Assert.Equal(new[] { "Helper", "Deep" }, Texts(tagger, edited, TaggerKind.MethodPrivateDefinition));
     }
+
+    [Fact]
+    public void ElementsAddedByAReparseJoinTheirKindsSpans()
+    {
+        StubTextBuffer buffer = new StubTextBuffer(Source, "CSharp");
+        CodeElementTagger tagger = ScanParsed(buffer);
+        BufferMethodTracker tracker = (BufferMethodTracker)typeof(CodeElementTagger).GetField("methodTracker", Private).GetValue(tagger);
+        MethodInfo onSearchResults = typeof(CodeElementTagger).GetMethod("OnSearchResults", Private);
+        tracker.CreateEventListener_TaggerIsStillNeeded((EventHandler<SearchEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<SearchEventArgs>), tagger, onSearchResults));
+
+        buffer.Insert(Source.IndexOf("    }\n    #endregion", StringComparison.Ordinal) + 5, " class Extra { }");
+        tracker.SetActive(false);
+
+        string[] classes = null;
+        for (int i = 0; i < 200; i++)
+        {
+            classes = Texts(tagger, buffer.CurrentSnapshot, TaggerKind.ClassDefinition);
+            if (classes.Contains("Extra"))
+                break;
+            System.Threading.Thread.Sleep(50);
+        }
+        Assert.Equal(new[] { "Widget", "Inner", "Extra" }, classes);
+        Assert.Equal(new[] { "Run", "+" }, Texts(tagger, buffer.CurrentSnapshot, TaggerKind.MethodPublicDefinition));
+    }
 }
