@@ -21,6 +21,8 @@ internal sealed class CodeFlowExplorerMenu : ToolMenuHost {
       this.GetCommands().Add(new ClearResultsCommand(this));
       this.GetCommands().Add(new FilterCommand(this));
       this.GetCommands().Add(new CollapsibleTreeView(this));
+      // Code statistics (16385): like the parse command, it analyses code with Roslyn.
+      this.GetCommands().Add(new OpenDialogCommand());
    }
 
    /// <summary>

@@ -1,9 +1,12 @@
 using EnvDTE;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
+using Microsoft.CodeAnalysis.Text;
+using Microsoft.CodeAnalysis.VisualBasic;
 using Microsoft.VisualStudio.Shell;
 
 internal sealed class CodeStatisticsRunner
@@ -18,11 +21,53 @@ internal sealed class CodeStatisticsRunner
         this.scope = scope;
     }
 
+    /// <summary>
+    /// Line counts of one file or of a whole scope: every line is blank, comment (only comments
+    /// and white space) or code (anything else), so GetLines() is the sum of the other three.
+    /// </summary>
+    internal sealed class Counts
+    {
+        private int lines;
+        private int code;
+        private int comments;
+        private int blank;
+        private int files;
+
+        public int GetLines() { return lines; }
+        public int GetCode() { return code; }
+        public int GetComments() { return comments; }
+        public int GetBlank() { return blank; }
+        public int GetFiles() { return files; }
+
+        internal void AddLine(bool isBlank, bool hasCode)
+        {
+            lines++;
+            if (isBlank)
+                blank++;
+            else if (hasCode)
+                code++;
+            else
+                comments++;
+        }
+
+        /// <summary>
+        /// Adds the counts of one file.
+        /// </summary>
+        internal void Add(Counts other)
+        {
+            lines += other.lines;
+            code += other.code;
+            comments += other.comments;
+            blank += other.blank;
+            files++;
+        }
+    }
+
     public void Run()
     {
+        List<ProjectItem> items = new List<ProjectItem>();
         switch (this.scope)
         {
-            // Only document scope is handled; any other scope does nothing.
             case StatisticsScope.Document:
                 Document document = (Document)null;
                 try
@@ -40,27 +85,212 @@ internal sealed class CodeStatisticsRunner
                     if (docPath == null)
                         return;
 
-                    string text = String.Empty;
-                    // An open editor's buffer is preferred so unsaved edits are counted; otherwise
-                    // the file on disk is read.
-                    var window = TextViewHelpers.GetWpfTextViewForItem(document.ProjectItem);
-                    if (window != null)
-                        text = window.TextBuffer.CurrentSnapshot.GetText();
-                    else
-                        text = File.ReadAllText(docPath);
-                    // Parsed as C# whatever the file type; ParseText tolerates errors, so non-C#
-                    // files still yield a tree.
-                    var tree = CSharpSyntaxTree.ParseText(text);
-                    if (tree != null)
+                    if (!IsCodeFile(document.ProjectItem))
                     {
-                        var compilationUnitSyntax = (CompilationUnitSyntax)tree.GetRoot();
-                        new CommentVisitor().Visit(compilationUnitSyntax);
-                        break;
+                        DebugLog.LogMessageAt(LogLevel.Warning, "The current document is not a C# or VB file, cannot run code statistics at document scope");
+                        return;
                     }
+                    items.Add(document.ProjectItem);
                     break;
                 }
                 DebugLog.LogMessageAt(LogLevel.Warning, "Could not detect current document, cannot run code statistics at document scope");
+                return;
+
+            case StatisticsScope.Project:
+                // The project selected in Solution Explorer (or holding the active document), the
+                // one the scope dialog checks for.
+                Project project = null;
+                try
+                {
+                    Array projects = PackageServices.GetDte().ActiveSolutionProjects as Array;
+                    if (projects != null && projects.Length > 0)
+                        project = projects.GetValue(0) as Project;
+                }
+                catch
+                {
+                }
+                if (project == null)
+                {
+                    DebugLog.LogMessageAt(LogLevel.Warning, "Could not detect current project, cannot run code statistics at project scope");
+                    return;
+                }
+                CollectCodeFiles(project.ProjectItems, items);
+                break;
+
+            case StatisticsScope.Solution:
+                Solution solution = null;
+                try
+                {
+                    solution = PackageServices.GetDte().Solution;
+                }
+                catch
+                {
+                }
+                if (solution == null)
+                {
+                    DebugLog.LogMessageAt(LogLevel.Warning, "No solution is open, cannot run code statistics at solution scope");
+                    return;
+                }
+                // EnvDTE collections are 1-based; a project that throws on access is skipped.
+                for (int i = 1; i <= solution.Projects.Count; i++)
+                {
+                    Project prj = null;
+                    try
+                    {
+                        prj = solution.Projects.Item(i);
+                    }
+                    catch
+                    {
+                    }
+                    if (prj != null)
+                        CollectCodeFiles(prj.ProjectItems, items);
+                }
                 break;
         }
+
+        Counts total = new Counts();
+        foreach (ProjectItem item in items)
+        {
+            string path = ProjectItemHelper.GetFileName(item);
+            if (path == null)
+                continue;
+
+            string text = String.Empty;
+            // An open editor's buffer is preferred so unsaved edits are counted; otherwise
+            // the file on disk is read, and an unreadable file is left out.
+            var window = TextViewHelpers.GetWpfTextViewForItem(item);
+            if (window != null)
+                text = window.TextBuffer.CurrentSnapshot.GetText();
+            else
+            {
+                try
+                {
+                    text = File.ReadAllText(path);
+                }
+                catch
+                {
+                    continue;
+                }
+            }
+            total.Add(CountLines(text, IsBasicFile(item)));
+        }
+
+        DebugLog.LogFormat(LogLevel.Info, "Code statistics ({0} scope, {1} files): {2} lines, {3} code, {4} comments, {5} blank",
+            this.scope, total.GetFiles(), total.GetLines(), total.GetCode(), total.GetComments(), total.GetBlank());
+    }
+
+    /// <summary>
+    /// Counts the lines of one C# or VB text: the text is parsed in its own language and its
+    /// comment trivia collected, and a non-blank line with nothing but comments and white space is
+    /// a comment line.
+    /// </summary>
+    internal static Counts CountLines(string text, bool isBasic)
+    {
+        SyntaxTree tree;
+        List<TextSpan> comments;
+        if (isBasic)
+        {
+            tree = VisualBasicSyntaxTree.ParseText(text);
+            var visitor = new VbCommentVisitor();
+            visitor.Visit(tree.GetRoot());
+            comments = visitor.GetComments();
+        }
+        else
+        {
+            tree = CSharpSyntaxTree.ParseText(text);
+            var compilationUnitSyntax = (CompilationUnitSyntax)tree.GetRoot();
+            var visitor = new CommentVisitor();
+            visitor.Visit(compilationUnitSyntax);
+            comments = visitor.GetComments();
+        }
+
+        bool[] inComment = new bool[text.Length];
+        foreach (TextSpan span in comments)
+        {
+            for (int i = span.Start; i < span.End; i++)
+                inComment[i] = true;
+        }
+
+        Counts counts = new Counts();
+        foreach (TextLine line in tree.GetText().Lines)
+        {
+            bool isBlank = true;
+            bool hasCode = false;
+            for (int i = line.Start; i < line.End; i++)
+            {
+                if (Char.IsWhiteSpace(text[i]))
+                    continue;
+                isBlank = false;
+                if (!inComment[i])
+                {
+                    hasCode = true;
+                    break;
+                }
+            }
+            counts.AddLine(isBlank, hasCode);
+        }
+        return counts;
+    }
+
+    /// <summary>
+    /// Walks a project's items as Strings Review does: sub-projects (solution folders) and folders
+    /// are entered, and the C# and VB files are collected.
+    /// </summary>
+    private static void CollectCodeFiles(ProjectItems projectItems, List<ProjectItem> items)
+    {
+        if (projectItems == null)
+            return;
+        int count = 0;
+        try
+        {
+            count = projectItems.Count;
+        }
+        catch
+        {
+        }
+        for (int i = 1; i <= count; i++)
+        {
+            ProjectItem item = null;
+            try
+            {
+                item = projectItems.Item(i);
+            }
+            catch
+            {
+            }
+            if (item == null)
+                continue;
+
+            if (item.SubProject != null)
+            {
+                CollectCodeFiles(item.SubProject.ProjectItems, items);
+            }
+            else if (item.Collection == projectItems)
+            {
+                ProjectItems children = null;
+                try
+                {
+                    children = item.ProjectItems;
+                }
+                catch
+                {
+                }
+                CollectCodeFiles(children, items);
+
+                if (IsCodeFile(item))
+                    items.Add(item);
+            }
+        }
+    }
+
+    private static bool IsCodeFile(ProjectItem item)
+    {
+        string extension = ProjectItemHelper.GetFileExtension(item).ToLower();
+        return extension == "cs" || extension == "vb";
+    }
+
+    private static bool IsBasicFile(ProjectItem item)
+    {
+        return ProjectItemHelper.GetFileExtension(item).ToLower() == "vb";
     }
 }

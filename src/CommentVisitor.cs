@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
+using Microsoft.CodeAnalysis.Text;
 
 sealed class CommentVisitor : CSharpSyntaxWalker 
 {
+    private readonly List<TextSpan> comments = new List<TextSpan>();
+
     /// <summary>
     /// Trivia depth makes the walker visit trivia as well as nodes.
     /// </summary>
@@ -10,26 +14,36 @@ sealed class CommentVisitor : CSharpSyntaxWalker
     { }
 
     /// <summary>
-    /// Logs every visited node; comment kinds are trivia rather than nodes, so these cases may
-    /// never match here.
+    /// The spans of the comments visited so far, in text order.
     /// </summary>
-    public override void Visit( SyntaxNode node ) 
+    public List<TextSpan> GetComments()
     {
-        DebugLog.LogMessage("Visit");
+        return comments;
+    }
 
-        switch ( node.Kind() ) 
+    /// <summary>
+    /// Comments are trivia, not nodes, so they are picked up here; documentation comments count as
+    /// comments too.
+    /// </summary>
+    public override void VisitTrivia( SyntaxTrivia trivia ) 
+    {
+        switch ( trivia.Kind() ) 
         {
-            case SyntaxKind.SingleLineCommentTrivia: {
-                DebugLog.LogFormat("SL comment: {0}", node.GetText());
+            case SyntaxKind.SingleLineCommentTrivia:
+            case SyntaxKind.SingleLineDocumentationCommentTrivia: {
+                DebugLog.LogFormat("SL comment: {0}", trivia.ToFullString());
+                comments.Add(trivia.FullSpan);
             }
             break;
 
-            case SyntaxKind.MultiLineCommentTrivia: {
-                DebugLog.LogFormat("ML comment: {0}", node.GetText());
+            case SyntaxKind.MultiLineCommentTrivia:
+            case SyntaxKind.MultiLineDocumentationCommentTrivia: {
+                DebugLog.LogFormat("ML comment: {0}", trivia.ToFullString());
+                comments.Add(trivia.FullSpan);
             }
             break;
         }
 
-        base.Visit( node );
+        base.VisitTrivia( trivia );
     }
 }

@@ -25,7 +25,7 @@ namespace App.CodeMap
         // Errors from DTE access are swallowed. A failed lookup counts as having no document, or
         // as having no solution projects.
         try { 
-          doc = DteAccess.GetDte().ActiveDocument; }
+          doc = PackageServices.GetDte().ActiveDocument; }
         catch { /* Ignore this. */ }
 
         if (doc == null) {
@@ -33,7 +33,7 @@ namespace App.CodeMap
 
           bool hasSolution = false;
           try {
-            hasSolution = (DteAccess.GetDte().ActiveSolutionProjects as Array).Length > 0;
+            hasSolution = (PackageServices.GetDte().ActiveSolutionProjects as Array).Length > 0;
           } catch { /* Ignore this. */ }
 
           if (!hasSolution) {
