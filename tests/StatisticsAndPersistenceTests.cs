@@ -1,4 +1,10 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using SyvoRix.CodeSMART.Persistence;
 using Xunit;
 
 public class StatisticsAndPersistenceTests
@@ -43,5 +49,76 @@ public class StatisticsAndPersistenceTests
         Assert.Equal(4, counts.GetCode());
         Assert.Equal(3, counts.GetComments());
         Assert.Equal(2, counts.GetBlank());
+    }
+
+    /// <summary>
+    /// A DTE project that answers its FullName (and the object members a dictionary key needs).
+    /// </summary>
+    private sealed class ProjectProxy : RealProxy, IRemotingTypeInfo
+    {
+        private readonly string fullName;
+
+        public ProjectProxy(string fullName) : base(typeof(EnvDTE.Project))
+        {
+            this.fullName = fullName;
+        }
+
+        public string TypeName { get; set; }
+
+        public bool CanCastTo(Type fromType, object o)
+        {
+            return fromType.IsAssignableFrom(typeof(EnvDTE.Project));
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            IMethodCallMessage call = (IMethodCallMessage)msg;
+            object result = call.MethodName == "get_FullName" ? fullName
+                : call.MethodName == "GetHashCode" ? (object)fullName.GetHashCode()
+                : call.MethodName == "Equals" ? (object)ReferenceEquals(call.Args[0], GetTransparentProxy())
+                : null;
+            return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+        }
+    }
+
+    [Fact]
+    public void ProjectAndDocumentRowsSurviveReopeningTheProjectDatabase()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        try
+        {
+            EnvDTE.Project project = (EnvDTE.Project)new ProjectProxy(Path.Combine(folder, "App.csproj")).GetTransparentProxy();
+
+            SdfDataContext context = new PersistenceManager().GetSdfContext(project);
+            Assert.True(File.Exists(Path.Combine(folder, "App.csproj.csdat")));
+            Assert.Empty(context.Projects);
+            ProjectData first = new ProjectData { GuidId = "9a19103f-16f7-4668-be54-9a1e7a4f7556" };
+            context.Projects.InsertOnSubmit(first);
+            context.SubmitChanges();
+            context.Documents.InsertOnSubmit(new DocumentData { ProjectId = first.Id, RelativeFullName = "sub\\a.cs" });
+            context.SubmitChanges();
+            context.Connection.Close();
+
+            SdfDataContext reopened = new PersistenceManager().GetSdfContext(project);
+            ProjectData read = reopened.Projects.Single();
+            Assert.Equal(first.Id, read.Id);
+            Assert.Equal(first.GuidId, read.GuidId);
+            DocumentData document = reopened.Documents.Single();
+            Assert.Equal(read.Id, document.ProjectId);
+            Assert.Equal("sub\\a.cs", document.RelativeFullName);
+
+            // Ids go on from the stored rows, so a second project never takes the first one's Id.
+            ProjectData second = new ProjectData { GuidId = "0f4b2cb6-6a5c-4f9e-9d6e-3c1f1f0c2a11" };
+            reopened.Projects.InsertOnSubmit(second);
+            reopened.SubmitChanges();
+            Assert.NotEqual(first.Id, second.Id);
+            Assert.Equal(2, reopened.Projects.Count());
+            reopened.Connection.Close();
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
     }
 }
