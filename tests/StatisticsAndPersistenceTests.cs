@@ -121,4 +121,23 @@ public class StatisticsAndPersistenceTests
             Directory.Delete(folder, true);
         }
     }
+
+    [Fact]
+    public void PersistenceTurnedOffGivesNoDatabase()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        SyvoRix.CodeSMART.Settings.Default.Troubleshooting_PersistenceOff = true;
+        try
+        {
+            EnvDTE.Project project = (EnvDTE.Project)new ProjectProxy(Path.Combine(folder, "App.csproj")).GetTransparentProxy();
+            Assert.Null(new PersistenceManager().GetSdfContext(project));
+            Assert.False(File.Exists(Path.Combine(folder, "App.csproj.csdat")));
+        }
+        finally
+        {
+            SyvoRix.CodeSMART.Settings.Default.Troubleshooting_PersistenceOff = false;
+            Directory.Delete(folder, true);
+        }
+    }
 }

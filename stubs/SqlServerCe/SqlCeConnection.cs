@@ -23,7 +23,7 @@ namespace System.Data.SqlServerCe
     /// Open reads the database file, every change a command makes is written back at once, Close
     /// drops what was read.
     /// </summary>
-    internal sealed class SqlCeConnection : IDisposable
+    internal sealed class SqlCeConnection
     {
         private readonly string connectionString;
         private DataSet database;
@@ -63,11 +63,6 @@ namespace System.Data.SqlServerCe
         public void Close()
         {
             database = null;
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
 
         internal DataSet GetDatabase()
