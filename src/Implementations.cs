@@ -140,6 +140,11 @@ internal sealed partial class CopyPasteOverlay : IDisposable
     private bool _markersServiceForced;
 
     /// <summary>
+    /// Whether the command events are hooked.
+    /// </summary>
+    private bool _isCommandHooked;
+
+    /// <summary>
     /// The _disposed.
     /// </summary>
     private bool _disposed;
@@ -352,6 +357,62 @@ internal sealed partial class CopyPasteOverlay : IDisposable
         _view.LostAggregateFocus += new EventHandler(this.ViewLostAggregateFocused);
         _view.LayoutChanged += new EventHandler<TextViewLayoutChangedEventArgs>(this.View_LayoutChanged);
         _view.Closed += new EventHandler(this.View_Closed);
+    }
+
+    /// <summary>
+    /// Detaches the events of the view and the command hook.
+    /// </summary>
+    private void DetachEvents()
+    {
+        _view.GotAggregateFocus -= new EventHandler(this.ViewGotAggregateFocused);
+        _view.LostAggregateFocus -= new EventHandler(this.ViewLostAggregateFocused);
+        _view.LayoutChanged -= new EventHandler<TextViewLayoutChangedEventArgs>(this.View_LayoutChanged);
+        _view.Closed -= new EventHandler(this.View_Closed);
+        this.ViewLostAggregateFocused(null, null);
+        this.DetachMarkersEvents();
+    }
+
+    /// <summary>
+    /// The view got the focus: its copy, cut, paste and cancel commands go through this overlay.
+    /// </summary>
+    /// <param name="sender">The sender.</param>
+    /// <param name="e">The e.</param>
+    private void ViewGotAggregateFocused(object sender, EventArgs e)
+    {
+        try
+        {
+            // Only the focused view handles the shared commands, and each view hooks them once.
+            if (!_isCommandHooked)
+            {
+                _commandEvent.BeforeExecute += new _dispCommandEvents_BeforeExecuteEventHandler(this.CommandExecuted);
+                _isCommandHooked = true;
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// The view lost the focus: the commands are left to the view that has it.
+    /// </summary>
+    /// <param name="sender">The sender.</param>
+    /// <param name="e">The e.</param>
+    private void ViewLostAggregateFocused(object sender, EventArgs e)
+    {
+        try
+        {
+            if (_isCommandHooked)
+            {
+                _commandEvent.BeforeExecute -= new _dispCommandEvents_BeforeExecuteEventHandler(this.CommandExecuted);
+                _isCommandHooked = false;
+            }
+        }
+        catch (Exception ex)
+        {
+            DebugLog.LogException(ex);
+        }
     }
 
     /// <summary>
@@ -579,13 +640,14 @@ internal sealed partial class CopyPasteOverlay : IDisposable
                 return;
             }
 
-            // Number keys paste only while the history list is expanded.
-            if (!_adornment.historyToggle.IsExpanded())
+            // Number keys paste only while the history list is expanded ("minimized" set means the
+            // list is shown).
+            if (!_adornment.historyToggle.GetMinimized())
             {
                 return;
             }
 
-            this.InsertHistoryItem((int)e.GetNumber());
+            this.InsertHistoryItem((int)e.Key);
         }
         catch (Exception ex)
         {
@@ -931,8 +993,8 @@ internal sealed partial class CopyPasteOverlay : IDisposable
         // Settings are stored as percentages and used as 0–1 factors. For example, 80 becomes 0.8.
         _adornment.Resources["opacityNonhovered"] = Settings.Default.SCP_Opacity / 100d;
         _adornment.Resources["scaleDownFactor"] = Settings.Default.SCP_ScaleDownFactor / 100d;
-        _adornment.historyToggle.IsExpanded(_isHistoryExpanded);
-        _adornment.itemList.Visibility = _adornment.historyToggle.IsExpanded() ? Visibility.Visible : Visibility.Collapsed;
+        _adornment.historyToggle.SetMinimized(_isHistoryExpanded);
+        _adornment.itemList.Visibility = _adornment.historyToggle.GetMinimized() ? Visibility.Visible : Visibility.Collapsed;
         if (_historyProvider.Items.Count > 0)
         {
             _adornment.emptyText.Visibility = Visibility.Collapsed;
@@ -945,12 +1007,10 @@ internal sealed partial class CopyPasteOverlay : IDisposable
         SnapshotSpan span = new SnapshotSpan(_view.TextSnapshot, 0, _view.TextSnapshot.Length);
         _adornmentLayer.AddAdornment(span, "CS14SuperCopyPaste", _adornment);
         _isShowed = true;
-        // The command filter marker and the number key arming follow the panel's visibility.
-        // DetachUIEditEvents turns both off.
-        PackageServices.GetPackage().GetCommandFilter().MarkerOn(true);
+        // The number key arming follows the panel's visibility. DetachUIEditEvents turns it off.
         if (_currentGetter != null)
         {
-            _currentGetter.IsArmed(true);
+            _currentGetter.IsArmed = true;
         }
 
         this.AttachMarkersEvents();
@@ -979,7 +1039,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
             _view.TextBuffer.Changing += new EventHandler<TextContentChangingEventArgs>(this.TextBufferChanging);
             if (_currentGetter != null)
             {
-                _currentGetter.AddNumberPressedHandler(new EventHandler<NumberKeyProcessor.NumberKeyEventArgs>(this.NumberKeyPressed));
+                _currentGetter.NumberPressed += new EventHandler<NumberKeyProcessor.NumberKeyEventArgs>(this.NumberKeyPressed);
             }
         }
     }
@@ -996,7 +1056,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
             _view.TextBuffer.Changing -= new EventHandler<TextContentChangingEventArgs>(this.TextBufferChanging);
             if (_currentGetter != null)
             {
-                _currentGetter.RemoveNumberPressedHandler(new EventHandler<NumberKeyProcessor.NumberKeyEventArgs>(this.NumberKeyPressed));
+                _currentGetter.NumberPressed -= new EventHandler<NumberKeyProcessor.NumberKeyEventArgs>(this.NumberKeyPressed);
             }
         }
     }
@@ -1093,10 +1153,9 @@ internal sealed partial class CopyPasteOverlay : IDisposable
     private void DetachUIEditEvents()
     {
         _isShowed = false;
-        PackageServices.GetPackage().GetCommandFilter().MarkerOn(false);
         if (_currentGetter != null)
         {
-            _currentGetter.IsArmed(false);
+            _currentGetter.IsArmed = false;
         }
 
         // While pasted marks exist, the caret and buffer handlers stay attached, so the next caret

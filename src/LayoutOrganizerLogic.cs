@@ -41,11 +41,3 @@ internal sealed class RegionTaggerProvider : IViewTaggerProvider
     }
   }
 }
-
-internal sealed class ProFindMarkerTagSeven : ProFindMarkerTag
-{
-  public ProFindMarkerTagSeven() :
-    base(7)
-  {
-  }
-}

@@ -83,5 +83,12 @@ internal sealed partial class MarkerController {
 
     private sealed partial class ViewCapture {
         public IWpfTextView TextView;
+
+        /// <summary>
+        /// Creates the marker spans provider of the captured view.
+        /// </summary>
+        public ScrollMapView CreateProvider() {
+            return new ScrollMapView(TextView);
+        }
     }
 }

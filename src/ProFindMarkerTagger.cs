@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.VisualStudio.Text;
+using Microsoft.VisualStudio.Text.Editor;
 using Microsoft.VisualStudio.Text.Tagging;
 
 /// <summary>
@@ -7,6 +8,13 @@ using Microsoft.VisualStudio.Text.Tagging;
 /// </summary>
 internal sealed class ProFindMarkerTagger : MarkerTagger<ProFindScrollMap>, ITagger<TextMarkerTag>
 {
+    /// <summary>
+    /// Reads the find hits of the view from the provider the find marker controller fills.
+    /// </summary>
+    public ProFindMarkerTagger(ITextView view) : base(view, "CS14ProFindMarkerSpansProvider")
+    {
+    }
+
     public IEnumerable<ITagSpan<TextMarkerTag>> GetTags(NormalizedSnapshotSpanCollection spans)
     {
         // Returns no tags when there is nothing to tag or no span source is available.

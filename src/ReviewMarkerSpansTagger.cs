@@ -13,10 +13,4 @@ internal sealed partial class ReviewMarkerSpansTagger : MarkerTagger<StringsRevi
     public ReviewMarkerSpansTagger(ITextView view) : base(view, "CS14StringsReviewMarkerSpansProvider")
     {
     }
-
-    IEnumerable<ITagSpan<TextMarkerTag>> ITagger<TextMarkerTag>.GetTags(NormalizedSnapshotSpanCollection spans)
-    {
-        // Tags are produced lazily by the iterator as the editor enumerates them.
-        return new TagIterator(-2) { Tagger = this, Spans = spans };
-    }
 }

@@ -1,0 +1,7 @@
+internal sealed class ProFindMarkerTagSeven : ProFindMarkerTag
+{
+  public ProFindMarkerTagSeven() :
+    base(7)
+  {
+  }
+}
