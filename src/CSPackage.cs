@@ -81,6 +81,7 @@ namespace SyvoRix.CodeSMART.Package {
 			CreateCodeHighlighting();
 			CreateEditorEnhancements();
 			CreateRichComments();
+			CreateSuperCopyPaste();
 			CreateHost(() => new SelectionPopupHost());
 			CreateAbout();
 		}
@@ -92,6 +93,7 @@ namespace SyvoRix.CodeSMART.Package {
 		partial void CreateCodeHighlighting();
 		partial void CreateEditorEnhancements();
 		partial void CreateRichComments();
+		partial void CreateSuperCopyPaste();
 		partial void CreateAbout();
 
 		/// <summary>
