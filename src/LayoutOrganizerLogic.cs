@@ -41,3 +41,11 @@ internal sealed class RegionTaggerProvider : IViewTaggerProvider
     }
   }
 }
+
+internal sealed class ProFindMarkerTagSeven : ProFindMarkerTag
+{
+  public ProFindMarkerTagSeven() :
+    base(7)
+  {
+  }
+}

@@ -1,7 +1,0 @@
-internal sealed class ProFindMarkerTagSeven : ProFindMarkerTag
-{
-  public ProFindMarkerTagSeven() :
-    base(7)
-  {
-  }
-}
