@@ -8,6 +8,7 @@ internal static partial class PackageServices {
 	// == globals
 	private static SyvoRix.CodeSMART.Package.CSPackage package;
 
+	private static PersistenceManager persistenceManager;
 	private static Microsoft.VisualStudio.Shell.OleMenuCommandService menuCommandService;
 	private static Microsoft.VisualStudio.TextManager.Interop.IVsTextManager textManager;
 	private static Microsoft.VisualStudio.Editor.IVsEditorAdaptersFactoryService editorAdapters;
@@ -54,14 +55,9 @@ internal static partial class PackageServices {
 			outliningManagerService = componentModel.GetService<Microsoft.VisualStudio.Text.Outlining.IOutliningManagerService>();
 		}
 		formatCache = new ClassificationFormatCache();
-		CreatePersistenceManager();
+		persistenceManager = new PersistenceManager();
 		ReadEditorFont();
 	}
-
-	/// <summary>
-	/// Implemented beside the persistence store, which needs SQL Server Compact.
-	/// </summary>
-	static partial void CreatePersistenceManager();
 
 	/// <summary>
 	/// Takes the text editor's font from Tools/Options (Fonts and Colors); an editor view replaces
