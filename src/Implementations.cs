@@ -1253,169 +1253,6 @@ internal sealed partial class CopyPasteOverlay : IDisposable
 #endregion
 
 #region Tags
-#endregion
-
-#region TagPathPaster
-
-    /// <summary>
-    /// The element image item.
-    /// </summary>
-internal sealed class ElementImageItem : NotifyPropertyChangedBase2
-{
-    /// <summary>
-    /// The element image view.
-    /// </summary>
-    private ElementImageView _elImageUI;
-
-    /// <summary>
-    /// The code element.
-    /// </summary>
-    private CodeElement2 _codeElement;
-
-    /// <summary>
-    /// The image source.
-    /// </summary>
-    private string _imgSrc = string.Empty;
-
-    /// <summary>
-    /// The go to end tag image source.
-    /// </summary>
-    private string _goToEndTagImgSrc = string.Empty;
-
-    /// <summary>
-    /// Initializes a new instance of the <see cref="ElementImageItem"/> class.
-    /// </summary>
-    private ElementImageItem()
-    {
-    }
-
-    /// <summary>
-    /// Initializes a new instance of the <see cref="ElementImageItem"/> class.
-    /// </summary>
-    /// <param name="codeElement">The code element.</param>
-    /// <param name="imgSrc">The img src.</param>
-    /// <param name="goToEndTagImgSrc">The go to end tag img src.</param>
-    public ElementImageItem(CodeElement2 codeElement, string imgSrc, string goToEndTagImgSrc)
-    {
-        this.CodeElement = codeElement;
-        this.ImgSrc = imgSrc;
-        this.GoToEndTagImgSrc = goToEndTagImgSrc;
-    }
-
-    #region OnPropertyChanged Implementation
-
-    /// <summary>
-    /// Gets or sets the img src.
-    /// </summary>
-    /// <value>The img src.</value>
-    /// <returns>The string.</returns>
-    public string ImgSrc
-    {
-        get
-        {
-            return _imgSrc;
-        }
-
-        // PropertyChanged is raised on every set, even when the value is the same.
-        set
-        {
-            this._imgSrc = value;
-            this.OnPropertyChanged("ImgSrc");
-        }
-    }
-
-    /// <summary>
-    /// Gets or sets the go to end tag img src.
-    /// </summary>
-    /// <returns>The string.</returns>
-    /// <value>The go to end tag img src.</value>
-    public string GoToEndTagImgSrc
-    {
-        get
-        {
-            return _goToEndTagImgSrc;
-        }
-
-        set
-        {
-            this._goToEndTagImgSrc = value;
-            this.OnPropertyChanged("GoToEndTagImgSrc");
-        }
-    }
-
-    /// <summary>
-    /// Gets or sets the el image UI.
-    /// </summary>
-    /// <returns>
-    /// The element image view.
-    /// </returns>
-    /// <value>The el image UI.</value>
-    public ElementImageView ElImageUI
-    {
-        get
-        {
-            return _elImageUI;
-        }
-
-        set
-        {
-            this._elImageUI = value;
-        }
-    }
-
-    /// <summary>
-    /// Gets the code element.
-    /// </summary>
-    /// <value>The code element.</value>
-    public CodeElement2 CodeElement
-    {
-        get
-        {
-            return _codeElement;
-        }
-
-        // Private setter, so the code element is fixed when the item is constructed.
-        private set
-        {
-            this._codeElement = value;
-        }
-    }
-    #endregion
-
-    #region Setters
-
-    /// <summary>
-    /// Sets the image sources.
-    /// </summary>
-    /// <param name="img">The img.</param>
-    /// <param name="goToEndTagImg">The go to end tag img.</param>
-    public void SetImageSources(string img, string goToEndTagImg)
-    {
-        this.ImgSrc = img;
-        this.GoToEndTagImgSrc = goToEndTagImg;
-    }
-    #endregion
-}
-#endregion
-
-/// <summary>
-/// The icon names.
-/// </summary>
-internal static class IconNames
-{
-    /// <summary>
-    /// Gets the icon file name.
-    /// </summary>
-    /// <param name="resBase">The res base.</param>
-    /// <returns>
-    /// The string.
-    /// </returns>
-    public static string GetIconFileName(int resBase)
-    {
-        // A resBase of 0 picks one icon name, and any other value picks the other.
-        return string.Format("{0}.ico", resBase == 0 ? "~vs11L" : "~vs11D");
-    }
-}
 
 /// <summary>
 /// Code element of a type declaration with its base types.
@@ -1634,3 +1471,167 @@ internal partial class TypeDeclarationWrapper : CodeElement2, CodeModelContext, 
         }
     }
 }
+
+/// <summary>
+/// The icon names.
+/// </summary>
+internal static class IconNames
+{
+    /// <summary>
+    /// Gets the icon file name.
+    /// </summary>
+    /// <param name="resBase">The res base.</param>
+    /// <returns>
+    /// The string.
+    /// </returns>
+    public static string GetIconFileName(int resBase)
+    {
+        // A resBase of 0 picks one icon name, and any other value picks the other.
+        return string.Format("{0}.ico", resBase == 0 ? "~vs11L" : "~vs11D");
+    }
+}
+
+#endregion
+
+#region TagPathPaster
+
+    /// <summary>
+    /// The element image item.
+    /// </summary>
+internal sealed class ElementImageItem : NotifyPropertyChangedBase2
+{
+    /// <summary>
+    /// The element image view.
+    /// </summary>
+    private ElementImageView _elImageUI;
+
+    /// <summary>
+    /// The code element.
+    /// </summary>
+    private CodeElement2 _codeElement;
+
+    /// <summary>
+    /// The image source.
+    /// </summary>
+    private string _imgSrc = string.Empty;
+
+    /// <summary>
+    /// The go to end tag image source.
+    /// </summary>
+    private string _goToEndTagImgSrc = string.Empty;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="ElementImageItem"/> class.
+    /// </summary>
+    private ElementImageItem()
+    {
+    }
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="ElementImageItem"/> class.
+    /// </summary>
+    /// <param name="codeElement">The code element.</param>
+    /// <param name="imgSrc">The img src.</param>
+    /// <param name="goToEndTagImgSrc">The go to end tag img src.</param>
+    public ElementImageItem(CodeElement2 codeElement, string imgSrc, string goToEndTagImgSrc)
+    {
+        this.CodeElement = codeElement;
+        this.ImgSrc = imgSrc;
+        this.GoToEndTagImgSrc = goToEndTagImgSrc;
+    }
+
+    #region OnPropertyChanged Implementation
+
+    /// <summary>
+    /// Gets or sets the img src.
+    /// </summary>
+    /// <value>The img src.</value>
+    /// <returns>The string.</returns>
+    public string ImgSrc
+    {
+        get
+        {
+            return _imgSrc;
+        }
+
+        // PropertyChanged is raised on every set, even when the value is the same.
+        set
+        {
+            this._imgSrc = value;
+            this.OnPropertyChanged("ImgSrc");
+        }
+    }
+
+    /// <summary>
+    /// Gets or sets the go to end tag img src.
+    /// </summary>
+    /// <returns>The string.</returns>
+    /// <value>The go to end tag img src.</value>
+    public string GoToEndTagImgSrc
+    {
+        get
+        {
+            return _goToEndTagImgSrc;
+        }
+
+        set
+        {
+            this._goToEndTagImgSrc = value;
+            this.OnPropertyChanged("GoToEndTagImgSrc");
+        }
+    }
+
+    /// <summary>
+    /// Gets or sets the el image UI.
+    /// </summary>
+    /// <returns>
+    /// The element image view.
+    /// </returns>
+    /// <value>The el image UI.</value>
+    public ElementImageView ElImageUI
+    {
+        get
+        {
+            return _elImageUI;
+        }
+
+        set
+        {
+            this._elImageUI = value;
+        }
+    }
+
+    /// <summary>
+    /// Gets the code element.
+    /// </summary>
+    /// <value>The code element.</value>
+    public CodeElement2 CodeElement
+    {
+        get
+        {
+            return _codeElement;
+        }
+
+        // Private setter, so the code element is fixed when the item is constructed.
+        private set
+        {
+            this._codeElement = value;
+        }
+    }
+    #endregion
+
+    #region Setters
+
+    /// <summary>
+    /// Sets the image sources.
+    /// </summary>
+    /// <param name="img">The img.</param>
+    /// <param name="goToEndTagImg">The go to end tag img.</param>
+    public void SetImageSources(string img, string goToEndTagImg)
+    {
+        this.ImgSrc = img;
+        this.GoToEndTagImgSrc = goToEndTagImg;
+    }
+    #endregion
+}
+#endregion
