@@ -1,3 +1,4 @@
+using SyvoRix.CodeSMART.Features.CodeHighlighting;
 
 /// <summary>
 /// A container of two strings.
