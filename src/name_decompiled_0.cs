@@ -100,7 +100,6 @@ internal sealed class DefaultOptionsPage : ValueHolder<ResultTreeItem, App.CodeM
 	}
 }
 
-
 internal static class ProjectItemHelper
 {
 	/// <summary>
