@@ -40,15 +40,15 @@ internal partial class CodeMapMarginProvider2
       IWpfTextView view = textViewHost.TextView;
       SyvoRix.CodeSMART.Features.CodeMap.Settings settings = SyvoRix.CodeSMART.Features.CodeMap.Settings.Default;
 
-      string contentType = view.TextBuffer.ContentType.TypeName;
-      if (string.Equals(contentType, "CSharp", StringComparison.OrdinalIgnoreCase))
+      LanguageKind sourceLanguage = CodeElementSpans.GetSourceLanguage(view.TextBuffer);
+      if (sourceLanguage == LanguageKind.CSharp)
       {
          if (!settings.CM_EnabledInCS)
          {
             return false;
          }
       }
-      else if (string.Equals(contentType, "Basic", StringComparison.OrdinalIgnoreCase))
+      else if (sourceLanguage == LanguageKind.VisualBasic)
       {
          if (!settings.CM_EnabledInVB)
          {
