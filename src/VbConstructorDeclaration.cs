@@ -1,4 +1,5 @@
 using System;
+using SyvoRix.CodeSMART.Helpers.UI;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.Text;
 using Microsoft.CodeAnalysis.VisualBasic.Syntax;
