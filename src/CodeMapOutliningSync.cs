@@ -441,10 +441,5 @@ internal sealed class CodeMapOutliningSync
         {
             this.nvm = nvm;
         }
-
-        public CodeMapItem GetItem()
-        {
-            return this.nvm;
-        }
     }
 }
