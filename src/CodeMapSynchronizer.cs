@@ -83,7 +83,7 @@ internal sealed class CodeMapSynchronizer
 			history.ClearDataItems(filter ?? string.Empty);
 			foreach (CodeMapItem item in Flatten(GetTreeItems(tree)))
 			{
-				if (item.IsInHistory && MatchesFilter(item.Text, filter))
+				if (item.IsInHistory && CodeMapFilter.MatchesText(item.Text, filter))
 				{
 					history.DataItems.Add(new HistoryDataItem2(item.Path, item.ParameterList, item.HistoryLevel, item.LastVisitedLine, item.LastVisitedChar, item.HistoryTimeStamp));
 				}
@@ -288,11 +288,6 @@ internal sealed class CodeMapSynchronizer
 				yield return child;
 			}
 		}
-	}
-
-	private static bool MatchesFilter(string text, string filter)
-	{
-		return string.IsNullOrEmpty(filter) || (text ?? string.Empty).IndexOf(filter, StringComparison.InvariantCultureIgnoreCase) != -1;
 	}
 
 	private static IEnumerable<CodeMapItem> GetTreeItems(System.Windows.Controls.TreeView tree)
