@@ -31,7 +31,6 @@ internal sealed partial class CodeMapController
     private readonly ITextSearchService textSearchService;
     private readonly IEditorOperations editorOperations;
     private string filterText = string.Empty;
-    private MiniViewMode viewMode = MiniViewMode.Normal;
     private CodeMapItem cursorItem;
     private CodeElement2 lastEditedElement;
     private int itemCount;
@@ -677,15 +676,15 @@ internal sealed partial class CodeMapController
     {
         try
         {
-            this.viewMode = e.GetViewMode();
-            this.margin.MainTree.Visibility = this.viewMode == MiniViewMode.Normal ? Visibility.Visible : Visibility.Collapsed;
-            this.margin.MiniViewTree.Visibility = this.viewMode == MiniViewMode.UserDefined ? Visibility.Visible : Visibility.Collapsed;
-            this.margin.HistoryTree.Visibility = this.viewMode == MiniViewMode.History ? Visibility.Visible : Visibility.Collapsed;
-            this.margin.LabeledTree.Visibility = this.viewMode == MiniViewMode.Labeled ? Visibility.Visible : Visibility.Collapsed;
+            MiniViewMode viewMode = e.GetViewMode();
+            this.margin.MainTree.Visibility = viewMode == MiniViewMode.Normal ? Visibility.Visible : Visibility.Collapsed;
+            this.margin.MiniViewTree.Visibility = viewMode == MiniViewMode.UserDefined ? Visibility.Visible : Visibility.Collapsed;
+            this.margin.HistoryTree.Visibility = viewMode == MiniViewMode.History ? Visibility.Visible : Visibility.Collapsed;
+            this.margin.LabeledTree.Visibility = viewMode == MiniViewMode.Labeled ? Visibility.Visible : Visibility.Collapsed;
 
             // The message explaining an empty view shows only while that view has no items.
             bool empty;
-            switch (this.viewMode)
+            switch (viewMode)
             {
                 case MiniViewMode.UserDefined:
                     empty = !CodeMapSynchronizer.Flatten(this.items).Any(i => i.IsInMiniView);
