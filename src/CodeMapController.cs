@@ -9,6 +9,7 @@ using Microsoft.VisualStudio.Text.Editor;
 using Microsoft.VisualStudio.Text.Operations;
 using Microsoft.VisualStudio.Text.Outlining;
 using SyvoRix.CodeSMART.Features.CodeMap;
+using SyvoRix.CodeSMART.Features.CodeMap.CodeMapPresenter;
 
 /// <summary>
 /// Drives one code map pane: builds its items from the document's code model after each parse,
@@ -407,17 +408,9 @@ internal sealed partial class CodeMapController
     {
         SortKeyComparer comparer = new SortKeyComparer();
         comparer.SetOrdinal(!this.settings.sortingIgnoreCase);
-        // OrderBy is a stable sort: equal keys keep their code order.
-        List<CodeMapItem> sorted = list.OrderBy(item => item, Comparer<CodeMapItem>.Create((a, b) => comparer.Compare(a, b))).ToList();
-        for (int index = 0; index < sorted.Count; index++)
-        {
-            int current = list.IndexOf(sorted[index]);
-            if (current != index)
-            {
-                list.Move(current, index);
-            }
-        }
-        foreach (CodeMapItem item in sorted)
+        // The sort is stable: equal keys keep their code order.
+        list.SortCollection((a, b) => comparer.Compare(a, b));
+        foreach (CodeMapItem item in list)
         {
             if (item.Items.Count > 0)
             {
