@@ -52,11 +52,6 @@ internal sealed class ClassificationFontSizer
 		fontSizeChanged += handler;
 	}
 
-	public void RemoveFontSizeChanged(EventHandler handler)
-	{
-		fontSizeChanged -= handler;
-	}
-
 	/// <summary>
 	/// Applies the current percentages to every sized classification of the view. The base size is
 	/// the view's default text size; a type the registry doesn't know is skipped.
