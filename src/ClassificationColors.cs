@@ -16,7 +16,7 @@ internal static class ClassificationColors
 
     switch (kind)
     {
-      case MarkerKind.Cyan:
+      case MarkerKind.Blue:
         return (Color)ColorConverter.ConvertFromString(isDark ? "#064C85" : "#B2F1FA");
       case MarkerKind.Green:
         return (Color)ColorConverter.ConvertFromString(isDark ? "#245700" : "#BFEE7D");
