@@ -60,7 +60,7 @@ internal sealed class ClassificationFontSizer
 	{
 		try
 		{
-			if (view == null || view.IsClosed)
+			if (view.IsClosed)
 			{
 				return;
 			}
