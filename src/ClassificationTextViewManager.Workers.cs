@@ -186,15 +186,12 @@ internal sealed partial class ClassificationTextViewManager
                 {
                     // Each layer gets all region removals, then additions, then renames, as the
                     // element changes are handed on.
-                    if (context.args.tags.References != null)
-                        foreach (TrackedSpanNode region in context.args.tags.References)
-                            layer.OnRegionRemoved(region);
-                    if (context.args.tags.Symbols != null)
-                        foreach (TrackedSpanNode region in context.args.tags.Symbols)
-                            layer.OnRegionAdded(region);
-                    if (context.args.tags.Labeled != null)
-                        foreach (Tuple<TrackedSpanNode, string> renamed in context.args.tags.Labeled)
-                            layer.OnRegionRenamed(renamed.Item1, renamed.Item2);
+                    foreach (TrackedSpanNode region in context.args.tags.References)
+                        layer.OnRegionRemoved(region);
+                    foreach (TrackedSpanNode region in context.args.tags.Symbols)
+                        layer.OnRegionAdded(region);
+                    foreach (Tuple<TrackedSpanNode, string> renamed in context.args.tags.Labeled)
+                        layer.OnRegionRenamed(renamed.Item1, renamed.Item2);
                 }
             }
             catch (ThreadAbortException)
