@@ -22,7 +22,7 @@ internal sealed partial class ClassificationTextViewManager
     private void RegisterAllElements()
     {
         List<CodeElement2> elements = new List<CodeElement2>();
-        CollectElements(m_methodTracker.GetRootNode().GetMembers(), elements, new HashSet<CodeElement2>());
+        CollectElements(m_methodTracker.GetRootNode().GetMembers(), elements);
         ITextSnapshot snapshot = m_methodTracker.GetTextBuffer().CurrentSnapshot;
         foreach (CodeElement2 element in elements)
         {
@@ -30,8 +30,7 @@ internal sealed partial class ClassificationTextViewManager
                 element.CreateTrackingSpans(snapshot);
         }
         List<TrackedSpanNode> regions = new List<TrackedSpanNode>();
-        if (m_methodTracker.GetMarkers() != null)
-            CollectRegions(m_methodTracker.GetMarkers(), regions, new HashSet<TrackedSpanNode>());
+        CollectRegions(m_methodTracker.GetMarkers(), regions);
 
         foreach (AdornmentLayerBase layer in _layers)
         {
@@ -42,28 +41,23 @@ internal sealed partial class ClassificationTextViewManager
         }
     }
 
-    private static void CollectElements(List<CodeElement2> members, List<CodeElement2> elements, HashSet<CodeElement2> seen)
+    private static void CollectElements(List<CodeElement2> members, List<CodeElement2> elements)
     {
         foreach (CodeElement2 element in members.ToArray())
         {
-            if (element == null || !seen.Add(element))
-                continue;
             elements.Add(element);
             CodeModelContext container = element as CodeModelContext;
-            if (container != null && container.GetMembers() != null)
-                CollectElements(container.GetMembers(), elements, seen);
+            if (container != null)
+                CollectElements(container.GetMembers(), elements);
         }
     }
 
-    private static void CollectRegions(List<TrackedSpanNode> nodes, List<TrackedSpanNode> regions, HashSet<TrackedSpanNode> seen)
+    private static void CollectRegions(List<TrackedSpanNode> nodes, List<TrackedSpanNode> regions)
     {
         foreach (TrackedSpanNode region in nodes.ToArray())
         {
-            if (region == null || !seen.Add(region))
-                continue;
             regions.Add(region);
-            if (region.GetChildren() != null)
-                CollectRegions(region.GetChildren(), regions, seen);
+            CollectRegions(region.GetChildren(), regions);
         }
     }
 
