@@ -138,7 +138,8 @@ internal sealed partial class CodeElementTagger
 	}
 
 	/// <summary>
-	/// Adds the regions the last parse found new (with their nested regions) to the region spans.
+	/// Adds the regions the last parse found new to the region spans; the list is flat, nested new
+	/// regions stand in it too.
 	/// </summary>
 	private sealed partial class AddedRegionsWorker
 	{
@@ -149,7 +150,10 @@ internal sealed partial class CodeElementTagger
 				CodeElementTagger owner = this.context.owner;
 				ITextSnapshot snapshot = owner.GetCurrentSnapshot();
 				List<SnapshotSpan> regions = new List<SnapshotSpan>();
-				AddRegions(owner, this.context.changeArgs.tags.Symbols, snapshot, regions);
+				foreach (TrackedSpanNode region in this.context.changeArgs.tags.Symbols.ToArray())
+				{
+					owner.AddRegionSpan(region, snapshot, regions);
+				}
 				lock (owner)
 				{
 					owner.MergeSpans(regions, ref owner.regionDefSpans, snapshot);
@@ -158,15 +162,6 @@ internal sealed partial class CodeElementTagger
 			catch (Exception ex)
 			{
 				DebugLog.LogException(ex);
-			}
-		}
-
-		private static void AddRegions(CodeElementTagger owner, List<TrackedSpanNode> regions, ITextSnapshot snapshot, List<SnapshotSpan> target)
-		{
-			foreach (TrackedSpanNode region in regions.ToArray())
-			{
-				owner.AddRegionSpan(region, snapshot, target);
-				AddRegions(owner, region.GetChildren(), snapshot, target);
 			}
 		}
 	}
