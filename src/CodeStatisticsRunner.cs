@@ -114,7 +114,7 @@ internal sealed class CodeStatisticsRunner
                     DebugLog.LogMessageAt(LogLevel.Warning, "Could not detect current project, cannot run code statistics at project scope");
                     return;
                 }
-                CollectCodeFiles(project.ProjectItems, items);
+                ProjectItemCounter.CountProjectItems(project, item => CollectCodeFile(item, items));
                 break;
 
             case StatisticsScope.Solution:
@@ -131,20 +131,7 @@ internal sealed class CodeStatisticsRunner
                     DebugLog.LogMessageAt(LogLevel.Warning, "No solution is open, cannot run code statistics at solution scope");
                     return;
                 }
-                // EnvDTE collections are 1-based; a project that throws on access is skipped.
-                for (int i = 1; i <= solution.Projects.Count; i++)
-                {
-                    Project prj = null;
-                    try
-                    {
-                        prj = solution.Projects.Item(i);
-                    }
-                    catch
-                    {
-                    }
-                    if (prj != null)
-                        CollectCodeFiles(prj.ProjectItems, items);
-                }
+                ProjectItemCounter.CountSolutionItems(solution, item => CollectCodeFile(item, items));
                 break;
         }
 
@@ -233,54 +220,15 @@ internal sealed class CodeStatisticsRunner
     }
 
     /// <summary>
-    /// Walks a project's items as Strings Review does: sub-projects (solution folders) and folders
-    /// are entered, and the C# and VB files are collected.
+    /// Collects a C# or VB file met by the project walk (folders and sub-projects are entered by
+    /// ProjectItemCounter); the result tells the counter whether the item counted.
     /// </summary>
-    private static void CollectCodeFiles(ProjectItems projectItems, List<ProjectItem> items)
+    private static bool CollectCodeFile(ProjectItem item, List<ProjectItem> items)
     {
-        if (projectItems == null)
-            return;
-        int count = 0;
-        try
-        {
-            count = projectItems.Count;
-        }
-        catch
-        {
-        }
-        for (int i = 1; i <= count; i++)
-        {
-            ProjectItem item = null;
-            try
-            {
-                item = projectItems.Item(i);
-            }
-            catch
-            {
-            }
-            if (item == null)
-                continue;
-
-            if (item.SubProject != null)
-            {
-                CollectCodeFiles(item.SubProject.ProjectItems, items);
-            }
-            else if (item.Collection == projectItems)
-            {
-                ProjectItems children = null;
-                try
-                {
-                    children = item.ProjectItems;
-                }
-                catch
-                {
-                }
-                CollectCodeFiles(children, items);
-
-                if (IsCodeFile(item))
-                    items.Add(item);
-            }
-        }
+        if (!IsCodeFile(item))
+            return false;
+        items.Add(item);
+        return true;
     }
 
     private static bool IsCodeFile(ProjectItem item)
