@@ -85,11 +85,8 @@ internal sealed class CodeStatisticsRunner
                     if (docPath == null)
                         return;
 
-                    if (!IsCodeFile(document.ProjectItem))
-                    {
-                        DebugLog.LogMessageAt(LogLevel.Warning, "The current document is not a C# or VB file, cannot run code statistics at document scope");
-                        return;
-                    }
+                    // Parsed as C# unless it is a VB file; ParseText tolerates errors, so other
+                    // files still yield a tree.
                     items.Add(document.ProjectItem);
                     break;
                 }
