@@ -6,8 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 internal static class ProFindSettings
 {
-    internal const string ListSeparator = "#VS10X#";
-
     /// <summary>
     /// Puts the text at the top of the list (once), keeps at most maxValues entries and saves the
     /// list under the setting name, e.g. PF_ResultsExclusions3. An empty text changes nothing.
@@ -18,7 +16,7 @@ internal static class ProFindSettings
             return;
         try
         {
-            SyvoRix.CodeSMART.Features.ProFind.Settings.Default[settingName] = string.Join(ListSeparator, list);
+            SyvoRix.CodeSMART.Features.ProFind.Settings.Default[settingName] = string.Join(UC.sMs, list);
             SyvoRix.CodeSMART.Features.ProFind.Settings.Default.Save();
         }
         catch (Exception ex)
