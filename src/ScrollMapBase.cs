@@ -26,16 +26,6 @@ internal abstract class ScrollMapBase
             spanLists[i] = new List<SnapshotSpan>();
     }
 
-    public ITextView GetTextView()
-    {
-        return textView;
-    }
-
-    public ScrollMapKind GetKind()
-    {
-        return kind;
-    }
-
     public List<SnapshotSpan>[] GetSpanLists()
     {
         return spanLists;
