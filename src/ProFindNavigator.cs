@@ -13,11 +13,6 @@ using SyvoRix.CodeSMART.Helpers;
 /// </summary>
 internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNodeItem, SearchResultItem2, ToolWindow, Pane, SearchOptions, EditorMarkerCoordinator, FindMarkerController>
 {
-  /// <summary>
-  /// While set, only matches of this category count as targets.
-  /// </summary>
-  private string _category;
-
   public ProFindNavigator(SuperFindPackage owner) : base(owner)
   {
   }
@@ -39,16 +34,11 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
   {
     try
     {
-      _category = category;
-      OnExecuted(GetTarget(GetController().GetSelectedItem(), dir), setForFocus);
+      OnExecuted(GetTarget(GetController().GetSelectedItem(), dir, category), setForFocus);
     }
     catch (Exception ex)
     {
       DebugLog.LogException(ex);
-    }
-    finally
-    {
-      _category = null;
     }
   }
 
@@ -76,17 +66,20 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
     return !item.IsFilteredOut && !item.IsFilteredOutIndividually;
   }
 
-  private bool IsShown(TreeNodeItem match)
+  /// <summary>
+  /// Whether the match is shown and, with a category given, lies in a word of that category.
+  /// </summary>
+  private static bool IsShown(TreeNodeItem match, string category)
   {
     return !match.IsFilteredOut && !match.IsFilteredOutIndividually
-      && (_category == null || _category.Equals(match.Category()));
+      && (category == null || category.Equals(match.Category()));
   }
 
   /// <summary>
   /// The next shown match after fromMatch (or the first one when nothing is selected), in its
   /// own row, then in the following rows and files; at the end the search wraps around.
   /// </summary>
-  private TreeNodeItem GetTarget(TreeNodeItem fromMatch, SearchDirection dir)
+  private TreeNodeItem GetTarget(TreeNodeItem fromMatch, SearchDirection dir, string category)
   {
     ObservableCollection<ReplaceModeItem> files = GetFiles();
     if (files.Count == 0)
@@ -105,20 +98,20 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
         row = down ? file.Items.FirstOrDefault() : file.Items.LastOrDefault();
       while (row != null)
       {
-        TreeNodeItem result = GetTarget(fromMatch, row, dir);
+        TreeNodeItem result = GetTarget(fromMatch, row, dir, category);
         if (result != null)
           return result;
         row = GetAdjacentItem<SearchResultItem2>(row, dir, row.Header.Items);
       }
     }
-    return fromMatch == null ? null : WrapAround(dir);
+    return fromMatch == null ? null : WrapAround(dir, category);
   }
 
   /// <summary>
   /// The next shown match inside one row: after fromMatch when it is in this row, else the first
   /// (or, going up, the last) one.
   /// </summary>
-  private TreeNodeItem GetTarget(TreeNodeItem fromMatch, SearchResultItem2 row, SearchDirection dir)
+  private TreeNodeItem GetTarget(TreeNodeItem fromMatch, SearchResultItem2 row, SearchDirection dir, string category)
   {
     if (!IsShown(row))
       return null;
@@ -128,7 +121,7 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
       : (down ? 0 : row.Matches.Count - 1);
     for (; index >= 0 && index < row.Matches.Count; index += down ? 1 : -1)
     {
-      if (IsShown(row.Matches[index]))
+      if (IsShown(row.Matches[index], category))
         return row.Matches[index];
     }
     return null;
@@ -138,9 +131,9 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
   /// The first shown match from the top (down) or the last from the bottom (up); the tree scrolls
   /// to that end.
   /// </summary>
-  private TreeNodeItem WrapAround(SearchDirection dir)
+  private TreeNodeItem WrapAround(SearchDirection dir, string category)
   {
-    TreeNodeItem result = GetTarget(null, dir);
+    TreeNodeItem result = GetTarget(null, dir, category);
     if (result != null)
     {
       if (dir == SearchDirection.Up)
@@ -185,7 +178,7 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
         row = down ? file.Items.FirstOrDefault() : file.Items.LastOrDefault();
       while (row != null)
       {
-        TreeNodeItem first = GetTarget(null, row, SearchDirection.Down);
+        TreeNodeItem first = GetTarget(null, row, SearchDirection.Down, null);
         if (first != null)
           return first;
         row = GetAdjacentItem<SearchResultItem2>(row, dir, file.Items);
