@@ -5,7 +5,7 @@
 //                                                                                   Int32, others strings
 //   INSERT INTO t (c, ...) VALUES (@p, ...)
 //   SELECT @@IDENTITY (ExecuteScalar)                                                 the last identity inserted
-//   SELECT c, ... FROM t   /   SELECT * FROM t
+//   SELECT c, ... FROM t
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -128,10 +128,7 @@ namespace System.Data.SqlServerCe
             if (!match.Success)
                 throw new NotSupportedException("The stand-in does not run this query: " + CommandText);
             DataTable table = GetTable(Connection.GetDatabase(), match.Groups[2].Value);
-            DataTable result = match.Groups[1].Value.Trim() == "*"
-                ? table.Copy()
-                : new DataView(table).ToTable(false, SplitList(match.Groups[1].Value));
-            return result.CreateDataReader();
+            return new DataView(table).ToTable(false, SplitList(match.Groups[1].Value)).CreateDataReader();
         }
 
         public void Dispose()
