@@ -39,7 +39,7 @@ internal sealed partial class SuperFindCommand
 
                 // The dialog saved its options just before raising the request.
                 Settings settings = Settings.Default;
-                FindFilter scope = (FindFilter)Math.Max(0, Math.Min(settings.PF_LastScope, (int)FindFilter.AllFiles));
+                FindFilter scope = (FindFilter)settings.PF_LastScope;
 
                 FindOptionsState slot = host.ResultSlots()[set];
                 slot.Scope2(e.Action() == FindAction.REPLACE ? CodeElementState.Replace : CodeElementState.Find);
