@@ -18,8 +18,7 @@ namespace SyvoRix.CodeSMART.Helpers.UI
 
         public ToolWindowBase(int maxSets)
         {
-            // At least one result set always exists.
-            maxResultSetCount = Math.Max(1, maxSets);
+            maxResultSetCount = maxSets;
         }
 
         /// <summary>
