@@ -21,7 +21,7 @@ internal abstract class ScrollMapBase
     {
         this.textView = textView;
         this.kind = kind;
-        spanLists = new List<SnapshotSpan>[Math.Max(1, slotCount)];
+        spanLists = new List<SnapshotSpan>[slotCount];
         for (int i = 0; i < spanLists.Length; i++)
             spanLists[i] = new List<SnapshotSpan>();
     }
