@@ -27,13 +27,12 @@ internal sealed class CodeStatisticsRunner
     /// </summary>
     internal sealed class Counts
     {
-        private int lines;
         private int code;
         private int comments;
         private int blank;
         private int files;
 
-        public int GetLines() { return lines; }
+        public int GetLines() { return code + comments + blank; }
         public int GetCode() { return code; }
         public int GetComments() { return comments; }
         public int GetBlank() { return blank; }
@@ -41,7 +40,6 @@ internal sealed class CodeStatisticsRunner
 
         internal void AddLine(bool isBlank, bool hasCode)
         {
-            lines++;
             if (isBlank)
                 blank++;
             else if (hasCode)
@@ -55,7 +53,6 @@ internal sealed class CodeStatisticsRunner
         /// </summary>
         internal void Add(Counts other)
         {
-            lines += other.lines;
             code += other.code;
             comments += other.comments;
             blank += other.blank;
