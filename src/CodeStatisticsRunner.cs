@@ -27,13 +27,12 @@ internal sealed class CodeStatisticsRunner
     /// </summary>
     internal sealed class Counts
     {
-        private int lines;
         private int code;
         private int comments;
         private int blank;
         private int files;
 
-        public int GetLines() { return lines; }
+        public int GetLines() { return code + comments + blank; }
         public int GetCode() { return code; }
         public int GetComments() { return comments; }
         public int GetBlank() { return blank; }
@@ -41,7 +40,6 @@ internal sealed class CodeStatisticsRunner
 
         internal void AddLine(bool isBlank, bool hasCode)
         {
-            lines++;
             if (isBlank)
                 blank++;
             else if (hasCode)
@@ -55,7 +53,6 @@ internal sealed class CodeStatisticsRunner
         /// </summary>
         internal void Add(Counts other)
         {
-            lines += other.lines;
             code += other.code;
             comments += other.comments;
             blank += other.blank;
@@ -85,11 +82,8 @@ internal sealed class CodeStatisticsRunner
                     if (docPath == null)
                         return;
 
-                    if (!IsCodeFile(document.ProjectItem))
-                    {
-                        DebugLog.LogMessageAt(LogLevel.Warning, "The current document is not a C# or VB file, cannot run code statistics at document scope");
-                        return;
-                    }
+                    // Parsed as C# unless it is a VB file; ParseText tolerates errors, so other
+                    // files still yield a tree.
                     items.Add(document.ProjectItem);
                     break;
                 }
@@ -114,7 +108,7 @@ internal sealed class CodeStatisticsRunner
                     DebugLog.LogMessageAt(LogLevel.Warning, "Could not detect current project, cannot run code statistics at project scope");
                     return;
                 }
-                CollectCodeFiles(project.ProjectItems, items);
+                ProjectItemCounter.CountProjectItems(project, item => CollectCodeFile(item, items));
                 break;
 
             case StatisticsScope.Solution:
@@ -131,20 +125,7 @@ internal sealed class CodeStatisticsRunner
                     DebugLog.LogMessageAt(LogLevel.Warning, "No solution is open, cannot run code statistics at solution scope");
                     return;
                 }
-                // EnvDTE collections are 1-based; a project that throws on access is skipped.
-                for (int i = 1; i <= solution.Projects.Count; i++)
-                {
-                    Project prj = null;
-                    try
-                    {
-                        prj = solution.Projects.Item(i);
-                    }
-                    catch
-                    {
-                    }
-                    if (prj != null)
-                        CollectCodeFiles(prj.ProjectItems, items);
-                }
+                ProjectItemCounter.CountSolutionItems(solution, item => CollectCodeFile(item, items));
                 break;
         }
 
@@ -233,54 +214,15 @@ internal sealed class CodeStatisticsRunner
     }
 
     /// <summary>
-    /// Walks a project's items as Strings Review does: sub-projects (solution folders) and folders
-    /// are entered, and the C# and VB files are collected.
+    /// Collects a C# or VB file met by the project walk (folders and sub-projects are entered by
+    /// ProjectItemCounter); the result tells the counter whether the item counted.
     /// </summary>
-    private static void CollectCodeFiles(ProjectItems projectItems, List<ProjectItem> items)
+    private static bool CollectCodeFile(ProjectItem item, List<ProjectItem> items)
     {
-        if (projectItems == null)
-            return;
-        int count = 0;
-        try
-        {
-            count = projectItems.Count;
-        }
-        catch
-        {
-        }
-        for (int i = 1; i <= count; i++)
-        {
-            ProjectItem item = null;
-            try
-            {
-                item = projectItems.Item(i);
-            }
-            catch
-            {
-            }
-            if (item == null)
-                continue;
-
-            if (item.SubProject != null)
-            {
-                CollectCodeFiles(item.SubProject.ProjectItems, items);
-            }
-            else if (item.Collection == projectItems)
-            {
-                ProjectItems children = null;
-                try
-                {
-                    children = item.ProjectItems;
-                }
-                catch
-                {
-                }
-                CollectCodeFiles(children, items);
-
-                if (IsCodeFile(item))
-                    items.Add(item);
-            }
-        }
+        if (!IsCodeFile(item))
+            return false;
+        items.Add(item);
+        return true;
     }
 
     private static bool IsCodeFile(ProjectItem item)
