@@ -91,6 +91,15 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                 _outliningManagerService = PackageServices.GetComponentModel().GetService<IOutliningManagerService>();
             return _outliningManagerService;
         }
+
+        /// <summary>
+        /// The word the selected match lies in; Ctrl+Right/Left keep to the matches of that word.
+        /// </summary>
+        private string GetSelectedCategory()
+        {
+            TreeNodeItem selected = GetSuperFind().GetSelectedItem();
+            return selected == null ? null : selected.Category();
+        }
         #endregion Private Methods
 
         #region EventHandlers
@@ -246,7 +255,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                             if (!ModifierKeys2.IsCtrlDown())
                                 GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Next, false);
                             else
-                                GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Next, false);
+                                GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Next, false, GetSelectedCategory());
                         }
                         break;
 
@@ -254,7 +263,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                         if (!ModifierKeys2.IsCtrlDown())
                             GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Previous, false);
                         else
-                            GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Previous, false);
+                            GetSuperFind().SearchSession().SelectEdgeMatch(SearchDirection.Previous, false, GetSelectedCategory());
                         break;
                     case Key.Return:
                         {
