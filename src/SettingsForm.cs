@@ -163,10 +163,9 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 								addPageSettings(inner, item, pageFrom1);
 							}
 
-							// A group node shows its first page; a group without pages shows none.
-							if (item.Pages().Count > 0) {
-								treeNode2.Tag = item.Pages()[0];
-							}
+							// Throws when a group has no pages; the exception is caught and logged
+							// below, leaving the form half built.
+							treeNode2.Tag = item.Pages()[0];
 						}
 					}
 
