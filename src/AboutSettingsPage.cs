@@ -1,3 +1,6 @@
+using Microsoft.VisualStudio.Text.Operations;
+using SyvoRix.CodeSMART.Features.CodeMarker;
+
 /// <summary>
 /// Options host of the About pages.
 /// </summary>

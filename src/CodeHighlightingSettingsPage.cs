@@ -1,5 +1,6 @@
 using Microsoft.VisualStudio.Text.Editor;
 using Microsoft.VisualStudio.Text.Operations;
+using SyvoRix.CodeSMART.Features.CodeHighlighting;
 using SyvoRix.CodeSMART.Features.CodeMarker;
 
 /// <summary>
