@@ -17,8 +17,6 @@ internal sealed class AboutSettingsPage : ToolMenuHost
 
 	internal override void BuildFeatureGroups()
 	{
-		// The options dialog builds the groups (with new pages) each time it opens.
-		GetGroups().Clear();
 		var consoleWrite = new FeatureGroup("About");
 		GetGroups().Add(consoleWrite);
 

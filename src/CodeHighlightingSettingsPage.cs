@@ -39,8 +39,6 @@ internal sealed class CodeHighlightingSettingsPage : ToolMenuHost
 
 	internal override void BuildFeatureGroups()
 	{
-		// The options dialog builds the groups (with new pages) each time it opens.
-		GetGroups().Clear();
 		var consoleWrite = new FeatureGroup("Code Highlighting");
 		GetGroups().Add(consoleWrite);
 		consoleWrite.Pages().Add(new CodeMarkerOptionsPage());

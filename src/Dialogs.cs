@@ -16,8 +16,6 @@ sealed class EditorEnhancementsPage : ToolMenuHost
 	/// </summary>
 	internal override void BuildFeatureGroups()
 	{
-		// The options dialog builds the groups (with new pages) each time it opens.
-		GetGroups().Clear();
 		var flowlines = new FeatureGroup("Code Flow Lines");
 		this.GetGroups().Add(flowlines);
 		flowlines.Pages().Add(new CflBehaviorPage());

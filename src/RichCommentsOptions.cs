@@ -13,8 +13,6 @@ internal sealed class RichCommentsOptions : ToolMenuHost
    
     internal override void BuildFeatureGroups()
     {
-        // The options dialog builds the groups (with new pages) each time it opens.
-        GetGroups().Clear();
         FeatureGroup main = new FeatureGroup("Main");
         
         GetGroups().Add(main);

@@ -63,6 +63,8 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 	public SettingsForm(ToolMenuHost host, System.String groupName, System.String pageName) : this()
 	{
 		toolHost = host;
+		// The groups are built anew (with new pages) each time the dialog opens.
+		host.GetGroups().Clear();
 		host.BuildFeatureGroups();
 
 		if (host.GetGroups().Count == 0) {
@@ -107,6 +109,8 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 			initialPage = page;
 
 			foreach (ToolMenuHost inner in PackageServices.GetPackage().GetHosts()) {
+				// The groups are built anew (with new pages) each time the dialog opens.
+				inner.GetGroups().Clear();
 				inner.BuildFeatureGroups();
 			}
 
