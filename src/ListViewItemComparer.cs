@@ -9,19 +9,10 @@ internal sealed partial class ListViewItemComparer : System.Collections.Generic.
 {
     public int Compare(ListViewItem x, ListViewItem y)
     {
-        if (ReferenceEquals(x, y))
-            return 0;
-        if (x == null)
-            return -1;
-        if (y == null)
-            return 1;
-
-        int columns = Math.Max(x.SubItems.Count, y.SubItems.Count);
-        for (int i = 0; i < columns; i++)
+        // Every row of the list has the same four columns (SettingsForm.AddPageSettings).
+        for (int i = 0; i < x.SubItems.Count; i++)
         {
-            string left = i < x.SubItems.Count ? x.SubItems[i].Text : string.Empty;
-            string right = i < y.SubItems.Count ? y.SubItems[i].Text : string.Empty;
-            int result = string.Compare(left, right, StringComparison.CurrentCultureIgnoreCase);
+            int result = string.Compare(x.SubItems[i].Text, y.SubItems[i].Text, StringComparison.CurrentCultureIgnoreCase);
             if (result != 0)
                 return result;
         }
