@@ -28,7 +28,6 @@ namespace SyvoRix.CodeSMART.Package {
 		public const string PackageGuidString = "8C40265E-9FDB-4f54-A0FD-EBB72B7D0476";
 
 		private readonly List<ToolMenuHost> hosts = new List<ToolMenuHost>();
-		private readonly HashSet<ApplicationSettingsBase> watchedSettings = new HashSet<ApplicationSettingsBase>();
 
 		#endregion Fields
 		#region Events
@@ -110,9 +109,9 @@ namespace SyvoRix.CodeSMART.Package {
 			}
 
 			hosts.Add(host);
-			// Hosts may share one settings object; it is watched once.
+			// Each host has a settings object of its own (or none).
 			ApplicationSettingsBase settings = host.GetSettings();
-			if (settings != null && watchedSettings.Add(settings))
+			if (settings != null)
 				settings.SettingsSaving += OnSettingsSaving;
 			return host;
 		}
@@ -173,9 +172,11 @@ namespace SyvoRix.CodeSMART.Package {
 		protected override void Dispose(bool disposing) {
 			if (disposing) {
 				VSColorTheme.ThemeChanged -= OnThemeChanged;
-				foreach (ApplicationSettingsBase settings in watchedSettings)
-					settings.SettingsSaving -= OnSettingsSaving;
-				watchedSettings.Clear();
+				foreach (ToolMenuHost host in hosts) {
+					ApplicationSettingsBase settings = host.GetSettings();
+					if (settings != null)
+						settings.SettingsSaving -= OnSettingsSaving;
+				}
 			}
 			base.Dispose(disposing);
 		}
