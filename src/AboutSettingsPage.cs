@@ -1,3 +1,6 @@
+using Microsoft.VisualStudio.Text.Operations;
+using SyvoRix.CodeSMART.Features.CodeMarker;
+
 /// <summary>
 /// Options host of the About pages.
 /// </summary>
@@ -14,8 +17,6 @@ internal sealed class AboutSettingsPage : ToolMenuHost
 
 	internal override void BuildFeatureGroups()
 	{
-		// The options dialog builds the groups (with new pages) each time it opens.
-		GetGroups().Clear();
 		var consoleWrite = new FeatureGroup("About");
 		GetGroups().Add(consoleWrite);
 

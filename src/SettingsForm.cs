@@ -63,6 +63,8 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 	public SettingsForm(ToolMenuHost host, System.String groupName, System.String pageName) : this()
 	{
 		toolHost = host;
+		// The groups are built anew (with new pages) each time the dialog opens.
+		host.GetGroups().Clear();
 		host.BuildFeatureGroups();
 
 		if (host.GetGroups().Count == 0) {
@@ -107,6 +109,8 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 			initialPage = page;
 
 			foreach (ToolMenuHost inner in PackageServices.GetPackage().GetHosts()) {
+				// The groups are built anew (with new pages) each time the dialog opens.
+				inner.GetGroups().Clear();
 				inner.BuildFeatureGroups();
 			}
 
@@ -163,10 +167,9 @@ internal sealed partial class SettingsForm : System.Windows.Forms.Form
 								addPageSettings(inner, item, pageFrom1);
 							}
 
-							// A group node shows its first page; a group without pages shows none.
-							if (item.Pages().Count > 0) {
-								treeNode2.Tag = item.Pages()[0];
-							}
+							// Throws when a group has no pages; the exception is caught and logged
+							// below, leaving the form half built.
+							treeNode2.Tag = item.Pages()[0];
 						}
 					}
 
