@@ -209,8 +209,6 @@ internal sealed class CodeMapState : ToolMenuHost
 
     internal override void BuildFeatureGroups()
     {
-        // The options dialog builds the groups (with new pages) each time it opens.
-        GetGroups().Clear();
         FeatureGroup behavior = new FeatureGroup("Behavior");
         GetGroups().Add(behavior);
         behavior.Pages().Add(new CodeMapGeneralPage());

@@ -16,8 +16,6 @@ internal sealed class SuperCopyPasteOptions : ToolMenuHost
 
     internal override void BuildFeatureGroups()
     {
-        // The options dialog builds the groups (with new pages) each time it opens.
-        GetGroups().Clear();
         FeatureGroup main = new FeatureGroup("Main");
         GetGroups().Add(main);
         main.Pages().Add(new GeneralOptionsPage());

@@ -57,8 +57,6 @@ internal sealed class SuperFindPackage : ToolWindowHostBase<TreeNodeItem, Search
     }
 
     internal override void BuildFeatureGroups() {
-        // The options dialog builds the groups (with new pages) each time it opens.
-        GetGroups().Clear();
         FeatureGroup featureGroup = new FeatureGroup("SuperFind");
         GetGroups().Add(featureGroup);
 
