@@ -201,5 +201,14 @@ internal sealed partial class AboutOptionsPage : OptionsPageBase
         public static Func<Assembly, bool> CachedPredicate;
 
         public static readonly AssemblyFinder Instance = new AssemblyFinder();
+
+        /// <summary>
+        /// The product's core assembly, the one the trial check reads; its file version is the
+        /// version the page shows.
+        /// </summary>
+        public bool IsProductAssembly(Assembly assembly)
+        {
+            return TrialPeriodCheck.IsCoreAssembly(assembly);
+        }
     }
 }

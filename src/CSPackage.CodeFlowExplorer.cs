@@ -6,14 +6,8 @@ namespace SyvoRix.CodeSMART.Package {
 	/// </summary>
 	[ProvideToolWindow(typeof(SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results.Pane))]
 	public sealed partial class CSPackage {
-		private CodeFlowExplorerMenu codeFlowExplorer;
-
 		partial void CreateCodeFlowExplorer() {
-			codeFlowExplorer = CreateHost(() => new CodeFlowExplorerMenu());
-		}
-
-		internal CodeFlowExplorerMenu GetCodeFlowExplorer() {
-			return codeFlowExplorer;
+			CreateHost(() => new CodeFlowExplorerMenu());
 		}
 	}
 }

@@ -95,19 +95,8 @@ namespace SyvoRix.CodeSMART.Package {
 		partial void CreateSuperCopyPaste();
 		partial void CreateAbout();
 
-		/// <summary>
-		/// A host whose constructor throws is logged and left out, so the other hosts still start.
-		/// Returns null in that case.
-		/// </summary>
 		private T CreateHost<T>(Func<T> create) where T : ToolMenuHost {
-			T host = null;
-			try {
-				host = create();
-			} catch (Exception ex) {
-				DebugLog.LogException(string.Format("Creating the feature host {0}", typeof(T).Name), ex);
-				return null;
-			}
-
+			T host = create();
 			hosts.Add(host);
 			// Each host has a settings object of its own (or none).
 			ApplicationSettingsBase settings = host.GetSettings();

@@ -104,72 +104,14 @@ internal sealed class CodeMapSynchronizer
 		try
 		{
 			ProjectData data = GetProjectData(projectItem);
-			if (data == null)
+			if (data != null)
 			{
-				return;
-			}
-
-			Dictionary<string, CodeMapItem> byKey = IndexItems(items);
-			CodeMapItem item;
-
-			ProjectItemData<ExpandedStateDataItem> expanded = data.GetProjectItemExpandedStateData(projectItem);
-			if (expanded != null)
-			{
-				foreach (ExpandedStateDataItem entry in expanded.DataItems)
-				{
-					if (byKey.TryGetValue(GetKey(entry.CodeMapItemPath, entry.ParameterList), out item))
-					{
-						item.IsExpanded = entry.IsExpanded;
-					}
-				}
-			}
-
-			ProjectItemData<FavoriteDataItem> favorites = data.GetProjectItemFavoriteData(projectItem);
-			if (favorites != null)
-			{
-				foreach (FavoriteDataItem entry in favorites.DataItems)
-				{
-					if (byKey.TryGetValue(GetKey(entry.CodeMapItemPath, entry.ParameterList), out item))
-					{
-						SetFlag(item, entry.Flag);
-					}
-				}
-			}
-
-			ProjectItemData<MiniViewDataItem> miniView = data.GetProjectItemMiniViewData(projectItem);
-			if (miniView != null)
-			{
-				foreach (MiniViewDataItem entry in miniView.DataItems)
-				{
-					if (byKey.TryGetValue(GetKey(entry.CodeMapItemPath, entry.ParameterList), out item))
-					{
-						item.IsInMiniView = true;
-					}
-				}
-			}
-
-			ProjectItemData<InCodeHighlightDataItem> highlights = data.GetProjectItemInCodeHighlightData(projectItem);
-			if (highlights != null)
-			{
-				foreach (InCodeHighlightDataItem entry in highlights.DataItems)
-				{
-					if (byKey.TryGetValue(GetKey(entry.CodeMapItemPath, entry.ParameterList), out item))
-					{
-						item.InCodeHighlightColor = entry.Color;
-					}
-				}
-			}
-
-			ProjectItemData<AllTimeMostUsedDataItem> usage = data.GetProjectItemAllTimeMostUsedData(projectItem);
-			if (usage != null)
-			{
-				foreach (AllTimeMostUsedDataItem entry in usage.DataItems)
-				{
-					if (byKey.TryGetValue(GetKey(entry.CodeMapItemPath, entry.ParameterList), out item))
-					{
-						item.UsageCount = entry.UsageCount;
-					}
-				}
+				Dictionary<string, CodeMapItem> byKey = IndexItems(items);
+				Restore(data.GetProjectItemExpandedStateData(projectItem), byKey, (item, entry) => item.IsExpanded = entry.IsExpanded);
+				Restore(data.GetProjectItemFavoriteData(projectItem), byKey, (item, entry) => SetFlag(item, entry.Flag));
+				Restore(data.GetProjectItemMiniViewData(projectItem), byKey, (item, entry) => item.IsInMiniView = true);
+				Restore(data.GetProjectItemInCodeHighlightData(projectItem), byKey, (item, entry) => item.InCodeHighlightColor = entry.Color);
+				Restore(data.GetProjectItemAllTimeMostUsedData(projectItem), byKey, (item, entry) => item.UsageCount = entry.UsageCount);
 			}
 		}
 		catch (Exception ex)
@@ -305,6 +247,25 @@ internal sealed class CodeMapSynchronizer
 	private static bool IsWorkbench(CodeMapItem item)
 	{
 		return item.IsWorkbenchItem || item.IsWorkbenchContainer || item.IsWorkbenchItemIndicator;
+	}
+
+	/// <summary>
+	/// Hands each stored entry of the document to the tree item with its path and parameters.
+	/// </summary>
+	private static void Restore<T>(ProjectItemData<T> stored, Dictionary<string, CodeMapItem> byKey, Action<CodeMapItem, T> apply) where T : DataItemBase
+	{
+		if (stored == null)
+		{
+			return;
+		}
+		foreach (T entry in stored.DataItems)
+		{
+			CodeMapItem item;
+			if (byKey.TryGetValue(GetKey(entry.CodeMapItemPath, entry.ParameterList), out item))
+			{
+				apply(item, entry);
+			}
+		}
 	}
 
 	private static string GetKey(string path, string parameterList)

@@ -6,7 +6,6 @@ using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.Text;
-using Microsoft.CodeAnalysis.VisualBasic;
 using Microsoft.VisualStudio.Shell;
 
 internal sealed class CodeStatisticsRunner
@@ -138,21 +137,12 @@ internal sealed class CodeStatisticsRunner
 
             string text = String.Empty;
             // An open editor's buffer is preferred so unsaved edits are counted; otherwise
-            // the file on disk is read, and an unreadable file is left out.
+            // the file on disk is read.
             var window = TextViewHelpers.GetWpfTextViewForItem(item);
             if (window != null)
                 text = window.TextBuffer.CurrentSnapshot.GetText();
             else
-            {
-                try
-                {
-                    text = File.ReadAllText(path);
-                }
-                catch
-                {
-                    continue;
-                }
-            }
+                text = File.ReadAllText(path);
             total.Add(CountLines(text, IsBasicFile(item)));
         }
 
@@ -167,33 +157,15 @@ internal sealed class CodeStatisticsRunner
     /// </summary>
     internal static Counts CountLines(string text, bool isBasic)
     {
-        SyntaxTree tree;
-        List<TextSpan> comments;
-        if (isBasic)
-        {
-            tree = VisualBasicSyntaxTree.ParseText(text);
-            var visitor = new VbCommentVisitor();
-            visitor.Visit(tree.GetRoot());
-            comments = visitor.GetComments();
-        }
-        else
-        {
-            tree = CSharpSyntaxTree.ParseText(text);
-            var compilationUnitSyntax = (CompilationUnitSyntax)tree.GetRoot();
-            var visitor = new CommentVisitor();
-            visitor.Visit(compilationUnitSyntax);
-            comments = visitor.GetComments();
-        }
-
         bool[] inComment = new bool[text.Length];
-        foreach (TextSpan span in comments)
+        foreach (TextSpan span in FindCodeRegions.Parse(text, isBasic ? "vb" : "cs").GetComments())
         {
             for (int i = span.Start; i < span.End; i++)
                 inComment[i] = true;
         }
 
         Counts counts = new Counts();
-        foreach (TextLine line in tree.GetText().Lines)
+        foreach (TextLine line in SourceText.From(text).Lines)
         {
             bool isBlank = true;
             bool hasCode = false;

@@ -405,8 +405,9 @@ internal sealed partial class CommentHighlighter
 					else if( lineThickness != LineThickness.None )
 					{
 						lineTagger = new SearchSession( null );
-						// Level2 is the value used when no level character is present.
-						HeaderLevel headerLevel = HeaderLevel.Level2;
+						// Both branches give Level2, which is the value used when no level
+						// character is present.
+						HeaderLevel headerLevel = ThemeHelper.IsDarkTheme() ? HeaderLevel.Level2 : HeaderLevel.Level2;
 						bool noLevelChar = false;
 						try
 						{

@@ -30,48 +30,32 @@ internal sealed class FindCodeRegions
         if (ext == "cs")
         {
             SyntaxNode root = CS.CSharpSyntaxTree.ParseText(text).GetRoot();
-            foreach (SyntaxTrivia trivia in root.DescendantTrivia(descendIntoTrivia: true))
-            {
-                switch ((CS.SyntaxKind)trivia.RawKind)
-                {
-                    case CS.SyntaxKind.SingleLineCommentTrivia:
-                    case CS.SyntaxKind.MultiLineCommentTrivia:
-                    case CS.SyntaxKind.SingleLineDocumentationCommentTrivia:
-                    case CS.SyntaxKind.MultiLineDocumentationCommentTrivia:
-                        regions.comments.Add(trivia.FullSpan);
-                        break;
-                }
-            }
-            foreach (SyntaxNode node in root.DescendantNodes())
-            {
-                CS.SyntaxKind kind = (CS.SyntaxKind)node.RawKind;
-                if (kind == CS.SyntaxKind.StringLiteralExpression || kind == CS.SyntaxKind.CharacterLiteralExpression
-                    || kind == CS.SyntaxKind.InterpolatedStringExpression)
-                    regions.strings.Add(node.Span);
-            }
+            CommentVisitor comments = new CommentVisitor();
+            comments.Visit(root);
+            regions.comments.AddRange(comments.GetComments());
+            StringLiteralCollector strings = new StringLiteralCollector();
+            strings.Visit(root);
+            regions.strings.AddRange(strings.Expressions.Select(e => e.Span));
         }
         else if (ext == "vb")
         {
             SyntaxNode root = VB.VisualBasicSyntaxTree.ParseText(text).GetRoot();
             foreach (SyntaxTrivia trivia in root.DescendantTrivia(descendIntoTrivia: true))
             {
-                switch ((VB.SyntaxKind)trivia.RawKind)
-                {
-                    case VB.SyntaxKind.CommentTrivia:
-                    case VB.SyntaxKind.DocumentationCommentTrivia:
-                        regions.comments.Add(trivia.FullSpan);
-                        break;
-                }
+                VB.SyntaxKind kind = (VB.SyntaxKind)trivia.RawKind;
+                if (kind == VB.SyntaxKind.CommentTrivia || kind == VB.SyntaxKind.DocumentationCommentTrivia)
+                    regions.comments.Add(trivia.FullSpan);
             }
-            foreach (SyntaxNode node in root.DescendantNodes())
-            {
-                VB.SyntaxKind kind = (VB.SyntaxKind)node.RawKind;
-                if (kind == VB.SyntaxKind.StringLiteralExpression || kind == VB.SyntaxKind.CharacterLiteralExpression
-                    || kind == VB.SyntaxKind.InterpolatedStringExpression)
-                    regions.strings.Add(node.Span);
-            }
+            InterpolatedStringCollector strings = new InterpolatedStringCollector();
+            strings.Visit(root);
+            regions.strings.AddRange(strings.Expressions.Select(e => e.Span));
         }
         return regions;
+    }
+
+    public List<TextSpan> GetComments()
+    {
+        return comments;
     }
 
     public bool IsInComment(int position)

@@ -36,11 +36,6 @@ internal abstract class ScrollMapBase
         SpansChanged += handler;
     }
 
-    public void RemoveSpansChangedHandler(EventHandler<SnapshotSpanEventArgs> handler)
-    {
-        SpansChanged -= handler;
-    }
-
     /// <summary>
     /// Adds one span to a slot; a slot outside the range is ignored.
     /// </summary>

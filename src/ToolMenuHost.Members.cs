@@ -31,10 +31,6 @@ internal partial class ToolMenuHost {
         return this.settings;
     }
 
-    public string GetIcon() {
-        return this.icon;
-    }
-
     /// <summary>
     /// Creates the host's commands into menuCommands; the constructor registers them afterwards.
     /// </summary>

@@ -5,7 +5,7 @@ internal static partial class TrialPeriodCheck
     /// <summary>
     /// The core assembly is the one whose full name starts with "CorEdit".
     /// </summary>
-    private static bool IsCoreAssembly(Assembly assembly)
+    internal static bool IsCoreAssembly(Assembly assembly)
     {
         return assembly.FullName.StartsWith("CorEdit");
     }

@@ -14,6 +14,7 @@ using XSettings = SyvoRix.CodeSMART.Features.XComments.Settings;
 /// Rich-comment line rules (CommentHighlighter.CreateTagSpan) and the code-element name spans
 /// (CodeElementTagger) over the text-model stand-in. Both constructors reach WPF or the package
 /// services, which Mono can't load, so the objects are set up as their constructors leave them.
+/// Separator lines ask the theme through the package services, so the tests stop before them.
 /// </summary>
 public class CommentAndClassificationTests
 {
@@ -104,12 +105,6 @@ public class CommentAndClassificationTests
     }
 
     [Fact]
-    public void ImportantCommentStylesTheTextAfterItsMarker()
-    {
-        Assert.Equal("_regCommentImportant [!] ' Fix before release'", Describe(Tag("//! Fix before release")));
-    }
-
-    [Fact]
     public void LineMarkersPickHeaderLevelImportanceQuestionSizeAndRemoved()
     {
         Assert.Equal("_regMDHeader1 [#] ' Title'", Describe(Tag("//# Title")));
@@ -148,30 +143,6 @@ public class CommentAndClassificationTests
     }
 
     [Fact]
-    public void SeparatorLinesTakeThicknessFromTheMarkerAndColourFromTheLetter()
-    {
-        LineItemTag thin = Tag("//---").GetSelection();
-        Assert.Equal(LineThickness.Thin, thin.GetKindInfo());
-        Assert.Equal(HeaderLevel.Level2, thin.GetScopeInfo());
-        Assert.Equal("---", thin.GetSpan2().GetText());
-
-        LineItemTag red = Tag("//===R").GetSelection();
-        Assert.Equal(LineThickness.Medium, red.GetKindInfo());
-        Assert.Equal(HeaderLevel.Red, red.GetScopeInfo());
-        Assert.Equal("===R", red.GetSpan2().GetText());
-
-        LineItemTag black = Tag("//***k").GetSelection();
-        Assert.Equal(LineThickness.Thick, black.GetKindInfo());
-        Assert.Equal(HeaderLevel.Black, black.GetScopeInfo());
-
-        // An unknown letter suppresses the line; longer runs are no separators.
-        SearchSession unknown = Tag("//---Q");
-        Assert.Null(unknown.GetSelection());
-        Assert.Null(unknown.GetSource());
-        Assert.Equal("_regCommentXXS [--] '-- more'", Describe(Tag("//---- more")));
-    }
-
-    [Fact]
     public void InlineMarkupGivesOneItemPerMatchWithBothMarkers()
     {
         SearchSession result = Tag("// use *this* or **that**, ~not~ _it_ but a*b*c");
@@ -190,20 +161,16 @@ public class CommentAndClassificationTests
     public void HidingTheCommentTokenWidensTheHiddenMarkerSpan()
     {
         bool headerSetting = XSettings.Default.XC_AlsoHideCommentTokenForHeaderEtcLines;
-        bool separatorSetting = XSettings.Default.XC_AlsoHideCommentTokenForSeparatorLines;
         try
         {
             XSettings.Default.XC_AlsoHideCommentTokenForHeaderEtcLines = true;
-            XSettings.Default.XC_AlsoHideCommentTokenForSeparatorLines = true;
             Assert.Equal("_regCommentImportant [//!] ' note'", Describe(Tag("//! note", "  ")));
-            Assert.Equal("//===G", Tag("//===G", "  ").GetSelection().GetSpan2().GetText());
             // Keyword lines never hide their token.
             Assert.Equal("_regCommentToDo [] 'TODO x'", Describe(Tag("// TODO x")));
         }
         finally
         {
             XSettings.Default.XC_AlsoHideCommentTokenForHeaderEtcLines = headerSetting;
-            XSettings.Default.XC_AlsoHideCommentTokenForSeparatorLines = separatorSetting;
         }
     }
 

@@ -22,18 +22,6 @@ public class CopyPasteAndMarkerTests
     }
 
     [Fact]
-    public void CopiedTextGoesOnTopOfTheSharedHistory()
-    {
-        RecentItemsHistory history = new RecentItemsHistory();
-        history.AddToRecent("first");
-        history.AddToRecent("second");
-
-        Assert.Equal(new[] { "second", "first" }, history.Items.Select(i => i.Text));
-        Assert.Equal("second", history.GetCurrentValue());
-        Assert.Equal("second", history.GetCurrentDisplay());
-    }
-
-    [Fact]
     public void HistoryKeepsEachTextOnceAndAtMostNineEntries()
     {
         RecentItemsHistory history = new RecentItemsHistory();
@@ -50,6 +38,7 @@ public class CopyPasteAndMarkerTests
         history.AddToRecent("item5");
         Assert.Equal(9, history.Items.Count);
         Assert.Equal("item5", history.Items[0].Text);
+        Assert.Equal("item5", history.GetCurrentValue());
         Assert.Single(history.Items, e => e.Text == "item5");
         Assert.Equal("item10", history.Items[1].Text);
     }

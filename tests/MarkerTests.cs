@@ -12,19 +12,6 @@ public class MarkerTests
     private const string Code = "int a = 1;\nint b = 2;\nint c = 3;\n";
 
     /// <summary>
-    /// A marker tagger over slot 0 of the per-view provider, as the copy/paste tagger reads it.
-    /// </summary>
-    private sealed class SlotTagger : MarkerTagger<ScrollMapView>
-    {
-        public SlotTagger(ITextView view) : base(view, "MarkerTests.Provider") { }
-
-        public List<TagSpan<YellowMarkerTag>> GetTags(NormalizedSnapshotSpanCollection spans)
-        {
-            return GetMarkerTags<YellowMarkerTag>(spans, 0);
-        }
-    }
-
-    /// <summary>
     /// Marker levels as the find markers keep them, without a scroll map kind: the scroll map
     /// control is WPF, which the test host lacks.
     /// </summary>
@@ -78,13 +65,13 @@ public class MarkerTests
     {
         StubTextBuffer buffer = new StubTextBuffer(Code, "CSharp");
         StubTextView view = new StubTextView(buffer);
-        SlotTagger tagger = new SlotTagger(view);
+        HighlightTagger tagger = new HighlightTagger(view);
         int changes = 0;
         tagger.TagsChanged += (s, e) => changes++;
 
-        // The tagger and whoever adds markers share one provider per view and key.
-        ScrollMapView provider = view.Properties.GetProperty<ScrollMapView>("MarkerTests.Provider");
-        Assert.Null(tagger.GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, Code.Length))));
+        // The tagger and the pasted-text markers share one provider per view.
+        ScrollMapView provider = view.Properties.GetProperty<ScrollMapView>("CS14SuperCopyPasteMarkerSpansProvider");
+        Assert.Empty(tagger.GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, Code.Length))));
 
         provider.AddSpan(0, Span(buffer, 4, 1));
         provider.AddSpan(0, Span(buffer, 15, 1));
@@ -92,14 +79,14 @@ public class MarkerTests
 
         // Only marked spans that meet the request are tagged, each once.
         NormalizedSnapshotSpanCollection firstLine = new NormalizedSnapshotSpanCollection(new[] { Span(buffer, 0, 3), Span(buffer, 4, 6) });
-        TagSpan<YellowMarkerTag> tag = tagger.GetTags(firstLine).Single();
+        ITagSpan<TextMarkerTag> tag = tagger.GetTags(firstLine).Single();
         Assert.Equal(new Span(4, 1), tag.Span.Span);
-        Assert.Equal("CS14YellowMarkerFormat", tag.Tag.Type);
+        Assert.Equal("CS14SuperCopyPaste", tag.Tag.Type);
 
         // After an edit above them, the markers follow their text.
         buffer.Insert(0, "// x\n");
-        List<TagSpan<YellowMarkerTag>> tags = tagger.GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, buffer.CurrentSnapshot.Length)));
+        IEnumerable<ITagSpan<TextMarkerTag>> tags = tagger.GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, buffer.CurrentSnapshot.Length)));
         Assert.Equal(new[] { "a", "b" }, tags.Select(t => t.Span.GetText()));
-        Assert.Equal(2, new SlotTagger(view).GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, 20))).Count);
+        Assert.Equal(2, new HighlightTagger(view).GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, 20))).Count());
     }
 }

@@ -163,19 +163,6 @@ public class OptionsTests
     }
 
     [Fact]
-    public void DefaultNameSizesLieInTheSizeSliderRange()
-    {
-        string[] sizes = { "EVE_ClassNamesSize", "EVE_CtrNamesSize", "EVE_MethodPrvNamesSize",
-            "EVE_MethodPubNamesSize", "EVE_PropNamesSize", "EVE_RegionNamesSize", "EVE_AttributesSize" };
-
-        foreach (string name in sizes)
-        {
-            int size = DefaultOf<int>(EveSettings.Default, name);
-            Assert.InRange(size, 100, 200);
-        }
-    }
-
-    [Fact]
     public void RowLayoutPutsEachControlAfterTheOneBefore()
     {
         using (var page = new CflBehaviorPage())

@@ -49,9 +49,9 @@ namespace System.Data.SqlServerCe
             Connection = connection;
         }
 
-        public string CommandText { get; set; }
+        public string CommandText { get; }
 
-        public SqlCeConnection Connection { get; set; }
+        public SqlCeConnection Connection { get; }
 
         public SqlCeParameterCollection Parameters
         {
