@@ -59,6 +59,7 @@ internal sealed class DebugLog
 
     private static void TraceLine(LogLevel level, string s)
     {
+        Trace.WriteLine(FormatLine(level, s));
     }
 
     private static void WriteDebugLine(LogLevel level, string s)

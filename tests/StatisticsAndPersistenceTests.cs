@@ -51,6 +51,23 @@ public class StatisticsAndPersistenceTests
         Assert.Equal(2, counts.GetBlank());
     }
 
+    [Fact]
+    public void LoggedLinesReachTheTraceOutput()
+    {
+        StringWriter output = new StringWriter();
+        System.Diagnostics.TextWriterTraceListener listener = new System.Diagnostics.TextWriterTraceListener(output);
+        System.Diagnostics.Trace.Listeners.Add(listener);
+        try
+        {
+            DebugLog.LogMessage("Lines: 12\nCode: 6");
+        }
+        finally
+        {
+            System.Diagnostics.Trace.Listeners.Remove(listener);
+        }
+        Assert.Equal("^0 Lines: 12" + Environment.NewLine + "^0 Code: 6" + Environment.NewLine, output.ToString());
+    }
+
     /// <summary>
     /// A DTE project that answers its FullName (and the object members a dictionary key needs).
     /// </summary>

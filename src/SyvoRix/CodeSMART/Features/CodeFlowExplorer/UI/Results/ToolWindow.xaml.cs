@@ -17,12 +17,8 @@ namespace SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results {
 	/// Interaction logic for ToolWindow.xaml
 	/// </summary>
 	[ClassInterface(ClassInterfaceType.None), ComVisible(true), SuppressMessage("Microsoft.Interoperability", "CA1405:ComVisibleTypeBaseTypesShouldBeComVisible")]
-	public class ToolWindow : ToolWindowBase, System.Windows.Markup.IComponentConnector {
+	public partial class ToolWindow : ToolWindowBase {
 		public IWpfTextView textView;
-
-		internal NotifyingTreeView resultsTree;
-
-		private bool contentLoaded;
 
 		public ToolWindow()
 			: base(1) {
@@ -80,39 +76,5 @@ namespace SyvoRix.CodeSMART.Features.CodeFlowExplorer.UI.Results {
 				DebugLog.LogException(ex);
 			}
 		}
-		#region XAML INITIALIZECOMPONENT
-		/// <summary>
-		/// InitializeComponent
-		/// </summary>
-		/// <remarks>Need to keep InitializeComponent...</remarks>
-		[System.Diagnostics.DebuggerNonUserCodeAttribute()]
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent() {
-			if (this.contentLoaded) {
-				return;
-			}
-			this.contentLoaded = true;
-			System.Uri resourceLocater = new System.Uri("/CodeSMART;component/features/codeflowexplorer/ui/results/toolwindow.xaml", System.UriKind.Relative);
-			
-			System.Windows.Application.LoadComponent(this, resourceLocater);
-		}
-		
-		[System.Diagnostics.DebuggerNonUserCodeAttribute()]
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-		[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-			if (connectionId == 1) {
-				this.resultsTree = ((NotifyingTreeView)(target));
-				return;
-			}
-			this.contentLoaded = true;
-		}
-		
-		[System.Diagnostics.DebuggerNonUserCodeAttribute()]
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-		internal System.Delegate CreateEventDelegate(System.Type delegateType, string handler) {
-			return System.Delegate.CreateDelegate(delegateType, this, handler);
-		}
-		#endregion
 	}
 }
