@@ -21,7 +21,9 @@ internal static partial class PackageServices {
 	private static System.Windows.Media.FontFamily fontFamily;
 	private static double fontSize;
 	private static ClassificationFormatCache formatCache;
-	public static ActivationState Activation;
+	// Closed until the licence check opens it: taggers and margins can read it before the package has
+	// initialised.
+	public static ActivationState Activation = ActivationState.Expired;
 
 	private static string indentText;
 	#endregion Private Fields
@@ -56,6 +58,8 @@ internal static partial class PackageServices {
 		}
 		formatCache = new ClassificationFormatCache();
 		persistenceManager = new PersistenceManager();
+		if (dte != null)
+			persistenceManager.ConnectSolutionEvents(dte.Events.SolutionEvents);
 		ReadEditorFont();
 	}
 

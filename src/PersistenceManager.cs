@@ -90,6 +90,18 @@ using EnvDTE;
       }
 
       /// <summary>
+      /// A removed project's connection is closed and a renamed project's database moves with it. The
+      /// events object is kept in the field: DTE drops the handlers of an events object that is
+      /// garbage collected.
+      /// </summary>
+      public void ConnectSolutionEvents(SolutionEvents solutionEvents)
+      {
+         _solutionEvents = solutionEvents;
+         _solutionEvents.ProjectRemoved += Unreference;
+         _solutionEvents.ProjectRenamed += Reconnect;
+      }
+
+      /// <summary>
       /// Closes the connection before removing it so the file is no longer held open.
       /// </summary>
       private void Unreference(Project project)
