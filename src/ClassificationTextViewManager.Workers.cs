@@ -174,9 +174,7 @@ internal sealed partial class ClassificationTextViewManager
     {
         internal void Run()
         {
-            try
-            {
-                foreach (AdornmentLayerBase layer in context.owner._layers)
+            ResultsSpanWorker.HandOn(thread, context, layer =>
                 {
                     // Each layer gets all region removals, then additions, then renames, as the
                     // element changes are handed on.
@@ -186,17 +184,7 @@ internal sealed partial class ClassificationTextViewManager
                         layer.OnRegionAdded(region);
                     foreach (Tuple<TrackedSpanNode, string> renamed in context.args.tags.Labeled)
                         layer.OnRegionRenamed(renamed.Item1, renamed.Item2);
-                }
-            }
-            catch (ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
-            {
-                if (thread != null && thread.IsAlive)
-                    thread.Abort();
-                DebugLog.LogException(ex);
-            }
+                });
         }
     }
     #endregion

@@ -468,7 +468,7 @@ internal sealed partial class ClassificationTextViewManager
     private void SetClassFormatting(String classificationTypeName, String settingNamePrefix, bool dark)
     {
         Func<String, object> settingValueGetterDelegate = 
-            (string classificationSettingName) => SyvoRix.CodeSMART.Features.EVE.Settings.Default.PropertyValues[string.Format("{0}{1}{2}", "EVE_", settingNamePrefix, classificationSettingName)].PropertyValue;
+            (string classificationSettingName) => SyvoRix.CodeSMART.Features.EVE.Settings.Default[string.Format("{0}{1}{2}", "EVE_", settingNamePrefix, classificationSettingName)];
 
         IClassificationType classType = m_classificationTypeRegistry.GetClassificationType(classificationTypeName);
         if (classType == null)
@@ -564,9 +564,7 @@ internal sealed partial class ClassificationTextViewManager
 
         internal void Run()
         {
-            try
-            {
-                foreach (AdornmentLayerBase layer in context.owner._layers)
+            HandOn(thread, context, layer =>
                 {
                     // Each layer gets all removals, then additions, then renames, in that order.
                     // This runs off the UI thread.
@@ -576,7 +574,18 @@ internal sealed partial class ClassificationTextViewManager
                         layer.OnElementAdded(element);
                     foreach (Tuple<CodeElement2, string> renamed in context.args.document.labeledSpans)
                         layer.OnElementRenamed(renamed.Item1, renamed.Item2);
-                }
+                });
+        }
+
+        /// <summary>
+        /// Hands a parse result on to each layer on a worker's thread; the region worker uses it too.
+        /// </summary>
+        internal static void HandOn(Thread thread, ResultsContext context, Action<AdornmentLayerBase> handOn)
+        {
+            try
+            {
+                foreach (AdornmentLayerBase layer in context.owner._layers)
+                    handOn(layer);
             }
             catch (ThreadAbortException)
             {

@@ -20,6 +20,11 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     /// </summary>
     private const double ImageWidthGlyph = 14;
     private const double ImageWidthGlyphSpace = 8;
+    /// <summary>
+    /// The icons are resources of the extension's assembly; e.g. a class in a dark theme uses
+    /// ".../Graphics/CodeElements/class~vs11D.png".
+    /// </summary>
+    private const string ImageFolder = "pack://application:,,,/VsEditorTools;component/Graphics/CodeElements";
     private string extImage;
     private string goToEndPointImage;
     private Dictionary<CodeElementKind, string> _matchingElements;
@@ -79,7 +84,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
             if (this._matchingElements.TryGetValue(elementImage.CodeElement.GetKind(), out code))
             {
                 elementImage.SetImageSources(
-                    string.Format("{0}\\{1}{2}.ico", (object)"..\\..\\..\\..\\Graphics\\CodeElements", (object)code, (object)this.extImage), 
+                    string.Format("{0}/{1}{2}.png", (object)ImageFolder, (object)code, (object)this.extImage), 
                     this.goToEndPointImage);
             }
         }
@@ -91,10 +96,10 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     private void SetProperImages()
     {
         // The suffix picks the dark or light icon set; e.g. a class in a dark theme uses
-        // "class~vs11D.ico".
+        // "class~vs11D.png".
         this.extImage = this.darkTheme ? "~vs11D" : "~vs11L";
-        goToEndPointImage = (string.Format("{0}\\EVE_GoToEndPoint{1}.ico", 
-            (object)"..\\..\\..\\..\\Graphics\\CodeElements", 
+        goToEndPointImage = (string.Format("{0}/EVE_GoToEndPoint{1}.png", 
+            (object)ImageFolder, 
             (object)this.extImage));
     }
 
@@ -250,8 +255,8 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
 
         try
         {
-            image.previewImage.Source = new BitmapImage(new Uri(elementImage.ImgSrc, UriKind.Relative));
-            image.mnuGoToEndTag.Icon = new Image { Source = new BitmapImage(new Uri(elementImage.GoToEndTagImgSrc, UriKind.Relative)), Width = ImageWidthGlyph, Height = ImageWidthGlyph };
+            image.previewImage.Source = new BitmapImage(new Uri(elementImage.ImgSrc, UriKind.Absolute));
+            image.mnuGoToEndTag.Icon = new Image { Source = new BitmapImage(new Uri(elementImage.GoToEndTagImgSrc, UriKind.Absolute)), Width = ImageWidthGlyph, Height = ImageWidthGlyph };
         }
         catch (Exception ex)
         {
@@ -284,8 +289,8 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
         string code = null;
         if (!this._matchingElements.TryGetValue(element.GetKind(), out code))
             return null;
-        ElementImageItem elementImage = new ElementImageItem(element, string.Format("{0}\\{1}{2}.ico",
-            (object)"..\\..\\..\\..\\Graphics\\CodeElements",
+        ElementImageItem elementImage = new ElementImageItem(element, string.Format("{0}/{1}{2}.png",
+            (object)ImageFolder,
             (object)code,
             (object)this.extImage),
             this.goToEndPointImage);

@@ -65,6 +65,9 @@ internal sealed partial class EobDetailsAdornmentLayer {
                 panel.FontSize = PackageServices.GetEditorFontSize() * Owner._scf;
                 panel.Foreground = Owner._txtColor;
                 panel.ApplyOpacityResources();
+                // With hotspots on, a red arrow after the details marks the label as a link to the
+                // block's start.
+                panel.HotspotText.Text = Owner._optHotspot ? " \u2191" : string.Empty;
                 if (Owner._optHotspot) {
                     panel.AddSpanChangedHandler(new EventHandler<EobDetailPanel.TrackingSpanEventArgs>(Owner.OnClickScroll));
                 }

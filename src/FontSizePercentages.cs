@@ -30,7 +30,7 @@ internal static class FontSizePercentages {
     public static int GetScaledFontSize(string p) {
         try {
             string key = string.Format("XC_{0}", p);
-            return (int)((int)(SyvoRix.CodeSMART.Features.XComments.Settings.Default.PropertyValues[key].PropertyValue) / 100.0 * BaseFontSize());
+            return (int)((int)(SyvoRix.CodeSMART.Features.XComments.Settings.Default[key]) / 100.0 * BaseFontSize());
         } catch {
             return BaseFontSize();
         }

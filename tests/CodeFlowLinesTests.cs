@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection.Metadata;
+using System.Reflection.Metadata.Ecma335;
+using System.Reflection.PortableExecutable;
 using Microsoft.VisualStudio.Text;
 using Microsoft.VisualStudio.Text.Tagging;
 using VsEditorTools.Stubs;
@@ -61,6 +66,51 @@ public class CodeFlowLinesTests
         Assert.EndsWith("}", tag.Span.GetText());
         Assert.Equal(ifBlock.GetTitle(), tag.Tag.CollapsedForm);
         Assert.Equal("if", tag.Tag.CollapsedHintForm);
+    }
+
+    /// <summary>
+    /// The layer's block-kind map as its constructor fills it. Mono can't load the WPF layer, so the
+    /// pairs are read from the constructor's code: dup, category, kind, call to Add.
+    /// </summary>
+    private static Dictionary<CommentCategory, BranchKind> LayerLineKinds()
+    {
+        using (PEReader pe = new PEReader(File.OpenRead(typeof(CommentCategory).Assembly.Location)))
+        {
+            MetadataReader md = pe.GetMetadataReader();
+            MethodDefinition ctor = md.GetTypeDefinition(md.TypeDefinitions.Single(t => md.GetString(md.GetTypeDefinition(t).Name) == "BranchLineLayer"))
+                .GetMethods().Select(md.GetMethodDefinition).Single(m => md.GetString(m.Name) == ".ctor");
+            byte[] il = pe.GetMethodBody(ctor.RelativeVirtualAddress).GetILBytes();
+            Func<int, bool> isSmallInt = at => il[at] >= 0x16 && il[at] <= 0x1F;
+            Func<int, int> next = at => at + (il[at] == 0x1F ? 2 : 1);
+            Func<int, int> value = at => il[at] == 0x1F ? il[at + 1] : il[at] - 0x16;
+            Dictionary<CommentCategory, BranchKind> kinds = new Dictionary<CommentCategory, BranchKind>();
+            for (int i = 0; i + 10 < il.Length; i++)
+            {
+                if (il[i] != 0x25 || !isSmallInt(i + 1) || !isSmallInt(next(i + 1)))
+                    continue;
+                int call = next(next(i + 1));
+                int token = BitConverter.ToInt32(il, call + 1);
+                if (il[call] == 0x6F && token >> 24 == 0x0A && md.GetString(md.GetMemberReference(MetadataTokens.MemberReferenceHandle(token & 0xFFFFFF)).Name) == "Add")
+                    kinds[(CommentCategory)value(i + 1)] = (BranchKind)value(next(i + 1));
+            }
+            return kinds;
+        }
+    }
+
+    [Fact]
+    public void DoLoopsAndAccessorsGetTheLineKindsOfLoopsAndMemberBodies()
+    {
+        const string source = "class C\r\n{\r\n    int P\r\n    {\r\n        get\r\n        {\r\n            return 0;\r\n        }\r\n    }\r\n" +
+            "    void M()\r\n    {\r\n        do\r\n        {\r\n        }\r\n        while (true);\r\n    }\r\n}\r\n";
+        StubTextBuffer buffer = new StubTextBuffer(source, "CSharp");
+        BufferMethodTracker tracker = new BufferMethodTracker(buffer);
+        tracker.SetParserFlag(true);
+        List<HighlightNode> members = ((IEventDeclaration)tracker.FindNodesInSpan(new SnapshotSpan(buffer.CurrentSnapshot, 0, source.Length)).Single())
+            .GetEntries().Single().GetEntries();
+        Dictionary<CommentCategory, BranchKind> kinds = LayerLineKinds();
+
+        Assert.Equal(BranchKind.MemberBody, kinds[members[0].GetEntries().Single().GetCategory()]);
+        Assert.Equal(BranchKind.IterationWhileDo, kinds[members[1].GetEntries().Single().GetCategory()]);
     }
 
     [Fact]

@@ -208,6 +208,16 @@ public class CommentAndClassificationTests
     }
 
     [Fact]
+    public void FontSizesFollowTheirPercentagesBeforeAnySettingIsRead()
+    {
+        // Reload leaves the settings object as a fresh one: no value loaded yet.
+        XSettings.Default.Reload();
+        FontSizePercentages.SetBaseFontSize(14);
+        Assert.Equal(28, FontSizePercentages.GetScaledFontSize(FontSizePercentages.PercentH1Name()));
+        Assert.Equal(12, FontSizePercentages.GetScaledFontSize(FontSizePercentages.PercentXsName()));
+    }
+
+    [Fact]
     public void TurnedOffOptionsLeaveTheirMarkersAlone()
     {
         CommentHighlighter highlighter = CreateHighlighter();
