@@ -7,10 +7,10 @@ using Microsoft.CodeAnalysis;
 internal abstract partial class BackgroundParser
 {
 	/// <summary>
-	/// Re-parses the document after an edit, on the refresh thread. A full parse rebuilds the code
-	/// model from empty and raises the finish event, as the first parse does; otherwise the new items
-	/// are matched against the existing ones and the change event reports what was added, removed and
-	/// renamed. Region markers are reconciled in both cases. The owner is Ready afterwards.
+	/// Re-parses the document after an edit, on the refresh thread. The new items are matched
+	/// against the existing ones, which keep their identity, and the change event reports what was
+	/// added, removed and renamed, and whether lines were added or removed (a full parse). Region
+	/// markers are reconciled too. The owner is Ready afterwards.
 	/// </summary>
 	private void _RefreshThreadStart(bool isFullParse)
 	{
@@ -54,28 +54,10 @@ internal abstract partial class BackgroundParser
 				ProcessTree(syntaxTree);
 				SymbolGroups markersDiff = GetNodeTracker().BeginUpdate(syntaxTree, snapshot);
 
-				SpanLists itemsDiff = null;
-				if (isFullParse)
-				{
-					GetOwner().GetRootNode().GetMembers().Clear();
-					GetOwner().GetTopLevelNodes().Clear();
-					ParseNodes(GetSyntaxNodes(syntaxTree), (CodeModelContext)GetOwner().GetRootNode(), false, false, snapshot);
-					foreach (CodeElement2 item in GetOwner().GetTopLevelNodes())
-					{
-						item.CreateTrackingSpans(snapshot);
-					}
-				}
-				else
-				{
-					ParseNodes(GetSyntaxNodes(syntaxTree), (CodeModelContext)_GetRefreshRoot(), true, false, snapshot);
-					itemsDiff = _DiffRefreshedItems(false, snapshot);
-				}
+				ParseNodes(GetSyntaxNodes(syntaxTree), (CodeModelContext)_GetRefreshRoot(), true, false, snapshot);
+				SpanLists itemsDiff = _DiffRefreshedItems(false, snapshot);
 
 				GetOwner().SetParseMode(TrackerState.Ready);
-				if (isFullParse)
-				{
-					_OnParserFinish();
-				}
 				_OnParserModify(itemsDiff, markersDiff, isFullParse);
 			}
 		}

@@ -307,7 +307,7 @@ internal abstract partial class BackgroundParser
 			ITextSnapshot snapshot = (GetTextBuffer() == null) ? null : GetTextBuffer().CurrentSnapshot;
 			_RecurseProjectItems(snapshot);
 
-			foreach (CodeElement2 item in GetOwner().GetTopLevelNodes())
+			foreach (CodeElement2 item in GetOwner().GetAllNodes())
 			{
 				item.CreateTrackingSpans(snapshot);
 			}
@@ -428,7 +428,7 @@ internal abstract partial class BackgroundParser
 	}
 
 	/// <summary>
-	/// Matches each existing top-level item against the refreshed items of the same kind and
+	/// Matches each existing item against the refreshed items of the same kind and
 	/// access. An item matches as unchanged if element span, name, child count and child texts
 	/// agree (body span too, unless implicit). It is treated as renamed if both bodies are empty
 	/// with the same element span, or if the body spans are equal. Unmatched existing items are
@@ -448,7 +448,12 @@ internal abstract partial class BackgroundParser
 			refreshIndexes.Add(_GetRefreshItems()[index], index);
 		}
 
-		foreach (CodeElement2 existingItem in GetOwner().GetTopLevelNodes())
+		// Every node is matched, so the members of C# types, which are not top-level nodes, are
+		// followed as Visual Basic members are; only refreshed top-level nodes join the flat list.
+		List<CodeElement2> refreshedTopLevel = new List<CodeElement2>(_GetRefreshItems());
+		_SetRefreshItems(EditorDocumentBase.GetNodesUnder(_GetRefreshRoot().GetMembers()));
+
+		foreach (CodeElement2 existingItem in GetOwner().GetAllNodes())
 		{
 			Span existingBodySpan = existingItem.GetBodySpanAt(snapshot);
 			Span existingElementSpan = existingItem.GetElementSpanAt(snapshot);
@@ -570,6 +575,8 @@ internal abstract partial class BackgroundParser
 					parentContext.GetMembers().Add(addedItem);
 				}
 			}
+			if (!refreshedTopLevel.Contains(addedItem))
+				continue;
 
 			int insertIndex;
 			if (!refreshIndexes.TryGetValue(addedItem, out insertIndex))

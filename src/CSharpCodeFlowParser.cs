@@ -483,6 +483,14 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
                     SyntaxNodeOrToken ntAttribute = nodeList.FirstOrDefault(s => !s.IsNode);
                     Span attributePart = SpanExtensions.ToSpan(ntAttribute.Span);
                     SpanForOwners = new Span(attributePart.Start, SpanForOwners.End - attributePart.Start);
+                    // The attribute lists become the element's children, as in Visual Basic.
+                    if (!_outlineSupported.Contains(el.GetKind()))
+                    {
+                        foreach (SyntaxNodeOrToken attributeList in nodeList.Where(s => s.AsNode() is AttributeListSyntax))
+                        {
+                            el.GetChildren().Add(new SyntaxNodeSpan(attributeList.AsNode(), el, GetOwner()));
+                        }
+                    }
                 }
             }
 

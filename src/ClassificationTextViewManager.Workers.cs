@@ -16,8 +16,8 @@ internal sealed partial class ClassificationTextViewManager
     /// <summary>
     /// Hands every element and region the tracker holds to each layer as an update, so the layers
     /// know them before any add, remove or rename event arrives; they are drawn on the next span
-    /// change. The parse tracks only the top-level nodes' spans; the nested ones are tracked here,
-    /// on first use, as the tracker's own position lookups do.
+    /// change. An element the parse left untracked is tracked here, on first use, as the tracker's
+    /// own position lookups do.
     /// </summary>
     private void RegisterAllElements()
     {

@@ -37,7 +37,7 @@ internal static class CodeElementSpans
 
 
     /// <summary>
-    /// Finds the top-level node whose element span matches and returns its display span, caching it
+    /// Finds the node whose element span matches and returns its display span, caching it
     /// on the element.
     /// </summary>
     public static SnapshotSpan? GetFullBodySnapshotSpan(CodeElement2 element, ITextView view)
@@ -56,7 +56,7 @@ internal static class CodeElementSpans
         // Might differ e.g. in the full body
         Span elementStart = element.GetElementSpan();
         element.GetKind();
-        foreach (CodeElement2 objCurrentCE in objICMWindow.GetTopLevelNodes())
+        foreach (CodeElement2 objCurrentCE in objICMWindow.GetAllNodes())
         {
             if (objCurrentCE.GetElementSpan() == elementStart)
             {
@@ -98,7 +98,7 @@ internal static class CodeElementSpans
         Span objSpanReturnValue;
 
         // Find the real thing 
-        foreach (CodeElement2 objCurrentCE in objICMWindow.GetTopLevelNodes())
+        foreach (CodeElement2 objCurrentCE in objICMWindow.GetAllNodes())
         {
             if (objCurrentCE.GetElementSpan() == objStart)
             {
@@ -109,7 +109,7 @@ internal static class CodeElementSpans
             }
         }
 
-        // Null also when the element is not a top-level node.
+        // Null also when no node has the element's span.
         return null;
     }
 }

@@ -138,6 +138,22 @@ internal sealed partial class CodeElementTagger
 	}
 
 	/// <summary>
+	/// Runs a worker's job on the current snapshot; the worker thread has no caller to tell, so a
+	/// failure is logged.
+	/// </summary>
+	private void RunOnCurrentSnapshot(Action<ITextSnapshot> job)
+	{
+		try
+		{
+			job(GetCurrentSnapshot());
+		}
+		catch (Exception ex)
+		{
+			DebugLog.LogException(ex);
+		}
+	}
+
+	/// <summary>
 	/// Adds the regions the last parse found new to the region spans; the list is flat, nested new
 	/// regions stand in it too.
 	/// </summary>
@@ -145,10 +161,9 @@ internal sealed partial class CodeElementTagger
 	{
 		public void Run()
 		{
-			try
+			CodeElementTagger owner = this.context.owner;
+			owner.RunOnCurrentSnapshot(snapshot =>
 			{
-				CodeElementTagger owner = this.context.owner;
-				ITextSnapshot snapshot = owner.GetCurrentSnapshot();
 				List<SnapshotSpan> regions = new List<SnapshotSpan>();
 				foreach (TrackedSpanNode region in this.context.changeArgs.tags.Symbols.ToArray())
 				{
@@ -158,25 +173,21 @@ internal sealed partial class CodeElementTagger
 				{
 					owner.MergeSpans(regions, ref owner.regionDefSpans, snapshot);
 				}
-			}
-			catch (Exception ex)
-			{
-				DebugLog.LogException(ex);
-			}
+			});
 		}
 	}
 
 	/// <summary>
-	/// Adds the elements the last parse found new to the span collections of their kinds.
+	/// Adds the elements the last parse found new to the span collections of their kinds; the list
+	/// is flat, the members of a new type stand in it too.
 	/// </summary>
 	private sealed partial class AddedElementsWorker
 	{
 		public void Run()
 		{
-			try
+			CodeElementTagger owner = this.context.owner;
+			owner.RunOnCurrentSnapshot(snapshot =>
 			{
-				CodeElementTagger owner = this.context.owner;
-				ITextSnapshot snapshot = owner.GetCurrentSnapshot();
 				ElementSpans found = new ElementSpans();
 				foreach (CodeElement2 element in this.context.changeArgs.document.primarySpans.ToArray())
 				{
@@ -191,11 +202,7 @@ internal sealed partial class CodeElementTagger
 					owner.MergeSpans(found.propertyDef, ref owner.propertyDefSpans, snapshot);
 					owner.MergeSpans(found.attribute, ref owner.attributeSpans, snapshot);
 				}
-			}
-			catch (Exception ex)
-			{
-				DebugLog.LogException(ex);
-			}
+			});
 		}
 	}
 
@@ -207,16 +214,12 @@ internal sealed partial class CodeElementTagger
 	{
 		public void Run()
 		{
-			try
+			CodeElementTagger owner = this.context.owner;
+			owner.RunOnCurrentSnapshot(snapshot =>
 			{
-				CodeElementTagger owner = this.context.owner;
-				owner.ScanNow(this.context.kind, owner.GetCurrentSnapshot());
+				owner.ScanNow(this.context.kind, snapshot);
 				owner.RaiseTagsChangedForAll();
-			}
-			catch (Exception ex)
-			{
-				DebugLog.LogException(ex);
-			}
+			});
 		}
 	}
 }

@@ -75,6 +75,7 @@ internal sealed partial class CodeMapController
         textView.TextBuffer.Changed += this.OnTextChanged;
         textView.ZoomLevelChanged += this.OnZoomLevelChanged;
         this.tracker.AddChanged(this.OnDocumentParsed);
+        this.tracker.CreateEventListener_TaggerIsStillNeeded(this.OnDocumentRefreshed);
         PackageServices.GetPackage().CsOptionsChanged += this.OnOptionsChanged;
         if (PackageServices.GetPackage().GetCodeMapState() != null)
         {
@@ -605,6 +606,19 @@ internal sealed partial class CodeMapController
     }
 
     /// <summary>
+    /// A refresh after an edit: the map is built again when elements or regions were added, removed
+    /// or renamed.
+    /// </summary>
+    private void OnDocumentRefreshed(object sender, SearchEventArgs e)
+    {
+        if ((e.document != null && e.document.primarySpans.Count + e.document.secondarySpans.Count + e.document.labeledSpans.Count > 0) ||
+            (e.tags != null && e.tags.Symbols.Count + e.tags.References.Count + e.tags.Labeled.Count > 0))
+        {
+            this.OnDocumentParsed(sender, e);
+        }
+    }
+
+    /// <summary>
     /// The pointer rests on an item: its tooltip texts are built then, when tooltips are shown.
     /// </summary>
     private void OnItemSelected(object sender, App.CodeMap.CodeMapMargin.ItemSelectedEventArgs e)
@@ -986,6 +1000,7 @@ internal sealed partial class CodeMapController
             this.SaveItemData();
             this.isClosed = true;
             this.tracker.RemoveChanged(this.OnDocumentParsed);
+            this.tracker.DeleteEventListener_TaggerIsStillNeeded(this.OnDocumentRefreshed);
             PackageServices.GetPackage().CsOptionsChanged -= this.OnOptionsChanged;
             if (PackageServices.GetPackage().GetCodeMapState() != null)
             {

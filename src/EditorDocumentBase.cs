@@ -133,6 +133,36 @@ abstract class EditorDocumentBase
     }
 
     /// <summary>
+    /// Get every node of the file, depth first in file order. In Visual Basic these are the top
+    /// level nodes; in C# the top level nodes are the types, and their members are found here too.
+    /// </summary>
+    /// <returns>List of the nodes.</returns>
+    public List<CodeElement2> GetAllNodes()
+    {
+        return GetNodesUnder(GetRootNode().GetMembers());
+    }
+
+    /// <summary>
+    /// Get the given members and every node under them, depth first.
+    /// </summary>
+    /// <param name="members">Members of a node.</param>
+    /// <returns>List of the nodes.</returns>
+    public static List<CodeElement2> GetNodesUnder(List<CodeElement2> members)
+    {
+        List<CodeElement2> nodes = new List<CodeElement2>();
+        foreach (CodeElement2 node in members.ToArray())
+        {
+            nodes.Add(node);
+            CodeModelContext container = node as CodeModelContext;
+            if (container != null)
+            {
+                nodes.AddRange(GetNodesUnder(container.GetMembers()));
+            }
+        }
+        return nodes;
+    }
+
+    /// <summary>
     /// Get the language of the tag parser.
     /// </summary>
     /// <returns>Language.</returns>

@@ -357,6 +357,8 @@ internal sealed class RecentItem : NotifyPropertyChangedBase, IComparable<Recent
       BufferMethodTracker tracker = ViewCacheAccessor.GetViewCache(wpfTextView);
       if (tracker != null)
       {
+        // A file opened just now has not been parsed yet.
+        tracker.SetParserFlag(true);
         return GetCodeElement(tracker);
       }
     }
@@ -400,9 +402,9 @@ internal sealed class RecentItem : NotifyPropertyChangedBase, IComparable<Recent
 
   private CodeElement2 GetCodeElement(BufferMethodTracker tracker)
   {
-    // Only top-level nodes are compared. Each node's key from SymbolKeyFormatter must equal ID
-    // exactly. With no match, the result is null.
-    foreach (CodeElement2 element in tracker.GetTopLevelNodes())
+    // Every node is compared, C# members too. Each node's key from SymbolKeyFormatter must equal
+    // ID exactly. With no match, the result is null.
+    foreach (CodeElement2 element in tracker.GetAllNodes())
     {
       if (SymbolKeyFormatter.FormatKey(element).Equals(this.ID))
       {

@@ -237,7 +237,7 @@ public class CommentAndClassificationTests
         "    {\n" +
         "        public Widget() { }\n" +
         "        private int Count { get; set; }\n" +
-        "        public void Run() { }\n" +
+        "        [Obsolete] public void Run() { }\n" +
         "        private void Helper() { }\n" +
         "        protected static int operator +(Widget a) { return 0; }\n" +
         "        struct Inner { private void Deep() { } }\n" +
@@ -253,6 +253,8 @@ public class CommentAndClassificationTests
         typeof(CodeElementTagger).GetField("methodTracker", Private).SetValue(tagger, tracker);
         Type scope = typeof(CodeElementTagger).GetNestedType("ScanScope", BindingFlags.NonPublic);
         typeof(CodeElementTagger).GetMethod("ScanNow", Private).Invoke(tagger, new object[] { Enum.Parse(scope, "All"), buffer.CurrentSnapshot });
+        MethodInfo onSearchResults = typeof(CodeElementTagger).GetMethod("OnSearchResults", Private);
+        tracker.CreateEventListener_TaggerIsStillNeeded((EventHandler<SearchEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<SearchEventArgs>), tagger, onSearchResults));
         return tagger;
     }
 
@@ -274,7 +276,7 @@ public class CommentAndClassificationTests
         Assert.Equal(new[] { "Widget" }, Texts(tagger, snapshot, TaggerKind.ConstructorDefinition));
         Assert.Equal(new[] { "Count" }, Texts(tagger, snapshot, TaggerKind.PropertyDefinition));
         Assert.Equal(new[] { "Api" }, Texts(tagger, snapshot, TaggerKind.RegionDefinition));
-        Assert.Empty(Texts(tagger, snapshot, TaggerKind.Attribute));
+        Assert.Equal(new[] { "[Obsolete]" }, Texts(tagger, snapshot, TaggerKind.Attribute));
     }
 
     [Fact]
@@ -290,27 +292,49 @@ public class CommentAndClassificationTests
         Assert.Equal(new[] { "Helper", "Deep" }, Texts(tagger, edited, TaggerKind.MethodPrivateDefinition));
     }
 
+    /// <summary>
+    /// Asks the tagger's tracker for the refresh an edit gives and waits until the spans of the
+    /// kind are the expected ones; returns the change the tracker reported.
+    /// </summary>
+    private static SearchEventArgs Refresh(CodeElementTagger tagger, bool lineCountChanged, TaggerKind kind, params string[] expected)
+    {
+        BufferMethodTracker tracker = (BufferMethodTracker)typeof(CodeElementTagger).GetField("methodTracker", Private).GetValue(tagger);
+        SearchEventArgs received = null;
+        tracker.CreateEventListener_TaggerIsStillNeeded((sender, e) => received = e);
+        tracker.SetActive(lineCountChanged);
+        for (int i = 0; i < 200 && !(received != null && Texts(tagger, tracker.GetTextBuffer().CurrentSnapshot, kind).SequenceEqual(expected)); i++)
+            System.Threading.Thread.Sleep(50);
+        Assert.Equal(expected, Texts(tagger, tracker.GetTextBuffer().CurrentSnapshot, kind));
+        return received;
+    }
+
     [Fact]
-    public void ElementsAddedByAReparseJoinTheirKindsSpans()
+    public void TypeAndMethodAddedOnNewLinesJoinTheirKindsSpansWithTheirMembers()
     {
         StubTextBuffer buffer = new StubTextBuffer(Source, "CSharp");
         CodeElementTagger tagger = ScanParsed(buffer);
-        BufferMethodTracker tracker = (BufferMethodTracker)typeof(CodeElementTagger).GetField("methodTracker", Private).GetValue(tagger);
-        MethodInfo onSearchResults = typeof(CodeElementTagger).GetMethod("OnSearchResults", Private);
-        tracker.CreateEventListener_TaggerIsStillNeeded((EventHandler<SearchEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<SearchEventArgs>), tagger, onSearchResults));
 
-        buffer.Insert(Source.IndexOf("    }\n    #endregion", StringComparison.Ordinal) + 5, " class Extra { }");
-        tracker.SetActive(false);
+        buffer.Insert(Source.IndexOf("    }\n    #endregion", StringComparison.Ordinal) + 5, "\n    class Extra { public void Added() { } }");
+        buffer.Insert(Source.IndexOf("    }\n    #endregion", StringComparison.Ordinal), "        public void Fresh() { }\n");
 
-        string[] classes = null;
-        for (int i = 0; i < 200; i++)
-        {
-            classes = Texts(tagger, buffer.CurrentSnapshot, TaggerKind.ClassDefinition);
-            if (classes.Contains("Extra"))
-                break;
-            System.Threading.Thread.Sleep(50);
-        }
-        Assert.Equal(new[] { "Widget", "Inner", "Extra" }, classes);
-        Assert.Equal(new[] { "Run", "+" }, Texts(tagger, buffer.CurrentSnapshot, TaggerKind.MethodPublicDefinition));
+        Refresh(tagger, true, TaggerKind.ClassDefinition, "Widget", "Inner", "Extra");
+        Assert.Equal(new[] { "Run", "+", "Fresh", "Added" }, Texts(tagger, buffer.CurrentSnapshot, TaggerKind.MethodPublicDefinition));
+    }
+
+    [Fact]
+    public void MembersRenamedOrRemovedInALineLeaveTheModelAndTheNameSpans()
+    {
+        StubTextBuffer buffer = new StubTextBuffer(Source, "CSharp");
+        CodeElementTagger tagger = ScanParsed(buffer);
+
+        buffer.Replace(new Span(Source.IndexOf("Helper", StringComparison.Ordinal), 6), "Assist");
+        buffer.Replace(new Span(Source.IndexOf("public Widget() { }", StringComparison.Ordinal), 19), "");
+        SearchEventArgs e = Refresh(tagger, false, TaggerKind.MethodPrivateDefinition, "Assist", "Deep");
+
+        Assert.Equal("Helper", e.document.labeledSpans.Single().Item2);
+        Assert.Equal("Widget", e.document.secondarySpans.Single().GetName());
+        Assert.Empty(Texts(tagger, buffer.CurrentSnapshot, TaggerKind.ConstructorDefinition));
+        CodeModelContext widget = (CodeModelContext)e.document.labeledSpans.Single().Item1.GetParent();
+        Assert.Equal(new[] { "Count", "Run", "Assist", "operator +", "Inner" }, widget.GetMembers().Select(m => m.GetName()));
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Microsoft.VisualStudio.Text;
 using VsEditorTools.Stubs;
@@ -178,19 +179,36 @@ public class ParserTests
     }
 
     [Fact]
-    public void EditAddingLinesRebuildsTheModel()
+    public void EditAddingLinesReportsWhatItAddedAndRemoved()
     {
         StubTextBuffer buffer;
         BufferMethodTracker tracker = Parse(VisualBasicSource, "Basic", out buffer);
-        bool finished = false;
-        tracker.AddChanged((sender, e) => finished = true);
-
-        SearchEventArgs e2 = EditAndRefresh(tracker, buffer, "        Public Property Name As String\n", "        Public Event Done As EventHandler\n        Sub Stop()\n        End Sub\n", true);
-
-        Assert.True(finished);
-        Assert.Null(e2.document);
         TypeDeclarationWrapper widget = (TypeDeclarationWrapper)((NamespaceNode)tracker.GetRootNode().GetMembers()[0]).GetMembers()[0];
+        CodeElement2 run = widget.GetMembers()[2];
+
+        SearchEventArgs e = EditAndRefresh(tracker, buffer, "        Public Property Name As String\n", "        Public Event Done As EventHandler\n        Sub Stop()\n        End Sub\n", true);
+
+        Assert.True(e.isComplete);
+        Assert.Equal(new[] { "Event Done", "Function Stop" }, e.document.primarySpans.Select(Describe));
+        Assert.Equal(new[] { "Property Name" }, e.document.secondarySpans.Select(Describe));
         Assert.Equal(new[] { "Field count", "Constructor New", "Function Run", "Event Done", "Function Stop" }, widget.GetMembers().Select(Describe));
+        Assert.Same(run, widget.GetMembers()[2]);
+    }
+
+    [Fact]
+    public void MemberLookupsFindCSharpMembers()
+    {
+        StubTextBuffer buffer;
+        BufferMethodTracker tracker = Parse(CSharpSource, "CSharp", out buffer);
+        CodeElement2 run = tracker.GetAllNodes().Single(n => n.GetName() == "Run");
+        StubTextView view = new StubTextView(buffer);
+
+        Assert.StartsWith("public void Run(int times", CodeElementSpans.GetFullBodySnapshotSpan(run, view).Value.GetText());
+        Assert.Equal(run.GetElementSpan().Start, CodeElementSpans.GetCodeElementSpan(run, view).Value.Start);
+        RecentItem recent = new RecentItem(SymbolKeyFormatter.FormatKey(run), "Run", "", "", "");
+        MethodInfo lookup = typeof(RecentItem).GetMethod("GetCodeElement", BindingFlags.Instance | BindingFlags.NonPublic);
+        Assert.Same(run, lookup.Invoke(recent, new object[] { tracker }));
+        Assert.NotNull(run.GetElementTrackingSpan());
     }
 
     [Fact]

@@ -1661,7 +1661,7 @@ namespace App.CodeMap {
 
     /// <summary>
     /// Non-workbench items return their element as is. Workbench items resolve it lazily by looking
-    /// for a top-level node whose qualified name is "path.text" in the open view of their file, and
+    /// for a node whose qualified name is "path.text" in the open view of their file, and
     /// cache the match. They return null when the file has no open view or nothing matches.
     /// </summary>
     public CodeElement2 ResolveCodeElement() {
@@ -1680,7 +1680,7 @@ namespace App.CodeMap {
           var tracker = ViewCacheAccessor.GetViewCache(view);
           // The parser flag is set before the top-level nodes are read from the view cache.
           tracker.SetParserFlag(true);
-          foreach (CodeElement2 element in tracker.GetTopLevelNodes()) {
+          foreach (CodeElement2 element in tracker.GetAllNodes()) {
             if (element.GetQualifiedName().Equals(string.Format("{0}.{1}", this.WorkbenchItemPath, this.Text))) {
               this.CodeElement = element;
               return element;
