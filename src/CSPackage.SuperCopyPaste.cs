@@ -4,6 +4,15 @@ namespace SyvoRix.CodeSMART.Package {
 	/// created per view by SuperCopyPasteListener.
 	/// </summary>
 	public sealed partial class CSPackage {
+		private readonly PackageCommandFilter commandFilter = new PackageCommandFilter();
+
+		/// <summary>
+		/// The command filter the history panel turns on while it is shown.
+		/// </summary>
+		internal PackageCommandFilter GetCommandFilter() {
+			return commandFilter;
+		}
+
 		partial void CreateSuperCopyPaste() {
 			CreateHost(() => new SuperCopyPasteOptions());
 		}

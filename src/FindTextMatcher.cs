@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using System.Text.RegularExpressions;
+using Microsoft.VisualStudio.Text;
 
 /// <summary>
 /// The find feature's matcher: finds the search text in a document's text line by line, with the
@@ -68,7 +71,7 @@ internal sealed class FindTextMatcher
                 if (skip != null && skip(lineStart + match.Index))
                     continue;
                 if (found == null)
-                    found = new LineMatches(i, line, ContextLine(lines, i - 2), ContextLine(lines, i - 1), ContextLine(lines, i + 1), ContextLine(lines, i + 2));
+                    found = new LineMatches(i, lineStart, line, ContextLine(lines, i - 2), ContextLine(lines, i - 1), ContextLine(lines, i + 1), ContextLine(lines, i + 2));
                 found.Matches.Add(new TextMatch(match.Index, match.Value, GetWord(line, match.Index, match.Length),
                     useRegex ? match.Result(replacement) : replacement));
             }
@@ -83,6 +86,44 @@ internal sealed class FindTextMatcher
             }
         }
         return result;
+    }
+
+    /// <summary>
+    /// Writes the replacements of one document's matches (found in text) in one edit: into the
+    /// buffer of its open view, else into the file, which keeps its encoding. Each replacement
+    /// takes the place of its match.
+    /// </summary>
+    public static void ApplyReplacements(List<LineMatches> lines, string text, ITextBuffer buffer, string fileName)
+    {
+        if (buffer != null)
+        {
+            using (ITextEdit edit = buffer.CreateEdit())
+            {
+                foreach (LineMatches line in lines)
+                    foreach (TextMatch match in line.Matches)
+                        edit.Replace(line.LineStart + match.Column, match.Text.Length, match.Replacement);
+                edit.Apply();
+            }
+            return;
+        }
+        StringBuilder replaced = new StringBuilder(text.Length);
+        int copied = 0;
+        foreach (LineMatches line in lines)
+        {
+            foreach (TextMatch match in line.Matches)
+            {
+                replaced.Append(text, copied, line.LineStart + match.Column - copied).Append(match.Replacement);
+                copied = line.LineStart + match.Column + match.Text.Length;
+            }
+        }
+        replaced.Append(text, copied, text.Length - copied);
+        Encoding encoding;
+        using (StreamReader reader = new StreamReader(fileName, new UTF8Encoding(false), true))
+        {
+            reader.Peek();
+            encoding = reader.CurrentEncoding;
+        }
+        File.WriteAllText(fileName, replaced.ToString(), encoding);
     }
 
     private static string ContextLine(string[] lines, int index)
@@ -116,9 +157,10 @@ internal sealed class FindTextMatcher
 /// </summary>
 internal sealed class LineMatches
 {
-    public LineMatches(int lineIndex, string line, string above2, string above1, string below1, string below2)
+    public LineMatches(int lineIndex, int lineStart, string line, string above2, string above1, string below1, string below2)
     {
         LineIndex = lineIndex;
+        LineStart = lineStart;
         Line = line;
         Above2 = above2;
         Above1 = above1;
@@ -131,6 +173,10 @@ internal sealed class LineMatches
     /// 0-based line number.
     /// </summary>
     public int LineIndex { get; private set; }
+    /// <summary>
+    /// Offset of the line in the text.
+    /// </summary>
+    public int LineStart { get; private set; }
     public string Line { get; private set; }
     public string Above2 { get; private set; }
     public string Above1 { get; private set; }

@@ -170,6 +170,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
     {
         _view = view;
         _editorAdaptersFactoryService = editorAdaptersFactoryService;
+        PackageServices.GetPackage().GetCommandFilter().AddTo(_editorAdaptersFactoryService.GetViewAdapter(view));
         _historyProvider = historyProvider;
         string type = string.Empty;
         try
@@ -1007,7 +1008,9 @@ internal sealed partial class CopyPasteOverlay : IDisposable
         SnapshotSpan span = new SnapshotSpan(_view.TextSnapshot, 0, _view.TextSnapshot.Length);
         _adornmentLayer.AddAdornment(span, "CS14SuperCopyPaste", _adornment);
         _isShowed = true;
-        // The number key arming follows the panel's visibility. DetachUIEditEvents turns it off.
+        // The command filter marker and the number key arming follow the panel's visibility.
+        // DetachUIEditEvents turns both off.
+        PackageServices.GetPackage().GetCommandFilter().MarkerOn(true);
         if (_currentGetter != null)
         {
             _currentGetter.IsArmed = true;
@@ -1153,6 +1156,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
     private void DetachUIEditEvents()
     {
         _isShowed = false;
+        PackageServices.GetPackage().GetCommandFilter().MarkerOn(false);
         if (_currentGetter != null)
         {
             _currentGetter.IsArmed = false;

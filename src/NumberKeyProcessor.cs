@@ -51,12 +51,13 @@ internal sealed class NumberKeyProcessor : KeyProcessor
                 return;
             }
 
-            // The event is raised before the base handler runs, and args is not marked handled, so
-            // the digit still reaches the editor afterwards.
+            // The event is raised before the base handler runs, and args is marked handled, so the
+            // digit goes to the history and not into the editor.
             Action<NumberKey> raise = key =>
             {
                 OnNumberPressed(key);
                 base.PreviewKeyDown(args);
+                args.Handled = true;
             };
 
             switch (args.Key)

@@ -87,6 +87,18 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
     bool down = dir == SearchDirection.Down;
     SearchResultItem2 row = fromMatch == null ? null : fromMatch.GetTag();
     ReplaceModeItem file = row == null ? (down ? files[0] : files[files.Count - 1]) : row.Header;
+    TreeNodeItem result = FindInRows(file, row, dir, r => GetTarget(fromMatch, r, dir, category));
+    return result != null || fromMatch == null ? result : WrapAround(dir, category);
+  }
+
+  /// <summary>
+  /// The first match pick gives in the shown rows from row (or, when null, the first row of file;
+  /// going up, the last) on, crossing into the adjacent shown files; null at the ends.
+  /// </summary>
+  private TreeNodeItem FindInRows(ReplaceModeItem file, SearchResultItem2 row, SearchDirection dir, Func<SearchResultItem2, TreeNodeItem> pick)
+  {
+    ObservableCollection<ReplaceModeItem> files = GetFiles();
+    bool down = dir == SearchDirection.Down;
     for (; file != null; file = GetAdjacentItem<ReplaceModeItem>(file, dir, files))
     {
       if (!IsShown(file))
@@ -98,13 +110,13 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
         row = down ? file.Items.FirstOrDefault() : file.Items.LastOrDefault();
       while (row != null)
       {
-        TreeNodeItem result = GetTarget(fromMatch, row, dir, category);
+        TreeNodeItem result = pick(row);
         if (result != null)
           return result;
-        row = GetAdjacentItem<SearchResultItem2>(row, dir, row.Header.Items);
+        row = GetAdjacentItem<SearchResultItem2>(row, dir, file.Items);
       }
     }
-    return fromMatch == null ? null : WrapAround(dir, category);
+    return null;
   }
 
   /// <summary>
@@ -167,23 +179,6 @@ internal sealed class ProFindNavigator : NavigationBase<SuperFindPackage, TreeNo
       if (row == null)
         file = GetAdjacentItem<ReplaceModeItem>(file, dir, files);
     }
-    for (; file != null; file = GetAdjacentItem<ReplaceModeItem>(file, dir, files))
-    {
-      if (!IsShown(file))
-      {
-        row = null;
-        continue;
-      }
-      if (row == null)
-        row = down ? file.Items.FirstOrDefault() : file.Items.LastOrDefault();
-      while (row != null)
-      {
-        TreeNodeItem first = GetTarget(null, row, SearchDirection.Down, null);
-        if (first != null)
-          return first;
-        row = GetAdjacentItem<SearchResultItem2>(row, dir, file.Items);
-      }
-    }
-    return null;
+    return FindInRows(file, row, dir, r => GetTarget(null, r, SearchDirection.Down, null));
   }
 }

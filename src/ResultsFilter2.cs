@@ -173,7 +173,7 @@ internal sealed class ResultsFilter2
                         bool oldval = match.IsFilteredOut;
                         // The category must equal the include text exactly, using a case-sensitive
                         // comparison.
-                        match.IsFilteredOut = !ResultsFilterRule.IsIncluded(match.Category(), include);
+                        match.IsFilteredOut = !include.Equals(match.Category());
 
                         if (!match.IsFilteredOut)
                         {
@@ -200,7 +200,7 @@ internal sealed class ResultsFilter2
             Package.GetPrimaryData().ClearAllMarkers();
 
             //Split
-            string[] excludes = ResultsFilterRule.SplitExclusions(exclude);
+            string[] excludes = exclude.Split(new string[] { " ", ";", "," }, StringSplitOptions.RemoveEmptyEntries);
 
             lastToChange = new List<SearchResultItem2>();
             foreach (ReplaceModeItem files in Package.ResultCollections()[currentCacheSet])
@@ -216,10 +216,21 @@ internal sealed class ResultsFilter2
                     foreach (TreeNodeItem match in file.Matches)
                     {
                         bool oldval = match.IsFilteredOut;
-                        match.IsFilteredOut = ResultsFilterRule.IsExcluded(match.Category(), excludes);
+                        match.IsFilteredOut = false;
 
+                        foreach (string filter in excludes)
+                        {
+                            match.IsFilteredOut = match.Category().Equals(filter);
+                            if (match.IsFilteredOut)
+                            {
+                                // The loop stops at the first equal term so that a later term
+                                // cannot reset the hidden state.
+                                break;
+                            }
+                        }
                         // As with inclusions, a file is collected when one of its matches changed
-                        // visibility and that match was not hidden individually.
+                        // visibility (hidden or shown again) and that match was not hidden
+                        // individually.
                         if (!shouldBeLastSorted)
                             shouldBeLastSorted = match.IsFilteredOut != oldval && !match.IsFilteredOutIndividually;
                         // A file, and likewise its group, stays hidden only if every child is

@@ -330,19 +330,77 @@ internal sealed partial class StringSearch
         }
         if (streeEvaluator != null && streeEvaluator.ContainsNode(strBufferFromIDE))
         {
-            // The literals are grouped by the line they start on; each group becomes one row with
-            // its context lines.
-            foreach (StringLiteralLine line in StringLiteralLine.Group(strBufferFromIDE, streeEvaluator.CollectNodes(),
-                iStartOffsetIfAny, iEndOffsetIfAny))
+            Dictionary<int, List<ResultTreeItem>> fdBFStartLine_TestmatchList =
+                new Dictionary<int, List<ResultTreeItem>>();
+            Dictionary<int, int> dict_tmpStartLine_tmpEndLine = new Dictionary<int, int>();
+            foreach (Microsoft.CodeAnalysis.SyntaxNode sn in streeEvaluator.CollectNodes())
             {
-                List<ResultTreeItem> testLineMatchList = new List<ResultTreeItem>();
-                foreach (StringLiteralLine.Literal literal in line.GetLiterals())
+                // In the selection scope only the literals inside the code element are reviewed.
+                if (iEndOffsetIfAny > 0 && !StringSearchRules.IsInDteRange(strBufferFromIDE, sn.SpanStart, iStartOffsetIfAny, iEndOffsetIfAny))
                 {
-                    testLineMatchList.Add(new ResultTreeItem(literal.Column, literal.Text, testLineMatchList));
+                    continue;
                 }
-                SearchResultItem paneMatchListItem = new SearchResultItem(line.GetLine(),
-                    line.GetAbove(), line.GetAbove2(), line.GetBelow(), line.GetBelow2(),
-                    line.GetStartLine() + 1, line.GetEndLine() + 1, testLineMatchList, fvi);
+
+                String text = sn.GetText().ToString().Trim();
+                // Text of two characters or fewer, such as an empty literal "", is skipped.
+                if (text.Length <= 2)
+                {
+                    continue;
+                }
+
+                int iQuoatIndex = text.IndexOf('"');
+                if (iQuoatIndex >= 0)
+                {
+                    // Drops everything up to the first quote and the last character. For "@\"ab\""
+                    // the quote is at 1 and the result is "ab".
+                    text = text.Substring(iQuoatIndex + 1, text.Length - iQuoatIndex - 2);
+                }
+
+                // Determine Line Number and offset and store which match it is for
+                int tmpStartLine = sn.GetLocation().GetLineSpan().StartLinePosition.Line;
+                int tmpEndLine = sn.GetLocation().GetLineSpan().EndLinePosition.Line;
+
+                List<ResultTreeItem> testLineMatchList;
+                if (!fdBFStartLine_TestmatchList.TryGetValue(tmpStartLine, out testLineMatchList))
+                {
+                    testLineMatchList = new List<ResultTreeItem>();
+                    fdBFStartLine_TestmatchList.Add(tmpStartLine, testLineMatchList);
+                    dict_tmpStartLine_tmpEndLine.Add(tmpStartLine, tmpEndLine);
+                }
+                else
+                {
+                    // Handle multi lined elements by only keeping the last line in the dictionary entry tmpEndLine
+                    int _dict_tmpEndLine = tmpStartLine;
+                    if (
+                        dict_tmpStartLine_tmpEndLine.TryGetValue(tmpStartLine, out _dict_tmpEndLine)
+                        && (tmpEndLine > _dict_tmpEndLine)
+                        )
+                    {
+                        dict_tmpStartLine_tmpEndLine.Remove(tmpStartLine);
+                        dict_tmpStartLine_tmpEndLine.Add(tmpStartLine, tmpEndLine);
+                    }
+                }
+
+                // determine offset, by using the line offset
+                int tmpOffset = sn.GetLocation().GetLineSpan().StartLinePosition.Character + iQuoatIndex + 2;
+                testLineMatchList.Add(new ResultTreeItem(tmpOffset, text, testLineMatchList));
+            }
+
+            String[] arr = TextHelpers.SplitLines(strBufferFromIDE, StringSplitOptions.None);
+            foreach (KeyValuePair<int, List<ResultTreeItem>> pair in fdBFStartLine_TestmatchList)
+            {
+                int tmpStartLine = pair.Key;
+                int tmpEndLine = tmpStartLine;
+                dict_tmpStartLine_tmpEndLine.TryGetValue(tmpStartLine,
+                    out tmpEndLine);
+                // Determine Above and Below Line for Context in the List window
+                String strAboveTmpEndLine = tmpStartLine - 2 >= 0 ? arr[tmpStartLine - 2] : null;
+                String strAboveTmpStartLine = tmpStartLine - 1 >= 0 ? arr[tmpStartLine - 1] : null;
+                String strBelowTmpStartLine = tmpEndLine + 1 < arr.Length ? arr[tmpEndLine + 1] : null;
+                String strBelowTmpEndLine = tmpEndLine + 2 < arr.Length ? arr[tmpEndLine + 2] : null;
+                SearchResultItem paneMatchListItem = new SearchResultItem(arr[tmpStartLine],
+                    strAboveTmpStartLine, strAboveTmpEndLine, strBelowTmpStartLine, strBelowTmpEndLine,
+                    tmpStartLine + 1, tmpEndLine + 1, pair.Value, fvi);
                 fvi.Items.Add(paneMatchListItem);
             }
         }

@@ -6,6 +6,7 @@ using App.CodeMap;
 using SyvoRix.CodeSMART.Features.ProFind;
 using SyvoRix.CodeSMART.Features.ProFind.UI.Results;
 using SyvoRix.CodeSMART.Helpers;
+using Microsoft.VisualStudio.Text;
 using Microsoft.VisualStudio.Text.Editor;
 
 internal sealed partial class SuperFindCommand
@@ -13,12 +14,13 @@ internal sealed partial class SuperFindCommand
     /// <summary>
     /// The search run when the dialog closes with Find or Replace: the documents of the chosen
     /// scope are searched with the dialog's options and the results replace those of the chosen
-    /// set (tab), one row per line with matches, grouped by file. Replace only previews the
-    /// replacement text; documents are not changed.
+    /// set (tab), one row per line with matches, grouped by file. Replace also writes the
+    /// replacement text into each file, where each match keeps the replacement's position.
     /// </summary>
     private sealed partial class DialogContext
     {
         private const string PhysicalFileKind = "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}";
+        private const string SolutionItemKind = "{66A26722-8FB5-11D2-AA7E-00C04F688DDE}";
 
         public void OnSearchRequested(object sender, FindDialogEventArgs e)
         {
@@ -33,7 +35,7 @@ internal sealed partial class SuperFindCommand
                     return;
                 }
 
-                int set = Math.Max(0, Math.Min(e.Index(), toolWindow.GetMaxResultSetCount() - 1));
+                int set = e.Index();
                 string findText = searchDialog.findTextBox.Text;
                 string replaceText = e.Action() == FindAction.REPLACE ? searchDialog.replaceTextBox.Text : null;
 
@@ -139,7 +141,8 @@ internal sealed partial class SuperFindCommand
             string fileName = ProjectItemHelper.GetFileName(item);
             if (fileName == null)
                 return null;
-            string text = ReadText(item, fileName);
+            ITextBuffer buffer;
+            string text = ReadText(item, fileName, out buffer);
             // Files that hold NUL characters are binary.
             if (text == null || text.IndexOf('\0') >= 0)
                 return null;
@@ -152,6 +155,8 @@ internal sealed partial class SuperFindCommand
             List<LineMatches> lines = matcher.FindInText(text, skip);
             if (lines.Count == 0)
                 return null;
+            if (replaceMode)
+                FindTextMatcher.ApplyReplacements(lines, text, buffer, fileName);
 
             ReplaceModeItem file = new ReplaceModeItem(item, fileName);
             file.IsReplaceMode = replaceMode;
@@ -183,16 +188,20 @@ internal sealed partial class SuperFindCommand
         }
 
         /// <summary>
-        /// The open editor's text (unsaved edits included), else the file on disk; null when
-        /// neither can be read.
+        /// The open editor's text (unsaved edits included) with its buffer, else the file on disk
+        /// (buffer null); null when neither can be read.
         /// </summary>
-        private static string ReadText(EnvDTE.ProjectItem item, string fileName)
+        private static string ReadText(EnvDTE.ProjectItem item, string fileName, out ITextBuffer buffer)
         {
+            buffer = null;
             try
             {
                 IWpfTextView view = TextViewHelpers.GetWpfTextViewForItem(item);
                 if (view != null)
-                    return view.TextBuffer.CurrentSnapshot.GetText();
+                {
+                    buffer = view.TextBuffer;
+                    return buffer.CurrentSnapshot.GetText();
+                }
             }
             catch (Exception ex)
             {
@@ -211,7 +220,8 @@ internal sealed partial class SuperFindCommand
 
         /// <summary>
         /// The files of the scope, each once: the active document; the open documents; the
-        /// solution's project files; all files = the solution's files and the open documents.
+        /// solution's files (those of its projects and solution folders); all files = the
+        /// solution's files and the open documents.
         /// </summary>
         private static List<EnvDTE.ProjectItem> GetScopeItems(FindFilter scope)
         {
@@ -228,11 +238,11 @@ internal sealed partial class SuperFindCommand
                     AddOpenDocuments(dte, items, seen);
                     break;
                 case FindFilter.Solution:
-                    foreach (EnvDTE.Project project in ProjectItemHelper.GetAllProjects())
+                    foreach (EnvDTE.Project project in dte.Solution.Projects)
                         AddProjectItems(project.ProjectItems, items, seen);
                     break;
                 case FindFilter.AllFiles:
-                    foreach (EnvDTE.Project project in ProjectItemHelper.GetAllProjects())
+                    foreach (EnvDTE.Project project in dte.Solution.Projects)
                         AddProjectItems(project.ProjectItems, items, seen);
                     AddOpenDocuments(dte, items, seen);
                     break;
@@ -268,7 +278,10 @@ internal sealed partial class SuperFindCommand
                         AddProjectItems(item.SubProject.ProjectItems, items, seen);
                         continue;
                     }
-                    if (string.Equals(item.Kind, PhysicalFileKind, StringComparison.OrdinalIgnoreCase))
+                    // Solution folders are walked like projects: their projects through SubProject,
+                    // their own files as solution items.
+                    if (string.Equals(item.Kind, PhysicalFileKind, StringComparison.OrdinalIgnoreCase)
+                        || string.Equals(item.Kind, SolutionItemKind, StringComparison.OrdinalIgnoreCase))
                         AddItem(item, items, seen);
                     AddProjectItems(item.ProjectItems, items, seen);
                 }

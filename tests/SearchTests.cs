@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
+using VsEditorTools.Stubs;
 using Xunit;
 
 public class SearchTests
@@ -59,20 +62,21 @@ public class SearchTests
     }
 
     [Fact]
-    public void StringsReviewScopeFileOrderAndSelectionOffsets()
+    public void ReplaceLeavesTheReplacementWhereEachMatchWasInABufferAndAFile()
     {
-        Assert.Equal(ScopeKind2.ProjectOnly, ResultsFilter.ToScope(2));
-        Assert.Equal(ScopeKind2.SolutionWide, ResultsFilter.ToScope(7));
+        FindTextMatcher matcher = new FindTextMatcher("Name", "Title", true, true, false);
+        StubTextBuffer buffer = new StubTextBuffer(Code, "CSharp");
+        FindTextMatcher.ApplyReplacements(matcher.FindInText(Code, null), Code, buffer, null);
+        Assert.Equal(Code.Replace("Name", "Title").Replace("GetTitleOf", "GetNameOf"), buffer.CurrentSnapshot.GetText());
 
-        string[] files = { "c:/p/b.cs", "c:/p/A.Designer.cs", "c:/q/a.cs" };
-        Array.Sort(files, StringSearchRules.CompareFileNames);
-        Assert.Equal(new[] { "c:/q/a.cs", "c:/p/A.Designer.cs", "c:/p/b.cs" }, files);
-
-        // EnvDTE offsets are 1-based and count "\r\n" as one character.
-        string text = "a\r\nbc\r\nd";
-        Assert.Equal(4, StringSearchRules.ToDteOffset(text, 4));
-        Assert.True(StringSearchRules.IsInDteRange(text, 7, 6, 7));
-        Assert.False(StringSearchRules.IsInDteRange(text, 7, 1, 6));
+        // A document without an open view is written to its file, which keeps its byte order mark.
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, "Name Name\r\nx Name;", new UTF8Encoding(true));
+        string text = File.ReadAllText(file);
+        FindTextMatcher.ApplyReplacements(matcher.FindInText(text, null), text, null, file);
+        Assert.Equal("Title Title\r\nx Title;", File.ReadAllText(file));
+        Assert.Equal(0xEF, File.ReadAllBytes(file)[0]);
+        File.Delete(file);
     }
 
     [Fact]
@@ -95,56 +99,5 @@ public class SearchTests
     private static int[] Columns(FindTextMatcher matcher, Func<int, bool> skip)
     {
         return matcher.FindInText(Code, skip).SelectMany(l => l.Matches).Select(m => m.Column).ToArray();
-    }
-}
-
-public class StringsReviewGroupingTests
-{
-    [Fact]
-    public void LiteralsAreGroupedByStartLineWithContext()
-    {
-        string source =
-            "class C {\n" +
-            "  string a = \"one\", b = @\"two\";\n" +
-            "  string c = \"\";\n" +
-            "  string d = @\"three\n" +
-            "four\";\n" +
-            "}\n";
-        CSharpSourceParser parser = new CSharpSourceParser();
-        Assert.True(parser.ContainsNode(source));
-
-        List<StringLiteralLine> lines = StringLiteralLine.Group(source, parser.CollectNodes(), 0, 0);
-
-        // The empty literal is left out; a literal over two lines ends its row on the second.
-        Assert.Equal(new[] { 1, 3 }, lines.Select(l => l.GetStartLine()));
-        Assert.Equal(4, lines[1].GetEndLine());
-        Assert.Equal(new[] { "one", "two" }, lines[0].GetLiterals().Select(l => l.Text));
-        // Columns are 1-based and point after the opening quote (after @" for verbatim text).
-        Assert.Equal(new[] { 15, 27 }, lines[0].GetLiterals().Select(l => l.Column));
-        Assert.Equal("class C {", lines[0].GetAbove());
-        Assert.Null(lines[0].GetAbove2());
-        Assert.Equal("}", lines[1].GetBelow());
-        Assert.Equal("", lines[1].GetBelow2());
-
-        // In the selection scope (EnvDTE offsets 1-based) only the literals inside the range count.
-        List<StringLiteralLine> selected = StringLiteralLine.Group(source, parser.CollectNodes(), 40, 200);
-        Assert.Equal(new[] { 3 }, selected.Select(l => l.GetStartLine()));
-    }
-}
-
-public class ResultsFilterRuleTests
-{
-    [Fact]
-    public void InclusionKeepsOneCategoryAndExclusionsHideAnyOfTheirTerms()
-    {
-        string[] exclusions = ResultsFilterRule.SplitExclusions("Foo; Bar,,Baz ");
-
-        Assert.Equal(new[] { "Foo", "Bar", "Baz" }, exclusions);
-        Assert.True(ResultsFilterRule.IsExcluded("Bar", exclusions));
-        // Whole categories only, and case counts.
-        Assert.False(ResultsFilterRule.IsExcluded("BarX", exclusions));
-        Assert.False(ResultsFilterRule.IsExcluded("bar", exclusions));
-        Assert.True(ResultsFilterRule.IsIncluded("GetName", "GetName"));
-        Assert.False(ResultsFilterRule.IsIncluded("GetNameOf", "GetName"));
     }
 }

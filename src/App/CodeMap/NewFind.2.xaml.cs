@@ -22,9 +22,9 @@ namespace App.CodeMap
 
             try
             {
-                // Scope buttons are disabled in steps: no code element disables Active document,
-                // no active document also disables Open documents, and no projects also disables
-                // Solution. All files always stays available.
+                // Scope buttons are disabled in steps: no code element disables the code element,
+                // no active document also disables the active document, and no projects also
+                // disables the project. The solution always stays available.
                 if (CodeElementFinder.FindElementAtActivePoint(PackageServices.GetDte().ActiveDocument) == null)
                 {
                     scopeActiveDocument.IsEnabled = false;
@@ -62,8 +62,9 @@ namespace App.CodeMap
                     }
                 }
 
-                // Scope codes are 0 = active document, 1 = open documents, 2 = solution, 3 = all
-                // files. An unknown value leaves all scope buttons unchecked.
+                // Scope codes are those of ScopeKind2: 0 = code element at the caret, 1 = active
+                // document, 2 = its project, 3 = solution. An unknown value leaves all scope
+                // buttons unchecked.
                 switch (Settings.Default.StrRev_LastScope)
                 {
                     case 0: scopeActiveDocument.IsChecked = true; break;
@@ -73,7 +74,7 @@ namespace App.CodeMap
                 }
 
                 // These checks must keep this order so that a disabled choice falls through to the
-                // next one, ending at All files.
+                // next one, ending at the solution.
                 if ((bool)scopeActiveDocument.IsChecked && !scopeActiveDocument.IsEnabled)
                 {
                     scopeOpenDocuments.IsChecked = true;
@@ -188,7 +189,7 @@ namespace App.CodeMap
         {
             try
             {
-                // An unchecked set of scope buttons is saved as 3 (all files).
+                // An unchecked set of scope buttons is saved as 3 (solution).
                 Settings.Default.StrRev_LastScope = (bool)scopeActiveDocument.IsChecked ? 0 : (bool)scopeOpenDocuments.IsChecked ? 1 : (bool)scopeSolution.IsChecked ? 2 : 3;
                 Settings.Default.StrRev_DialogX = Left;
                 Settings.Default.StrRev_DialogY = Top;
