@@ -42,8 +42,8 @@ internal sealed class ResultsFilter2
             // Setting names are 1-based while the arrays are 0-based, so index 0 reads
             // PF_ResultsExclusions1. Entries are separated by "#VS10X#", and empty entries are
             // dropped.
-            string resultsExclusionsString = Convert.ToString(SyvoRix.CodeSMART.Features.ProFind.Settings.Default.
-                            PropertyValues[string.Format("PF_ResultsExclusions{0}", (i + 1))].PropertyValue);
+            string resultsExclusionsString = Convert.ToString(SyvoRix.CodeSMART.Features.ProFind.Settings.Default
+                            [string.Format("PF_ResultsExclusions{0}", (i + 1))]);
             if (resultsExclusionsString != null)
             {
                 if (resultsExclusionsString.Length > 0)
@@ -58,8 +58,8 @@ internal sealed class ResultsFilter2
         for (int i = 0; i < Package.GetToolWindow().GetMaxResultSetCount(); i++)
         {
             _filenameOnlyInclude[i] = new List<string>();
-            string resultsInclustionsString = Convert.ToString(SyvoRix.CodeSMART.Features.ProFind.Settings.Default.
-                            PropertyValues[string.Format("PF_ResultsInclusions{0}", (i + 1))].PropertyValue);
+            string resultsInclustionsString = Convert.ToString(SyvoRix.CodeSMART.Features.ProFind.Settings.Default
+                            [string.Format("PF_ResultsInclusions{0}", (i + 1))]);
             if (resultsInclustionsString != null)
             {
                 if (resultsInclustionsString.Length > 0)
