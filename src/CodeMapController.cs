@@ -734,7 +734,12 @@ internal sealed partial class CodeMapController
                     this.margin.Width = settingsStore.CM_Width > this.margin.CollapsedWidth() ? settingsStore.CM_Width : 200;
                     break;
             }
-            settingsStore.Save();
+            // Each save reloads the options into every map: a drag saves its width once, when it
+            // ends (the pane's splitter), and auto-hide changes no setting.
+            if (e.GetAction() == SplitterAction.Collapse || e.GetAction() == SplitterAction.Restore)
+            {
+                settingsStore.Save();
+            }
 
             // The history bar docked on the same side follows the pane's width.
             CodeMapState state = PackageServices.GetPackage().GetCodeMapState();
@@ -871,7 +876,6 @@ internal sealed partial class CodeMapController
                 break;
 
             case PopupCommand.Refresh:
-                // The settings in memory are kept: the item kind filter changes only them.
                 this.Refresh();
                 if (PackageServices.GetPackage().GetCodeMapState() != null)
                 {
@@ -924,6 +928,13 @@ internal sealed partial class CodeMapController
                     item.UsageCount = 0;
                     this.usageCalculator.StartUpdateThread(item);
                     this.SaveItemData();
+                }
+                break;
+
+            case PopupCommand.SortMoreOptions:
+                using (SettingsForm dialog = new SettingsForm(PackageServices.GetPackage().GetCodeMapState().GetName(), "Contents", "Sorting"))
+                {
+                    dialog.ShowDialog();
                 }
                 break;
 

@@ -217,6 +217,7 @@ internal sealed class CodeMapState : ToolMenuHost
         behavior.Pages().Add(new HistorySettingsPage(OnHistoryIndexSelected));
         behavior.Pages().Add(new ScrollMapOptionsPage());
         behavior.Pages().Add(new TrackingOptionsPage());
+        behavior.Pages().Add(new PopupMenuOptionsPage());
 
         FeatureGroup contents = new FeatureGroup("Contents");
         GetGroups().Add(contents);
@@ -377,22 +378,7 @@ internal sealed class CodeMapState : ToolMenuHost
     /// </summary>
     internal void AddWorkbenchItem(CodeMapItem item, CodeContextKind language)
     {
-        try
-        {
-            CodeMapItem shortcut = new CodeMapItem(item.Text, null, null, null, language);
-            shortcut.CopyWorkbenchFrom(item);
-            if (FindWorkbenchItem(shortcut) != null)
-            {
-                return;
-            }
-            Layout.Items.Add(shortcut);
-            SyncWorkbenchItems(FindProject(shortcut.WorkbenchProjectFullName));
-            OnInvalidated();
-        }
-        catch (Exception ex)
-        {
-            DebugLog.LogException(ex);
-        }
+        ChangeWorkbench(item, language, true);
     }
 
     /// <summary>
@@ -400,14 +386,36 @@ internal sealed class CodeMapState : ToolMenuHost
     /// </summary>
     internal void RemoveWorkbenchItem(CodeMapItem item)
     {
+        ChangeWorkbench(item, item.Language, false);
+    }
+
+    /// <summary>
+    /// Adds the item's shortcut when the workbench has none, or removes the one it has, then
+    /// stores the project's part and asks the maps to refresh.
+    /// </summary>
+    private void ChangeWorkbench(CodeMapItem item, CodeContextKind language, bool add)
+    {
         try
         {
-            CodeMapItem shortcut = FindWorkbenchItem(item);
-            if (shortcut == null)
+            CodeMapItem shortcut = item;
+            if (add)
+            {
+                shortcut = new CodeMapItem(item.Text, null, null, null, language);
+                shortcut.CopyWorkbenchFrom(item);
+            }
+            CodeMapItem existing = FindWorkbenchItem(shortcut);
+            if ((existing != null) == add)
             {
                 return;
             }
-            Layout.Items.Remove(shortcut);
+            if (add)
+            {
+                Layout.Items.Add(shortcut);
+            }
+            else
+            {
+                Layout.Items.Remove(existing);
+            }
             SyncWorkbenchItems(FindProject(shortcut.WorkbenchProjectFullName));
             OnInvalidated();
         }

@@ -59,7 +59,10 @@ internal sealed class ItemKindFilterForm : System.Windows.Forms.Form
       for (int i = 0; i < listView1.Items.Count; i++)
       {
         loadedOptions.ShowItemKinds()[i] = listView1.Items[i].Checked;
+        // Saved too: every save of the settings reloads them (LoadSettings reads these back).
+        SyvoRix.CodeSMART.Features.CodeMap.Settings.Default["CM_ShowItemKind_" + (SyvoRix.CodeSMART.Features.CodeMap.CodeMapItemKind)i] = listView1.Items[i].Checked;
       }
+      SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.Save();
     }
     else
     {

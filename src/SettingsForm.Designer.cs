@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using LastShown = SyvoRix.CodeSMART.Controller.Settings;
 
 /// <summary>
 /// The rest of SettingsForm: its controls, the page tree and the settings search.
@@ -361,7 +362,8 @@ internal sealed partial class SettingsForm
 
 	/// <summary>
 	/// Selects the page the dialog was opened on: in the single-page view its only node, else the
-	/// node named by the initial feature, category and page (as far as they are given).
+	/// node named by the initial feature, category and page (as far as they are given), or, when
+	/// none is given, the page last shown.
 	/// </summary>
 	private void OnFormLoad(object sender, EventArgs e)
 	{
@@ -372,6 +374,11 @@ internal sealed partial class SettingsForm
 
 			TreeNode node = pageTree.Nodes[0];
 			if (labelSpec == null) {
+				if (string.IsNullOrEmpty(initialFeature)) {
+					initialFeature = LastShown.Default.CTLR_LastSubsystemName;
+					initialCategory = LastShown.Default.CTLR_LastGroupName;
+					initialPage = LastShown.Default.CTLR_LastPaneName;
+				}
 				node = FindNode(pageTree.Nodes, initialFeature) ?? node;
 				node = FindNode(node.Nodes, initialCategory) ?? node;
 				node = FindNode(node.Nodes, initialPage) ?? node;
@@ -386,12 +393,25 @@ internal sealed partial class SettingsForm
 	}
 
 	/// <summary>
-	/// A search or selection still pending when the dialog closes is dropped.
+	/// A search or selection still pending when the dialog closes is dropped; the full dialog
+	/// remembers the page it showed (host, group when the host has several, page).
 	/// </summary>
 	private void OnFormClosed(object sender, FormClosedEventArgs e)
 	{
 		searchTimer.Stop();
 		selectionTimer.Stop();
+		try {
+			if (labelSpec == null && pageTree.SelectedNode != null) {
+				string[] path = pageTree.SelectedNode.FullPath.Split(new[] { pageTree.PathSeparator }, StringSplitOptions.None);
+				LastShown.Default.CTLR_LastSubsystemName = path[0];
+				LastShown.Default.CTLR_LastGroupName = path.Length > 2 ? path[1] : string.Empty;
+				LastShown.Default.CTLR_LastPaneName = path[path.Length - 1];
+				LastShown.Default.Save();
+			}
+		}
+		catch (Exception ex) {
+			DebugLog.LogException(ex);
+		}
 	}
 
 	private static TreeNode FindNode(TreeNodeCollection nodes, string text)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
 using Microsoft.VisualStudio.Text;
 using SyvoRix.CodeSMART.Features.CodeMap;
 using VsEditorTools.Stubs;
@@ -35,6 +36,29 @@ public class CodeMapTests
         Assert.True(CodeMapFilter.MatchesText("LoadSettings", "settings"));
         Assert.False(CodeMapFilter.MatchesText("LoadSettings", "save"));
         Assert.True(CodeMapFilter.MatchesText("Anything", ""));
+    }
+
+    [Fact]
+    public void KindFilterIsKeptThroughASettingsReload()
+    {
+        Settings.Default.CM_ShowItemKind_Property = true;
+        Settings.Default.CM_ShowItemKind_Method = true;
+        Settings.Default.Save();
+        CodeMapSettings settings = new CodeMapSettings();
+        settings.ShowItemKinds(new bool[Enum.GetNames(typeof(CodeMapItemKind)).Length]);
+
+        using (ItemKindFilterForm form = new ItemKindFilterForm(settings))
+        {
+            form.Show();
+            ListView kinds = (ListView)form.Controls.Find("listView1", true).Single();
+            kinds.Items.Cast<ListViewItem>().ToList().ForEach(i => i.Checked = true);
+            kinds.Items[(int)CodeMapItemKind.Property].Checked = false;
+            ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+        }
+
+        // Each save makes every map reload its CodeMapSettings from these.
+        Assert.False(Settings.Default.CM_ShowItemKind_Property);
+        Assert.True(Settings.Default.CM_ShowItemKind_Method);
     }
 
     [Fact]

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Xunit;
 using CodeMapUserSettings = SyvoRix.CodeSMART.Features.CodeMap.Settings;
@@ -144,6 +146,31 @@ public class OptionsTests
         }
 
         Assert.Equal(50000, CodeMapUserSettings.Default.CM_MaxLineCountForLoading);
+    }
+
+    [Fact]
+    public void CodeMapPagesKeepTheirSettingsThroughLoadAndSave()
+    {
+        // The host's constructor needs Visual Studio: only its group list is set up here.
+        var host = (CodeMapState)FormatterServices.GetUninitializedObject(typeof(CodeMapState));
+        typeof(ToolMenuHost).GetField("entries", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(host, new List<FeatureGroup>());
+        host.BuildFeatureGroups();
+
+        Func<string[]> snapshot = () => CodeMapUserSettings.Default.Properties.Cast<SettingsProperty>()
+            .Select(p => p.Name + "=" + CodeMapUserSettings.Default[p.Name]).OrderBy(s => s).ToArray();
+        string[] before = snapshot();
+        var pages = host.GetGroups().SelectMany(g => g.Pages()).ToList();
+        // These two also read the package (Visual Studio, WPF) when they load or save.
+        foreach (OptionsPageBase page in pages.Where(p => !(p is CodeMapGeneralPage || p is TextEffectsPage)))
+        {
+            page.LoadSettings();
+            page.SaveSettings();
+            page.Dispose();
+        }
+
+        Assert.Equal(before, snapshot());
+        Assert.Contains(pages, p => p is PopupMenuOptionsPage);
+        Assert.Contains(pages, p => p is TrackingOptionsPage);
     }
 
     [Fact]

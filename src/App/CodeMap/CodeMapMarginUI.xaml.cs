@@ -297,6 +297,11 @@ namespace App.CodeMap
 
             // Always visible filtering
             this.FilterAlwaysVisibleItem.IsChecked = Settings.Default.CM_FilterAlwaysVisible;
+
+            // Colour labels' intensity, parameter list and region opacities
+            this.ApplyColorIntensity(Settings.Default.CM_ColorIntensity);
+            this.SetParameterListOpacity(Settings.Default.CM_OpacityParameters);
+            this.SetRegionsOpacity(Settings.Default.CM_OpacityRegions);
         }
 
         /// <summary>
@@ -1707,6 +1712,24 @@ namespace App.CodeMap
                 // first delta of a new drag starts from where the pointer actually was. The field
                 // is static and shared by all margin instances.
                 lastMousePoint = startPt;
+            }
+            catch (Exception ex)
+            {
+                DebugLog.LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// The width a drag sets is saved once, when the drag ends.
+        /// </summary>
+        private void OnSplitterDragCompleted(Object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
+        {
+            try
+            {
+                if (e.HorizontalChange != 0)
+                {
+                    Settings.Default.Save();
+                }
             }
             catch (Exception ex)
             {
