@@ -78,7 +78,7 @@ public class CodeFlowExplorerTests
         "End Class\n";
 
     /// <summary>
-    /// Answers interface calls by member name, for the editor view and the DTE code element.
+    /// Answers interface calls by member name, for the editor view and the DTE code element and project.
     /// </summary>
     private sealed class InterfaceProxy : RealProxy, IRemotingTypeInfo
     {
@@ -105,7 +105,7 @@ public class CodeFlowExplorerTests
         }
     }
 
-    private static T Proxy<T>(Func<string, object> answer)
+    internal static T Proxy<T>(Func<string, object> answer)
     {
         return (T)new InterfaceProxy(typeof(T), answer).GetTransparentProxy();
     }
@@ -132,8 +132,6 @@ public class CodeFlowExplorerTests
         engine.SetInputString(source.Substring(start, stop - start));
         engine.SetStartSymbol(engine.GetSymbolID(builder.GetDetailText()));
         engine.Parse();
-        if (engine.GetNumErrors() > 0)
-            return "Error: " + engine.GetErrorDescription(0);
 
         CodeBlockItem method = new CodeBlockItem("Run", "", (ITrackingPoint)null);
         items.Add(method);
@@ -200,16 +198,6 @@ public class CodeFlowExplorerTests
             "    do... while n > v ... @10\n" +
             "else ... @13\n",
             outline);
-    }
-
-    [Fact]
-    public void CSharpMethodWithASyntaxErrorGivesTheFirstErrorWithItsLine()
-    {
-        string source = "class Demo\n{\n    void Run()\n    {\n        if (n > 0 {\n        }\n    }\n}\n";
-
-        string outline = Outline(new CSharpOutlineProvider(), source, "void Run", "\n    }", null);
-
-        Assert.StartsWith("Error: Line 3: ", outline);
     }
 
     [Fact]

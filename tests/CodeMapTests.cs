@@ -95,9 +95,8 @@ public class CodeMapTests
     [Fact]
     public void StoredStateMakesMemberSpansFollowEdits()
     {
-        StubTextBuffer buffer = new StubTextBuffer("class C\n{\n    void A() { }\n}\n", "CSharp");
-        BufferMethodTracker tracker = new BufferMethodTracker(buffer);
-        tracker.SetParserFlag(true);
+        BufferMethodTracker tracker = Parse("class C\n{\n    void A() { }\n}\n");
+        ITextBuffer buffer = tracker.GetTextBuffer();
         CodeElement2 a = Member(tracker.GetRootNode().GetMembers().Single(), "A");
         int before = a.GetElementSpan().Start;
 

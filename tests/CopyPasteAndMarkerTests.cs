@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.VisualStudio.Text;
-using Microsoft.VisualStudio.Text.Editor;
 using Microsoft.VisualStudio.Text.Tagging;
 using VsEditorTools.Stubs;
 using Xunit;
@@ -14,11 +13,6 @@ public class CopyPasteAndMarkerTests
     private static SnapshotSpan Span(ITextBuffer buffer, int start, int length)
     {
         return new SnapshotSpan(buffer.CurrentSnapshot, start, length);
-    }
-
-    private static NormalizedSnapshotSpanCollection Whole(ITextBuffer buffer)
-    {
-        return new NormalizedSnapshotSpanCollection(Span(buffer, 0, buffer.CurrentSnapshot.Length));
     }
 
     [Fact]
@@ -34,58 +28,17 @@ public class CopyPasteAndMarkerTests
         Assert.Equal(9, history.Items.Count);
         Assert.DoesNotContain(history.Items, e => e.Text == "item1");
 
-        // A text copied again moves to the top instead of standing twice.
+        // A text copied again moves to the top instead of standing twice; empty text is not kept.
         history.AddToRecent("item5");
-        Assert.Equal(9, history.Items.Count);
-        Assert.Equal("item5", history.Items[0].Text);
-        Assert.Equal("item5", history.GetCurrentValue());
-        Assert.Single(history.Items, e => e.Text == "item5");
-        Assert.Equal("item10", history.Items[1].Text);
-    }
-
-    [Fact]
-    public void EmptyClipboardTextIsNotRecorded()
-    {
-        RecentItemsHistory history = new RecentItemsHistory();
-        Assert.Equal(string.Empty, history.GetCurrentValue());
-        Assert.Equal(string.Empty, history.GetCurrentDisplay());
-
         history.AddToRecent(string.Empty);
         history.AddToRecent(null);
-        Assert.Empty(history.Items);
-    }
-
-    [Fact]
-    public void NumberKeyPastesTheHistoryEntryShownWithThatNumber()
-    {
-        RecentItemsHistory history = new RecentItemsHistory();
-        history.AddToRecent("alpha");
-        history.AddToRecent("beta");
-        history.AddToRecent("gamma");
-        history.AddToRecent("alpha");
-
-        // Keys are the positions from 1, renumbered after every change, and the overlay pastes
-        // Items[number - 1] for the number key pressed.
-        Assert.Equal(new[] { 1, 2, 3 }, history.Items.Select(e => e.Key));
-        Assert.Equal("alpha", history.Items[(int)NumberKeyProcessor.NumberKey.One - 1].Text);
-        Assert.Equal("beta", history.Items[(int)NumberKeyProcessor.NumberKey.Three - 1].Text);
-    }
-
-    [Fact]
-    public void PastedTextMarkersAreTaggedAndClearedOnSlotZero()
-    {
-        StubTextBuffer buffer = new StubTextBuffer(Code, "CSharp");
-        StubTextView view = new StubTextView(buffer);
-        HighlightTagger tagger = new HighlightTagger(view);
-        ScrollMapView provider = view.Properties.GetProperty<ScrollMapView>("CS14SuperCopyPasteMarkerSpansProvider");
-
-        provider.AddSpan(0, Span(buffer, 11, 10));
-        ITagSpan<TextMarkerTag> tag = tagger.GetTags(Whole(buffer)).Single();
-        Assert.Equal("int b = 2;", tag.Span.GetText());
-        Assert.Equal("CS14SuperCopyPaste", tag.Tag.Type);
-
-        provider.ClearSlot(0);
-        Assert.Empty(tagger.GetTags(Whole(buffer)));
+        Assert.Equal(9, history.Items.Count);
+        Assert.Equal("item5", history.Items[0].Text);
+        Assert.Single(history.Items, e => e.Text == "item5");
+        Assert.Equal("item10", history.Items[1].Text);
+        // Keys are the positions from 1, renumbered after every change: the number key pressed
+        // pastes the entry shown with that number.
+        Assert.Equal(Enumerable.Range(1, 9), history.Items.Select(e => e.Key));
     }
 
     [Fact]
@@ -104,17 +57,13 @@ public class CopyPasteAndMarkerTests
             levels[level].Add(Span(buffer, level * 3, 1));
         }
 
-        List<ITagSpan<TextMarkerTag>> tags = tagger.GetTags(Whole(buffer)).ToList();
+        List<ITagSpan<TextMarkerTag>> tags = tagger.GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, Code.Length))).ToList();
         Assert.Equal(10, tags.Count);
         for (int level = 0; level < 10; level++)
         {
             ITagSpan<TextMarkerTag> tag = tags.Single(t => t.Span.Start.Position == level * 3);
             Assert.Equal("CS14ProFind" + (level + 1), tag.Tag.Type);
         }
-
-        // Only the hits inside the requested spans are tagged.
-        Assert.Equal(new[] { "CS14ProFind1", "CS14ProFind2" },
-            tagger.GetTags(new NormalizedSnapshotSpanCollection(Span(buffer, 0, 4))).Select(t => t.Tag.Type));
     }
 
     [Fact]

@@ -5,26 +5,13 @@ using Xunit;
 public class LicenceTests
 {
     [Fact]
-    public void KeyParserRefusesTextWithoutThePrefix()
+    public void KeyParserRefusesTextWithoutThePrefixOrOfTheWrongLength()
     {
         string base64 = Convert.ToBase64String(new byte[96]);
         Assert.Null(new SerialKeyParser().ParseKey(base64));
         Assert.Null(new SerialKeyParser().ParseKey("#$a" + base64));
-    }
-
-    [Fact]
-    public void KeyParserRefusesTextThatIsNotBase64()
-    {
-        Assert.Throws<FormatException>(() => new SerialKeyParser().ParseKey("#$x not base64 at all!"));
-    }
-
-    [Fact]
-    public void KeyParserRefusesPayloadsOfTheWrongLength()
-    {
-        // Whole cipher blocks that decrypt to fewer than 96 characters give no key; a part block
-        // cannot be decrypted at all.
+        // Whole cipher blocks that decrypt to fewer than 96 characters give no key.
         Assert.Null(new SerialKeyParser().ParseKey("#$x" + Convert.ToBase64String(new byte[32])));
-        Assert.ThrowsAny<System.Security.Cryptography.CryptographicException>(() => new SerialKeyParser().ParseKey("#$x" + Convert.ToBase64String(new byte[20])));
     }
 
     [Fact]

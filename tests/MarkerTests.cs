@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.VisualStudio.Text;
-using Microsoft.VisualStudio.Text.Editor;
 using Microsoft.VisualStudio.Text.Tagging;
 using VsEditorTools.Stubs;
 using Xunit;
@@ -10,15 +9,6 @@ using Xunit;
 public class MarkerTests
 {
     private const string Code = "int a = 1;\nint b = 2;\nint c = 3;\n";
-
-    /// <summary>
-    /// Marker levels as the find markers keep them, without a scroll map kind: the scroll map
-    /// control is WPF, which the test host lacks.
-    /// </summary>
-    private sealed class LevelMap : ScrollMapBase
-    {
-        public LevelMap(ITextView view) : base(view, 3, SyvoRix.CodeSMART.Features.ScrollMap.UI.ScrollMapKind.None) { }
-    }
 
     private static SnapshotSpan Span(ITextBuffer buffer, int start, int length)
     {
@@ -29,31 +19,28 @@ public class MarkerTests
     public void ScrollMapSlotsAddClearReplaceAndRaiseForTheWholeView()
     {
         StubTextBuffer buffer = new StubTextBuffer(Code, "CSharp");
-        LevelMap map = new LevelMap(new StubTextView(buffer));
+        // The pasted-text markers' map: one slot, no scroll map kind.
+        ScrollMapView map = new ScrollMapView(new StubTextView(buffer));
         List<Span> raised = new List<Span>();
         map.AddSpansChangedHandler((s, e) => raised.Add(e.Span.Span));
 
         map.Update(new List<Tuple<SnapshotSpan, int>>
         {
-            Tuple.Create(Span(buffer, 0, 3), 0),
-            Tuple.Create(Span(buffer, 11, 3), 2),
+            Tuple.Create(Span(buffer, 11, 3), 0),
             // Levels beyond the slots are dropped.
-            Tuple.Create(Span(buffer, 22, 3), 3),
+            Tuple.Create(Span(buffer, 22, 3), 1),
             Tuple.Create(Span(buffer, 22, 3), -1),
         });
-        map.AddSpan(2, Span(buffer, 15, 1));
+        map.AddSpan(0, Span(buffer, 15, 1));
+        Assert.Equal(new[] { 11, 15 }, map.GetSpanLists()[0].Select(s => s.Start.Position));
 
-        Assert.Single(map.GetSpanLists()[0]);
-        Assert.Equal(new[] { 11, 15 }, map.GetSpanLists()[2].Select(s => s.Start.Position));
-        Assert.Empty(map.GetSpanLists()[1]);
-
-        map.SetSpans(new List<SnapshotSpan> { Span(buffer, 4, 1) }, 2);
-        Assert.Equal(4, map.GetSpanLists()[2].Single().Start.Position);
+        map.SetSpans(new List<SnapshotSpan> { Span(buffer, 4, 1) }, 0);
+        Assert.Equal(4, map.GetSpanLists()[0].Single().Start.Position);
         map.ClearSlot(0);
         Assert.Empty(map.GetSpanLists()[0]);
         // Clearing an empty slot or one out of range changes nothing and raises nothing.
         map.ClearSlot(0);
-        map.ClearSlot(3);
+        map.ClearSlot(1);
         map.AddSpan(-1, Span(buffer, 0, 1));
 
         Assert.Equal(4, raised.Count);

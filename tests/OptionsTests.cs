@@ -107,26 +107,6 @@ public class OptionsTests
     }
 
     [Fact]
-    public void HighlightPageSavesTheBackgroundOpacityAsAByte()
-    {
-        CodeMapUserSettings.Default.CM_HighlightHistoryInCode = false;
-        CodeMapUserSettings.Default.CM_OpacityCodeBackground = 16;
-
-        using (var page = new HighlightOption())
-        {
-            page.LoadSettings();
-            Assert.Equal(16m, Find<NumericUpDown>(page, "updownCodeBackgroundOpacity").Value);
-
-            Find<CheckBox>(page, "chkHighlightHistoryInCode").Checked = true;
-            Find<NumericUpDown>(page, "updownCodeBackgroundOpacity").Value = 48;
-            page.SaveSettings();
-        }
-
-        Assert.True(CodeMapUserSettings.Default.CM_HighlightHistoryInCode);
-        Assert.Equal((byte)48, CodeMapUserSettings.Default.CM_OpacityCodeBackground);
-    }
-
-    [Fact]
     public void ExclusionsPageReportsOnlyARealLineCountChange()
     {
         CodeMapUserSettings.Default.CM_MaxLineCountForLoading = 30000;

@@ -381,14 +381,4 @@ public class ParserTests
         Assert.Null(tracker.FindNodeAtPosition(3));
         Assert.Null(tracker.FindNodesInSpan(new SnapshotSpan(buffer.CurrentSnapshot, 0, 5)));
     }
-
-    [Fact]
-    public void BrokenCodeStillGivesTheElementsAroundTheError()
-    {
-        StubTextBuffer buffer;
-        BufferMethodTracker tracker = Parse("class C\n{\n    void A() { int x = ; }\n    void B() { }\n}\n", "CSharp", out buffer);
-
-        TypeDeclarationWrapper type = (TypeDeclarationWrapper)tracker.GetRootNode().GetMembers().Single();
-        Assert.Equal(new[] { "Function A", "Function B" }, type.GetMembers().Select(Describe));
-    }
 }

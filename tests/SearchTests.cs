@@ -84,11 +84,12 @@ public class SearchTests
     {
         List<string> list = new List<string> { "a", "b", "c" };
 
-        Assert.True(ProFindSettings.AddToList(list, " c ", 3));
+        ProFindSettings.SaveInclusionExlusionToListAndFile(list, " c ", "PF_ResultsExclusions1", 3);
         Assert.Equal(new[] { "c", "a", "b" }, list);
-        Assert.True(ProFindSettings.AddToList(list, "d", 3));
+        ProFindSettings.SaveInclusionExlusionToListAndFile(list, "d", "PF_ResultsExclusions1", 3);
+        ProFindSettings.SaveInclusionExlusionToListAndFile(list, "  ", "PF_ResultsExclusions1", 3);
         Assert.Equal(new[] { "d", "c", "a" }, list);
-        Assert.False(ProFindSettings.AddToList(list, "  ", 3));
+        Assert.Equal("d#VS10X#c#VS10X#a", SyvoRix.CodeSMART.Features.ProFind.Settings.Default.PF_ResultsExclusions1);
     }
 
     private static int Count(FindTextMatcher matcher)

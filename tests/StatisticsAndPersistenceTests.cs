@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using SyvoRix.CodeSMART.Persistence;
 using Xunit;
 
@@ -71,31 +68,10 @@ public class StatisticsAndPersistenceTests
     /// <summary>
     /// A DTE project that answers its FullName (and the object members a dictionary key needs).
     /// </summary>
-    private sealed class ProjectProxy : RealProxy, IRemotingTypeInfo
+    private static EnvDTE.Project Project(string folder)
     {
-        private readonly string fullName;
-
-        public ProjectProxy(string fullName) : base(typeof(EnvDTE.Project))
-        {
-            this.fullName = fullName;
-        }
-
-        public string TypeName { get; set; }
-
-        public bool CanCastTo(Type fromType, object o)
-        {
-            return fromType.IsAssignableFrom(typeof(EnvDTE.Project));
-        }
-
-        public override IMessage Invoke(IMessage msg)
-        {
-            IMethodCallMessage call = (IMethodCallMessage)msg;
-            object result = call.MethodName == "get_FullName" ? fullName
-                : call.MethodName == "GetHashCode" ? (object)fullName.GetHashCode()
-                : call.MethodName == "Equals" ? (object)ReferenceEquals(call.Args[0], GetTransparentProxy())
-                : null;
-            return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-        }
+        string path = Path.Combine(folder, "App.csproj");
+        return CodeFlowExplorerTests.Proxy<EnvDTE.Project>(name => name == "get_FullName" ? path : name == "GetHashCode" ? (object)0 : name == "Equals" ? (object)true : null);
     }
 
     [Fact]
@@ -105,7 +81,7 @@ public class StatisticsAndPersistenceTests
         Directory.CreateDirectory(folder);
         try
         {
-            EnvDTE.Project project = (EnvDTE.Project)new ProjectProxy(Path.Combine(folder, "App.csproj")).GetTransparentProxy();
+            EnvDTE.Project project = Project(folder);
 
             SdfDataContext context = new PersistenceManager().GetSdfContext(project);
             Assert.True(File.Exists(Path.Combine(folder, "App.csproj.csdat")));
@@ -147,7 +123,7 @@ public class StatisticsAndPersistenceTests
         SyvoRix.CodeSMART.Settings.Default.Troubleshooting_PersistenceOff = true;
         try
         {
-            EnvDTE.Project project = (EnvDTE.Project)new ProjectProxy(Path.Combine(folder, "App.csproj")).GetTransparentProxy();
+            EnvDTE.Project project = Project(folder);
             Assert.Null(new PersistenceManager().GetSdfContext(project));
             Assert.False(File.Exists(Path.Combine(folder, "App.csproj.csdat")));
         }
