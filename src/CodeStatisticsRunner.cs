@@ -111,20 +111,7 @@ internal sealed class CodeStatisticsRunner
                 break;
 
             case StatisticsScope.Solution:
-                Solution solution = null;
-                try
-                {
-                    solution = PackageServices.GetDte().Solution;
-                }
-                catch
-                {
-                }
-                if (solution == null)
-                {
-                    DebugLog.LogMessageAt(LogLevel.Warning, "No solution is open, cannot run code statistics at solution scope");
-                    return;
-                }
-                ProjectItemCounter.CountSolutionItems(solution, item => CollectCodeFile(item, items));
+                ProjectItemCounter.CountSolutionItems(PackageServices.GetDte().Solution, item => CollectCodeFile(item, items));
                 break;
         }
 
