@@ -194,18 +194,11 @@ internal sealed partial class SuperFindCommand
         private static string ReadText(EnvDTE.ProjectItem item, string fileName, out ITextBuffer buffer)
         {
             buffer = null;
-            try
+            IWpfTextView view = TextViewHelpers.GetWpfTextViewForItem(item);
+            if (view != null)
             {
-                IWpfTextView view = TextViewHelpers.GetWpfTextViewForItem(item);
-                if (view != null)
-                {
-                    buffer = view.TextBuffer;
-                    return buffer.CurrentSnapshot.GetText();
-                }
-            }
-            catch (Exception ex)
-            {
-                DebugLog.LogException(ex);
+                buffer = view.TextBuffer;
+                return buffer.CurrentSnapshot.GetText();
             }
             try
             {
