@@ -78,11 +78,11 @@ namespace SyvoRix.CodeSMART.Package {
 			CreateCodeFlowExplorer();
 			CreateCodeMapState();
 			CreateCodeHighlighting();
-			CreateEditorEnhancements();
+			CreateHost(() => new EditorEnhancementsPage());
 			CreateRichComments();
 			CreateSuperCopyPaste();
 			CreateHost(() => new SelectionPopupHost());
-			CreateAbout();
+			CreateHost(() => new AboutSettingsPage());
 		}
 
 		partial void CreateSuperFind();
@@ -90,10 +90,8 @@ namespace SyvoRix.CodeSMART.Package {
 		partial void CreateCodeFlowExplorer();
 		partial void CreateCodeMapState();
 		partial void CreateCodeHighlighting();
-		partial void CreateEditorEnhancements();
 		partial void CreateRichComments();
 		partial void CreateSuperCopyPaste();
-		partial void CreateAbout();
 
 		private T CreateHost<T>(Func<T> create) where T : ToolMenuHost {
 			T host = create();
