@@ -347,9 +347,6 @@ internal sealed partial class SettingsForm
 			page.Visible = true;
 			page.BringToFront();
 			pagePanel = page;
-			if (page != screenshotView) {
-				selectedPage = page;
-			}
 
 			descriptionLabel.Text = labelSpec != null
 				? System.String.Format("{0} / {1}", labelSpec.GetText(), page.GetTitle())
