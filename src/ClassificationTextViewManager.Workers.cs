@@ -21,8 +21,7 @@ internal sealed partial class ClassificationTextViewManager
     /// </summary>
     private void RegisterAllElements()
     {
-        List<CodeElement2> elements = new List<CodeElement2>();
-        CollectElements(m_methodTracker.GetRootNode().GetMembers(), elements);
+        List<CodeElement2> elements = m_methodTracker.GetAllNodes();
         ITextSnapshot snapshot = m_methodTracker.GetTextBuffer().CurrentSnapshot;
         foreach (CodeElement2 element in elements)
         {
@@ -38,17 +37,6 @@ internal sealed partial class ClassificationTextViewManager
                 layer.OnElementUpdated(element);
             foreach (TrackedSpanNode region in regions)
                 layer.OnRegionUpdated(region);
-        }
-    }
-
-    private static void CollectElements(List<CodeElement2> members, List<CodeElement2> elements)
-    {
-        foreach (CodeElement2 element in members.ToArray())
-        {
-            elements.Add(element);
-            CodeModelContext container = element as CodeModelContext;
-            if (container != null)
-                CollectElements(container.GetMembers(), elements);
         }
     }
 
