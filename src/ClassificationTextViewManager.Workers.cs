@@ -68,22 +68,13 @@ internal sealed partial class ClassificationTextViewManager
         /// </summary>
         internal void Run()
         {
-            try
+            RunGuarded(thread, () =>
             {
                 NormalizedSnapshotSpanCollection spans = context.layoutArgs.NewOrReformattedSpans;
                 SnapshotSpan changed = new SnapshotSpan(spans[0].Start, spans[spans.Count - 1].End);
                 foreach (AdornmentLayerBase layer in context.owner._layers)
                     layer.OnSpanChanged(changed);
-            }
-            catch (ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
-            {
-                if (thread != null && thread.IsAlive)
-                    thread.Abort();
-                DebugLog.LogException(ex);
-            }
+            });
         }
     }
 
@@ -117,19 +108,7 @@ internal sealed partial class ClassificationTextViewManager
     {
         internal void Run()
         {
-            try
-            {
-                owner.RefreshLayers();
-            }
-            catch (ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
-            {
-                if (thread != null && thread.IsAlive)
-                    thread.Abort();
-                DebugLog.LogException(ex);
-            }
+            RunGuarded(thread, owner.RefreshLayers);
         }
     }
 
@@ -141,20 +120,11 @@ internal sealed partial class ClassificationTextViewManager
         /// </summary>
         internal void Run()
         {
-            try
+            RunGuarded(thread, () =>
             {
                 owner.RegisterAllElements();
                 owner.TimerTick(25);
-            }
-            catch (ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
-            {
-                if (thread != null && thread.IsAlive)
-                    thread.Abort();
-                DebugLog.LogException(ex);
-            }
+            });
         }
     }
 
@@ -162,7 +132,9 @@ internal sealed partial class ClassificationTextViewManager
     {
         internal void Run()
         {
-            ResultsSpanWorker.HandOn(thread, context, layer =>
+            RunGuarded(thread, () =>
+            {
+                foreach (AdornmentLayerBase layer in context.owner._layers)
                 {
                     // Each layer gets all region removals, then additions, then renames, as the
                     // element changes are handed on.
@@ -172,7 +144,8 @@ internal sealed partial class ClassificationTextViewManager
                         layer.OnRegionAdded(region);
                     foreach (Tuple<TrackedSpanNode, string> renamed in context.args.tags.Labeled)
                         layer.OnRegionRenamed(renamed.Item1, renamed.Item2);
-                });
+                }
+            });
         }
     }
     #endregion

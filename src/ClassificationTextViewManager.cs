@@ -557,6 +557,28 @@ internal sealed partial class ClassificationTextViewManager
         public ClassificationTextViewManager owner;
     }
 
+    /// <summary>
+    /// Runs a worker's body on its thread; every worker goes through here.
+    /// </summary>
+    private static void RunGuarded(Thread thread, Action work)
+    {
+        try
+        {
+            work();
+        }
+        catch (ThreadAbortException)
+        {
+        }
+        catch (Exception ex)
+        {
+            // On failure the worker aborts its own thread; the ThreadAbortException that
+            // follows is caught and ignored above.
+            if (thread != null && thread.IsAlive)
+                thread.Abort();
+            DebugLog.LogException(ex);
+        }
+    }
+
     private sealed class ResultsSpanWorker
     {
         public Thread thread;
@@ -564,7 +586,9 @@ internal sealed partial class ClassificationTextViewManager
 
         internal void Run()
         {
-            HandOn(thread, context, layer =>
+            RunGuarded(thread, () =>
+            {
+                foreach (AdornmentLayerBase layer in context.owner._layers)
                 {
                     // Each layer gets all removals, then additions, then renames, in that order.
                     // This runs off the UI thread.
@@ -574,30 +598,8 @@ internal sealed partial class ClassificationTextViewManager
                         layer.OnElementAdded(element);
                     foreach (Tuple<CodeElement2, string> renamed in context.args.document.labeledSpans)
                         layer.OnElementRenamed(renamed.Item1, renamed.Item2);
-                });
-        }
-
-        /// <summary>
-        /// Hands a parse result on to each layer on a worker's thread; the region worker uses it too.
-        /// </summary>
-        internal static void HandOn(Thread thread, ResultsContext context, Action<AdornmentLayerBase> handOn)
-        {
-            try
-            {
-                foreach (AdornmentLayerBase layer in context.owner._layers)
-                    handOn(layer);
-            }
-            catch (ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
-            {
-                // On failure the worker aborts its own thread; the ThreadAbortException that
-                // follows is caught and ignored above.
-                if (thread != null && thread.IsAlive)
-                    thread.Abort();
-                DebugLog.LogException(ex);
-            }
+                }
+            });
         }
     }
 
