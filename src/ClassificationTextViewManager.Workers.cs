@@ -21,8 +21,7 @@ internal sealed partial class ClassificationTextViewManager
     /// </summary>
     private void RegisterAllElements()
     {
-        List<CodeElement2> elements = new List<CodeElement2>();
-        CollectElements(m_methodTracker.GetRootNode().GetMembers(), elements);
+        List<CodeElement2> elements = m_methodTracker.GetAllNodes();
         ITextSnapshot snapshot = m_methodTracker.GetTextBuffer().CurrentSnapshot;
         foreach (CodeElement2 element in elements)
         {
@@ -38,17 +37,6 @@ internal sealed partial class ClassificationTextViewManager
                 layer.OnElementUpdated(element);
             foreach (TrackedSpanNode region in regions)
                 layer.OnRegionUpdated(region);
-        }
-    }
-
-    private static void CollectElements(List<CodeElement2> members, List<CodeElement2> elements)
-    {
-        foreach (CodeElement2 element in members.ToArray())
-        {
-            elements.Add(element);
-            CodeModelContext container = element as CodeModelContext;
-            if (container != null)
-                CollectElements(container.GetMembers(), elements);
         }
     }
 
@@ -80,22 +68,13 @@ internal sealed partial class ClassificationTextViewManager
         /// </summary>
         internal void Run()
         {
-            try
+            RunGuarded(thread, () =>
             {
                 NormalizedSnapshotSpanCollection spans = context.layoutArgs.NewOrReformattedSpans;
                 SnapshotSpan changed = new SnapshotSpan(spans[0].Start, spans[spans.Count - 1].End);
                 foreach (AdornmentLayerBase layer in context.owner._layers)
                     layer.OnSpanChanged(changed);
-            }
-            catch (ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
-            {
-                if (thread != null && thread.IsAlive)
-                    thread.Abort();
-                DebugLog.LogException(ex);
-            }
+            });
         }
     }
 
@@ -129,19 +108,7 @@ internal sealed partial class ClassificationTextViewManager
     {
         internal void Run()
         {
-            try
-            {
-                owner.RefreshLayers();
-            }
-            catch (ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
-            {
-                if (thread != null && thread.IsAlive)
-                    thread.Abort();
-                DebugLog.LogException(ex);
-            }
+            RunGuarded(thread, owner.RefreshLayers);
         }
     }
 
@@ -153,20 +120,11 @@ internal sealed partial class ClassificationTextViewManager
         /// </summary>
         internal void Run()
         {
-            try
+            RunGuarded(thread, () =>
             {
                 owner.RegisterAllElements();
                 owner.TimerTick(25);
-            }
-            catch (ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
-            {
-                if (thread != null && thread.IsAlive)
-                    thread.Abort();
-                DebugLog.LogException(ex);
-            }
+            });
         }
     }
 
@@ -174,7 +132,9 @@ internal sealed partial class ClassificationTextViewManager
     {
         internal void Run()
         {
-            ResultsSpanWorker.HandOn(thread, context, layer =>
+            RunGuarded(thread, () =>
+            {
+                foreach (AdornmentLayerBase layer in context.owner._layers)
                 {
                     // Each layer gets all region removals, then additions, then renames, as the
                     // element changes are handed on.
@@ -184,7 +144,8 @@ internal sealed partial class ClassificationTextViewManager
                         layer.OnRegionAdded(region);
                     foreach (Tuple<TrackedSpanNode, string> renamed in context.args.tags.Labeled)
                         layer.OnRegionRenamed(renamed.Item1, renamed.Item2);
-                });
+                }
+            });
         }
     }
     #endregion
