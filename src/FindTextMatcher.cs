@@ -72,7 +72,7 @@ internal sealed class FindTextMatcher
                     continue;
                 if (found == null)
                     found = new LineMatches(i, lineStart, line, ContextLine(lines, i - 2), ContextLine(lines, i - 1), ContextLine(lines, i + 1), ContextLine(lines, i + 2));
-                found.Matches.Add(new TextMatch(match.Index, match.Value, GetWord(line, match.Index, match.Length),
+                found.Matches.Add(new TextMatch(match.Index, match.Value, line.ExtractRange(match.Index, match.Length),
                     useRegex ? match.Result(replacement) : replacement));
             }
             if (found != null)
@@ -129,26 +129,6 @@ internal sealed class FindTextMatcher
     private static string ContextLine(string[] lines, int index)
     {
         return index >= 0 && index < lines.Length ? lines[index] : null;
-    }
-
-    /// <summary>
-    /// The whole word the match lies in: the match widened over letters, digits and underscores on
-    /// both sides, e.g. "Name" found in "GetNameOf(x)" gives "GetNameOf".
-    /// </summary>
-    public static string GetWord(string line, int start, int length)
-    {
-        int begin = start;
-        while (begin > 0 && IsWordChar(line[begin - 1]))
-            begin--;
-        int end = start + length;
-        while (end < line.Length && IsWordChar(line[end]))
-            end++;
-        return line.Substring(begin, end - begin);
-    }
-
-    private static bool IsWordChar(char c)
-    {
-        return char.IsLetterOrDigit(c) || c == '_';
     }
 }
 
