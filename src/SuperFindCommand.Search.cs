@@ -231,12 +231,10 @@ internal sealed partial class SuperFindCommand
                     AddOpenDocuments(dte, items, seen);
                     break;
                 case FindFilter.Solution:
-                    foreach (EnvDTE.Project project in dte.Solution.Projects)
-                        AddProjectItems(project.ProjectItems, items, seen);
+                    ProjectItemCounter.CountSolutionItems(dte.Solution, item => AddFileItem(item, items, seen));
                     break;
                 case FindFilter.AllFiles:
-                    foreach (EnvDTE.Project project in dte.Solution.Projects)
-                        AddProjectItems(project.ProjectItems, items, seen);
+                    ProjectItemCounter.CountSolutionItems(dte.Solution, item => AddFileItem(item, items, seen));
                     AddOpenDocuments(dte, items, seen);
                     break;
             }
@@ -258,31 +256,26 @@ internal sealed partial class SuperFindCommand
             }
         }
 
-        private static void AddProjectItems(EnvDTE.ProjectItems projectItems, List<EnvDTE.ProjectItem> items, HashSet<string> seen)
+        /// <summary>
+        /// Takes a file met by the solution walk (ProjectItemCounter enters folders, projects and
+        /// solution folders): a project's file or a solution folder's own file.
+        /// </summary>
+        private static bool AddFileItem(EnvDTE.ProjectItem item, List<EnvDTE.ProjectItem> items, HashSet<string> seen)
         {
-            if (projectItems == null)
-                return;
-            foreach (EnvDTE.ProjectItem item in projectItems)
+            try
             {
-                try
+                if (string.Equals(item.Kind, PhysicalFileKind, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(item.Kind, SolutionItemKind, StringComparison.OrdinalIgnoreCase))
                 {
-                    if (item.SubProject != null)
-                    {
-                        AddProjectItems(item.SubProject.ProjectItems, items, seen);
-                        continue;
-                    }
-                    // Solution folders are walked like projects: their projects through SubProject,
-                    // their own files as solution items.
-                    if (string.Equals(item.Kind, PhysicalFileKind, StringComparison.OrdinalIgnoreCase)
-                        || string.Equals(item.Kind, SolutionItemKind, StringComparison.OrdinalIgnoreCase))
-                        AddItem(item, items, seen);
-                    AddProjectItems(item.ProjectItems, items, seen);
-                }
-                catch (Exception ex)
-                {
-                    DebugLog.LogException(ex);
+                    AddItem(item, items, seen);
+                    return true;
                 }
             }
+            catch (Exception ex)
+            {
+                DebugLog.LogException(ex);
+            }
+            return false;
         }
 
         private static void AddItem(EnvDTE.ProjectItem item, List<EnvDTE.ProjectItem> items, HashSet<string> seen)
