@@ -333,10 +333,12 @@ internal sealed partial class StringSearch
             Dictionary<int, List<ResultTreeItem>> fdBFStartLine_TestmatchList =
                 new Dictionary<int, List<ResultTreeItem>>();
             Dictionary<int, int> dict_tmpStartLine_tmpEndLine = new Dictionary<int, int>();
+            // In the selection scope only the literals inside the code element are reviewed.
+            int iStartPosition = StringSearchRules.ToTextPosition(strBufferFromIDE, iStartOffsetIfAny);
+            int iEndPosition = StringSearchRules.ToTextPosition(strBufferFromIDE, iEndOffsetIfAny);
             foreach (Microsoft.CodeAnalysis.SyntaxNode sn in streeEvaluator.CollectNodes())
             {
-                // In the selection scope only the literals inside the code element are reviewed.
-                if (iEndOffsetIfAny > 0 && !StringSearchRules.IsInDteRange(strBufferFromIDE, sn.SpanStart, iStartOffsetIfAny, iEndOffsetIfAny))
+                if (iEndOffsetIfAny > 0 && (sn.SpanStart < iStartPosition || sn.SpanStart >= iEndPosition))
                 {
                     continue;
                 }

@@ -18,26 +18,22 @@ internal static class StringSearchRules
     }
 
     /// <summary>
-    /// Whether a text position lies in the range [start, end) of EnvDTE offsets, which are 1-based
-    /// and count a line break ("\r\n" included) as one character.
+    /// The text position of an EnvDTE offset, which is 1-based and counts a line break ("\r\n"
+    /// included) as one character: the first position at or past it, at most the text's length.
     /// </summary>
-    internal static bool IsInDteRange(string text, int position, int start, int end)
+    internal static int ToTextPosition(string text, int dteOffset)
     {
-        int offset = ToDteOffset(text, position);
-        return offset >= start && offset < end;
-    }
-
-    internal static int ToDteOffset(string text, int position)
-    {
+        int position = 0;
         int pairs = 0;
-        for (int i = 1; i < position && i < text.Length; i++)
+        while (position < text.Length && position - pairs + 1 < dteOffset)
         {
-            if (text[i] == '\n' && text[i - 1] == '\r')
+            if (position > 0 && text[position] == '\n' && text[position - 1] == '\r')
             {
                 pairs++;
             }
+            position++;
         }
-        return position - pairs + 1;
+        return position;
     }
 
     private static string NameOnly(string path)
