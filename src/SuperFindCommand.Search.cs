@@ -26,14 +26,10 @@ internal sealed partial class SuperFindCommand
         {
             try
             {
+                // The command initialized the results window and read its tabs before it opened
+                // the dialog.
                 SuperFindPackage host = owner.GetHost();
-                host.InitializeToolWindow();
                 ToolWindow toolWindow = host.GetToolWindow();
-                if (toolWindow == null)
-                {
-                    DebugLog.LogMessage("SuperFind: the results window is not ready");
-                    return;
-                }
 
                 int set = e.Index();
                 string findText = searchDialog.findTextBox.Text;
