@@ -884,9 +884,8 @@ internal sealed partial class CodeMapController
             case PopupCommand.SortAsInCode:
             case PopupCommand.SortByName:
                 SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_Sort = (int)(command == PopupCommand.SortAsInCode ? SortMethod.AsInCode : SortMethod.ScopeAndRegionNameOnly);
+                // The save reloads the options into every map and rebuilds it (OnOptionsChanged).
                 SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.Save();
-                this.settings.sortOrder = (SortMethod)SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_Sort;
-                this.Refresh();
                 break;
 
             case PopupCommand.Refresh:
