@@ -677,7 +677,7 @@ static class CodeMapNavigation
                 if (item.Region == null) return;
                 // For regions the extent comes from the region itself; for elements the whole
                 // element span is used.
-                span = item.Region.GetEndTrackingSpan().GetSpan(srctv.TextBuffer.CurrentSnapshot);
+                span = item.RegionExtent.GetSpan(srctv.TextBuffer.CurrentSnapshot);
             }
             else
             {
