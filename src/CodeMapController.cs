@@ -785,22 +785,31 @@ internal sealed partial class CodeMapController
             {
                 return;
             }
-            if (this.outliningSync != null && this.settings.syncEnabled && SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncCollapsingCodeMapToEditor)
-            {
-                if (e.GetFlag())
-                {
-                    this.outliningSync.CollapseItem(item);
-                }
-                else
-                {
-                    this.outliningSync.ExpandItem(item);
-                }
-            }
+            this.SyncEditorOutlining(item, e.GetFlag());
             this.SaveItemData();
         }
         catch (Exception ex)
         {
             DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// The editor's outlining collapses or expands the item's code when that sync is on.
+    /// </summary>
+    private void SyncEditorOutlining(CodeMapItem item, bool collapse)
+    {
+        if (this.outliningSync == null || !this.settings.syncEnabled || !SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncCollapsingCodeMapToEditor)
+        {
+            return;
+        }
+        if (collapse)
+        {
+            this.outliningSync.CollapseItem(item);
+        }
+        else
+        {
+            this.outliningSync.ExpandItem(item);
         }
     }
 
@@ -907,21 +916,10 @@ internal sealed partial class CodeMapController
 
             case PopupCommand.ExpandAllRegions:
             case PopupCommand.CollapseAllRegions:
-                bool syncEditor = this.outliningSync != null && this.settings.syncEnabled && SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncCollapsingCodeMapToEditor;
                 foreach (CodeMapItem region in CodeMapSynchronizer.Flatten(this.items).Where(i => i.IsRegion).ToList())
                 {
                     region.IsExpanded = command == PopupCommand.ExpandAllRegions;
-                    if (syncEditor)
-                    {
-                        if (region.IsExpanded)
-                        {
-                            this.outliningSync.ExpandItem(region);
-                        }
-                        else
-                        {
-                            this.outliningSync.CollapseItem(region);
-                        }
-                    }
+                    this.SyncEditorOutlining(region, !region.IsExpanded);
                 }
                 this.SaveItemData();
                 break;
