@@ -785,22 +785,31 @@ internal sealed partial class CodeMapController
             {
                 return;
             }
-            if (this.outliningSync != null && this.settings.syncEnabled && SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncCollapsingCodeMapToEditor)
-            {
-                if (e.GetFlag())
-                {
-                    this.outliningSync.CollapseItem(item);
-                }
-                else
-                {
-                    this.outliningSync.ExpandItem(item);
-                }
-            }
+            this.SyncEditorOutlining(item, e.GetFlag());
             this.SaveItemData();
         }
         catch (Exception ex)
         {
             DebugLog.LogException(ex);
+        }
+    }
+
+    /// <summary>
+    /// The editor's outlining collapses or expands the item's code when that sync is on.
+    /// </summary>
+    private void SyncEditorOutlining(CodeMapItem item, bool collapse)
+    {
+        if (this.outliningSync == null || !this.settings.syncEnabled || !SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncCollapsingCodeMapToEditor)
+        {
+            return;
+        }
+        if (collapse)
+        {
+            this.outliningSync.CollapseItem(item);
+        }
+        else
+        {
+            this.outliningSync.ExpandItem(item);
         }
     }
 
@@ -884,9 +893,8 @@ internal sealed partial class CodeMapController
             case PopupCommand.SortAsInCode:
             case PopupCommand.SortByName:
                 SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_Sort = (int)(command == PopupCommand.SortAsInCode ? SortMethod.AsInCode : SortMethod.ScopeAndRegionNameOnly);
+                // The save reloads the options into every map and rebuilds it (OnOptionsChanged).
                 SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.Save();
-                this.settings.sortOrder = (SortMethod)SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_Sort;
-                this.Refresh();
                 break;
 
             case PopupCommand.Refresh:
@@ -908,21 +916,10 @@ internal sealed partial class CodeMapController
 
             case PopupCommand.ExpandAllRegions:
             case PopupCommand.CollapseAllRegions:
-                bool syncEditor = this.outliningSync != null && this.settings.syncEnabled && SyvoRix.CodeSMART.Features.CodeMap.Settings.Default.CM_SyncCollapsingCodeMapToEditor;
                 foreach (CodeMapItem region in CodeMapSynchronizer.Flatten(this.items).Where(i => i.IsRegion).ToList())
                 {
                     region.IsExpanded = command == PopupCommand.ExpandAllRegions;
-                    if (syncEditor)
-                    {
-                        if (region.IsExpanded)
-                        {
-                            this.outliningSync.ExpandItem(region);
-                        }
-                        else
-                        {
-                            this.outliningSync.CollapseItem(region);
-                        }
-                    }
+                    this.SyncEditorOutlining(region, !region.IsExpanded);
                 }
                 this.SaveItemData();
                 break;
