@@ -53,7 +53,11 @@ internal sealed partial class CodeElementTagger
 		if (scope != ScanScope.Regions)
 		{
 			ElementSpans found = new ElementSpans();
-			CollectElements(this.methodTracker.GetRootNode().GetMembers(), snapshot, found);
+			// Depth first through the members, so nested types and their members are found too.
+			foreach (CodeElement2 element in this.methodTracker.GetAllNodes())
+			{
+				CollectElement(element, snapshot, found);
+			}
 			lock (this)
 			{
 				this.classDefSpans = new NormalizedSnapshotSpanCollection(found.classDef);
@@ -62,22 +66,6 @@ internal sealed partial class CodeElementTagger
 				this.constructorDefSpans = new NormalizedSnapshotSpanCollection(found.constructorDef);
 				this.propertyDefSpans = new NormalizedSnapshotSpanCollection(found.propertyDef);
 				this.attributeSpans = new NormalizedSnapshotSpanCollection(found.attribute);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Depth first through the members, so nested types and their members are found too.
-	/// </summary>
-	private void CollectElements(List<CodeElement2> elements, ITextSnapshot snapshot, ElementSpans found)
-	{
-		foreach (CodeElement2 element in elements.ToArray())
-		{
-			CollectElement(element, snapshot, found);
-			CodeModelContext context = element as CodeModelContext;
-			if (context != null)
-			{
-				CollectElements(context.GetMembers(), snapshot, found);
 			}
 		}
 	}
