@@ -597,21 +597,12 @@ abstract class EditorDocumentBase
     /// <param name="deep">Whether members are included.</param>
     public void ApplyStoredStateToCodeElement(bool deep)
     {
-        ApplyStoredState(GetRootNode().GetMembers(), GetTextBuffer().CurrentSnapshot, deep);
-    }
-
-    private static void ApplyStoredState(List<CodeElement2> elements, ITextSnapshot snapshot, bool deep)
-    {
-        foreach (CodeElement2 element in elements)
+        ITextSnapshot snapshot = GetTextBuffer().CurrentSnapshot;
+        foreach (CodeElement2 element in deep ? GetAllNodes() : GetRootNode().GetMembers())
         {
             if (element.GetElementTrackingSpan() == null && !(element is EnumMemberModel))
             {
                 element.CreateTrackingSpans(snapshot);
-            }
-            CodeModelContext members = element as CodeModelContext;
-            if (deep && members != null)
-            {
-                ApplyStoredState(members.GetMembers(), snapshot, deep);
             }
         }
     }
