@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 using Microsoft.VisualStudio.Text;
 using Microsoft.CodeAnalysis;
@@ -14,30 +13,22 @@ internal abstract partial class BackgroundParser
 	/// </summary>
 	private void _RefreshThreadStart(bool isFullParse)
 	{
-		bool again;
-		do
+		_Refresh(isFullParse);
+		// The thread leaves the refresh slot under the lock, so a request either finds it still
+		// here and is kept for it, or finds it gone and starts a new thread; a kept request starts
+		// its refresh here.
+		lock (_RefreshLock)
 		{
-			_Refresh(isFullParse);
-			// The thread leaves the refresh slot under the lock, so a request either finds it
-			// still here and is run by it, or finds it gone and starts a new thread.
-			lock (_RefreshLock)
+			bool again = _RefreshPending;
+			isFullParse = _RefreshPendingFull;
+			_RefreshPending = false;
+			_RefreshPendingFull = false;
+			_SetRefreshThread(null);
+			if (again)
 			{
-				again = _RefreshPending;
-				isFullParse = _RefreshPendingFull;
-				_RefreshPending = false;
-				_RefreshPendingFull = false;
-				if (again)
-				{
-					_SetRefreshRoot(new ItemRegistry());
-					_SetRefreshItems(new List<CodeElement2>());
-					GetOwner().SetParseMode(TrackerState.Refreshing);
-				}
-				else
-				{
-					_SetRefreshThread(null);
-				}
+				BeginParse(isFullParse);
 			}
-		} while (again);
+		}
 	}
 
 	private void _Refresh(bool isFullParse)
