@@ -79,7 +79,7 @@ namespace SyvoRix.CodeSMART.Package {
 			CreateCodeMapState();
 			CreateCodeHighlighting();
 			CreateHost(() => new EditorEnhancementsPage());
-			CreateRichComments();
+			CreateHost(() => new RichCommentsOptions());
 			CreateSuperCopyPaste();
 			CreateHost(() => new SelectionPopupHost());
 			CreateHost(() => new AboutSettingsPage());
@@ -90,7 +90,6 @@ namespace SyvoRix.CodeSMART.Package {
 		partial void CreateCodeFlowExplorer();
 		partial void CreateCodeMapState();
 		partial void CreateCodeHighlighting();
-		partial void CreateRichComments();
 		partial void CreateSuperCopyPaste();
 
 		private T CreateHost<T>(Func<T> create) where T : ToolMenuHost {
