@@ -606,7 +606,7 @@ internal sealed class DebugLog
 
     public static void FlushLog()
     {
-
+        Trace.Flush();
     }
 
     /// <summary>

@@ -203,7 +203,7 @@ sealed class GrammarParseCommand : OwnedStateControl
             {
                 CodeBlockItem elem2 = new CodeBlockItem(("Error: " + gamr.GetErrorDescription(0)));
                 elem2.ParentItem = elem;
-                Owner().GetItems().Add(elem2);
+                elem.Items.Add(elem2);
             }
 
             PackageServices.RefreshCommands();

@@ -123,12 +123,14 @@ internal sealed class ProjectStore<T> where T : class, ProjectDataBase, new() {
 	}
 
 	/// <summary>
-	/// Entries are keyed by project name, so a renamed project's entry moves to its new name.
+	/// Entries are keyed by project name, so a renamed project's entry moves to its new name. VS
+	/// passes the old project file's full path; the old name is its file name.
 	/// </summary>
 	public void RenameProject(Project project, string oldName) {
 		if (!isEnabled || project == null || string.IsNullOrEmpty(oldName)) {
 			return;
 		}
+		oldName = Path.GetFileNameWithoutExtension(oldName);
 		T entry;
 		if (entries.TryGetValue(oldName, out entry)) {
 			entries.Remove(oldName);
