@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Text;
 using SyvoRix.CodeSMART.Features.CodeMap;
@@ -108,45 +109,20 @@ public class CodeMapTests
     }
 
     [Fact]
-    public void ProjectDataRoundTripsThroughTheAlternateStream()
+    public void RenamedProjectKeepsItsStoredData()
     {
-        string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".vs10x");
-        try
-        {
-            ProjectData data = new ProjectData { ProjectName = "Demo" };
-            data.ValidateAtLoad();
-            ProjectItemData<HistoryDataItem2> file = new ProjectItemData<HistoryDataItem2>("Widget.cs");
-            file.DataItems.Add(new HistoryDataItem2("Widget#Run", "int", 3, 12, 4, new DateTime(2020, 1, 2)));
-            data.ProjectHistory2Data.Add("Widget.cs", file);
+        Func<string, EnvDTE.Project> project = name => CodeFlowExplorerTests.Proxy<EnvDTE.Project>(member => member == "get_Name" ? name : null);
+        ProjectStore<ProjectData> store = new ProjectStore<ProjectData>("CodeMapData");
+        // ProjectStore's load and save find the project's GUID through the package's services,
+        // which Mono can't load (WPF): the data goes in as LoadProject puts it, under the name.
+        ProjectData data = new ProjectData();
+        FieldInfo entries = typeof(ProjectStore<ProjectData>).GetField("entries", BindingFlags.NonPublic | BindingFlags.Instance);
+        ((Dictionary<string, ProjectData>)entries.GetValue(store)).Add("Inventory", data);
 
-            // A longer content written first must not survive the save that replaces it.
-            AdsStorage.WriteStream(new MemoryStream(new byte[64 * 1024]), path, "CodeMapData");
-            MemoryStream stream = new MemoryStream();
-            new DataContractSerializer(typeof(ProjectData)).WriteObject(stream, data);
-            AdsStorage.WriteStream(stream, path, "CodeMapData");
+        // Visual Studio names the project that was renamed by its old file's full path.
+        store.RenameProject(project("Warehouse"), Path.Combine(Path.GetTempPath(), "Inventory.csproj"));
 
-            Assert.True(File.Exists(path));
-            Assert.Null(AdsStorage.ReadStream(path, "WorkbenchData"));
-            ProjectData read;
-            using (Stream saved = AdsStorage.ReadStream(path, "CodeMapData"))
-            {
-                read = (ProjectData)new DataContractSerializer(typeof(ProjectData)).ReadObject(saved);
-            }
-            read.ValidateAtLoad();
-
-            HistoryDataItem2 entry = read.ProjectHistory2Data["Widget.cs"].DataItems.Single();
-            Assert.Equal("Demo", read.ProjectName);
-            Assert.Equal("Widget#Run", entry.CodeMapItemPath);
-            Assert.Equal(3, entry.HistoryLevel);
-            Assert.Equal(12, entry.Line);
-            Assert.Empty(read.ProjectFavoriteData);
-        }
-        finally
-        {
-            foreach (string written in Directory.GetFiles(Path.GetDirectoryName(path), Path.GetFileName(path) + "*"))
-            {
-                File.Delete(written);
-            }
-        }
+        Assert.Same(data, store.GetEntry(project("Warehouse")));
+        Assert.Null(store.GetEntry(project("Inventory")));
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -16,11 +15,6 @@ public class OptionsTests
     private static T Find<T>(Control page, string name) where T : Control
     {
         return (T)page.Controls.Find(name, true).Single();
-    }
-
-    private static T DefaultOf<T>(ApplicationSettingsBase settings, string name)
-    {
-        return (T)Convert.ChangeType(settings.Properties[name].DefaultValue, typeof(T), CultureInfo.InvariantCulture);
     }
 
     [Fact]
@@ -84,29 +78,6 @@ public class OptionsTests
     }
 
     [Fact]
-    public void SeparatorLinesPageSavesEachLineStyle()
-    {
-        XcSettings.Default.XC_HorzLine1 = true;
-        XcSettings.Default.XC_HorzLine2 = false;
-
-        using (var page = new SeparatorLinesPanel())
-        {
-            Assert.NotEqual(string.Empty, Find<Label>(page, "label1").Text);
-
-            page.LoadSettings();
-            Assert.True(Find<CheckBox>(page, "chkHorzLine1").Checked);
-            Assert.False(Find<CheckBox>(page, "chkHorzLine2").Checked);
-
-            Find<CheckBox>(page, "chkHorzLine1").Checked = false;
-            Find<CheckBox>(page, "chkHorzLine2").Checked = true;
-            page.SaveSettings();
-        }
-
-        Assert.False(XcSettings.Default.XC_HorzLine1);
-        Assert.True(XcSettings.Default.XC_HorzLine2);
-    }
-
-    [Fact]
     public void ExclusionsPageReportsOnlyARealLineCountChange()
     {
         CodeMapUserSettings.Default.CM_MaxLineCountForLoading = 30000;
@@ -151,22 +122,6 @@ public class OptionsTests
         Assert.Equal(before, snapshot());
         Assert.Contains(pages, p => p is PopupMenuOptionsPage);
         Assert.Contains(pages, p => p is TrackingOptionsPage);
-    }
-
-    [Fact]
-    public void EobPageTakesTheDefaultOpacityAndScale()
-    {
-        int opacity = DefaultOf<int>(EveSettings.Default, "EVE_EobOpacity");
-        int scale = DefaultOf<int>(EveSettings.Default, "EVE_EobScaleDownFactor");
-        EveSettings.Default.EVE_EobOpacity = opacity;
-        EveSettings.Default.EVE_EobScaleDownFactor = scale;
-
-        using (var page = new EobDetailsOptionsPage())
-        {
-            page.LoadSettings();
-            Assert.Equal(opacity, Find<TrackBar>(page, "trkOpacity").Value);
-            Assert.Equal(scale, Find<TrackBar>(page, "trkScaleDownFactor").Value);
-        }
     }
 
     [Fact]

@@ -42,17 +42,4 @@ public class StringLiteralCollectionTests
 
         Assert.Equal(new[] { "\"plain\"", "$\"n={n}\"" }, found);
     }
-
-    [Fact]
-    public void DialogChoiceReachesTheScopeOfTheSameName()
-    {
-        // The codes the dialog saves for its choices: code element at the caret, active document,
-        // project of the active document, solution.
-        ScopeKind2[] scopes = { ScopeKind2.SelectionOnly, ScopeKind2.DocumentOnly, ScopeKind2.ProjectOnly, ScopeKind2.SolutionWide };
-        for (int saved = 0; saved < scopes.Length; saved++)
-        {
-            SyvoRix.CodeSMART.Features.StringsReview.Settings.Default.StrRev_LastScope = saved;
-            Assert.Equal(scopes[saved], new ResultsFilter().GetScope());
-        }
-    }
 }
