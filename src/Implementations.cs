@@ -304,6 +304,15 @@ internal sealed partial class CopyPasteOverlay : IDisposable
         try
         {
             this.SetAdornmentPosition();
+            // A click on the toggle expands or collapses the list; the number keys follow it.
+            if (_isShowed)
+            {
+                PackageServices.GetPackage().GetCommandFilter().MarkerOn(_editorAdaptersFactoryService.GetViewAdapter(_view), _adornment.historyToggle.GetMinimized());
+                if (_currentGetter != null)
+                {
+                    _currentGetter.IsArmed = _adornment.historyToggle.GetMinimized();
+                }
+            }
         }
         catch (Exception ex)
         {
@@ -1008,12 +1017,13 @@ internal sealed partial class CopyPasteOverlay : IDisposable
         SnapshotSpan span = new SnapshotSpan(_view.TextSnapshot, 0, _view.TextSnapshot.Length);
         _adornmentLayer.AddAdornment(span, "CS14SuperCopyPaste", _adornment);
         _isShowed = true;
-        // The command filter marker and the number key arming follow the panel's visibility.
-        // DetachUIEditEvents turns both off.
-        PackageServices.GetPackage().GetCommandFilter().MarkerOn(true);
+        // The command filter marker and the number key arming of this view follow its expanded
+        // history list ("minimized" set means the list is shown): AdornmentRefreshed follows the
+        // toggle, DetachUIEditEvents turns both off.
+        PackageServices.GetPackage().GetCommandFilter().MarkerOn(_editorAdaptersFactoryService.GetViewAdapter(_view), _adornment.historyToggle.GetMinimized());
         if (_currentGetter != null)
         {
-            _currentGetter.IsArmed = true;
+            _currentGetter.IsArmed = _adornment.historyToggle.GetMinimized();
         }
 
         this.AttachMarkersEvents();
@@ -1156,7 +1166,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
     private void DetachUIEditEvents()
     {
         _isShowed = false;
-        PackageServices.GetPackage().GetCommandFilter().MarkerOn(false);
+        PackageServices.GetPackage().GetCommandFilter().MarkerOn(_editorAdaptersFactoryService.GetViewAdapter(_view), false);
         if (_currentGetter != null)
         {
             _currentGetter.IsArmed = false;

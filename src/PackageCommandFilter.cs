@@ -1,21 +1,29 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 
 /// <summary>
-/// The package's command filter in the command chain of the document views: while its marker is
-/// on (the copy/paste history panel is shown), the digits 1 to 9 go to the history (through
-/// NumberKeyProcessor), not into the document.
+/// The package's command filter in the command chain of the document views: while a view's marker
+/// is on (its copy/paste panel shows the expanded history list), the digits 1 to 9 typed in that
+/// view go to the history (through NumberKeyProcessor), not into the document.
 /// </summary>
 internal sealed class PackageCommandFilter
 {
-    private bool _markerOn;
+    private readonly HashSet<IVsTextView> _markedViews = new HashSet<IVsTextView>();
 
-    internal void MarkerOn(bool value)
+    internal void MarkerOn(IVsTextView view, bool value)
     {
-        _markerOn = value;
+        if (value)
+        {
+            _markedViews.Add(view);
+        }
+        else
+        {
+            _markedViews.Remove(view);
+        }
     }
 
     /// <summary>
@@ -27,7 +35,7 @@ internal sealed class PackageCommandFilter
         {
             return;
         }
-        ViewFilter filter = new ViewFilter(this);
+        ViewFilter filter = new ViewFilter(this, view);
         IOleCommandTarget next;
         if (ErrorHandler.Succeeded(view.AddCommandFilter(filter, out next)))
         {
@@ -36,11 +44,11 @@ internal sealed class PackageCommandFilter
     }
 
     /// <summary>
-    /// Whether a command is a typed digit 1 to 9 that the filter keeps from the document.
+    /// Whether a command is a digit 1 to 9 typed in the view that the filter keeps from the document.
     /// </summary>
-    private bool IsHistoryDigit(Guid group, uint id, IntPtr pvaIn)
+    private bool IsHistoryDigit(IVsTextView view, Guid group, uint id, IntPtr pvaIn)
     {
-        if (!_markerOn || group != VSConstants.VSStd2K || id != (uint)VSConstants.VSStd2KCmdID.TYPECHAR || pvaIn == IntPtr.Zero)
+        if (!_markedViews.Contains(view) || group != VSConstants.VSStd2K || id != (uint)VSConstants.VSStd2KCmdID.TYPECHAR || pvaIn == IntPtr.Zero)
         {
             return false;
         }
@@ -51,10 +59,12 @@ internal sealed class PackageCommandFilter
     private sealed class ViewFilter : IOleCommandTarget
     {
         private readonly PackageCommandFilter _owner;
+        private readonly IVsTextView _view;
 
-        internal ViewFilter(PackageCommandFilter owner)
+        internal ViewFilter(PackageCommandFilter owner, IVsTextView view)
         {
             _owner = owner;
+            _view = view;
         }
 
         internal IOleCommandTarget Next { get; set; }
@@ -63,7 +73,7 @@ internal sealed class PackageCommandFilter
         {
             try
             {
-                if (_owner.IsHistoryDigit(pguidCmdGroup, nCmdID, pvaIn))
+                if (_owner.IsHistoryDigit(_view, pguidCmdGroup, nCmdID, pvaIn))
                 {
                     return VSConstants.S_OK;
                 }

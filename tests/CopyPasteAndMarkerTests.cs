@@ -1,8 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Text;
 using Microsoft.VisualStudio.Text.Tagging;
+using Microsoft.VisualStudio.TextManager.Interop;
 using VsEditorTools.Stubs;
 using Xunit;
 
@@ -39,6 +47,85 @@ public class CopyPasteAndMarkerTests
         // Keys are the positions from 1, renumbered after every change: the number key pressed
         // pastes the entry shown with that number.
         Assert.Equal(Enumerable.Range(1, 9), history.Items.Select(e => e.Key));
+    }
+
+    /// <summary>
+    /// The package's command filter keeps typed digits from the document only in the view whose
+    /// copy/paste panel shows its expanded list (the overlay that turns the marker on and off
+    /// holds a WPF window, which Mono can't load).
+    /// </summary>
+    [Fact]
+    public void DigitsGoToTheHistoryOnlyInTheViewWhoseListIsExpanded()
+    {
+        PackageCommandFilter filter = new PackageCommandFilter();
+        ViewChain expanded = new ViewChain();
+        ViewChain other = new ViewChain();
+        filter.AddTo(expanded.View);
+        filter.AddTo(other.View);
+        filter.MarkerOn(expanded.View, true);
+
+        Type(expanded, '2');
+        Type(expanded, 'a');
+        Type(other, '2');
+        Assert.Equal("a", expanded.Typed);
+        Assert.Equal("2", other.Typed);
+
+        // Collapsed or hidden again: the digit is typed.
+        filter.MarkerOn(expanded.View, false);
+        Type(expanded, '3');
+        Assert.Equal("a3", expanded.Typed);
+    }
+
+    private static void Type(ViewChain chain, char typed)
+    {
+        IntPtr variant = Marshal.AllocCoTaskMem(16);
+        Marshal.GetNativeVariantForObject((ushort)typed, variant);
+        Guid group = VSConstants.VSStd2K;
+        Assert.Equal(VSConstants.S_OK, chain.Filter.Exec(ref group, (uint)VSConstants.VSStd2KCmdID.TYPECHAR, 0, variant, IntPtr.Zero));
+        Marshal.FreeCoTaskMem(variant);
+    }
+
+    /// <summary>
+    /// A document view's command chain: it takes the filter put in front of it and keeps the
+    /// characters that reach the document.
+    /// </summary>
+    private sealed class ViewChain : RealProxy, IOleCommandTarget
+    {
+        public ViewChain() : base(typeof(IVsTextView))
+        {
+        }
+
+        public IOleCommandTarget Filter { get; private set; }
+
+        public string Typed { get; private set; } = string.Empty;
+
+        public IVsTextView View
+        {
+            get { return (IVsTextView)GetTransparentProxy(); }
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            IMethodCallMessage call = (IMethodCallMessage)msg;
+            if (call.MethodName == "AddCommandFilter")
+            {
+                Filter = (IOleCommandTarget)call.Args[0];
+                return new ReturnMessage(VSConstants.S_OK, new object[] { Filter, this }, 2, call.LogicalCallContext, call);
+            }
+            object answer = call.MethodName == "GetHashCode" ? RuntimeHelpers.GetHashCode(this) : (object)(RemotingServices.GetRealProxy(call.Args[0]) == this);
+            return new ReturnMessage(answer, null, 0, call.LogicalCallContext, call);
+        }
+
+        public int Exec(ref Guid pguidCmdGroup, uint nCmdID, uint nCmdexecopt, IntPtr pvaIn, IntPtr pvaOut)
+        {
+            Typed += (char)(ushort)Marshal.GetObjectForNativeVariant(pvaIn);
+            return VSConstants.S_OK;
+        }
+
+        public int QueryStatus(ref Guid pguidCmdGroup, uint cCmds, OLECMD[] prgCmds, IntPtr pCmdText)
+        {
+            return VSConstants.S_OK;
+        }
     }
 
     [Fact]
