@@ -1,5 +1,6 @@
 /// <summary>
-/// The button that closed the find dialog: Find, or Replace (a preview of the replacement).
+/// The button that closed the find dialog: Find, or Replace (writes the replacements into the
+/// files, or into their open editors, and lists them).
 /// </summary>
 internal enum FindAction
 {

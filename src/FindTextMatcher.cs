@@ -89,11 +89,35 @@ internal sealed class FindTextMatcher
     }
 
     /// <summary>
-    /// Writes the replacements of one document's matches (found in text) in one edit: into the
-    /// buffer of its open view, else into the file, which keeps its encoding. Each replacement
-    /// takes the place of its match.
+    /// A file's text and its encoding, from one read, as the editor opens the file: the encoding its
+    /// byte order mark names; without one, UTF-8 when its bytes are UTF-8, else the system's default
+    /// code page.
     /// </summary>
-    public static void ApplyReplacements(List<LineMatches> lines, string text, ITextBuffer buffer, string fileName)
+    public static string ReadFile(string fileName, out Encoding encoding)
+    {
+        byte[] bytes = File.ReadAllBytes(fileName);
+        using (StreamReader reader = new StreamReader(new MemoryStream(bytes), new UTF8Encoding(false, true), true))
+        {
+            try
+            {
+                string text = reader.ReadToEnd();
+                encoding = reader.CurrentEncoding;
+                return text;
+            }
+            catch (DecoderFallbackException)
+            {
+                encoding = Encoding.Default;
+                return encoding.GetString(bytes);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Writes the replacements of one document's matches (found in text) in one edit: into the
+    /// buffer of its open view, else into the file, in the encoding ReadFile gave it. Each
+    /// replacement takes the place of its match.
+    /// </summary>
+    public static void ApplyReplacements(List<LineMatches> lines, string text, ITextBuffer buffer, string fileName, Encoding encoding)
     {
         if (buffer != null)
         {
@@ -117,12 +141,6 @@ internal sealed class FindTextMatcher
             }
         }
         replaced.Append(text, copied, text.Length - copied);
-        Encoding encoding;
-        using (StreamReader reader = new StreamReader(fileName, new UTF8Encoding(false), true))
-        {
-            reader.Peek();
-            encoding = reader.CurrentEncoding;
-        }
         File.WriteAllText(fileName, replaced.ToString(), encoding);
     }
 

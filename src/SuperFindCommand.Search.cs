@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Text;
 using App.CodeMap;
 using SyvoRix.CodeSMART.Features.ProFind;
 using SyvoRix.CodeSMART.Features.ProFind.UI.Results;
@@ -138,7 +139,8 @@ internal sealed partial class SuperFindCommand
             if (fileName == null)
                 return null;
             ITextBuffer buffer;
-            string text = ReadText(item, fileName, out buffer);
+            Encoding encoding;
+            string text = ReadText(item, fileName, out buffer, out encoding);
             // Files that hold NUL characters are binary.
             if (text == null || text.IndexOf('\0') >= 0)
                 return null;
@@ -152,7 +154,7 @@ internal sealed partial class SuperFindCommand
             if (lines.Count == 0)
                 return null;
             if (replaceMode)
-                FindTextMatcher.ApplyReplacements(lines, text, buffer, fileName);
+                FindTextMatcher.ApplyReplacements(lines, text, buffer, fileName, encoding);
 
             ReplaceModeItem file = new ReplaceModeItem(item, fileName);
             file.IsReplaceMode = replaceMode;
@@ -185,11 +187,12 @@ internal sealed partial class SuperFindCommand
 
         /// <summary>
         /// The open editor's text (unsaved edits included) with its buffer, else the file on disk
-        /// (buffer null); null when neither can be read.
+        /// (buffer null) with its encoding; null when neither can be read.
         /// </summary>
-        private static string ReadText(EnvDTE.ProjectItem item, string fileName, out ITextBuffer buffer)
+        private static string ReadText(EnvDTE.ProjectItem item, string fileName, out ITextBuffer buffer, out Encoding encoding)
         {
             buffer = null;
+            encoding = null;
             IWpfTextView view = TextViewHelpers.GetWpfTextViewForItem(item);
             if (view != null)
             {
@@ -198,7 +201,7 @@ internal sealed partial class SuperFindCommand
             }
             try
             {
-                return File.Exists(fileName) ? File.ReadAllText(fileName) : null;
+                return File.Exists(fileName) ? FindTextMatcher.ReadFile(fileName, out encoding) : null;
             }
             catch (Exception ex)
             {

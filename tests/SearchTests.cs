@@ -62,21 +62,40 @@ public class SearchTests
     }
 
     [Fact]
-    public void ReplaceLeavesTheReplacementWhereEachMatchWasInABufferAndAFile()
+    public void ReplaceLeavesTheReplacementWhereEachMatchWasInABufferAndInFilesOfEachEncoding()
     {
         FindTextMatcher matcher = new FindTextMatcher("Name", "Title", true, true, false);
         StubTextBuffer buffer = new StubTextBuffer(Code, "CSharp");
-        FindTextMatcher.ApplyReplacements(matcher.FindInText(Code, null), Code, buffer, null);
+        FindTextMatcher.ApplyReplacements(matcher.FindInText(Code, null), Code, buffer, null, null);
         Assert.Equal(Code.Replace("Name", "Title").Replace("GetTitleOf", "GetNameOf"), buffer.CurrentSnapshot.GetText());
 
-        // A document without an open view is written to its file, which keeps its byte order mark.
+        // A document without an open view is written to its file in the encoding it was read in,
+        // so only the matched text changes: UTF-8 with its byte order mark, plain ASCII, ...
+        Encoding utf8 = new UTF8Encoding(true);
+        Assert.Equal(utf8.GetPreamble().Concat(utf8.GetBytes("Title caf\u00E9\r\nx Title;")),
+            ReplaceInFile(matcher, utf8.GetPreamble().Concat(utf8.GetBytes("Name caf\u00E9\r\nx Name;")).ToArray()));
+        Assert.Equal(Encoding.ASCII.GetBytes("Title\r\nx Title;"), ReplaceInFile(matcher, Encoding.ASCII.GetBytes("Name\r\nx Name;")));
+        // ... and a Windows-1252 file, whose bytes are not UTF-8, in the system's default code page.
+        // That is 1252 on a Western Windows, where only the matches change; Mono on Linux takes
+        // UTF-8 with a byte order mark, so the expectation follows Encoding.Default.
+        byte[] ansi = Encoding.GetEncoding(1252).GetBytes("Name caf\u00E9\r\nx Name;");
+        Assert.Equal(Encoding.Default.GetPreamble().Concat(Encoding.Default.GetBytes(Encoding.Default.GetString(ansi).Replace("Name", "Title"))),
+            ReplaceInFile(matcher, ansi));
+    }
+
+    /// <summary>
+    /// The bytes of a file with these bytes after a replace, read and written as the find does.
+    /// </summary>
+    private static byte[] ReplaceInFile(FindTextMatcher matcher, byte[] bytes)
+    {
         string file = Path.GetTempFileName();
-        File.WriteAllText(file, "Name Name\r\nx Name;", new UTF8Encoding(true));
-        string text = File.ReadAllText(file);
-        FindTextMatcher.ApplyReplacements(matcher.FindInText(text, null), text, null, file);
-        Assert.Equal("Title Title\r\nx Title;", File.ReadAllText(file));
-        Assert.Equal(0xEF, File.ReadAllBytes(file)[0]);
+        File.WriteAllBytes(file, bytes);
+        Encoding encoding;
+        string text = FindTextMatcher.ReadFile(file, out encoding);
+        FindTextMatcher.ApplyReplacements(matcher.FindInText(text, null), text, null, file, encoding);
+        byte[] replaced = File.ReadAllBytes(file);
         File.Delete(file);
+        return replaced;
     }
 
     [Fact]
