@@ -206,7 +206,7 @@ internal abstract partial class BackgroundParser
 		}
 
 		// Once a parser thread exists, later requests only re-raise the finish event after it has
-		// completed; while it is still running they return without waiting.
+		// completed; while it is still running, a request that waits joins it.
 		if (ParserThread_get() != null)
 		{
 			if (_IsParserFinished)
@@ -214,6 +214,8 @@ internal abstract partial class BackgroundParser
 				_OnParserFinish();
 				return;
 			}
+			if (waitToFinish)
+				ParserThread_get().Join();
 		}
 		else
 		{
@@ -429,10 +431,11 @@ internal abstract partial class BackgroundParser
 
 	/// <summary>
 	/// Matches each existing item against the refreshed items of the same kind and
-	/// access. An item matches as unchanged if element span, name, child count and child texts
-	/// agree (body span too, unless implicit). It is treated as renamed if both bodies are empty
-	/// with the same element span, or if the body spans are equal. Unmatched existing items are
-	/// removed, and refreshed items left over are added. Returns null for a full parse.
+	/// access. An item matches as unchanged if element span, name, text (which holds the parameter
+	/// list), child count and child texts agree (body span too, unless implicit). It is treated as
+	/// renamed if both bodies are empty with the same element span, or if the body spans are equal.
+	/// Unmatched existing items are removed, and refreshed items left over are added. Returns null
+	/// for a full parse.
 	/// </summary>
 	private SpanLists _DiffRefreshedItems(bool isFullParse, ITextSnapshot snapshot)
 	{
@@ -469,7 +472,7 @@ internal abstract partial class BackgroundParser
 				bool isSameBodySpan = existingBodySpan == refreshedBodySpan;
 				bool isSameName = existingItem.GetName().Equals(refreshedItem.GetName());
 
-				if (isSameElementSpan && isSameName && (existingItem.GetIsImplicit() || isSameBodySpan))
+				if (isSameElementSpan && isSameName && existingItem.GetText() == refreshedItem.GetText() && (existingItem.GetIsImplicit() || isSameBodySpan))
 				{
 					if (existingItem.GetChildren().Count != refreshedItem.GetChildren().Count)
 						continue;
@@ -537,14 +540,27 @@ internal abstract partial class BackgroundParser
 		List<Tuple<CodeElement2, string>> renamedItems = new List<Tuple<CodeElement2, string>>();
 		foreach (Tuple<CodeElement2, string> renamedCandidate in renamedCandidates)
 		{
-			// Existing items keep their identity; only the name, text and element span are copied
-			// from the refreshed item.
+			// Existing items keep their identity; the name, text, parameters, element span and
+			// attribute children are copied from the refreshed item, and the qualified names of the
+			// item and its members are built again from the new name.
 			CodeElement2 existingItem = null;
 			if (matchedItems.TryGetValue(renamedCandidate.Item1, out existingItem))
 			{
 				existingItem.SetName(renamedCandidate.Item1.GetName());
+				foreach (CodeElement2 member in EditorDocumentBase.GetNodesUnder(new List<CodeElement2> { existingItem }))
+					member.SetName(member.GetName());
 				existingItem.SetText(renamedCandidate.Item1.GetText());
+				TokenizedCodeElement tokenizedItem = existingItem as TokenizedCodeElement;
+				if (tokenizedItem != null)
+				{
+					tokenizedItem.GetTokens().Clear();
+					tokenizedItem.GetTokens().AddRange(((TokenizedCodeElement)renamedCandidate.Item1).GetTokens());
+					tokenizedItem.SetLabel(((TokenizedCodeElement)renamedCandidate.Item1).GetLabel());
+				}
 				existingItem.SetElementSpanAndSnapshot(renamedCandidate.Item1.GetElementSpan(), snapshot);
+				renamedCandidate.Item1.CreateTrackingSpans(snapshot);
+				existingItem.GetChildren().Clear();
+				existingItem.GetChildren().AddRange(renamedCandidate.Item1.GetChildren());
 				renamedItems.Add(new Tuple<CodeElement2, string>(existingItem, renamedCandidate.Item2));
 			}
 		}

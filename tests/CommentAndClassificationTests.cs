@@ -305,13 +305,16 @@ public class CommentAndClassificationTests
         CodeElementTagger tagger = ScanParsed(buffer);
 
         buffer.Replace(new Span(Source.IndexOf("Helper", StringComparison.Ordinal), 6), "Assist");
+        // An attribute put before an existing member that is paired with its old copy.
+        buffer.Replace(new Span(Source.IndexOf("private int Count", StringComparison.Ordinal), 17), "[NonSerialized] private int Count");
         buffer.Replace(new Span(Source.IndexOf("public Widget() { }", StringComparison.Ordinal), 19), "");
         SearchEventArgs e = Refresh(tagger, false, TaggerKind.MethodPrivateDefinition, "Assist", "Deep");
 
-        Assert.Equal("Helper", e.document.labeledSpans.Single().Item2);
+        Assert.Equal(new[] { "Count", "Helper" }, e.document.labeledSpans.Select(r => r.Item2));
+        Assert.Equal(new[] { "[NonSerialized]", "[Obsolete]" }, Texts(tagger, buffer.CurrentSnapshot, TaggerKind.Attribute));
         Assert.Equal("Widget", e.document.secondarySpans.Single().GetName());
         Assert.Empty(Texts(tagger, buffer.CurrentSnapshot, TaggerKind.ConstructorDefinition));
-        CodeModelContext widget = (CodeModelContext)e.document.labeledSpans.Single().Item1.GetParent();
+        CodeModelContext widget = (CodeModelContext)e.document.labeledSpans[1].Item1.GetParent();
         Assert.Equal(new[] { "Count", "Run", "Assist", "operator +", "Inner" }, widget.GetMembers().Select(m => m.GetName()));
     }
 }

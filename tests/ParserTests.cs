@@ -157,7 +157,7 @@ public class ParserTests
     public void EditWithinALineReportsAddedRemovedAndRenamedItems()
     {
         StubTextBuffer buffer;
-        BufferMethodTracker tracker = Parse("namespace N { class A { } class B { } }", "CSharp", out buffer);
+        BufferMethodTracker tracker = Parse("namespace N { class A { void M() { } } class B { } }", "CSharp", out buffer);
         NamespaceNode ns = (NamespaceNode)tracker.GetRootNode().GetMembers()[0];
         CodeElement2 a = ns.GetMembers()[0];
 
@@ -176,6 +176,23 @@ public class ParserTests
         Assert.Equal("Z", a.GetName());
         Assert.Equal("A", renamed.Item2);
         Assert.Equal("N.Z", a.GetQualifiedName());
+        // The members' qualified names follow the renamed type.
+        CodeElement2 m = ((CodeModelContext)a).GetMembers().Single();
+        Assert.Equal("N.Z.M", m.GetQualifiedName());
+
+        // A parameter typed into the list: the member is reported with its new parameters and key.
+        e = EditAndRefresh(tracker, buffer, "()", "(int n)", false);
+        Assert.Same(m, e.document.labeledSpans.Single().Item1);
+        Assert.Equal("N.Z.M#False#int", SymbolKeyFormatter.FormatKey(m));
+
+        // The same in Visual Basic.
+        BufferMethodTracker vb = Parse(VisualBasicSource, "Basic", out buffer);
+        FunctionNode run = vb.GetTopLevelNodes().OfType<FunctionNode>().Single();
+        EditAndRefresh(vb, buffer, "Class Widget", "Class Gadget", false);
+        Assert.Equal("Demo.Gadget.Run", run.GetQualifiedName());
+        e = EditAndRefresh(vb, buffer, "(times As Integer) As", "(times As Integer, label As String) As", false);
+        Assert.Same(run, e.document.labeledSpans.Single().Item1);
+        Assert.Equal("Demo.Gadget.Run#True#Integer, String", SymbolKeyFormatter.FormatKey(run));
     }
 
     [Fact]
@@ -198,8 +215,12 @@ public class ParserTests
     [Fact]
     public void MemberLookupsFindCSharpMembers()
     {
-        StubTextBuffer buffer;
-        BufferMethodTracker tracker = Parse(CSharpSource, "CSharp", out buffer);
+        StubTextBuffer buffer = new StubTextBuffer(CSharpSource, "CSharp");
+        BufferMethodTracker tracker = new BufferMethodTracker(buffer);
+        // A file just opened: the view has started a parse without waiting, and the history lookup
+        // asks again and waits for it.
+        tracker.SetParserFlag(false);
+        tracker.SetParserFlag(true);
         CodeElement2 run = tracker.GetAllNodes().Single(n => n.GetName() == "Run");
         StubTextView view = new StubTextView(buffer);
 
