@@ -206,16 +206,17 @@ internal abstract partial class BackgroundParser
 		}
 
 		// Once a parser thread exists, later requests only re-raise the finish event after it has
-		// completed; while it is still running, a request that waits joins it.
+		// completed; a request that waits first joins the thread while it runs (it is still
+		// creating tracking spans after the finished flag is set), unless it is that thread.
 		if (ParserThread_get() != null)
 		{
+			if (waitToFinish && ParserThread_get() != Thread.CurrentThread)
+				ParserThread_get().Join();
 			if (_IsParserFinished)
 			{
 				_OnParserFinish();
 				return;
 			}
-			if (waitToFinish)
-				ParserThread_get().Join();
 		}
 		else
 		{
@@ -431,11 +432,11 @@ internal abstract partial class BackgroundParser
 
 	/// <summary>
 	/// Matches each existing item against the refreshed items of the same kind and
-	/// access. An item matches as unchanged if element span, name, text (which holds the parameter
-	/// list), child count and child texts agree (body span too, unless implicit). It is treated as
-	/// renamed if both bodies are empty with the same element span, or if the body spans are equal.
-	/// Unmatched existing items are removed, and refreshed items left over are added. Returns null
-	/// for a full parse.
+	/// access. An item matches as unchanged if element span, name, static and override flags, text
+	/// (which holds the parameter list), child count and child texts agree (body span too, unless
+	/// implicit). It is treated as renamed if both bodies are empty with the same element span, or
+	/// if the body spans are equal. Unmatched existing items are removed, and refreshed items left
+	/// over are added. Returns null for a full parse.
 	/// </summary>
 	private SpanLists _DiffRefreshedItems(bool isFullParse, ITextSnapshot snapshot)
 	{
@@ -471,8 +472,12 @@ internal abstract partial class BackgroundParser
 				bool isSameElementSpan = existingElementSpan == refreshedItem.GetElementSpanAt(snapshot);
 				bool isSameBodySpan = existingBodySpan == refreshedBodySpan;
 				bool isSameName = existingItem.GetName().Equals(refreshedItem.GetName());
+				// A static or override modifier typed into a declaration changes its key, so it
+				// pairs as a rename, which takes the new flags.
+				bool isSameFlags = existingItem.GetIsStatic() == refreshedItem.GetIsStatic()
+					&& (!(existingItem is TokenFlagWalker) || ((TokenFlagWalker)existingItem).IsOverride() == ((TokenFlagWalker)refreshedItem).IsOverride());
 
-				if (isSameElementSpan && isSameName && existingItem.GetText() == refreshedItem.GetText() && (existingItem.GetIsImplicit() || isSameBodySpan))
+				if (isSameElementSpan && isSameName && isSameFlags && existingItem.GetText() == refreshedItem.GetText() && (existingItem.GetIsImplicit() || isSameBodySpan))
 				{
 					if (existingItem.GetChildren().Count != refreshedItem.GetChildren().Count)
 						continue;
@@ -540,9 +545,10 @@ internal abstract partial class BackgroundParser
 		List<Tuple<CodeElement2, string>> renamedItems = new List<Tuple<CodeElement2, string>>();
 		foreach (Tuple<CodeElement2, string> renamedCandidate in renamedCandidates)
 		{
-			// Existing items keep their identity; the name, text, parameters, element span and
-			// attribute children are copied from the refreshed item, and the qualified names of the
-			// item and its members are built again from the new name.
+			// Existing items keep their identity; the name, text, static and override flags, type
+			// text, parameters, element span and attribute children are copied from the refreshed
+			// item, and the qualified names of the item and its members are built again from the new
+			// name.
 			CodeElement2 existingItem = null;
 			if (matchedItems.TryGetValue(renamedCandidate.Item1, out existingItem))
 			{
@@ -550,6 +556,13 @@ internal abstract partial class BackgroundParser
 				foreach (CodeElement2 member in EditorDocumentBase.GetNodesUnder(new List<CodeElement2> { existingItem }))
 					member.SetName(member.GetName());
 				existingItem.SetText(renamedCandidate.Item1.GetText());
+				existingItem.SetIsStatic(renamedCandidate.Item1.GetIsStatic());
+				TokenFlagWalker flaggedItem = existingItem as TokenFlagWalker;
+				if (flaggedItem != null)
+				{
+					flaggedItem.SetEnabled(((TokenFlagWalker)renamedCandidate.Item1).IsEnabled());
+					flaggedItem.SetKeyword(((TokenFlagWalker)renamedCandidate.Item1).GetKeyword());
+				}
 				TokenizedCodeElement tokenizedItem = existingItem as TokenizedCodeElement;
 				if (tokenizedItem != null)
 				{
@@ -569,7 +582,10 @@ internal abstract partial class BackgroundParser
 		List<CodeElement2> addedItems = new List<CodeElement2>(_GetRefreshItems());
 		foreach (CodeElement2 addedItem in addedItems)
 		{
-			addedItem.CreateTrackingSpans(snapshot);
+			// Members of an added item may be refreshed items paired with existing ones, which are
+			// not in the added list, so the whole subtree gets its tracking spans.
+			foreach (CodeElement2 node in EditorDocumentBase.GetNodesUnder(new List<CodeElement2> { addedItem }))
+				node.CreateTrackingSpans(snapshot);
 
 			// Refreshed items whose parent is the temporary ItemRegistry are top-level and move
 			// under the owner's real root node.

@@ -42,6 +42,11 @@ internal partial class TokenFlagWalker
         return keyword ?? string.Empty;
     }
 
+    public void SetKeyword(string value)
+    {
+        keyword = value;
+    }
+
     /// <summary>
     /// Whether the member overrides a base member; the code map shows it with its own icon.
     /// </summary>

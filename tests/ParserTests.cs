@@ -140,7 +140,7 @@ public class ParserTests
     /// Edits the buffer, asks the tracker for the refresh an edit gives and waits for its change
     /// event.
     /// </summary>
-    private static SearchEventArgs EditAndRefresh(BufferMethodTracker tracker, StubTextBuffer buffer, string oldText, string newText, bool lineCountChanged)
+    internal static SearchEventArgs EditAndRefresh(BufferMethodTracker tracker, StubTextBuffer buffer, string oldText, string newText, bool lineCountChanged)
     {
         SearchEventArgs received = null;
         ManualResetEvent done = new ManualResetEvent(false);
@@ -184,6 +184,11 @@ public class ParserTests
         e = EditAndRefresh(tracker, buffer, "()", "(int n)", false);
         Assert.Same(m, e.document.labeledSpans.Single().Item1);
         Assert.Equal("N.Z.M#False#int", SymbolKeyFormatter.FormatKey(m));
+        // A static modifier, then a new return type: the key and the type text follow.
+        EditAndRefresh(tracker, buffer, "{ void", "{ static void", false);
+        Assert.Equal("N.Z.Mstatic##False#int", SymbolKeyFormatter.FormatKey(m));
+        EditAndRefresh(tracker, buffer, "static void", "static int", false);
+        Assert.Equal("int", ((TokenFlagWalker)m).GetKeyword());
 
         // The same in Visual Basic.
         BufferMethodTracker vb = Parse(VisualBasicSource, "Basic", out buffer);
@@ -193,6 +198,8 @@ public class ParserTests
         e = EditAndRefresh(vb, buffer, "(times As Integer) As", "(times As Integer, label As String) As", false);
         Assert.Same(run, e.document.labeledSpans.Single().Item1);
         Assert.Equal("Demo.Gadget.Run#True#Integer, String", SymbolKeyFormatter.FormatKey(run));
+        EditAndRefresh(vb, buffer, "Overrides ", "", false);
+        Assert.Equal("Demo.Gadget.Run#False#Integer, String", SymbolKeyFormatter.FormatKey(run));
     }
 
     [Fact]
@@ -210,6 +217,17 @@ public class ParserTests
         Assert.Equal(new[] { "Property Name" }, e.document.secondarySpans.Select(Describe));
         Assert.Equal(new[] { "Field count", "Constructor New", "Function Run", "Event Done", "Function Stop" }, widget.GetMembers().Select(Describe));
         Assert.Same(run, widget.GetMembers()[2]);
+
+        // A new line above a class: its namespace is removed and added again, and the history
+        // finds the members under it with the body a jump goes to.
+        tracker = Parse(CSharpSource, "CSharp", out buffer);
+        e = EditAndRefresh(tracker, buffer, "{\n    public class Widget", "{\n    \n    public class Widget", true);
+        Assert.Equal(new[] { "Namespace Demo" }, e.document.primarySpans.Select(Describe));
+        run = tracker.GetAllNodes().Single(n => n.GetName() == "Run");
+        RecentItem recent = new RecentItem(SymbolKeyFormatter.FormatKey(run), "Run", "", "", "");
+        MethodInfo lookup = typeof(RecentItem).GetMethod("GetCodeElement", BindingFlags.Instance | BindingFlags.NonPublic);
+        Assert.Same(run, lookup.Invoke(recent, new object[] { tracker }));
+        Assert.StartsWith("\n            if (times > 0)", Text(buffer, run.GetBodyTrackingSpan().GetSpan(buffer.CurrentSnapshot)));
     }
 
     [Fact]
