@@ -7,7 +7,8 @@ namespace SyvoRix.CodeSMART.Package {
 		private readonly PackageCommandFilter commandFilter = new PackageCommandFilter();
 
 		/// <summary>
-		/// The command filter the history panel turns on while it is shown.
+		/// The command filter the history panel turns on for its own view while it shows its
+		/// expanded list.
 		/// </summary>
 		internal PackageCommandFilter GetCommandFilter() {
 			return commandFilter;

@@ -96,12 +96,17 @@ internal sealed class FindTextMatcher
     public static string ReadFile(string fileName, out Encoding encoding)
     {
         byte[] bytes = File.ReadAllBytes(fileName);
-        using (StreamReader reader = new StreamReader(new MemoryStream(bytes), new UTF8Encoding(false, true), true))
+        UTF8Encoding utf8 = new UTF8Encoding(false, true);
+        using (StreamReader reader = new StreamReader(new MemoryStream(bytes), utf8, true))
         {
             try
             {
                 string text = reader.ReadToEnd();
                 encoding = reader.CurrentEncoding;
+                // Without a byte order mark the bytes are decoded again at once, since the reader
+                // drops an incomplete sequence at the very end where a whole decode raises it.
+                if (encoding == utf8)
+                    text = utf8.GetString(bytes);
                 return text;
             }
             catch (DecoderFallbackException)

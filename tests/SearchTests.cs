@@ -77,10 +77,14 @@ public class SearchTests
         Assert.Equal(Encoding.ASCII.GetBytes("Title\r\nx Title;"), ReplaceInFile(matcher, Encoding.ASCII.GetBytes("Name\r\nx Name;")));
         // ... and a Windows-1252 file, whose bytes are not UTF-8, in the system's default code page.
         // That is 1252 on a Western Windows, where only the matches change; Mono on Linux takes
-        // UTF-8 with a byte order mark, so the expectation follows Encoding.Default.
-        byte[] ansi = Encoding.GetEncoding(1252).GetBytes("Name caf\u00E9\r\nx Name;");
-        Assert.Equal(Encoding.Default.GetPreamble().Concat(Encoding.Default.GetBytes(Encoding.Default.GetString(ansi).Replace("Name", "Title"))),
-            ReplaceInFile(matcher, ansi));
+        // UTF-8 with a byte order mark, so the expectation follows Encoding.Default. The same holds
+        // for a file that ends in a byte that only starts a UTF-8 sequence.
+        foreach (string ansiText in new[] { "Name caf\u00E9\r\nx Name;", "Name caf\u00E9" })
+        {
+            byte[] ansi = Encoding.GetEncoding(1252).GetBytes(ansiText);
+            Assert.Equal(Encoding.Default.GetPreamble().Concat(Encoding.Default.GetBytes(Encoding.Default.GetString(ansi).Replace("Name", "Title"))),
+                ReplaceInFile(matcher, ansi));
+        }
     }
 
     /// <summary>
