@@ -101,13 +101,12 @@ internal sealed class FindTextMatcher
         {
             try
             {
-                string text = reader.ReadToEnd();
+                // Peek reads the start, where the reader finds a byte order mark. Without one the
+                // bytes are decoded at once, since the reader drops an incomplete sequence at the
+                // very end where a whole decode raises it.
+                reader.Peek();
                 encoding = reader.CurrentEncoding;
-                // Without a byte order mark the bytes are decoded again at once, since the reader
-                // drops an incomplete sequence at the very end where a whole decode raises it.
-                if (encoding == utf8)
-                    text = utf8.GetString(bytes);
-                return text;
+                return encoding == utf8 ? utf8.GetString(bytes) : reader.ReadToEnd();
             }
             catch (DecoderFallbackException)
             {
