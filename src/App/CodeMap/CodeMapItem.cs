@@ -1376,8 +1376,8 @@ namespace App.CodeMap {
           }
 
           container.ChildInHistoryTopLevel = num2;
-          // This is set to true even when no sibling is in history.
-          container.HasChildInHistory = true;
+          // Set only while some sibling is still in history.
+          container.HasChildInHistory = num2 != 100;
         }
 
         this.RaisePropertyChanged("HistoryLevel");
