@@ -64,7 +64,7 @@ namespace App.CodeMap
                 // Depth 0, negative depths and depths above 20 all give opacity 0, which makes the
                 // item invisible.
                 default:
-                    return 0;
+                    return 0.0;
             }
         }
 
