@@ -36,16 +36,15 @@ namespace App.CodeMap
 
     #region Properties
 
-    bool _IsTextFilterEntered;
     public bool IsTextFilterEntered
     { // Backing fields in C#? :(
-      get { return _IsTextFilterEntered; }
+      get { return (bool)GetValue(IsTextFilterEnteredProperty); }
       set
       {
         // Exceptions thrown by a subscriber are logged and swallowed, so the setter never throws
         // to the caller.
         try {
-          this._IsTextFilterEntered = value;
+          SetValue(IsTextFilterEnteredProperty, value);
           RaisePropertyChanged("IsTextFilterEntered");
         } catch (Exception ex) { DebugLog.LogException(ex); }
       }
