@@ -16,10 +16,14 @@ namespace App.CodeMap
   {
     public static readonly DependencyProperty OriginalTextProperty = DependencyProperty.Register("OriginalText", typeof(string), typeof(HighlightedTextBlock), new FrameworkPropertyMetadata(string.Empty));
     /// <summary>
-    /// This default List instance is shared by every block that never assigns MatchRuns, and
-    /// Highlight clears and fills it.
+    /// Each block gets its own List in the constructor, which Highlight clears and fills.
     /// </summary>
     public static readonly DependencyProperty MatchRunsProperty = DependencyProperty.Register("MatchRuns", typeof(List<Run>), typeof(HighlightedTextBlock), new FrameworkPropertyMetadata(new List<Run>()));
+
+    protected HighlightedTextBlock()
+    {
+      SetCurrentValue(MatchRunsProperty, new List<Run>());
+    }
 
     public static readonly DependencyProperty BkgBrushMatchStandardProperty = DependencyProperty.Register("BkgBrushMatchStandard", typeof(SolidColorBrush), typeof(HighlightedTextBlock), new FrameworkPropertyMetadata(new SolidColorBrush(Colors.Gray)));
     public static readonly DependencyProperty BkgBrushMatchVisitedProperty = DependencyProperty.Register("BkgBrushMatchVisited", typeof(SolidColorBrush), typeof(HighlightedTextBlock), new FrameworkPropertyMetadata(new SolidColorBrush(Colors.DarkGray)));
