@@ -51,6 +51,7 @@ namespace App.CodeMap
 
         System.Windows.Size newSize = (item).RenderSize;
         newSize.Height += 50;
+        item.BringIntoView(new System.Windows.Rect(newSize));
       } catch(Exception ex) { DebugLog.LogException(ex); }
     }
     #endregion Attachee: bring into view
