@@ -14,6 +14,8 @@ internal sealed class ClassificationFormatCache
 
     Dictionary<IWpfTextView, int> mapTextViewBatchCounts = new Dictionary<IWpfTextView, int>();
 
+    HashSet<IWpfTextView> mapTextViewOwnedBatches = new HashSet<IWpfTextView>();
+
     //------------------------------------------------------------------------------
     public IClassificationFormatMapService GetFormatMapService()
     {
@@ -58,6 +60,7 @@ internal sealed class ClassificationFormatCache
         // counter key.
         mapTextViewFormatMaps.Remove(textView);
         mapTextViewBatchCounts.Remove(textView);
+        mapTextViewOwnedBatches.Remove(textView);
     }
 
 
@@ -73,7 +76,10 @@ internal sealed class ClassificationFormatCache
             mapTextViewBatchCounts[textView] = ++mapTextViewBatchCounts[textView]; ;
             // Skips BeginBatchUpdate if another component already has the map in a batch.
             if ((mapTextViewBatchCounts[textView] == 1) && (!classificationFormatMap.IsInBatchUpdate))
+            {
                 classificationFormatMap.BeginBatchUpdate();
+                mapTextViewOwnedBatches.Add(textView);
+            }
 
             return true;
         }
@@ -95,7 +101,7 @@ internal sealed class ClassificationFormatCache
 
             // The batch update closes only when the last matching EndBatch brings the count back
             // to zero, e.g. two begins then two ends.
-            if ((mapTextViewBatchCounts[textView] == 0) && (classificationFormatMap.IsInBatchUpdate))
+            if ((mapTextViewBatchCounts[textView] == 0) && mapTextViewOwnedBatches.Remove(textView) && (classificationFormatMap.IsInBatchUpdate))
                 classificationFormatMap.EndBatchUpdate();
 
             return true;
