@@ -72,8 +72,12 @@ internal sealed class CodeChangeMonitor : IDisposable
     {
         try
         {
-            m_pendingChanges.AddRange(e.Changes);
-            List<ITextChange> changes = new List<ITextChange>(m_pendingChanges);
+            List<ITextChange> changes;
+            lock (m_lock)
+            {
+                m_pendingChanges.AddRange(e.Changes);
+                changes = new List<ITextChange>(m_pendingChanges);
+            }
             m_timerTimeout.Change(HasLineCountChange(changes) ? 50 : 500, System.Threading.Timeout.Infinite);
         }
         catch (Exception ex) { DebugLog.LogException(ex); }
