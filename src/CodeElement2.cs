@@ -86,10 +86,10 @@ internal class CodeElement2 {
         _bodyTrackingSpan = null;
         _bodySpan = CodeElementSpans.EmptySpan;
         SetParent(parent);
-        // VB members with no modifier default to private access here, C# members to public;
+        // VB members with no modifier default to public access here, C# members to private;
         // ApplyModifierTokens is expected to override this later.
         SetContext(context);
-        SetAccess(context.GetTagParser() == LanguageKind.VisualBasic ? AccessModifier.Private : AccessModifier.Public);
+        SetAccess(context.GetTagParser() == LanguageKind.VisualBasic ? AccessModifier.Public : AccessModifier.Private);
         _children = new List<SyntaxNodeSpan>();
         // Only the plain element span is stored here; tracking spans are created later by
         // CreateTrackingSpans once a snapshot is known.
