@@ -465,9 +465,9 @@ static class CodeMapNavigation
                                 }
                         }
 
-                        // When no destination can be found, the text has already been deleted and
-                        // success stays true. An undo context opened here is closed in that case,
-                        // not aborted.
+                        // When no destination can be found, the text has already been deleted, so
+                        // the move is reported as failed. An undo context opened here is aborted in
+                        // that case.
                         if (dest.HasValue)
                         {
                             line = activeTextView.GetTextViewLineContainingBufferPosition(dest.Value);
@@ -486,6 +486,11 @@ static class CodeMapNavigation
                                 result = "Could not detect destination, cannot move";
                                 success = false;
                             }
+                        }
+                        else
+                        {
+                            result = "Could not detect destination, cannot move";
+                            success = false;
                         }
                     }
                 }
