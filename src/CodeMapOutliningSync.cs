@@ -275,14 +275,14 @@ internal sealed class CodeMapOutliningSync
                 var regionCollapsible = FindCollapsibleForItem(nvm);
                 if (regionCollapsible != null)
                 {
-                    // Set before the call so the RegionsExpanded raised by it is skipped; if no
-                    // event fires, the flag stays set and swallows the next user expand.
+                    // Set before the call so the RegionsExpanded raised by it is skipped; it is
+                    // cleared again if the call fails and no event fires.
                     isExpanding = true;
                     try
                     {
                         CurrentOutliningManager.Expand(regionCollapsible as ICollapsed);
                     }
-                    catch { }
+                    catch { isExpanding = false; }
                 }
             }
 
@@ -316,7 +316,8 @@ internal sealed class CodeMapOutliningSync
                     isCollapsing = true;
                     try
                     {
-                        CurrentOutliningManager.TryCollapse(regionCollapsible);
+                        if (CurrentOutliningManager.TryCollapse(regionCollapsible) == null)
+                            isCollapsing = false;
                     }
                     catch { }
                 }
