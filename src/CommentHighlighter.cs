@@ -434,9 +434,9 @@ internal sealed partial class CommentHighlighter : ITagger<ClassificationTag>, I
 							UIElement lineView = new LineView( lineTagger.GetSelection().GetKindInfo(), lineTagger.GetSelection().GetScopeInfo(), _view );
 							lineView.Measure( new Size( double.PositiveInfinity, double.PositiveInfinity ) );
 							SnapshotSpan separatorSpan = lineTagger.GetSelection().GetSpan2();
-							// The line visual is placed on a one-character span right after the
+							// The line visual is placed on an empty span right after the
 							// separator text.
-							yield return new TagSpan<IntraTextAdornmentTag>( new SnapshotSpan( separatorSpan.Snapshot, separatorSpan.End.Position, 1 ), new IntraTextAdornmentTag( lineView, null ) );
+							yield return new TagSpan<IntraTextAdornmentTag>( new SnapshotSpan( separatorSpan.Snapshot, separatorSpan.End.Position, 0 ), new IntraTextAdornmentTag( lineView, null ) );
 						}
 					}
 				}
@@ -460,10 +460,12 @@ internal sealed partial class CommentHighlighter : ITagger<ClassificationTag>, I
 	#region Dispose()
 
 	/// <summary>
-	/// Only the aggregator is disposed; the options and caret handlers stay subscribed.
+	/// The aggregator is disposed and the options and caret handlers are unsubscribed.
 	/// </summary>
 	public void Dispose()
 	{
+		PackageServices.GetPackage().CsOptionsChanged -= new EventHandler( this.CsOptionsChanged );
+		this._view.Caret.PositionChanged -= new System.EventHandler<CaretPositionChangedEventArgs>( CaretPositionChanged );
 		if( _aggregator != null )
 		{
 			_aggregator.Dispose();
