@@ -101,7 +101,7 @@ using SyvoRix.CodeSMART.Features.EVE;
 	void GotFocus_TextView( object sender, EventArgs e )
 	  {
 	  // The list keeps every sender, including rejected ones, so each view is examined at most
-	  // once and is never removed.
+	  // once and is removed when the view closes.
 	  if ( _localGotFocusChecked.Contains( sender ) )
 		{
 		return;
@@ -114,6 +114,8 @@ using SyvoRix.CodeSMART.Features.EVE;
 		{
 		return; // definitely not a valid, recognized content type or graphical edit window
 		}
+
+	  itv.Closed += new EventHandler( Closed_TextView );
 
 	  // Stays empty if reading the content type throws, which then fails the supported-language
 	  // check.
@@ -146,6 +148,17 @@ using SyvoRix.CodeSMART.Features.EVE;
 	  catch ( Exception exception )
 		{
 		DebugLog.LogException( exception );
+		}
+	  }
+
+	void Closed_TextView( object sender, EventArgs e )
+	  {
+	  _localGotFocusChecked.Remove( sender );
+	  IWpfTextView itv = sender as IWpfTextView;
+	  if ( itv != null )
+		{
+		itv.Closed -= new EventHandler( Closed_TextView );
+		itv.GotAggregateFocus -= new EventHandler( GotFocus_TextView );
 		}
 	  }
 
