@@ -98,6 +98,11 @@ internal sealed class EditorColorMarkerManager
             {
                 IWpfTextView view = TextViewHelpers.GetWpfTextViewForItem(projectItem);
 
+                if (view == null)
+                {
+                    return;
+                }
+
                 if (trackLocations)
                 {
                     // Tracking runs before ApplyMarkers because that method reads each match's
@@ -125,7 +130,10 @@ internal sealed class EditorColorMarkerManager
                 continue;
             }
 
-            ApplyMarkers(header.Items, view);
+            if (view != null && header.Items != null && header.Items.Count > 0)
+            {
+                ApplyMarkers(header.Items, view);
+            }
 
             break;
         }
@@ -165,8 +173,14 @@ internal sealed class EditorColorMarkerManager
 
                 // The span starts where the tracked point now falls in the current snapshot and
                 // has the stored text's length, so edits made after the search move it.
-                SnapshotSpan span = new SnapshotSpan(point.GetPoint(
-                    point.TextBuffer.CurrentSnapshot), text.Length);
+                SnapshotPoint start = point.GetPoint(point.TextBuffer.CurrentSnapshot);
+
+                if (start.Position + text.Length > start.Snapshot.Length)
+                {
+                    continue;
+                }
+
+                SnapshotSpan span = new SnapshotSpan(start, text.Length);
 
                 // When the text at that spot no longer equals the match, the match is dropped so
                 // changed text is not marked.
@@ -256,7 +270,11 @@ internal sealed class EditorColorMarkerManager
         if (projectItem != null)
         {
             IWpfTextView view = TextViewHelpers.GetWpfTextViewForItem(projectItem);
-            ClearMarkersForView(view);
+
+            if (view != null)
+            {
+                ClearMarkersForView(view);
+            }
         }
     }
 
