@@ -160,7 +160,12 @@ internal sealed class EditorMarkerCoordinator
             // length comes from it.
             string st = fonGr.IsReplaceMode ? mr.Label() : mr.Text;
 
-            SnapshotSpan ss = new SnapshotSpan(tp.GetPoint(tp.TextBuffer.CurrentSnapshot), st.Length);
+            SnapshotPoint sp = tp.GetPoint(tp.TextBuffer.CurrentSnapshot);
+            if (sp.Position + st.Length > sp.Snapshot.Length)
+            {
+              continue;
+            }
+            SnapshotSpan ss = new SnapshotSpan(sp, st.Length);
 
             string check = ss.GetText();
             // Only spans whose current text still equals the expected text are marked, so edited
