@@ -271,11 +271,11 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     }
 
     /// <summary>
-    /// Adds another item for the element without removing an existing one.
+    /// Replaces the element's existing item with a new one, as a rename does.
     /// </summary>
     public override void OnElementUpdated(CodeElement2 element)
     {
-        this.AddClassImages(element);
+        this.OnElementRenamed(element, null);
     }
 
     public override void OnRegionUpdated(TrackedSpanNode region)
@@ -477,7 +477,10 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
             List<ElementImageItem> elementImageList = new List<ElementImageItem>();
             foreach (ElementImageItem elementImage in this._elementImages)
             {
-                SnapshotSpan span1 = elementImage.CodeElement.GetElementTrackingSpan().GetSpan(currentSnapshot);
+                var trackingSpan1 = elementImage.CodeElement.GetElementTrackingSpan();
+                if (trackingSpan1 == null)
+                    continue;
+                SnapshotSpan span1 = trackingSpan1.GetSpan(currentSnapshot);
                 if (!span1.IsEmpty)
                 {
                     if (translatedSpan.IntersectsWith(span1))
