@@ -26,6 +26,8 @@ internal static class FileNameFilter
             // Wildcards become regex: "*.g.cs" becomes ".*.g.cs". The pattern is not anchored and
             // "." stays a regex wildcard, so the mask can match anywhere in the name.
             var maskExpression = mask.Replace("*", ".*").Replace('?', '.');
+            if (maskExpression.Trim().Length == 0)
+              continue;
             if (System.Text.RegularExpressions.Regex.IsMatch(docName, maskExpression.Trim(),
                                                              System.Text.RegularExpressions.RegexOptions.
                                                                IgnoreCase))
