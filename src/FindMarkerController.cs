@@ -107,6 +107,7 @@ internal sealed class FindMarkerController
           "CS14ProFindMarkerSpansProvider",
           () => { return new ProFindScrollMap(textView); });
         this.lastSpans.Add(textView, lastProvider);
+        textView.Closed += (sender, e) => { this.lastSpans.Remove(textView); };
       }
 
 
