@@ -340,6 +340,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
         if (IsCodeElementValid(element)) {
             // The new entry is added to the list but not shown here; it is drawn on the next span
             // change.
+            OnElementRemoved(element);
             CreateDetailsAdornment(element);
         }
     }
@@ -348,6 +349,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
     /// </summary>
     /// <param name="region">Region.</param>
     public override void OnRegionUpdated(TrackedSpanNode region) {
+        OnRegionRemoved(region);
         CreateDetailsAdornment(region);
     }
     /// <summary>
