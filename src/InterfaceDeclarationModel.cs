@@ -26,7 +26,7 @@ internal sealed class InterfaceDeclarationModel : TypeDeclarationWrapper {
 
     /// <summary>
     /// VB interfaces are bounded by the Interface statement's full span and End Interface. Their
-    /// bases come from Inherits lines, read here through decl.Implements.
+    /// bases come from Inherits lines, read here through decl.Inherits.
     /// </summary>
     public InterfaceDeclarationModel(VBSyntax.InterfaceBlockSyntax decl, CodeModelContext context, EditorDocumentBase document)
         : base(decl, decl.InterfaceStatement.Identifier, decl.InterfaceStatement.FullSpan, decl.EndInterfaceStatement.Span,
@@ -34,11 +34,11 @@ internal sealed class InterfaceDeclarationModel : TypeDeclarationWrapper {
         SetKind(CodeElementKind.Interface);
         BaseTypeName = string.Empty;
 
-        var impl = decl.Implements;
+        var impl = decl.Inherits;
         if (impl.Count > 0) {
             // One interface may have several such statements, each naming several types, so all of
             // them are flattened into one list.
-            foreach (VBSyntax.ImplementsStatementSyntax inh in decl.Implements) {
+            foreach (VBSyntax.InheritsStatementSyntax inh in decl.Inherits) {
                 foreach (VBSyntax.TypeSyntax typeSyntax in inh.Types)
                     GetInterfaces().Add(typeSyntax.ToString());
             }
