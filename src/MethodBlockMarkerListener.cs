@@ -49,8 +49,8 @@ internal sealed class MethodBlockMarkerListener : IWpfTextViewCreationListener
     }
 
     /// <summary>
-    /// The list ensures each view gets only one sink; the focus handler is never detached, so later
-    /// focus events return here early.
+    /// The list ensures each view gets only one sink; the focus handler is detached once the view is
+    /// handled, and the view leaves the list when it closes.
     /// </summary>
     void _textView_GotAggregateFocus(object sender, EventArgs e)
     {
@@ -58,6 +58,13 @@ internal sealed class MethodBlockMarkerListener : IWpfTextViewCreationListener
             return;
 
         m_lst.Add(sender);
+
+        IWpfTextView view = sender as IWpfTextView;
+        if (view != null)
+        {
+            view.GotAggregateFocus -= _textView_GotAggregateFocus;
+            view.Closed += (s, args) => m_lst.Remove(view);
+        }
 
         try
         {
