@@ -51,8 +51,8 @@ internal sealed class NamespaceNode : CodeElement2, IInheritedMembers, CodeModel
 
 	public NamespaceNode(NamespaceBlockSyntax node, CodeModelContext context, EditorDocumentBase document) : this(node, node.NamespaceStatement.Name.ToString(), node.NamespaceStatement.Name.Span, context, document) {
 		SetBodySpanFromTextSpans(node.NamespaceStatement.FullSpan, node.EndNamespaceStatement.Span);
-		// The VB form keys on the whole namespace statement text and collects no imports.
-		imports.Add(node.NamespaceStatement.ToString(), node.NamespaceStatement.ToString());
+		// The VB form keys on the namespace name and collects no imports.
+		imports.Add(node.NamespaceStatement.Name.ToString(), node.NamespaceStatement.Name.ToString());
 		SetKind(CodeElementKind.Namespace);
 	}
 
