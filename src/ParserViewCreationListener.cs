@@ -82,6 +82,7 @@ internal sealed class ParserViewCreationListener : IWpfTextViewCreationListener,
     /// </summary>
     void IWpfTextViewCreationListener.TextViewCreated(IWpfTextView textView)
     {
+        textView.Closed += OnViewClosed;
         if (textView.VisualElement.IsVisible)
         {
             this.OnViewFocused(textView, null);
@@ -95,8 +96,8 @@ internal sealed class ParserViewCreationListener : IWpfTextViewCreationListener,
     void OnViewFocused(object sender, EventArgs e)
     {
         // A view can arrive both here and through GotAggregateFocus, so the list keeps each view
-        // from being added twice. The handler stays attached and views are never removed from the
-        // list.
+        // from being added twice. The handler stays attached until the view closes, when the view
+        // is also removed from the list.
         if (this.handledViews.Contains(sender)) return;
         this.handledViews.Add(sender);
 
@@ -135,6 +136,15 @@ internal sealed class ParserViewCreationListener : IWpfTextViewCreationListener,
         }
     }
 
+
+    void OnViewClosed(object sender, EventArgs e)
+    {
+        IWpfTextView view = sender as IWpfTextView;
+        if (view == null) return;
+        view.GotAggregateFocus -= OnViewFocused;
+        view.Closed -= OnViewClosed;
+        if (this.handledViews != null) this.handledViews.Remove(view);
+    }
 
     /// <summary>
     /// Only the timer is released; handledViews and sinkManager are left as they are.
