@@ -42,8 +42,8 @@ sealed class ProjectItemCounter {
        EnvDTE.ProjectItems items,
        Func<EnvDTE.ProjectItem, bool> predicate
    ) {
-        // Reading Count here can throw outside the try below.
-        if (items == null || items.Count == 0)
+        // Count is read only inside the try below, since reading it can throw.
+        if (items == null)
             return 0;
 
         int count = 0;
