@@ -282,7 +282,7 @@ internal sealed class RecentItem : NotifyPropertyChangedBase, IComparable<Recent
     // For sort function, to sort a collection of history entries.
     if (IsSeparator) 
     {
-      return other.IsPinned ? 1 : -1;
+      return other.IsSeparator ? 0 : (other.IsPinned ? 1 : -1);
     }
     else if (other.IsSeparator) 
     {
