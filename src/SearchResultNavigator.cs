@@ -70,7 +70,7 @@ internal sealed class SearchResultNavigator : NavigationBase<StringsReviewPane, 
       if (current == null)
         current = dir == SearchDirection.Down
                     ? currentRule.Items.FirstOrDefault()
-                    : currentRule.Items.Last();
+                    : currentRule.Items.LastOrDefault();
 
       while (current != null)
       {
