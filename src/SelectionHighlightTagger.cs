@@ -83,7 +83,7 @@ internal sealed partial class SelectionHighlightTagger : ITagger<ClassificationT
 					// both sets on one snapshot.
 					if (highlightedSpans[0].Snapshot != snapshot)
 					{
-						highlightedSpans = new NormalizedSnapshotSpanCollection(highlightedSpans.Select((SnapshotSpan span) => new SnapshotSpan(snapshot, span)));
+						highlightedSpans = new NormalizedSnapshotSpanCollection(highlightedSpans.Select((SnapshotSpan span) => span.TranslateTo(snapshot, SpanTrackingMode.EdgeInclusive)));
 					}
 				}
 				// The union covers both the old and the new selection, so the refreshed range also
