@@ -362,11 +362,11 @@ internal sealed class SelectionPopupController : IDisposable
         Canvas.SetTop(popup, forceRange(top,
             textView.ViewportTop,
             textView.ViewportTop + textView.ViewportHeight - popupHeight));
-        // Upper bound ignores ViewportLeft, so on a horizontally scrolled view the clamp range is
-        // in mixed coordinates.
+        // Both bounds are offset by ViewportLeft, so the clamp stays within the visible area on a
+        // horizontally scrolled view.
         Canvas.SetLeft(popup, forceRange(left,
             textView.ViewportLeft,
-            textView.ViewportWidth - popupWidth));
+            textView.ViewportLeft + textView.ViewportWidth - popupWidth));
     }
     private void ClosePopup() //Close Popup
     {
