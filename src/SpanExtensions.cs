@@ -44,8 +44,8 @@ static class SpanExtensions
 
     /// <summary>
     /// Scans backwards in chunks of 20 chars to find how far the span can grow left over leading
-    /// whitespace. On a newline it also takes the whitespace plus two more chars, which assumes a
-    /// CRLF line break. Example: "\r\n    x" with the span at x gives extension 6.
+    /// whitespace. On a newline it also takes the whitespace plus the line break itself, two chars
+    /// for CRLF and one for LF. Example: "\r\n    x" with the span at x gives extension 6.
     /// </summary>
     public static SnapshotSpan ExtendToLineStart(this SnapshotSpan span)
     {
@@ -65,7 +65,7 @@ static class SpanExtensions
                 char c = text[index];
                 int extension = -1;
                 if (c == '\n')
-                    extension = whitespace + 2;
+                    extension = whitespace + (start + index > 0 && snapshot[start + index - 1] == '\r' ? 2 : 1);
                 else if (Char.IsWhiteSpace(c))
                     whitespace++;
                 else
@@ -135,7 +135,7 @@ static class SpanExtensions
                 char c = text[index];
                 int trim = -1;
                 if (c == '\n')
-                    trim = whitespace + 2;
+                    trim = whitespace + (chunkStart + index > start && snapshot[chunkStart + index - 1] == '\r' ? 2 : 1);
                 else if (!Char.IsWhiteSpace(c))
                     trim = whitespace;
                 else
