@@ -98,6 +98,7 @@ internal sealed class SuperCopyPasteListener : IWpfTextViewCreationListener
   /// <param name="textView">The text view.</param>
   void IWpfTextViewCreationListener.TextViewCreated(IWpfTextView textView)
   {
+    textView.Closed += this.OnViewClosed;
     // A view that already has focus is set up at once; otherwise setup waits for its first focus.
     if (textView.HasAggregateFocus)
     {
@@ -133,6 +134,22 @@ internal sealed class SuperCopyPasteListener : IWpfTextViewCreationListener
     {
       DebugLog.LogException(ex);
     }
+  }
+
+  /// <summary>
+  /// Forgets a view and unhooks its handlers when it closes.
+  /// </summary>
+  /// <param name="sender">The text view.</param>
+  /// <param name="e">The event data.</param>
+  private void OnViewClosed(object sender, EventArgs e)
+  {
+    IWpfTextView view = sender as IWpfTextView;
+    if (view != null)
+    {
+      view.Closed -= this.OnViewClosed;
+      view.GotAggregateFocus -= new EventHandler(this.OnGotAggregateFocus);
+    }
+    this.initializedViews.Remove(sender);
   }
 
   #endregion Methods
