@@ -146,9 +146,9 @@ internal static class TextHelpers
         if (length > text.Length)
             length = text.Length;
 
-        // The quote count covers the whole trimmed line; an odd number of quotes counts as being
-        // inside a string.
-        text = text.TrimStart(' ', '\t');
+        // The quote count covers the trimmed text before nPos; an odd number of quotes counts as
+        // being inside a string.
+        text = text.Substring(0, length).TrimStart(' ', '\t');
         bool result = false;
 
         if (text.Length > 0)
@@ -179,15 +179,16 @@ internal static class TextHelpers
         {
             return false;
         }
-        return !text.IsInsideQuotedString(oct) && !(nPos < oct);
+        return !text.IsInsideQuotedString(oct + 1) && !(nPos < oct);
     }
 
     public static Boolean IsCommentAtPoint(this EditPoint tp, String strProjectItemKind)
     {
         var _strBuffer = tp.GetLines(tp.Line, tp.Line + 1);
 
+        int _nIndent = _strBuffer.Length;
         _strBuffer = _strBuffer.TrimStart(' ', '\t');
-        int _nPos = tp.LineCharOffset;
+        int _nPos = tp.LineCharOffset - (_nIndent - _strBuffer.Length);
 
         switch (strProjectItemKind)
         {
