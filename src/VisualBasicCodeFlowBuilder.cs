@@ -82,12 +82,16 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
                                 }
                             }
                         } else if (prop.Name.Equals("DefineDebug")) {
-                            // The DEBUG and TRACE flags become constants with the value -1,
+                            // When enabled, the DEBUG and TRACE flags become constants with the value -1,
                             // independent of whatever DefineConstants holds; if both sources
                             // define the same name, both entries are added.
-                            parseOptions.Add(new KeyValuePair<string, object>("DEBUG", -1));
+                            if (Convert.ToBoolean(prop.Value)) {
+                                parseOptions.Add(new KeyValuePair<string, object>("DEBUG", -1));
+                            }
                         } else if (prop.Name.Equals("DefineTrace")) {
-                            parseOptions.Add(new KeyValuePair<string, object>("TRACE", -1));
+                            if (Convert.ToBoolean(prop.Value)) {
+                                parseOptions.Add(new KeyValuePair<string, object>("TRACE", -1));
+                            }
                         }
                     } catch {
                     }
@@ -504,10 +508,10 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
                         // Constructors use a Sub statement, so SubStatement also covers "Sub New".
                         var exprName = csNode.ChildNodes().FirstOrDefault(p => p.RawKind == (int)SyntaxKind.SubStatement || p.RawKind == (int)SyntaxKind.FunctionStatement || p.RawKind == (int)SyntaxKind.OperatorStatement);
                         if (exprName != null) {
-                            // ChildNodes returns only nodes, never tokens, so a match on these
-                            // token kinds cannot be found here and the preview is then skipped.
-                            var exprIdentifier = exprName.ChildNodes().FirstOrDefault(p => p.RawKind == (int)SyntaxKind.IdentifierToken || p.RawKind == (int)SyntaxKind.SubKeyword || p.RawKind == (int)SyntaxKind.FunctionKeyword || p.RawKind == (int)SyntaxKind.NewKeyword || p.RawKind == (int)SyntaxKind.OperatorKeyword);
-                            if (exprIdentifier != null) {
+                            // The header's tokens are searched for these token kinds; when none
+                            // matches, the preview is skipped.
+                            var exprIdentifier = exprName.ChildTokens().FirstOrDefault(p => p.RawKind == (int)SyntaxKind.IdentifierToken || p.RawKind == (int)SyntaxKind.SubKeyword || p.RawKind == (int)SyntaxKind.FunctionKeyword || p.RawKind == (int)SyntaxKind.NewKeyword || p.RawKind == (int)SyntaxKind.OperatorKeyword);
+                            if (exprIdentifier.RawKind != (int)SyntaxKind.None) {
                                 SnapshotSpan targetSpan = SpanExtensions.ToSnapshotSpan(exprIdentifier.Span, snapNow);
                                 SnapshotPoint txp = targetSpan.End;
                                 SnapshotSpan relSpan = SpanExtensions.ToSnapshotSpan(csNode.Span, snapNow);
