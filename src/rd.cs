@@ -61,7 +61,7 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
     }
 
     public PropertyCodeItem(IndexerDeclarationSyntax el, CodeModelContext context, EditorDocumentBase document)
-        : base(el, el.ThisKeyword.Text, el.ThisKeyword.Span, el.AccessorList.OpenBraceToken, el.AccessorList.CloseBraceToken, el.Modifiers, context, document)
+        : base(el, el.ThisKeyword.Text, el.ThisKeyword.Span, el.AccessorList?.OpenBraceToken, el.AccessorList?.CloseBraceToken, el.Modifiers, context, document)
     {
         SetKind(CodeElementKind.Property);
         SetLabel(string.Empty);
