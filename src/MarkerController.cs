@@ -67,6 +67,7 @@ internal sealed partial class MarkerController {
                 // asked for it first; the local dictionary then caches it.
                 spanListProvider = capture.TextView.Properties.GetOrCreateSingletonProperty<ScrollMapView>("CS14SuperCopyPasteMarkerSpansProvider", new Func<ScrollMapView>(capture.CreateProvider));
                 _providers.Add(capture.TextView, spanListProvider);
+                capture.TextView.Closed += (sender, e) => { _providers.Remove((IWpfTextView)sender); };
             }
             if (spanListProvider != null) {
                 // Markers always go into index 0, the same set the clear methods empty.

@@ -105,6 +105,7 @@ internal sealed class MarkerController2
 
                 // Add to the dictionary
                 _spanListProviders.Add(textView, spanListProvider);
+                textView.Closed += (sender, e) => { _spanListProviders.Remove(textView); };
             }
 
             // Provide spans to the new span list provider
