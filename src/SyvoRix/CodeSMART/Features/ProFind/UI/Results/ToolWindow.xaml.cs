@@ -501,7 +501,7 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
             if(nextTP!=null)
             {
                 SnapshotPoint nextSSP = nextTP.GetPoint(nextTP.TextBuffer.CurrentSnapshot);
-                SnapshotSpan search = new SnapshotSpan(nextSSP, (result.IsReplaceMode ? mloc.Label() : mloc.Text).Length);
+                SnapshotSpan search = new SnapshotSpan(nextSSP, Math.Min((result.IsReplaceMode ? mloc.Label() : mloc.Text).Length, nextSSP.Snapshot.Length - nextSSP.Position));
 
                 // Expand the collapsed regions covering the match
                 IOutliningManager manager = GetOutliningService().GetOutliningManager(textView);

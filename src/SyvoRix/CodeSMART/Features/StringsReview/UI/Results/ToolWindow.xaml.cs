@@ -492,7 +492,7 @@ namespace SyvoRix.CodeSMART.Features.StringsReview.UI.Results
       if (trackingPoint != null)
       {
         var matchSnapPoint = trackingPoint.GetPoint(trackingPoint.TextBuffer.CurrentSnapshot);
-        var span = new SnapshotSpan(matchSnapPoint, (matchData.Text.Length));
+        var span = new SnapshotSpan(matchSnapPoint, Math.Min(matchData.Text.Length, matchSnapPoint.Snapshot.Length - matchSnapPoint.Position));
 
         // If in collapsed text, then Expand any outlining needed so text is visible
         var outliningManager = PackageServices.GetOutliningManagerService().GetOutliningManager(textView);
