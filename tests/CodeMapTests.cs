@@ -65,13 +65,15 @@ public class CodeMapTests
     [Fact]
     public void FieldsShowByTheirLevelAndApiDeclaresByTheirOption()
     {
-        BufferMethodTracker tracker = Parse("class C\n{\n    private int hidden;\n    public int shown;\n    void Run() { }\n}\n");
+        BufferMethodTracker tracker = Parse("class C\n{\n    private int hidden;\n    public int shown;\n    int plain;\n    void Run() { }\n}\n");
         CodeElement2 type = tracker.GetRootNode().GetMembers().Single();
         CodeMapSettings settings = new CodeMapSettings();
 
         settings.DimmingLevel(1);
         Assert.False(CodeMapFilter.IsMemberShown(Member(type, "hidden"), settings));
         Assert.True(CodeMapFilter.IsMemberShown(Member(type, "shown"), settings));
+        // A C# member without a modifier is private.
+        Assert.False(CodeMapFilter.IsMemberShown(Member(type, "plain"), settings));
         Assert.True(CodeMapFilter.IsMemberShown(Member(type, "Run"), settings));
 
         settings.DimmingLevel(0);

@@ -350,6 +350,10 @@ public class ParserTests
         HighlightNode method = run.GetEntries().Single();
         Assert.Equal("Method:Run(Switch:Switch)", Flow(method));
         Assert.Equal(new[] { CommentCategory.Switch, CommentCategory.Case, CommentCategory.Default }, method.GetEntries()[0].GetMarkers().Select(m => m.GetOwner()).ToArray());
+        // The method gets its preview, and in this buffer of "\n" line breaks each case keeps
+        // its last character.
+        Assert.StartsWith("Run(times As Integer) As String", method.GetMarkers().Single().GetSpanText());
+        Assert.Equal(new[] { "Return \"one\"", "Return \"many\"" }, method.GetEntries()[0].GetMarkers().Skip(1).Select(m => m.GetSpanText()));
     }
 
     [Fact]
