@@ -42,9 +42,9 @@ internal sealed class RegionTaggerProvider : IViewTaggerProvider
   }
 }
 
-internal sealed class ProFindMarkerTagSeven : ProFindMarkerTag
+internal sealed class ProFindLevel7Tag : ProFindMarkerTag
 {
-  public ProFindMarkerTagSeven() :
+  public ProFindLevel7Tag() :
     base(7)
   {
   }

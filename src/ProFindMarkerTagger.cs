@@ -25,93 +25,93 @@ internal sealed class ProFindMarkerTagger : MarkerTagger<ProFindScrollMap>, ITag
 
         // Levels are zero-based. Each index must stay paired with its own tag type, or hits would
         // get the wrong format.
-        List<TagSpan<DefaultLevelHighlighter>> level1 = GetMarkerTags<DefaultLevelHighlighter>(spans, 0);
+        List<TagSpan<ProFindLevel1Tag>> level1 = GetMarkerTags<ProFindLevel1Tag>(spans, 0);
         if (level1 != null)
         {
-            foreach (TagSpan<DefaultLevelHighlighter> tag in level1)
+            foreach (TagSpan<ProFindLevel1Tag> tag in level1)
             {
                 yield return tag;
             }
         }
 
         // A null list for a level is skipped, so a level with no hits adds no tags.
-        List<TagSpan<DefaultCommand>> level2 = GetMarkerTags<DefaultCommand>(spans, 1);
+        List<TagSpan<ProFindLevel2Tag>> level2 = GetMarkerTags<ProFindLevel2Tag>(spans, 1);
         if (level2 != null)
         {
-            foreach (TagSpan<DefaultCommand> tag in level2)
+            foreach (TagSpan<ProFindLevel2Tag> tag in level2)
             {
                 yield return tag;
             }
         }
 
-        List<TagSpan<ProFindMarkerTagThree>> level3 = GetMarkerTags<ProFindMarkerTagThree>(spans, 2);
+        List<TagSpan<ProFindLevel3Tag>> level3 = GetMarkerTags<ProFindLevel3Tag>(spans, 2);
         if (level3 != null)
         {
-            foreach (TagSpan<ProFindMarkerTagThree> tag in level3)
+            foreach (TagSpan<ProFindLevel3Tag> tag in level3)
             {
                 yield return tag;
             }
         }
 
-        List<TagSpan<DefaultOptionsPage2>> level4 = GetMarkerTags<DefaultOptionsPage2>(spans, 3);
+        List<TagSpan<ProFindLevel4Tag>> level4 = GetMarkerTags<ProFindLevel4Tag>(spans, 3);
         if (level4 != null)
         {
-            foreach (TagSpan<DefaultOptionsPage2> tag in level4)
+            foreach (TagSpan<ProFindLevel4Tag> tag in level4)
             {
                 yield return tag;
             }
         }
 
-        List<TagSpan<FiveLevelMarkerFormat>> level5 = GetMarkerTags<FiveLevelMarkerFormat>(spans, 4);
+        List<TagSpan<ProFindLevel5Tag>> level5 = GetMarkerTags<ProFindLevel5Tag>(spans, 4);
         if (level5 != null)
         {
-            foreach (TagSpan<FiveLevelMarkerFormat> tag in level5)
+            foreach (TagSpan<ProFindLevel5Tag> tag in level5)
             {
                 yield return tag;
             }
         }
 
-        List<TagSpan<ProFindLayerFormat>> level6 = GetMarkerTags<ProFindLayerFormat>(spans, 5);
+        List<TagSpan<ProFindLevel6Tag>> level6 = GetMarkerTags<ProFindLevel6Tag>(spans, 5);
         if (level6 != null)
         {
-            foreach (TagSpan<ProFindLayerFormat> tag in level6)
+            foreach (TagSpan<ProFindLevel6Tag> tag in level6)
             {
                 yield return tag;
             }
         }
 
-        List<TagSpan<ProFindMarkerTagSeven>> level7 = GetMarkerTags<ProFindMarkerTagSeven>(spans, 6);
+        List<TagSpan<ProFindLevel7Tag>> level7 = GetMarkerTags<ProFindLevel7Tag>(spans, 6);
         if (level7 != null)
         {
-            foreach (TagSpan<ProFindMarkerTagSeven> tag in level7)
+            foreach (TagSpan<ProFindLevel7Tag> tag in level7)
             {
                 yield return tag;
             }
         }
 
-        List<TagSpan<TypeFormatItem>> level8 = GetMarkerTags<TypeFormatItem>(spans, 7);
+        List<TagSpan<ProFindLevel8Tag>> level8 = GetMarkerTags<ProFindLevel8Tag>(spans, 7);
         if (level8 != null)
         {
-            foreach (TagSpan<TypeFormatItem> tag in level8)
+            foreach (TagSpan<ProFindLevel8Tag> tag in level8)
             {
                 yield return tag;
             }
         }
 
-        List<TagSpan<ProFindMarkerTagNine>> level9 = GetMarkerTags<ProFindMarkerTagNine>(spans, 8);
+        List<TagSpan<ProFindLevel9Tag>> level9 = GetMarkerTags<ProFindLevel9Tag>(spans, 8);
         if (level9 != null)
         {
-            foreach (TagSpan<ProFindMarkerTagNine> tag in level9)
+            foreach (TagSpan<ProFindLevel9Tag> tag in level9)
             {
                 yield return tag;
             }
         }
 
         // Index 9 is the last level, so ten levels in all.
-        List<TagSpan<SizeTenFontScale>> level10 = GetMarkerTags<SizeTenFontScale>(spans, 9);
+        List<TagSpan<ProFindLevel10Tag>> level10 = GetMarkerTags<ProFindLevel10Tag>(spans, 9);
         if (level10 != null)
         {
-            foreach (TagSpan<SizeTenFontScale> tag in level10)
+            foreach (TagSpan<ProFindLevel10Tag> tag in level10)
             {
                 yield return tag;
             }

@@ -23,9 +23,9 @@ internal class ProFindMarkerTag : Microsoft.VisualStudio.Text.Tagging.TextMarker
   }
 }
 
-internal sealed class ProFindMarkerTagThree : ProFindMarkerTag
+internal sealed class ProFindLevel3Tag : ProFindMarkerTag
 {
-  public ProFindMarkerTagThree() :
+  public ProFindLevel3Tag() :
     base(3)
   {
   }

@@ -1,8 +1,8 @@
-internal sealed class SizeTenFontScale : ProFindMarkerTag {
+internal sealed class ProFindLevel10Tag : ProFindMarkerTag {
     /// <summary>
     /// The value 10 is passed to ProFindMarkerTag.
     /// </summary>
-    public SizeTenFontScale()
+    public ProFindLevel10Tag()
         : base(10) {
     }
 }

@@ -5,12 +5,12 @@ using Microsoft.VisualStudio.Utilities;
 #region Optional XL
 [Export(typeof(EditorFormatDefinition))]
 [Name("CS14ProFind8")]
-internal sealed class ProFindFormat3 : ColoredMarkerFormat
+internal sealed class ProFindLevel8Format : ColoredMarkerFormat
 {
     /// <summary>
     /// The format number 8 is passed to the shared colored marker base.
     /// </summary>
-    public ProFindFormat3() : base(8)
+    public ProFindLevel8Format() : base(8)
     {
     }
 }

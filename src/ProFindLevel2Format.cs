@@ -8,11 +8,11 @@ using Microsoft.VisualStudio.Utilities;
 /// </summary>
 [Export(typeof(EditorFormatDefinition))]
 [Name("CS14ProFind2")]
-internal sealed class ProFindFormat : ColoredMarkerFormat
+internal sealed class ProFindLevel2Format : ColoredMarkerFormat
 {
 	/// <summary>
 	/// The base is given the colour index 2.
 	/// </summary>
-	public ProFindFormat() : base(2) { }
+	public ProFindLevel2Format() : base(2) { }
 }
 #endregion //Find Marker definition

@@ -1,9 +1,9 @@
-internal sealed class DefaultCommand : ProFindMarkerTag
+internal sealed class ProFindLevel2Tag : ProFindMarkerTag
 {
     /// <summary>
     /// Fixes this tag to kind 2 of the base type.
     /// </summary>
-    public DefaultCommand()
+    public ProFindLevel2Tag()
         : base(2)
     {
     }

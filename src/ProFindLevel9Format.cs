@@ -4,12 +4,12 @@ using Microsoft.VisualStudio.Utilities;
 
 [Export(typeof(EditorFormatDefinition))]
 [Name("CS14ProFind9")]
-internal sealed class FindHighlightFormat9 : ColoredMarkerFormat
+internal sealed class ProFindLevel9Format : ColoredMarkerFormat
 {
     /// <summary>
     /// Passes 9 to the base marker format; the exported name must match what taggers request.
     /// </summary>
-    public FindHighlightFormat9()
+    public ProFindLevel9Format()
         : base(9)
     {
     }

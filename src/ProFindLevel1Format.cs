@@ -7,9 +7,9 @@ using Microsoft.VisualStudio.Utilities;
 
 [Export(typeof(Microsoft.VisualStudio.Text.Classification.EditorFormatDefinition))]
 [Name("CS14ProFind1")]
-internal sealed class ProFindFormatDefinition : ColoredMarkerFormat {
+internal sealed class ProFindLevel1Format : ColoredMarkerFormat {
 	/// <summary>
 	/// Marker format for the first ProFind colour slot; the index is passed to the base.
 	/// </summary>
-	public ProFindFormatDefinition() : base(1) {}
+	public ProFindLevel1Format() : base(1) {}
 }

@@ -1,9 +1,9 @@
 /// <summary>
 /// Marker tag passing 8 to its base.
 /// </summary>
-internal sealed class TypeFormatItem : ProFindMarkerTag
+internal sealed class ProFindLevel8Tag : ProFindMarkerTag
 {
-	public TypeFormatItem()
+	public ProFindLevel8Tag()
 		: base(8)
 	{
 	}

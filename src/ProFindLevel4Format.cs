@@ -4,11 +4,11 @@ using Microsoft.VisualStudio.Utilities;
 
 [Export(typeof(EditorFormatDefinition))]
 [Name("CS14ProFind4")]
-internal sealed class ProFindHighlightFormat2 : ColoredMarkerFormat {
+internal sealed class ProFindLevel4Format : ColoredMarkerFormat {
     /// <summary>
     /// Marker format number 4. The name "CS14ProFind4" carries the same number.
     /// </summary>
-    public ProFindHighlightFormat2()
+    public ProFindLevel4Format()
         : base(4) {
     }
 }

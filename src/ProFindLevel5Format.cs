@@ -7,9 +7,9 @@ using Microsoft.VisualStudio.Utilities;
 /// </summary>
 [Name("CS14ProFind5")]
 [Export(typeof(EditorFormatDefinition))]
-internal sealed class ProFindHighlightFormat : ColoredMarkerFormat
+internal sealed class ProFindLevel5Format : ColoredMarkerFormat
 {
-	public ProFindHighlightFormat()
+	public ProFindLevel5Format()
 		: base(5)
 	{
 	}

@@ -2,10 +2,10 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using SyvoRix.CodeSMART.Features.CodeMarker;
 
-internal sealed class ProFindLayerFormat : ProFindMarkerTag
+internal sealed class ProFindLevel6Tag : ProFindMarkerTag
 {
 	/// <summary>
 	/// The base is given the layer index 6.
 	/// </summary>
-	public ProFindLayerFormat() : base(6) { }
+	public ProFindLevel6Tag() : base(6) { }
 }

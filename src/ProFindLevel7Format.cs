@@ -8,7 +8,7 @@ using Microsoft.VisualStudio.Text.Editor;
 /// </summary>
 [Name("CS14ProFind7")]
 [Export(typeof(EditorFormatDefinition))]
-internal sealed class ProFindFormat2 : ColoredMarkerFormat
+internal sealed class ProFindLevel7Format : ColoredMarkerFormat
 {
-    public ProFindFormat2() : base(7) { }
+    public ProFindLevel7Format() : base(7) { }
 }

@@ -1,9 +1,9 @@
-internal sealed class DefaultOptionsPage2 : ProFindMarkerTag
+internal sealed class ProFindLevel4Tag : ProFindMarkerTag
 {
     /// <summary>
     /// The marker number 4 is passed to the shared marker tag base.
     /// </summary>
-    public DefaultOptionsPage2() : base(4)
+    public ProFindLevel4Tag() : base(4)
     {
     }
 }

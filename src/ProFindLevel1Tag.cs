@@ -1,9 +1,9 @@
 /// <summary>
 /// Find hits of the first level (slot 0), drawn with the format "CS14ProFind1".
 /// </summary>
-internal sealed class DefaultLevelHighlighter : ProFindMarkerTag
+internal sealed class ProFindLevel1Tag : ProFindMarkerTag
 {
-    public DefaultLevelHighlighter()
+    public ProFindLevel1Tag()
         : base(1)
     {
     }
