@@ -1,9 +1,9 @@
-internal sealed class ToolOptionsPage : TabMenuItem
+internal sealed class FindTab6Command : TabMenuItem
 {
     /// <summary>
     /// The numeric arguments are passed straight to the base menu item.
     /// </summary>
-    public ToolOptionsPage(SuperFindPackage package)
+    public FindTab6Command(SuperFindPackage package)
         : base(package, 12822, 6)
     {
     }

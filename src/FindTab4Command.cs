@@ -1,9 +1,9 @@
-internal sealed class ToolWindowPane4 : TabMenuItem
+internal sealed class FindTab4Command : TabMenuItem
 {
     /// <summary>
     /// Only passes fixed values to TabMenuItem; all behaviour comes from the base class.
     /// </summary>
-    public ToolWindowPane4(SuperFindPackage package) : base(package, 12820, 4)
+    public FindTab4Command(SuperFindPackage package) : base(package, 12820, 4)
     {
     }
 }

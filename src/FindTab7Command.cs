@@ -1,9 +1,9 @@
-internal sealed class ProductCommand2 : TabMenuItem
+internal sealed class FindTab7Command : TabMenuItem
 {
   /// <summary>
   /// All behaviour comes from TabMenuItem. This class only supplies the two numbers passed to it.
   /// </summary>
-  public ProductCommand2(SuperFindPackage package) : base(package, 12823, 7)
+  public FindTab7Command(SuperFindPackage package) : base(package, 12823, 7)
   {
   }
 }

@@ -1,11 +1,11 @@
-#region sealed class ToolWindowCommand : TabMenuItem
+#region sealed class FindTab8Command : TabMenuItem
 /// <summary>
 /// Tab menu item for command 12824; the 8 is passed to the base.
 /// </summary>
-internal sealed class ToolWindowCommand : TabMenuItem
+internal sealed class FindTab8Command : TabMenuItem
 {
     ///////////////////////////////////////////////////////////////////////
-    public ToolWindowCommand(SuperFindPackage package) : base(package, 12824, 8)
+    public FindTab8Command(SuperFindPackage package) : base(package, 12824, 8)
     {
     }
 }
