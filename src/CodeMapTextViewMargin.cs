@@ -20,7 +20,7 @@ internal sealed class CodeMapMargin : IWpfTextViewMargin
     private readonly CodeMapSettings settings = new CodeMapSettings();
     private bool isDisposed;
 
-    public CodeMapMargin(IWpfTextViewHost textViewHost, IOutliningManagerService outliningService, ITextSearchService textSearchService, ITextDocumentFactoryService documentFactory, IEditorOperationsFactoryService operationsFactory, CodeMapMarginProvider2 provider)
+    public CodeMapMargin(IWpfTextViewHost textViewHost, IOutliningManagerService outliningService, ITextSearchService textSearchService, ITextDocumentFactoryService documentFactory, IEditorOperationsFactoryService operationsFactory, CodeMapMarginProviderBase provider)
     {
         this.textViewHost = textViewHost;
 

@@ -49,7 +49,7 @@ using SyvoRix.CodeSMART.Features.EVE;
 	IEditorOperationsFactoryService _editorOperationsFactoryService = null; // Set via MEF
 	[Import]
 	IOutliningManagerService _outliningManagerService = null; // Set via MEF
-	TextViewSinkManager3 _taggerProxy;
+	ClassificationViewManagerRegistry _taggerProxy;
 	List<object> _localGotFocusChecked;
 	FlagSet _settings;
 
@@ -62,7 +62,7 @@ using SyvoRix.CodeSMART.Features.EVE;
 	  try
 		{
 		_localGotFocusChecked = new List<object>();
-		_taggerProxy = new TextViewSinkManager3();
+		_taggerProxy = new ClassificationViewManagerRegistry();
 
 		PackageServices.GetPackage().VsOptionsChanged += new EventHandler( package_VsOptionsChanged );
 		PackageServices.GetPackage().CsOptionsChanged += new EventHandler( General_GeneralOptionsChanged );

@@ -229,7 +229,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     /// </summary>
     private void AdjustPositionOfAdornment(ElementImageItem elementImage)
     {
-        ImageLayout2? layout = this.GetAdjustedPositionOfAdornment(elementImage);
+        ImageLayout? layout = this.GetAdjustedPositionOfAdornment(elementImage);
         ElementImageView image = elementImage.ElImageUI;
         if (image != null)
             this.adornmentLayer.RemoveAdornment(image);
@@ -306,7 +306,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     /// Returns null when the element has no span, its line is not formatted, or its first non-blank
     /// position is zero.
     /// </summary>
-    private ImageLayout2? GetAdjustedPositionOfAdornment(ElementImageItem im)
+    private ImageLayout? GetAdjustedPositionOfAdornment(ElementImageItem im)
     {
         if (im == null || im.CodeElement.GetElementTrackingSpan() == null)
             return null;
@@ -338,7 +338,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
 
         // Worked example: a 16 pixel text line gives a vertical offset of -(16 - 14) / 2 = -1,
         // centring the 14 pixel icon.
-        return new ImageLayout2
+        return new ImageLayout
         {
             span = new SnapshotSpan(currentSnapshot, line - 1, 1),
             top = lineWrapper0.Bottom - this.GetTextView().LineHeight + 2,
@@ -515,7 +515,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
         }
     }
 
-    private struct ImageLayout2
+    private struct ImageLayout
     {
         public SnapshotSpan span;
         public double top;

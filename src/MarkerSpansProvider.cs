@@ -14,7 +14,7 @@ internal sealed class MarkerSpansProvider {
    private ITextView _textView;
    private ITextSearchService _TextSearchService;
    private List<SnapshotSpan> [] _colorMarkerSpanLists;
-   private ScrollMapMargin2 _scrollMap;
+   private MarkerScrollMapMargin _scrollMap;
    #endregion
 
    public MarkerSpansProvider(ITextView textView, ITextSearchService TextSearchService) {

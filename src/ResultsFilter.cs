@@ -14,18 +14,18 @@ internal sealed class ResultsFilter
   /// <summary>
   /// The scope last chosen in the dialog; a saved code outside 0 to 3 means the solution.
   /// </summary>
-  internal ScopeKind2 GetScope()
+  internal StringsReviewScope GetScope()
   {
     return ToScope(SyvoRix.CodeSMART.Features.StringsReview.Settings.Default.StrRev_LastScope);
   }
 
-  internal static ScopeKind2 ToScope(int savedScope)
+  internal static StringsReviewScope ToScope(int savedScope)
   {
-    if (savedScope < (int)ScopeKind2.SelectionOnly || savedScope > (int)ScopeKind2.SolutionWide)
+    if (savedScope < (int)StringsReviewScope.SelectionOnly || savedScope > (int)StringsReviewScope.SolutionWide)
     {
-      return ScopeKind2.SolutionWide;
+      return StringsReviewScope.SolutionWide;
     }
-    return (ScopeKind2)savedScope;
+    return (StringsReviewScope)savedScope;
   }
 
   internal bool IsEnabled()

@@ -5,10 +5,10 @@ internal static class ScrollMapAccess
     /// <summary>
     /// Returns null and logs when the view has no scroll map stored under that property key.
     /// </summary>
-    public static ScrollMapMargin2 GetScrollMap(Microsoft.VisualStudio.Text.Editor.ITextView textView)
+    public static MarkerScrollMapMargin GetScrollMap(Microsoft.VisualStudio.Text.Editor.ITextView textView)
     {
-        ScrollMapMargin2 scrollMap = null;
-        bool b = textView.Properties.TryGetProperty<ScrollMapMargin2>(
+        MarkerScrollMapMargin scrollMap = null;
+        bool b = textView.Properties.TryGetProperty<MarkerScrollMapMargin>(
             "CS14ScrollMap877", out scrollMap);
         if (!b)
         {

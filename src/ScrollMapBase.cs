@@ -113,7 +113,7 @@ internal abstract class ScrollMapBase
 
     private void UpdateScrollMap(List<SnapshotSpan> added)
     {
-        ScrollMapMargin2 scrollMap = ScrollMapAccess.GetScrollMap(textView);
+        MarkerScrollMapMargin scrollMap = ScrollMapAccess.GetScrollMap(textView);
         if (scrollMap == null)
             return;
         if (added != null)

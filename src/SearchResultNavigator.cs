@@ -4,7 +4,7 @@ using App.CodeMap;
 using SyvoRix.CodeSMART.Features.StringsReview.UI.Results;
 using SyvoRix.CodeSMART.Helpers;
 
-internal sealed class SearchResultNavigator : NavigationBase<StringsReviewPane, ResultTreeItem, SearchResultItem, ToolWindow, Pane, DefaultOptionsPage, EditorColorMarkerManager, MarkerController2>
+internal sealed class SearchResultNavigator : NavigationBase<StringsReviewPane, ResultTreeItem, SearchResultItem, ToolWindow, Pane, DefaultOptionsPage, EditorColorMarkerManager, StringsReviewMarkerController>
 {
   #region Initialization
 

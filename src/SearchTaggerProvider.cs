@@ -38,9 +38,9 @@ internal sealed class SearchTaggerProvider : IViewTaggerProvider
                 return null;
             }
 
-            // The "as" cast gives null when MarkerTagger2 is not an ITagger of the requested tag
+            // The "as" cast gives null when CodeMarkerTagger is not an ITagger of the requested tag
             // type.
-            return new MarkerTagger2(textView, textSearchService) as ITagger<T>;
+            return new CodeMarkerTagger(textView, textSearchService) as ITagger<T>;
         }
         catch (Exception ex)
         {

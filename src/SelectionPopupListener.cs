@@ -23,12 +23,12 @@ internal sealed class SelectionPopupListener : IWpfTextViewCreationListener
 	public AdornmentLayerDefinition selectionPopupLayer;
 
 	private IEditorOperationsFactoryService editorOperationsFactory;
-	private SelectionPopupController2 popupController;
+	private SelectionPopupControllerRegistry popupController;
 
 	public SelectionPopupListener()
 	{
 		try {
-			popupController = new SelectionPopupController2();
+			popupController = new SelectionPopupControllerRegistry();
 		}
 		catch (System.Exception e) {
 			DebugLog.LogException(e);

@@ -164,7 +164,7 @@ internal sealed partial class StringSearch
             TextPoint objEndPoint;
             switch (filter.GetScope())
             {
-                case ScopeKind2.SelectionOnly:
+                case StringsReviewScope.SelectionOnly:
 
                     clsCodeElement = CodeElementFinder.FindElementAtActivePoint(doc);
 
@@ -199,7 +199,7 @@ internal sealed partial class StringSearch
                     });
                     break;
 
-                case ScopeKind2.DocumentOnly:
+                case StringsReviewScope.DocumentOnly:
 
                     strFilePath = ProjectItemHelper.GetFileName(doc.ProjectItem);
 
@@ -214,7 +214,7 @@ internal sealed partial class StringSearch
                     });
                     break;
 
-                case ScopeKind2.ProjectOnly:
+                case StringsReviewScope.ProjectOnly:
 
                     Project project = null;
 
@@ -233,7 +233,7 @@ internal sealed partial class StringSearch
                     }
                     break;
 
-                case ScopeKind2.SolutionWide:
+                case StringsReviewScope.SolutionWide:
 
                     Solution solution = PackageServices.GetDte().Solution;
 

@@ -12,7 +12,7 @@ using SyvoRix.CodeSMART.Features.StringsReview.UI.Results;
 ///   Represents the Strings Review tool.
 /// </summary>
 internal sealed class StringsReviewPane : ToolWindowHostBase<ResultTreeItem, SearchResultItem, ToolWindow, Pane,
-  DefaultOptionsPage, EditorColorMarkerManager, MarkerController2>
+  DefaultOptionsPage, EditorColorMarkerManager, StringsReviewMarkerController>
 {
   #region Fields.
 
@@ -52,7 +52,7 @@ internal sealed class StringsReviewPane : ToolWindowHostBase<ResultTreeItem, Sea
     this.GetCommands().Add(new StringsReviewCommand(this));
     this.GetCommands().Add(new ShowDialogCommand(this));
     this.GetCommands().Add(new ClearFiltersCommand(this));
-    this.GetCommands().Add(new ToolWindowPane2(this));
+    this.GetCommands().Add(new ShowStringsReviewResultsCommand(this));
     this.GetCommands().Add(new ToggleResultsCommand(this));
     this.GetCommands().Add(new ViewToggleCommand(this));
     this.GetCommands().Add(new ShowContextCommand(this));

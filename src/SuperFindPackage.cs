@@ -8,7 +8,7 @@ using SyvoRix.CodeSMART.Features.ProFind.UI.Results;
 /// </summary>
 internal sealed class SuperFindPackage : ToolWindowHostBase<TreeNodeItem, SearchResultItem2, ToolWindow, Pane, SearchOptions, EditorMarkerCoordinator, FindMarkerController> {
     private ProFindNavigator _searchSession;
-    private ResultsFilter2 _resultsModel;
+    private FindResultsFilter _resultsModel;
     private FindOptionsState[] _resultSlots;
     private string[] _statusTexts;
     private long[] _resultOffsets;
@@ -23,7 +23,7 @@ internal sealed class SuperFindPackage : ToolWindowHostBase<TreeNodeItem, Search
     protected override void Initialize() {
         GetCommands().Add(new SuperFindCommand(this));
         GetCommands().Add(new ResetToolWindow(this));
-        GetCommands().Add(new ToolWindowPane3(this));
+        GetCommands().Add(new ShowFindResultsCommand(this));
         GetCommands().Add(new CommandExclusionsComboCommand(this));
         GetCommands().Add(new TabListMenuItem(this));
         GetCommands().Add(new ToggleCommentCommand(this));
@@ -52,8 +52,8 @@ internal sealed class SuperFindPackage : ToolWindowHostBase<TreeNodeItem, Search
         GetCommands().Add(new FindTab8Command(this));
         GetCommands().Add(new FindTab9Command(this));
         GetCommands().Add(new ResultsNextTabCommand(this));
-        GetCommands().Add(new ClearResultsCommand2(this));
-        GetCommands().Add(new SuperFindCommand2());
+        GetCommands().Add(new CloseFindTabCommand(this));
+        GetCommands().Add(new FindOptionsCommand());
     }
 
     internal override void BuildFeatureGroups() {
@@ -75,11 +75,11 @@ internal sealed class SuperFindPackage : ToolWindowHostBase<TreeNodeItem, Search
         _searchSession = value;
     }
 
-    internal ResultsFilter2 ResultsModel() {
+    internal FindResultsFilter ResultsModel() {
         return _resultsModel;
     }
 
-    private void SetResultsModel(ResultsFilter2 value) {
+    private void SetResultsModel(FindResultsFilter value) {
         _resultsModel = value;
     }
 
@@ -132,7 +132,7 @@ internal sealed class SuperFindPackage : ToolWindowHostBase<TreeNodeItem, Search
                 toolWindow.Initialize();
                 SetSearchSession(new ProFindNavigator(this));
                 SetPrimaryData(new EditorMarkerCoordinator(this));
-                SetResultsModel(new ResultsFilter2(this));
+                SetResultsModel(new FindResultsFilter(this));
                 // Every per-tab array is sized by GetMaxResultSetCount, so one index addresses the
                 // same tab in all of them.
                 SetStatusTexts(new string[toolWindow.GetMaxResultSetCount()]);

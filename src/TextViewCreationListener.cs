@@ -26,7 +26,7 @@ internal sealed class TextViewCreationListener : IWpfTextViewCreationListener {
 
 	#region Private Fields
 
-	private TextViewSinkManager2 sinkManager;
+	private FontSizerRegistry sinkManager;
 	private List<object> items;
 
 	#endregion Private Fields
@@ -40,7 +40,7 @@ internal sealed class TextViewCreationListener : IWpfTextViewCreationListener {
 	public TextViewCreationListener() {
 		try {
 			items = new List<object>();
-			sinkManager = new TextViewSinkManager2();
+			sinkManager = new FontSizerRegistry();
 			PackageServices.GetPackage().CsOptionsChanged += OnSinksReset;
 		} catch (System.Exception ex) {
 			DebugLog.LogException(ex);

@@ -62,7 +62,7 @@ namespace App.CodeMap
                     }
                 }
 
-                // Scope codes are those of ScopeKind2: 0 = code element at the caret, 1 = active
+                // Scope codes are those of StringsReviewScope: 0 = code element at the caret, 1 = active
                 // document, 2 = its project, 3 = solution. An unknown value leaves all scope
                 // buttons unchecked.
                 switch (Settings.Default.StrRev_LastScope)

@@ -10,7 +10,7 @@ namespace SyvoRix.CodeSMART.Features.CodeMap {
 		private bool IsMarginVisible(IWpfTextViewHost wpfTextViewHost) {
 			try {
 				CodeContextKind language;
-				return Settings.Default.CM_AddToScrollMapHistory && CodeMapMarginProvider2.IsCodeMapView(wpfTextViewHost, out language);
+				return Settings.Default.CM_AddToScrollMapHistory && CodeMapMarginProviderBase.IsCodeMapView(wpfTextViewHost, out language);
 			} catch (Exception ex) {
 				DebugLog.LogException(ex);
 				return false;

@@ -17,7 +17,7 @@ namespace SyvoRix.CodeSMART.Features.CodeMap {
 	[Order(Before = PredefinedMarginNames.Glyph)]
 	[ContentType("code")]
 	[TextViewRole(PredefinedTextViewRoles.PrimaryDocument)]
-	internal sealed class CodeMapLeftMarginProvider : CodeMapMarginProvider2, IWpfTextViewMarginProvider {
+	internal sealed class CodeMapLeftMarginProvider : CodeMapMarginProviderBase, IWpfTextViewMarginProvider {
 		[Import] private IOutliningManagerService outliningManagerService = null;
 		[Import] private ITextSearchService textSearchService = null;
 		[Import] ITextDocumentFactoryService textDocumentFactoryService = null;

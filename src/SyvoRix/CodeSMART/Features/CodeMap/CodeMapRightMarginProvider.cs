@@ -17,7 +17,7 @@ namespace SyvoRix.CodeSMART.Features.CodeMap {
 	[TextViewRole(PredefinedTextViewRoles.PrimaryDocument)]
 	[MarginContainer(PredefinedMarginNames.Right)]
 	[Order(After = PredefinedMarginNames.VerticalScrollBarContainer)]
-	internal sealed class CodeMapRightMarginProvider : CodeMapMarginProvider2, IWpfTextViewMarginProvider {
+	internal sealed class CodeMapRightMarginProvider : CodeMapMarginProviderBase, IWpfTextViewMarginProvider {
 		[Import] private IOutliningManagerService outliningManagerService = null;
 		[Import] private ITextSearchService textSearchService = null;
 		[Import] ITextDocumentFactoryService textDocumentFactoryService = null;

@@ -13,7 +13,7 @@ namespace SyvoRix.CodeSMART.Features.CodeMap.GlobalHistory {
 	[Order(Before = PredefinedMarginNames.ZoomControl)]
 	[ContentType("code")]
 	[TextViewRole(PredefinedTextViewRoles.PrimaryDocument)]
-	internal sealed class GlobalHistoryLeftMarginProvider : CodeMapMarginProvider, IWpfTextViewMarginProvider {
+	internal sealed class GlobalHistoryLeftMarginProvider : GlobalHistoryMarginProviderBase, IWpfTextViewMarginProvider {
 		IWpfTextViewMargin IWpfTextViewMarginProvider.CreateMargin(IWpfTextViewHost wpfTextViewHost, IWpfTextViewMargin marginParent) {
 			// The shared base builds the bar; this class only picks the left side.
 			return base.CreateMargin(wpfTextViewHost, marginParent, DockSide.Left);

@@ -9,7 +9,7 @@ namespace SyvoRix.CodeSMART.Features.CodeMap.GlobalHistory {
 	[TextViewRole(PredefinedTextViewRoles.PrimaryDocument)]
 	[MarginContainer(PredefinedMarginNames.BottomControl)]
 	[Order(Before = PredefinedMarginNames.ZoomControl)]
-	internal sealed class GlobalHistoryRightMarginProvider : CodeMapMarginProvider, IWpfTextViewMarginProvider {
+	internal sealed class GlobalHistoryRightMarginProvider : GlobalHistoryMarginProviderBase, IWpfTextViewMarginProvider {
 		IWpfTextViewMargin IWpfTextViewMarginProvider.CreateMargin(IWpfTextViewHost wpfTextViewHost, IWpfTextViewMargin marginParent) {
 			// The shared base builds the bar; this class only picks the right side.
 			return base.CreateMargin(wpfTextViewHost, marginParent, DockSide.Right);

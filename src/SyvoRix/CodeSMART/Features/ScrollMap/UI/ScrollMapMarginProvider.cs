@@ -68,7 +68,7 @@ namespace SyvoRix.CodeSMART.Features.ScrollMap.UI
 
         // The property key keeps one margin per view, so a repeated request for the same view
         // returns the existing instance.
-        return textViewHost.TextView.Properties.GetOrCreateSingletonProperty("CS14ScrollMap877", () => new ScrollMapMargin2(textViewHost, outliningManager));
+        return textViewHost.TextView.Properties.GetOrCreateSingletonProperty("CS14ScrollMap877", () => new MarkerScrollMapMargin(textViewHost, outliningManager));
       }
       catch (Exception exception)
       {

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Keeps one scroll map marker provider per text view and forwards span updates to it.
 /// </summary>
-internal sealed class MarkerController2
+internal sealed class StringsReviewMarkerController
 {
     #region Fields
 
@@ -22,7 +22,7 @@ internal sealed class MarkerController2
     /// <summary>
     /// Constructor.
     /// </summary>
-    public MarkerController2()
+    public StringsReviewMarkerController()
     {
         try
         {

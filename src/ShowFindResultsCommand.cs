@@ -1,11 +1,11 @@
 using System;
 using Microsoft.VisualStudio.Shell.Interop;
 
-internal sealed class ToolWindowPane3 : ContextualCommandBase
+internal sealed class ShowFindResultsCommand : ContextualCommandBase
 {
   #region Construction
 
-  public ToolWindowPane3(SuperFindPackage package)
+  public ShowFindResultsCommand(SuperFindPackage package)
     : base(package, 12832, false, false, false)
   {
   }

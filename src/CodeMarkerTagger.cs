@@ -9,7 +9,7 @@ using System.Threading;
 /// <summary>
 /// Request marker tags for an editor.
 /// </summary>
-internal sealed partial class MarkerTagger2 : ITagger<TextMarkerTag>
+internal sealed partial class CodeMarkerTagger : ITagger<TextMarkerTag>
 {
     /// <summary>
     /// Current highlighter.
@@ -24,7 +24,7 @@ internal sealed partial class MarkerTagger2 : ITagger<TextMarkerTag>
     /// <summary>
     /// Ctor.
     /// </summary>
-    public MarkerTagger2(ITextView textView, ITextSearchService textSearchService)
+    public CodeMarkerTagger(ITextView textView, ITextSearchService textSearchService)
     {
         try
         {

@@ -1,9 +1,9 @@
 using System;
 using SyvoRix.CodeSMART.Features.ProFind.UI.Results;
 
-internal sealed class ClearResultsCommand2 : ContextualCommandBase
+internal sealed class CloseFindTabCommand : ContextualCommandBase
 {
-    public ClearResultsCommand2(SuperFindPackage package) : base(package, 12827, false, false, false)
+    public CloseFindTabCommand(SuperFindPackage package) : base(package, 12827, false, false, false)
     { }
 
     protected override void UpdateEnabledState()

@@ -6,7 +6,7 @@ using Microsoft.VisualStudio.Text.Editor;
 /// <summary>
 /// Keeps a font sizer per text view and drops it again when it raises its font size event.
 /// </summary>
-internal sealed class TextViewSinkManager2
+internal sealed class FontSizerRegistry
 {
 	/// <summary>
 	/// Collection of current text view sinks.
@@ -14,7 +14,7 @@ internal sealed class TextViewSinkManager2
 	private System.Collections.Generic.List<ClassificationFontSizer> sinks =
 		new System.Collections.Generic.List<ClassificationFontSizer>();
 
-	public TextViewSinkManager2() { }
+	public FontSizerRegistry() { }
 
 	/// <summary>
 	///     Adds a new text view sink instance to collection. 

@@ -10,7 +10,7 @@ using Microsoft.VisualStudio.Text.Outlining;
 using App.CodeMap;
 #pragma warning disable 1591
 
-internal sealed class ScrollMapMargin2 : ITextViewMargin, IWpfTextViewMargin
+internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargin
 {
     private App.CodeMap.ScrollMapView mc;
     private IWpfTextViewHost mViewHost;
@@ -23,7 +23,7 @@ internal sealed class ScrollMapMargin2 : ITextViewMargin, IWpfTextViewMargin
     private IOutliningManager _om;
     private IVerticalScrollBar _scrollBar;
 
-    public ScrollMapMargin2(IWpfTextViewHost wpfTextViewHost, IOutliningManager om)
+    public MarkerScrollMapMargin(IWpfTextViewHost wpfTextViewHost, IOutliningManager om)
     {
         try
         {
@@ -303,7 +303,7 @@ internal sealed class ScrollMapMargin2 : ITextViewMargin, IWpfTextViewMargin
         try
         {
             if (marginName == "CS14ScrollMapMargin")
-                return this.mViewHost.TextView.Properties.GetOrCreateSingletonProperty<ScrollMapMargin2>(() => this);
+                return this.mViewHost.TextView.Properties.GetOrCreateSingletonProperty<MarkerScrollMapMargin>(() => this);
             return null;
         }
         catch (Exception ex) { DebugLog.LogException(ex); return null; }

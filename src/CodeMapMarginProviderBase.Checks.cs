@@ -2,7 +2,7 @@ using System;
 using Microsoft.VisualStudio.Text.Editor;
 using Microsoft.VisualStudio.Text.Outlining;
 
-internal partial class CodeMapMarginProvider2
+internal partial class CodeMapMarginProviderBase
 {
    /// <summary>
    /// On success the document's language and the view's outlining manager are kept for the margin.

@@ -11,7 +11,7 @@ using Microsoft.VisualStudio.Text.Editor;
 /// Filter state kept separately for each result set. Every array is indexed by cache set and sized
 /// from CacheSetCount at construction.
 /// </summary>
-internal sealed class ResultsFilter2
+internal sealed class FindResultsFilter
 {
     SuperFindPackage _package;
 
@@ -24,7 +24,7 @@ internal sealed class ResultsFilter2
     string[] _viewFilterExclusionsText;
     bool[] _viewFilterIsFiltering;
 
-    public ResultsFilter2(SuperFindPackage package)
+    public FindResultsFilter(SuperFindPackage package)
     {
         this.Package = package;
 

@@ -6,7 +6,7 @@ using Microsoft.VisualStudio.Text.Editor;
 
 #endregion
 
-internal partial class CodeMapMarginProvider
+internal partial class GlobalHistoryMarginProviderBase
 {
   #region Methods.
 
@@ -18,7 +18,7 @@ internal partial class CodeMapMarginProvider
     try
     {
       CodeContextKind language;
-      return CodeMapMarginProvider2.IsCodeMapView(viewHost, out language);
+      return CodeMapMarginProviderBase.IsCodeMapView(viewHost, out language);
     }
     catch (Exception ex)
     {

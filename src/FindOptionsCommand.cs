@@ -1,8 +1,8 @@
 using System;
 
-internal sealed class SuperFindCommand2 : OleCommandBase
+internal sealed class FindOptionsCommand : OleCommandBase
 {
-   public SuperFindCommand2() : base(12880)
+   public FindOptionsCommand() : base(12880)
    {
    }
    protected override void ExecuteCommand(EventArgs e)

@@ -1,9 +1,9 @@
 using System;
 #pragma warning disable 1591
 
-internal sealed class ToolWindowPane2 : ContextCommand
+internal sealed class ShowStringsReviewResultsCommand : ContextCommand
 {
-    public ToolWindowPane2(StringsReviewPane pane)
+    public ShowStringsReviewResultsCommand(StringsReviewPane pane)
         : base(pane, 13093, false, false)
     {
     }

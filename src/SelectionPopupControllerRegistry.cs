@@ -6,14 +6,14 @@ using Microsoft.VisualStudio.Text.Operations;
 /// <summary>
 /// Keeps one selection popup controller per document view and drops it when its view closes.
 /// </summary>
-internal sealed class SelectionPopupController2
+internal sealed class SelectionPopupControllerRegistry
 {
 	/// <summary>
 	/// Controllers of the open views.
 	/// </summary>
 	private List<SelectionPopupController> controllers = new List<SelectionPopupController>();
 
-	public SelectionPopupController2() { }
+	public SelectionPopupControllerRegistry() { }
 
 	/// <summary>
 	/// Creates the popup controller of a newly created view.

@@ -13,7 +13,7 @@ using Microsoft.CodeAnalysis.Text;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.ComponentModelHost;
 
-internal sealed partial class MarkerTagger2 :ITagger<TextMarkerTag> {       
+internal sealed partial class CodeMarkerTagger :ITagger<TextMarkerTag> {       
     /// <summary>
     /// Tags are yielded lazily in a fixed colour order: cyan, green, magenta, yellow, red, gray.
     /// </summary>

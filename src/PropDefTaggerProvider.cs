@@ -15,7 +15,7 @@ using Microsoft.CodeAnalysis.CSharp.Syntax;
 [Export(typeof(IViewTaggerProvider))]
 [ContentType("code")]
 [TagType(typeof(ClassificationTag))]
-internal sealed class ClassificationTaggerProvider2 : IViewTaggerProvider
+internal sealed class PropDefTaggerProvider : IViewTaggerProvider
 {
     [Import]
     private IClassificationTypeRegistryService classificationRegistry;

@@ -13,7 +13,7 @@ using Microsoft.VisualStudio.Text.Outlining;
 /// Keeps one ClassificationTextViewManager per text view so setting changes can be pushed to all of
 /// them.
 /// </summary>
-internal sealed class TextViewSinkManager3
+internal sealed class ClassificationViewManagerRegistry
 {
     #region Variables...
 

@@ -12,7 +12,7 @@ using SyvoRix.CodeSMART.Features.CodeMap.GlobalHistory;
 /// <summary>
 ///   Creates the global history margin and keeps its list of recent items.
 /// </summary>
-internal partial class CodeMapMarginProvider
+internal partial class GlobalHistoryMarginProviderBase
 {
   #region Fields.
 
@@ -29,7 +29,7 @@ internal partial class CodeMapMarginProvider
   /// is read again whenever the stores have loaded (a solution or project opened) and when the IDE
   /// options change.
   /// </summary>
-  public CodeMapMarginProvider()
+  public GlobalHistoryMarginProviderBase()
   {
     PackageServices.GetPackage().VsOptionsChanged += this.OnVsOptionsChanged;
     CodeMapState state = PackageServices.GetPackage().GetCodeMapState();
@@ -166,7 +166,7 @@ internal partial class CodeMapMarginProvider
   {
     public IWpfTextViewHost viewHost;
 
-    public CodeMapMarginProvider owner;
+    public GlobalHistoryMarginProviderBase owner;
   }
 
   #endregion

@@ -5,7 +5,7 @@ using Microsoft.VisualStudio.Text.Editor;
 using Microsoft.VisualStudio.Text.Operations;
 using Microsoft.VisualStudio.Text.Outlining;
 
-internal partial class CodeMapMarginProvider2
+internal partial class CodeMapMarginProviderBase
 {
    private SolutionEvents _solutionEvents;
    private IOutliningManager _outliningManager;

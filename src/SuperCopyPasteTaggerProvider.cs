@@ -12,7 +12,7 @@ using Microsoft.VisualStudio.Text;
 [TagType(typeof(TextMarkerTag))]
 [ContentType("text")]
 [ContentType("projection")]
-internal sealed class MarkerTaggerProvider3 : IViewTaggerProvider {
+internal sealed class SuperCopyPasteTaggerProvider : IViewTaggerProvider {
     #region IViewTaggerProvider Members
 
     /// <summary>
