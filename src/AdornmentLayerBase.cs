@@ -78,11 +78,11 @@ internal class AdornmentLayerBase
 
     public virtual void Refresh() { }
 
-    public virtual void OnElementAdded(CodeElement2 element) { }
+    public virtual void OnElementAdded(CodeModelElement element) { }
 
-    public virtual void OnElementRenamed(CodeElement2 element, string oldName) { }
+    public virtual void OnElementRenamed(CodeModelElement element, string oldName) { }
 
-    public virtual void OnElementRemoved(CodeElement2 element) { }
+    public virtual void OnElementRemoved(CodeModelElement element) { }
 
     public virtual void OnRegionAdded(TrackedSpanNode region) { }
 
@@ -90,7 +90,7 @@ internal class AdornmentLayerBase
 
     public virtual void OnRegionRemoved(TrackedSpanNode region) { }
 
-    public virtual void OnElementUpdated(CodeElement2 element) { }
+    public virtual void OnElementUpdated(CodeModelElement element) { }
 
     public virtual void OnRegionUpdated(TrackedSpanNode region) { }
 

@@ -45,11 +45,11 @@ internal abstract partial class BackgroundParser
 
 	protected abstract IEnumerable<SyntaxNode> GetSyntaxNodes(SyntaxTree syntaxTree);
 
-	protected abstract CodeElement2 BuildItem(
+	protected abstract CodeModelElement BuildItem(
 		SyntaxNode syntaxNode,
 		CodeModelContext parentCodeItem,
-		List<CodeElement2> previousLevelItems,
-		List<CodeElement2> currentLevelItems,
+		List<CodeModelElement> previousLevelItems,
+		List<CodeModelElement> currentLevelItems,
 		out IEnumerable<SyntaxNode> childSyntaxNodes,
 		ITextSnapshot snapshotSaved);
 
@@ -266,7 +266,7 @@ internal abstract partial class BackgroundParser
 			if (_GetRefreshThread() == null || !_GetRefreshThread().IsAlive)
 			{
 				_SetRefreshRoot(new ItemRegistry());
-				_SetRefreshItems(new List<CodeElement2>());
+				_SetRefreshItems(new List<CodeModelElement>());
 				_StartRefreshThread(isFullParse);
 			}
 			else
@@ -310,7 +310,7 @@ internal abstract partial class BackgroundParser
 			ITextSnapshot snapshot = (GetTextBuffer() == null) ? null : GetTextBuffer().CurrentSnapshot;
 			_RecurseProjectItems(snapshot);
 
-			foreach (CodeElement2 item in GetOwner().GetAllNodes())
+			foreach (CodeModelElement item in GetOwner().GetAllNodes())
 			{
 				item.CreateTrackingSpans(snapshot);
 			}
@@ -420,12 +420,12 @@ internal abstract partial class BackgroundParser
 		_RefreshRoot = refreshRoot;
 	}
 
-	private List<CodeElement2> _GetRefreshItems()
+	private List<CodeModelElement> _GetRefreshItems()
 	{
 		return _RefreshItems;
 	}
 
-	private void _SetRefreshItems(List<CodeElement2> refreshItems)
+	private void _SetRefreshItems(List<CodeModelElement> refreshItems)
 	{
 		_RefreshItems = refreshItems;
 	}
@@ -440,11 +440,11 @@ internal abstract partial class BackgroundParser
 	/// </summary>
 	private SpanLists _DiffRefreshedItems(bool isFullParse, ITextSnapshot snapshot)
 	{
-		Dictionary<CodeElement2, CodeElement2> matchedItems = new Dictionary<CodeElement2, CodeElement2>();
-		List<CodeElement2> removedItems = new List<CodeElement2>();
-		List<Tuple<CodeElement2, string>> renamedCandidates = new List<Tuple<CodeElement2, string>>();
+		Dictionary<CodeModelElement, CodeModelElement> matchedItems = new Dictionary<CodeModelElement, CodeModelElement>();
+		List<CodeModelElement> removedItems = new List<CodeModelElement>();
+		List<Tuple<CodeModelElement, string>> renamedCandidates = new List<Tuple<CodeModelElement, string>>();
 
-		Dictionary<CodeElement2, int> refreshIndexes = new Dictionary<CodeElement2, int>();
+		Dictionary<CodeModelElement, int> refreshIndexes = new Dictionary<CodeModelElement, int>();
 		// The upper bound is Count - 1, so the last refreshed item gets no index and is appended
 		// at the end below.
 		for (int index = 0; index < _GetRefreshItems().Count - 1; index++)
@@ -454,16 +454,16 @@ internal abstract partial class BackgroundParser
 
 		// Every node is matched, so the members of C# types, which are not top-level nodes, are
 		// followed as Visual Basic members are; only refreshed top-level nodes join the flat list.
-		List<CodeElement2> refreshedTopLevel = new List<CodeElement2>(_GetRefreshItems());
+		List<CodeModelElement> refreshedTopLevel = new List<CodeModelElement>(_GetRefreshItems());
 		_SetRefreshItems(EditorDocumentBase.GetNodesUnder(_GetRefreshRoot().GetMembers()));
 
-		foreach (CodeElement2 existingItem in GetOwner().GetAllNodes())
+		foreach (CodeModelElement existingItem in GetOwner().GetAllNodes())
 		{
 			Span existingBodySpan = existingItem.GetBodySpanAt(snapshot);
 			Span existingElementSpan = existingItem.GetElementSpanAt(snapshot);
-			CodeElement2 matchedItem = null;
+			CodeModelElement matchedItem = null;
 
-			foreach (CodeElement2 refreshedItem in _GetRefreshItems())
+			foreach (CodeModelElement refreshedItem in _GetRefreshItems())
 			{
 				if (refreshedItem.GetKind() != existingItem.GetKind() || refreshedItem.GetAccess() != existingItem.GetAccess())
 					continue;
@@ -494,14 +494,14 @@ internal abstract partial class BackgroundParser
 					if (!isSameElementSpan)
 						continue;
 
-					renamedCandidates.Add(new Tuple<CodeElement2, string>(refreshedItem, existingItem.GetName()));
+					renamedCandidates.Add(new Tuple<CodeModelElement, string>(refreshedItem, existingItem.GetName()));
 					matchedItem = refreshedItem;
 					break;
 				}
 
 				if (isSameBodySpan)
 				{
-					renamedCandidates.Add(new Tuple<CodeElement2, string>(refreshedItem, existingItem.GetName()));
+					renamedCandidates.Add(new Tuple<CodeModelElement, string>(refreshedItem, existingItem.GetName()));
 					matchedItem = refreshedItem;
 					break;
 				}
@@ -529,7 +529,7 @@ internal abstract partial class BackgroundParser
 		if (isFullParse)
 			return null;
 
-		foreach (CodeElement2 removedItem in removedItems)
+		foreach (CodeModelElement removedItem in removedItems)
 		{
 			try
 			{
@@ -542,18 +542,18 @@ internal abstract partial class BackgroundParser
 			GetOwner().GetTopLevelNodes().Remove(removedItem);
 		}
 
-		List<Tuple<CodeElement2, string>> renamedItems = new List<Tuple<CodeElement2, string>>();
-		foreach (Tuple<CodeElement2, string> renamedCandidate in renamedCandidates)
+		List<Tuple<CodeModelElement, string>> renamedItems = new List<Tuple<CodeModelElement, string>>();
+		foreach (Tuple<CodeModelElement, string> renamedCandidate in renamedCandidates)
 		{
 			// Existing items keep their identity; the name, text, static and override flags, type
 			// text, parameters, element span and attribute children are copied from the refreshed
 			// item, and the qualified names of the item and its members are built again from the new
 			// name.
-			CodeElement2 existingItem = null;
+			CodeModelElement existingItem = null;
 			if (matchedItems.TryGetValue(renamedCandidate.Item1, out existingItem))
 			{
 				existingItem.SetName(renamedCandidate.Item1.GetName());
-				foreach (CodeElement2 member in EditorDocumentBase.GetNodesUnder(new List<CodeElement2> { existingItem }))
+				foreach (CodeModelElement member in EditorDocumentBase.GetNodesUnder(new List<CodeModelElement> { existingItem }))
 					member.SetName(member.GetName());
 				existingItem.SetText(renamedCandidate.Item1.GetText());
 				existingItem.SetIsStatic(renamedCandidate.Item1.GetIsStatic());
@@ -574,17 +574,17 @@ internal abstract partial class BackgroundParser
 				renamedCandidate.Item1.CreateTrackingSpans(snapshot);
 				existingItem.GetChildren().Clear();
 				existingItem.GetChildren().AddRange(renamedCandidate.Item1.GetChildren());
-				renamedItems.Add(new Tuple<CodeElement2, string>(existingItem, renamedCandidate.Item2));
+				renamedItems.Add(new Tuple<CodeModelElement, string>(existingItem, renamedCandidate.Item2));
 			}
 		}
 		renamedCandidates.Clear();
 
-		List<CodeElement2> addedItems = new List<CodeElement2>(_GetRefreshItems());
-		foreach (CodeElement2 addedItem in addedItems)
+		List<CodeModelElement> addedItems = new List<CodeModelElement>(_GetRefreshItems());
+		foreach (CodeModelElement addedItem in addedItems)
 		{
 			// Members of an added item may be refreshed items paired with existing ones, which are
 			// not in the added list, so the whole subtree gets its tracking spans.
-			foreach (CodeElement2 node in EditorDocumentBase.GetNodesUnder(new List<CodeElement2> { addedItem }))
+			foreach (CodeModelElement node in EditorDocumentBase.GetNodesUnder(new List<CodeModelElement> { addedItem }))
 				node.CreateTrackingSpans(snapshot);
 
 			// Refreshed items whose parent is the temporary ItemRegistry are top-level and move
@@ -596,8 +596,8 @@ internal abstract partial class BackgroundParser
 			}
 			else
 			{
-				CodeElement2 refreshedParent = addedItem.GetParent() as CodeElement2;
-				CodeElement2 existingParent = null;
+				CodeModelElement refreshedParent = addedItem.GetParent() as CodeModelElement;
+				CodeModelElement existingParent = null;
 				// Nested added items attach to the existing counterpart of their refreshed parent;
 				// if the parent was unmatched, the item keeps its refreshed parent.
 				if (matchedItems.TryGetValue(refreshedParent, out existingParent) && existingParent is CodeModelContext)
@@ -626,7 +626,7 @@ internal abstract partial class BackgroundParser
 	/// Joins child texts with '#' after each, e.g. children "a" and "b" give "a#b#", so child lists
 	/// can be compared as a single string.
 	/// </summary>
-	private static string _JoinChildTexts(CodeElement2 codeItem)
+	private static string _JoinChildTexts(CodeModelElement codeItem)
 	{
 		StringBuilder childTexts = new StringBuilder();
 		foreach (SyntaxNodeSpan child in codeItem.GetChildren())
@@ -654,7 +654,7 @@ internal abstract partial class BackgroundParser
 	{
 		// A refresh collects into the separate refresh list so the live top-level nodes stay
 		// intact until the diff.
-		List<CodeElement2> prevOrCurrLevelList = isRefresh ? _GetRefreshItems() : GetOwner().GetTopLevelNodes();
+		List<CodeModelElement> prevOrCurrLevelList = isRefresh ? _GetRefreshItems() : GetOwner().GetTopLevelNodes();
 		try
 		{
 			foreach (SyntaxNode syntaxNode in syntaxNodes)
@@ -711,7 +711,7 @@ internal abstract partial class BackgroundParser
 	private bool _IsParserFinished;
 	private Thread _RefreshThread;
 	private ItemRegistry _RefreshRoot;
-	private List<CodeElement2> _RefreshItems;
+	private List<CodeModelElement> _RefreshItems;
 	#endregion
 
 	# region Nested Types

@@ -233,7 +233,7 @@ internal sealed partial class BranchLineLayer
                 }
 
                 List<CodeMapNode> nodes = new List<CodeMapNode>();
-                foreach (CodeElement2 segment in Segments)
+                foreach (CodeModelElement segment in Segments)
                 {
                     IEventDeclaration owner = segment as IEventDeclaration;
                     if (owner != null)

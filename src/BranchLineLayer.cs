@@ -909,7 +909,7 @@ internal sealed partial class BranchLineLayer : AdornmentLayerBase
 
     private sealed partial class RenderState
     {
-        public List<CodeElement2> Segments;
+        public List<CodeModelElement> Segments;
         public SnapshotSpan VisibleSpan;
         public int FirstLine;
         public int LastLine;

@@ -184,18 +184,18 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
     }
 
     [System.CLSCompliant(true)]
-    protected override CodeElement2 BuildItem(
+    protected override CodeModelElement BuildItem(
         SyntaxNode node, 
         CodeModelContext parent, 
-        List<CodeElement2> elementsAll,
-        List<CodeElement2> elementsTypes,
+        List<CodeModelElement> elementsAll,
+        List<CodeModelElement> elementsTypes,
         out IEnumerable<SyntaxNode> childsTopLevel,
         ITextSnapshot snapshot
     )
     {
         // Every element goes into elementsAll; only namespaces, classes, interfaces, enums,
         // structures and delegates also go into elementsTypes.
-        Action<CodeElement2> appendElement = (CodeElement2 element) =>
+        Action<CodeModelElement> appendElement = (CodeModelElement element) =>
         {
             // add to common list (any type of member element)
             elementsAll.Add(element);
@@ -422,7 +422,7 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
     /// block of its type, which is what the code-flow lines walk. Nothing is mounted without a
     /// snapshot (a file parsed from disk).
     /// </summary>
-    private void _MountCodeFlow(SyntaxNode node, CodeElement2 element, CodeModelContext parent, ITextSnapshot snapshot)
+    private void _MountCodeFlow(SyntaxNode node, CodeModelElement element, CodeModelContext parent, ITextSnapshot snapshot)
     {
         IEventDeclaration flowOwner = element as IEventDeclaration;
         if (flowOwner == null || snapshot == null)
@@ -455,7 +455,7 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
     /// <summary>
     /// Mount position of code flow block for roslyn node
     /// </summary>
-    private void _MountOwnCodeFlowBlock(SyntaxNode node, CodeElement2 el, IEventDeclaration parentElement, ITextSnapshot snapshot)
+    private void _MountOwnCodeFlowBlock(SyntaxNode node, CodeModelElement el, IEventDeclaration parentElement, ITextSnapshot snapshot)
     {
         CommentCategory cfEl;
         SyntaxKind kind = node.Kind();

@@ -21,9 +21,9 @@ internal sealed partial class ClassificationTextViewManager
     /// </summary>
     private void RegisterAllElements()
     {
-        List<CodeElement2> elements = m_methodTracker.GetAllNodes();
+        List<CodeModelElement> elements = m_methodTracker.GetAllNodes();
         ITextSnapshot snapshot = m_methodTracker.GetTextBuffer().CurrentSnapshot;
-        foreach (CodeElement2 element in elements)
+        foreach (CodeModelElement element in elements)
         {
             if (element.GetElementTrackingSpan() == null)
                 element.CreateTrackingSpans(snapshot);
@@ -33,7 +33,7 @@ internal sealed partial class ClassificationTextViewManager
 
         foreach (AdornmentLayerBase layer in _layers)
         {
-            foreach (CodeElement2 element in elements)
+            foreach (CodeModelElement element in elements)
                 layer.OnElementUpdated(element);
             foreach (TrackedSpanNode region in regions)
                 layer.OnRegionUpdated(region);

@@ -592,11 +592,11 @@ internal sealed partial class ClassificationTextViewManager
                 {
                     // Each layer gets all removals, then additions, then renames, in that order.
                     // This runs off the UI thread.
-                    foreach (CodeElement2 element in context.args.document.secondarySpans)
+                    foreach (CodeModelElement element in context.args.document.secondarySpans)
                         layer.OnElementRemoved(element);
-                    foreach (CodeElement2 element in context.args.document.primarySpans)
+                    foreach (CodeModelElement element in context.args.document.primarySpans)
                         layer.OnElementAdded(element);
-                    foreach (Tuple<CodeElement2, string> renamed in context.args.document.labeledSpans)
+                    foreach (Tuple<CodeModelElement, string> renamed in context.args.document.labeledSpans)
                         layer.OnElementRenamed(renamed.Item1, renamed.Item2);
                 }
             });

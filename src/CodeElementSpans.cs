@@ -40,7 +40,7 @@ internal static class CodeElementSpans
     /// Finds the node whose element span matches and returns its display span, caching it
     /// on the element.
     /// </summary>
-    public static SnapshotSpan? GetFullBodySnapshotSpan(CodeElement2 element, ITextView view)
+    public static SnapshotSpan? GetFullBodySnapshotSpan(CodeModelElement element, ITextView view)
     {
 
         if ( element == null || view == null )
@@ -56,7 +56,7 @@ internal static class CodeElementSpans
         // Might differ e.g. in the full body
         Span elementStart = element.GetElementSpan();
         element.GetKind();
-        foreach (CodeElement2 objCurrentCE in objICMWindow.GetAllNodes())
+        foreach (CodeModelElement objCurrentCE in objICMWindow.GetAllNodes())
         {
             if (objCurrentCE.GetElementSpan() == elementStart)
             {
@@ -78,7 +78,7 @@ internal static class CodeElementSpans
     }
 
 
-    public static Span? GetCodeElementSpan(CodeElement2 element, ITextView view)
+    public static Span? GetCodeElementSpan(CodeModelElement element, ITextView view)
     {
 
         if (element == null || view == null)
@@ -98,7 +98,7 @@ internal static class CodeElementSpans
         Span objSpanReturnValue;
 
         // Find the real thing 
-        foreach (CodeElement2 objCurrentCE in objICMWindow.GetAllNodes())
+        foreach (CodeModelElement objCurrentCE in objICMWindow.GetAllNodes())
         {
             if (objCurrentCE.GetElementSpan() == objStart)
             {

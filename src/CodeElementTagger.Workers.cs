@@ -54,7 +54,7 @@ internal sealed partial class CodeElementTagger
 		{
 			ElementSpans found = new ElementSpans();
 			// Depth first through the members, so nested types and their members are found too.
-			foreach (CodeElement2 element in this.methodTracker.GetAllNodes())
+			foreach (CodeModelElement element in this.methodTracker.GetAllNodes())
 			{
 				CollectElement(element, snapshot, found);
 			}
@@ -75,7 +75,7 @@ internal sealed partial class CodeElementTagger
 	/// operators public unless private; constructors and destructors; properties) and its
 	/// attribute lists into the attribute spans. Other kinds add only their attributes.
 	/// </summary>
-	private void CollectElement(CodeElement2 element, ITextSnapshot snapshot, ElementSpans found)
+	private void CollectElement(CodeModelElement element, ITextSnapshot snapshot, ElementSpans found)
 	{
 		List<SnapshotSpan> target = null;
 		switch (element.GetKind())
@@ -177,7 +177,7 @@ internal sealed partial class CodeElementTagger
 			owner.RunOnCurrentSnapshot(snapshot =>
 			{
 				ElementSpans found = new ElementSpans();
-				foreach (CodeElement2 element in this.context.changeArgs.document.primarySpans.ToArray())
+				foreach (CodeModelElement element in this.context.changeArgs.document.primarySpans.ToArray())
 				{
 					owner.CollectElement(element, snapshot, found);
 				}

@@ -26,14 +26,14 @@ internal sealed partial class CodeMapController
     private readonly BufferMethodTracker tracker;
     private readonly CodeMapSynchronizer synchronizer = new CodeMapSynchronizer();
     private readonly ObservableCollection<CodeMapItem> items = new ObservableCollection<CodeMapItem>();
-    private readonly Dictionary<CodeElement2, CodeMapItem> itemsByElement = new Dictionary<CodeElement2, CodeMapItem>();
+    private readonly Dictionary<CodeModelElement, CodeMapItem> itemsByElement = new Dictionary<CodeModelElement, CodeMapItem>();
     private readonly CodeMapOutliningSync outliningSync;
     private readonly UsageLevelCalculator usageCalculator;
     private readonly ITextSearchService textSearchService;
     private readonly IEditorOperations editorOperations;
     private string filterText = string.Empty;
     private CodeMapItem cursorItem;
-    private CodeElement2 lastEditedElement;
+    private CodeModelElement lastEditedElement;
     private int itemCount;
     private bool isClosed;
 
@@ -200,7 +200,7 @@ internal sealed partial class CodeMapController
         this.items.Add(container);
     }
 
-    private void AddElements(EditorDocumentBase document, List<CodeElement2> elements, CodeMapItem parent, ObservableCollection<CodeMapItem> target)
+    private void AddElements(EditorDocumentBase document, List<CodeModelElement> elements, CodeMapItem parent, ObservableCollection<CodeMapItem> target)
     {
         if (elements == null)
         {
@@ -210,7 +210,7 @@ internal sealed partial class CodeMapController
         Dictionary<TrackedSpanNode, CodeMapItem> regionItems = new Dictionary<TrackedSpanNode, CodeMapItem>();
         Dictionary<Tuple<CodeMapItem, string>, CodeMapItem> interfaceItems = new Dictionary<Tuple<CodeMapItem, string>, CodeMapItem>();
 
-        foreach (CodeElement2 element in elements)
+        foreach (CodeModelElement element in elements)
         {
             switch (element.GetKind())
             {
@@ -292,7 +292,7 @@ internal sealed partial class CodeMapController
     /// the region items on first use), or null when the element is in none or regions are not
     /// shown.
     /// </summary>
-    private CodeMapItem FindRegionItem(EditorDocumentBase document, CodeElement2 element, CodeMapItem parent, ObservableCollection<CodeMapItem> target, Dictionary<TrackedSpanNode, CodeMapItem> regionItems)
+    private CodeMapItem FindRegionItem(EditorDocumentBase document, CodeModelElement element, CodeMapItem parent, ObservableCollection<CodeMapItem> target, Dictionary<TrackedSpanNode, CodeMapItem> regionItems)
     {
         if (!this.settings.showRegions || parent == null)
         {
@@ -357,7 +357,7 @@ internal sealed partial class CodeMapController
         return new CodeMapItem(text, this, this.settings, this.textView, this.language);
     }
 
-    private CodeMapItem CreateTypeItem(CodeElement2 element, CodeMapItem parent)
+    private CodeMapItem CreateTypeItem(CodeModelElement element, CodeMapItem parent)
     {
         CodeMapItem item = this.NewItem(element.GetName());
         item.CodeElement = element;
@@ -378,7 +378,7 @@ internal sealed partial class CodeMapController
     /// Null for a member the settings hide: API declarations when they are off, and variables,
     /// constants and enum items below their "show" level.
     /// </summary>
-    private CodeMapItem CreateMemberItem(CodeElement2 element, CodeMapItem parent, out CodeMapDecorator decorator)
+    private CodeMapItem CreateMemberItem(CodeModelElement element, CodeMapItem parent, out CodeMapDecorator decorator)
     {
         decorator = null;
         if (!CodeMapFilter.IsMemberShown(element, this.settings))
@@ -526,10 +526,10 @@ internal sealed partial class CodeMapController
     private CodeMapItem FindItemAtCaret()
     {
         CodeMapItem found = null;
-        CodeElement2 element = this.tracker.FindNodeAtCaret(this.textView);
+        CodeModelElement element = this.tracker.FindNodeAtCaret(this.textView);
         while (element != null && !this.itemsByElement.TryGetValue(element, out found))
         {
-            element = element.GetParent() as CodeElement2;
+            element = element.GetParent() as CodeModelElement;
         }
         return found;
     }
@@ -547,7 +547,7 @@ internal sealed partial class CodeMapController
             }
 
             Span visible = Span.FromBounds(this.textView.TextViewLines.FirstVisibleLine.Start.Position, this.textView.TextViewLines.LastVisibleLine.End.Position);
-            foreach (KeyValuePair<CodeElement2, CodeMapItem> pair in this.itemsByElement)
+            foreach (KeyValuePair<CodeModelElement, CodeMapItem> pair in this.itemsByElement)
             {
                 bool inViewport = !pair.Value.IsClassType && visible.Contains(pair.Key.GetElementSpan().Start);
                 if (pair.Value.IsInViewport != inViewport)

@@ -48,8 +48,8 @@ using SyvoRix.CodeSMART.Features.CodeMap;
     /// any SetParentName call.
     /// </summary>
     public CodeMapDecorator(CodeMapItem item, CodeMapSettings o) { _item = item; _showDeclaration = o.UseContainerImages(); _access = o.DimmingLevel(); _isSorting = o.groupByItemKind; SetParentName(string.Empty); }
-    public static CodeMapItem.ItemColor GetDefaultItemColor(CodeElement2 e) { if (e == null) return CodeMapItem.ItemColor.Blue; switch (e.GetKind()) { case CodeElementKind.Struct: case CodeElementKind.Enum: return CodeMapItem.ItemColor.Gray; case CodeElementKind.Interface: return CodeMapItem.ItemColor.Green; } return CodeMapItem.ItemColor.Blue; }
-    public static void GetImageSources(CodeElement2 e, int accessColorMode, out string resDeclarationIcon, out string resAccessIcon) {
+    public static CodeMapItem.ItemColor GetDefaultItemColor(CodeModelElement e) { if (e == null) return CodeMapItem.ItemColor.Blue; switch (e.GetKind()) { case CodeElementKind.Struct: case CodeElementKind.Enum: return CodeMapItem.ItemColor.Gray; case CodeElementKind.Interface: return CodeMapItem.ItemColor.Green; } return CodeMapItem.ItemColor.Blue; }
+    public static void GetImageSources(CodeModelElement e, int accessColorMode, out string resDeclarationIcon, out string resAccessIcon) {
       // Property accessors and a null element get no icons. Both outputs are empty strings, never
       // null.
       resAccessIcon = string.Empty; resDeclarationIcon = string.Empty; if (e == null || e.GetKind() == CodeElementKind.PropertyAccessor) return;

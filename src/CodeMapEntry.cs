@@ -6,7 +6,7 @@ using App.CodeMap;
 internal sealed class CodeMapEntry : NotifyPropertyChangedBase
 {
   private EobDetailPanel _EobDetailUI;
-  private CodeElement2 _CodeElement;
+  private CodeModelElement _CodeElement;
   private TrackedSpanNode _Region;
   /// <summary>
   /// the underlying property for Name, didn't use automatic props because
@@ -25,7 +25,7 @@ internal sealed class CodeMapEntry : NotifyPropertyChangedBase
   /// "(int)". If the label is not found, the label becomes ParamInfo and Name falls back to the
   /// full text. Implicit elements always use the text.
   /// </summary>
-  public CodeMapEntry(CodeElement2 cm, string s)
+  public CodeMapEntry(CodeModelElement cm, string s)
   {
     CodeElement = cm;
     if (!cm.GetIsImplicit())
@@ -140,7 +140,7 @@ internal sealed class CodeMapEntry : NotifyPropertyChangedBase
     }
   }
 
-  public CodeElement2 CodeElement
+  public CodeModelElement CodeElement
   {
     get
     {

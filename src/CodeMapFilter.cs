@@ -48,7 +48,7 @@ internal static class CodeMapFilter
     /// API declarations show only when they are on; variables, constants and enum items only at
     /// their "show" level. Other members always show (the kind filter applies later).
     /// </summary>
-    public static bool IsMemberShown(CodeElement2 element, CodeMapSettings settings)
+    public static bool IsMemberShown(CodeModelElement element, CodeMapSettings settings)
     {
         switch (element.GetKind())
         {
@@ -65,7 +65,7 @@ internal static class CodeMapFilter
     /// The innermost #region holding the element, when that region starts inside the container
     /// element; a region around the whole container belongs to the level above. Null otherwise.
     /// </summary>
-    public static TrackedSpanNode FindRegion(EditorDocumentBase document, CodeElement2 element, CodeElement2 container)
+    public static TrackedSpanNode FindRegion(EditorDocumentBase document, CodeModelElement element, CodeModelElement container)
     {
         TrackedSpanNode region = document.GetMarkerAtPosition(element.GetElementSpan().Start);
         if (region == null || !IsInside(region, container, document.GetTextBuffer().CurrentSnapshot))
@@ -78,7 +78,7 @@ internal static class CodeMapFilter
     /// <summary>
     /// Whether the region starts inside the container element's body.
     /// </summary>
-    public static bool IsInside(TrackedSpanNode region, CodeElement2 container, ITextSnapshot snapshot)
+    public static bool IsInside(TrackedSpanNode region, CodeModelElement container, ITextSnapshot snapshot)
     {
         if (region == null || container == null)
         {

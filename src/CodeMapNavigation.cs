@@ -45,7 +45,7 @@ static class CodeMapNavigation
                 !item.IsRegion &&
                 !item.IsNamedBookmark)
             {
-                CodeElement2 ce = null;
+                CodeModelElement ce = null;
                 if (!item.IsWorkbenchItem)
                 {
                     ce = item.CodeElement;
@@ -212,7 +212,7 @@ static class CodeMapNavigation
     /// Moves the caret to the element in the given view and centres it. Returns false only when
     /// there is no element or no project item; a caret move that throws is caught by the caller.
     /// </summary>
-    private static bool NavigateToCodeElement(CodeElement2 item, IWpfTextView activeTextView, bool toEnd, bool fromMap)
+    private static bool NavigateToCodeElement(CodeModelElement item, IWpfTextView activeTextView, bool toEnd, bool fromMap)
     {
         bool result = false;
         if (item == null) return result;

@@ -26,12 +26,12 @@ internal sealed class CodeMapOutliningSync
     private Boolean isExpanding = false;
     private Boolean syncEnabled;
     private Boolean syncCollapsingEnabled;
-    private Dictionary<CodeElement2, CodeMapItem> nodeToViewModelDict;
+    private Dictionary<CodeModelElement, CodeMapItem> nodeToViewModelDict;
     private EventHandler<RegionEventArgs> regionChanged;
 
 
 
-    public CodeMapOutliningSync(IOutliningManagerService olman, IWpfTextView textView, BufferMethodTracker methodTracker, MiniViewTreeView treeView, Dictionary<CodeElement2, CodeMapItem> nodeToViewModelDict)
+    public CodeMapOutliningSync(IOutliningManagerService olman, IWpfTextView textView, BufferMethodTracker methodTracker, MiniViewTreeView treeView, Dictionary<CodeModelElement, CodeMapItem> nodeToViewModelDict)
     {
         this.olman = olman;
         this.textView = textView;

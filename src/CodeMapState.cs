@@ -147,7 +147,7 @@ internal sealed class CodeMapState : ToolMenuHost
 
     public event EventHandler<ElementActivatedEventArgs> ElementActivated;
 
-    public void OnElementActivated(CodeElement2 element)
+    public void OnElementActivated(CodeModelElement element)
     {
         EventHandler<ElementActivatedEventArgs> local = ElementActivated;
         if (local != null)
@@ -633,12 +633,12 @@ internal sealed class CodeMapState : ToolMenuHost
 
     internal sealed class ElementActivatedEventArgs : EventArgs
     {
-        public ElementActivatedEventArgs(CodeElement2 element)
+        public ElementActivatedEventArgs(CodeModelElement element)
         {
             Element = element;
         }
 
-        public CodeElement2 Element { get; private set; }
+        public CodeModelElement Element { get; private set; }
     }
 
     internal sealed class VisibilityChangedEventArgs : EventArgs

@@ -5,5 +5,5 @@ using System.Collections.Generic;
 /// </summary>
 internal interface CodeModelContext
 {
-    List<CodeElement2> GetMembers();
+    List<CodeModelElement> GetMembers();
 }

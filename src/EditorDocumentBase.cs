@@ -22,7 +22,7 @@ abstract class EditorDocumentBase
     /// <summary>
     /// Top level nodes of the file.
     /// </summary>
-    private List<CodeElement2> topLevelNodes;
+    private List<CodeModelElement> topLevelNodes;
 
     /// <summary>
     /// Language of the tag parser.
@@ -73,7 +73,7 @@ abstract class EditorDocumentBase
         // null collection; they only find nothing until a parse fills the root.
         SetParseMode(default(TrackerState));
         SetRootNode(new ItemRegistry());
-        SetTopLevelNodes(new List<CodeElement2>());
+        SetTopLevelNodes(new List<CodeModelElement>());
         SetMarkers(new List<TrackedSpanNode>());
         SetPendingMarkers(new List<TrackedSpanNode>());
     }
@@ -118,7 +118,7 @@ abstract class EditorDocumentBase
     /// Get the top level nodes of the file.
     /// </summary>
     /// <returns>List of the nodes.</returns>
-    public List<CodeElement2> GetTopLevelNodes()
+    public List<CodeModelElement> GetTopLevelNodes()
     {
         return topLevelNodes;
     }
@@ -127,7 +127,7 @@ abstract class EditorDocumentBase
     /// Set the top level nodes of the file.
     /// </summary>
     /// <param name="value">List of the nodes.</param>
-    private void SetTopLevelNodes(List<CodeElement2> value)
+    private void SetTopLevelNodes(List<CodeModelElement> value)
     {
         topLevelNodes = value;
     }
@@ -137,7 +137,7 @@ abstract class EditorDocumentBase
     /// level nodes; in C# the top level nodes are the types, and their members are found here too.
     /// </summary>
     /// <returns>List of the nodes.</returns>
-    public List<CodeElement2> GetAllNodes()
+    public List<CodeModelElement> GetAllNodes()
     {
         return GetNodesUnder(GetRootNode().GetMembers());
     }
@@ -147,10 +147,10 @@ abstract class EditorDocumentBase
     /// </summary>
     /// <param name="members">Members of a node.</param>
     /// <returns>List of the nodes.</returns>
-    public static List<CodeElement2> GetNodesUnder(List<CodeElement2> members)
+    public static List<CodeModelElement> GetNodesUnder(List<CodeModelElement> members)
     {
-        List<CodeElement2> nodes = new List<CodeElement2>();
-        foreach (CodeElement2 node in members.ToArray())
+        List<CodeModelElement> nodes = new List<CodeModelElement>();
+        foreach (CodeModelElement node in members.ToArray())
         {
             nodes.Add(node);
             CodeModelContext container = node as CodeModelContext;
@@ -311,7 +311,7 @@ abstract class EditorDocumentBase
     /// </summary>
     /// <param name="textView">Current text view.</param>
     /// <returns>Deepest node containing the caret.</returns>
-    public CodeElement2 FindNodeAtCaret(ITextView textView)
+    public CodeModelElement FindNodeAtCaret(ITextView textView)
     {
         return FindNodeAtPosition(textView.Caret.Position.BufferPosition.Position);
     }
@@ -321,7 +321,7 @@ abstract class EditorDocumentBase
     /// </summary>
     /// <param name="location">Location.</param>
     /// <returns>Deepest node containing the location.</returns>
-    public CodeElement2 FindNodeAtPosition(int location)
+    public CodeModelElement FindNodeAtPosition(int location)
     {
         // An empty root means no parse has finished yet; callers get null here, which the owner
         // and namespace lookups pass on as not ready.
@@ -332,13 +332,13 @@ abstract class EditorDocumentBase
         }
 
         ITextSnapshot textSnapshot = GetTextBuffer().CurrentSnapshot;
-        List<CodeElement2> children = GetRootNode().GetMembers();
+        List<CodeModelElement> children = GetRootNode().GetMembers();
         int index = 0;
         // The walk goes down one level at a time: it scans siblings in order and, on the first one
         // whose span holds the location, descends into its members and never looks at later
         // siblings.
-        CodeElement2 child = children[index];
-        CodeElement2 parseRange = null;
+        CodeModelElement child = children[index];
+        CodeModelElement parseRange = null;
         while (child != null)
         {
             // Get spans.
@@ -429,7 +429,7 @@ abstract class EditorDocumentBase
     /// </summary>
     /// <param name="snapshotSpan">View span.</param>
     /// <returns>Intersecting nodes.</returns>
-    public List<CodeElement2> FindNodesInSpan(SnapshotSpan snapshotSpan)
+    public List<CodeModelElement> FindNodesInSpan(SnapshotSpan snapshotSpan)
     {
         if (GetRootNode().GetMembers().Count == 0)
         {
@@ -437,8 +437,8 @@ abstract class EditorDocumentBase
             return null;
         }
 
-        List<CodeElement2> mainParseRanges = new List<CodeElement2>();
-        foreach (CodeElement2 parseRange in GetTopLevelNodes())
+        List<CodeModelElement> mainParseRanges = new List<CodeModelElement>();
+        foreach (CodeModelElement parseRange in GetTopLevelNodes())
         {
             // Only event declarations among the top level nodes are windowed; every other kind is
             // never returned here.
@@ -448,7 +448,7 @@ abstract class EditorDocumentBase
             }
         }
         // This is required when there are no ranges to window for.
-        List<CodeElement2> hits = new List<CodeElement2>();
+        List<CodeModelElement> hits = new List<CodeModelElement>();
 
         // An empty list, not null, is returned when parsed but with no event declarations, so
         // callers can tell that apart from not parsed.
@@ -465,7 +465,7 @@ abstract class EditorDocumentBase
         int viewStart;
 
         int index = 0;
-        CodeElement2 mainParseRange = mainParseRanges[index];
+        CodeModelElement mainParseRange = mainParseRanges[index];
         while (mainParseRange != null)
         {
             // Get parse span.
@@ -532,7 +532,7 @@ abstract class EditorDocumentBase
     public TypeDeclarationWrapper FindOwnerNodeAt(int location)
     {
         // Find the hierarchical level.
-        CodeElement2 parseRange = FindNodeAtPosition(location);
+        CodeModelElement parseRange = FindNodeAtPosition(location);
         // This indicates not ready.
         if (parseRange == null)
         {
@@ -541,7 +541,7 @@ abstract class EditorDocumentBase
         // Move up the hierarchy until the matching item is found.
         while (!(parseRange.GetParent() is ItemRegistry) && !parseRange.GetIsImplicit())
         {
-            parseRange = parseRange.GetParent() as CodeElement2;
+            parseRange = parseRange.GetParent() as CodeModelElement;
         }
         return parseRange as TypeDeclarationWrapper;
     }
@@ -554,7 +554,7 @@ abstract class EditorDocumentBase
     public NamespaceNode FindBlockNodeAt(int location)
     {
         // Find the hierarchical level.
-        CodeElement2 parseRange = FindNodeAtPosition(location);
+        CodeModelElement parseRange = FindNodeAtPosition(location);
         // This indicates not ready.
         if (parseRange == null)
         {
@@ -563,7 +563,7 @@ abstract class EditorDocumentBase
         // Move up the hierarchy until the matching item is found.
         while (!(parseRange.GetParent() is ItemRegistry) && !(parseRange is NamespaceNode))
         {
-            parseRange = parseRange.GetParent() as CodeElement2;
+            parseRange = parseRange.GetParent() as CodeModelElement;
         }
         return parseRange as NamespaceNode;
     }
@@ -573,7 +573,7 @@ abstract class EditorDocumentBase
     /// </summary>
     /// <param name="parseRange">Code node.</param>
     /// <returns>Marker if found, otherwise null.</returns>
-    public TrackedSpanNode GetMarkerFor(CodeElement2 parseRange)
+    public TrackedSpanNode GetMarkerFor(CodeModelElement parseRange)
     {
         // Both marker lookups go straight to the parser, which must be set before calling them.
         return editorService.GetNodeTracker().FindItemAtCaret(parseRange);
@@ -598,7 +598,7 @@ abstract class EditorDocumentBase
     public void ApplyStoredStateToCodeElement(bool deep)
     {
         ITextSnapshot snapshot = GetTextBuffer().CurrentSnapshot;
-        foreach (CodeElement2 element in deep ? GetAllNodes() : GetRootNode().GetMembers())
+        foreach (CodeModelElement element in deep ? GetAllNodes() : GetRootNode().GetMembers())
         {
             if (element.GetElementTrackingSpan() == null && !(element is EnumMemberModel))
             {

@@ -103,7 +103,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
             (object)this.extImage));
     }
 
-    public override void OnElementAdded(CodeElement2 element)
+    public override void OnElementAdded(CodeModelElement element)
     {
         try
         {
@@ -124,7 +124,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     /// The old item is dropped and a new one made; its old visual is passed on so it is removed
     /// only when the new one is placed.
     /// </summary>
-    public override void OnElementRenamed(CodeElement2 element, string oldName)
+    public override void OnElementRenamed(CodeModelElement element, string oldName)
     {
         try
         {
@@ -155,7 +155,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
         }
     }
 
-    public override void OnElementRemoved(CodeElement2 element)
+    public override void OnElementRemoved(CodeModelElement element)
     {
         try
         {
@@ -194,7 +194,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
         }
     }
 
-    private bool IsValidElement(CodeElement2 element)
+    private bool IsValidElement(CodeModelElement element)
     {
         return this._matchingElements.ContainsKey(element.GetKind());
     }
@@ -273,7 +273,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     /// <summary>
     /// Replaces the element's existing item with a new one, as a rename does.
     /// </summary>
-    public override void OnElementUpdated(CodeElement2 element)
+    public override void OnElementUpdated(CodeModelElement element)
     {
         this.OnElementRenamed(element, null);
     }
@@ -282,7 +282,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     {
     }
 
-    private ElementImageItem AddClassImages(CodeElement2 element)
+    private ElementImageItem AddClassImages(CodeModelElement element)
     {
         if (element == null)
             return null;

@@ -15,7 +15,7 @@ internal sealed partial class EnumMemberModel : TokenFlagWalker
         SetKind(CodeElementKind.Field);
         // Modifiers and the element span come from the whole declaration, shared by every
         // declarator in it.
-        ApplyModifierTokens(declaration.Modifiers, CodeElement2.CSharpModifierMap);
+        ApplyModifierTokens(declaration.Modifiers, CodeModelElement.CSharpModifierMap);
         SetElementSpan(CodeTextHelpers.GetNodeSpan(declaration));
         // The type text is taken as written in the source, for example "List<int>".
         keyword = declaration.Declaration.Type.ToString();
@@ -32,7 +32,7 @@ internal sealed partial class EnumMemberModel : TokenFlagWalker
         {
             SetAccess(AccessModifier.Private);
         }
-        ApplyModifierTokens(declaration.Modifiers, CodeElement2.VisualBasicModifierMap);
+        ApplyModifierTokens(declaration.Modifiers, CodeModelElement.VisualBasicModifierMap);
         SetElementSpan(CodeTextHelpers.GetNodeSpan(declaration));
         // Only a simple As clause gives the type text. With no As clause, or another kind of As
         // clause, the keyword is left unset.

@@ -30,16 +30,16 @@ internal sealed partial class EnumMemberModel : TokenFlagWalker {
 		isMarked = value;
 	}
 
-	protected override void ApplyModifierTokens(Microsoft.CodeAnalysis.SyntaxTokenList tokens, Dictionary<string, CodeElement2.ModifierKind> modifiers) {
+	protected override void ApplyModifierTokens(Microsoft.CodeAnalysis.SyntaxTokenList tokens, Dictionary<string, CodeModelElement.ModifierKind> modifiers) {
 		base.ApplyModifierTokens(tokens, modifiers);
 		var enumerator = tokens.GetEnumerator();
 		while (enumerator.MoveNext()) {
 			var token = enumerator.Current;
-			CodeElement2.ModifierKind kind;
+			CodeModelElement.ModifierKind kind;
 			// A token is only checked when its text is a known modifier key; other tokens are
 			// skipped.
 			if (modifiers.TryGetValue(token.Text, out kind)) {
-				if (kind == CodeElement2.ModifierKind.Const) {
+				if (kind == CodeModelElement.ModifierKind.Const) {
 					SetMarked(true);
 				}
 			}

@@ -102,7 +102,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
     /// Adds details for a code element.
     /// </summary>
     /// <param name="element"></param>
-    public override void OnElementAdded(CodeElement2 element) {
+    public override void OnElementAdded(CodeModelElement element) {
         try {
             if (IsCodeElementValid(element)) {
                 CodeMapEntry detailsElement = CreateDetailsAdornment(element);
@@ -120,7 +120,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
     /// </summary>
     /// <param name="element"></param>
     /// <param name="oldName"></param>
-    public override void OnElementRenamed(CodeElement2 element, string oldName) {
+    public override void OnElementRenamed(CodeModelElement element, string oldName) {
         try {
             // Called only for its effect of refreshing the cached element span; the result is
             // unused.
@@ -160,7 +160,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
     /// Removes details of a code element.
     /// </summary>
     /// <param name="element"></param>
-    public override void OnElementRemoved(CodeElement2 element) {
+    public override void OnElementRemoved(CodeModelElement element) {
         try {
             foreach (CodeMapEntry detailsElement in _detailsAdornmentUIs) {
                 // Each removal captures its own state, so the queued dispatcher call gets the
@@ -284,7 +284,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
     /// </summary>
     /// <param name="element">Code element.</param>
     /// <returns>True or false.</returns>
-    bool IsCodeElementValid(CodeElement2 element) {
+    bool IsCodeElementValid(CodeModelElement element) {
         if (_types.Contains(element.GetKind())) {
             Span elementSpan = element.GetBodySpan();
             // Bodies that are empty or sit on one line get no details, since there is no separate
@@ -336,7 +336,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
     /// Registers an updated code element.
     /// </summary>
     /// <param name="element">Code element.</param>
-    public override void OnElementUpdated(CodeElement2 element) {
+    public override void OnElementUpdated(CodeModelElement element) {
         if (IsCodeElementValid(element)) {
             // The new entry is added to the list but not shown here; it is drawn on the next span
             // change.
@@ -357,7 +357,7 @@ internal sealed partial class EobDetailsAdornmentLayer : AdornmentLayerBase {
     /// </summary>
     /// <param name="element"></param>
     /// <returns></returns>
-    CodeMapEntry CreateDetailsAdornment(CodeElement2 element) {
+    CodeMapEntry CreateDetailsAdornment(CodeModelElement element) {
         string typeSign = string.Empty;
         // Kinds with no sign leave typeSign null, since TryGetValue writes the default on a miss.
         _signs.TryGetValue(element.GetKind(), out typeSign);

@@ -26,7 +26,7 @@ internal sealed class EventDeclarationItem : TokenFlagWalker, IEventDeclaration 
         : this(decl, decl.Identifier, context, document) {
         // The modifiers come from the enclosing field declaration, because a single event
         // declaration may declare several variables.
-        ApplyModifierTokens(parentDecl.Modifiers, CodeElement2.CSharpModifierMap);
+        ApplyModifierTokens(parentDecl.Modifiers, CodeModelElement.CSharpModifierMap);
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ internal sealed class EventDeclarationItem : TokenFlagWalker, IEventDeclaration 
     /// </summary>
     public EventDeclarationItem(VBSyntax.EventStatementSyntax decl, CodeModelContext context, EditorDocumentBase document)
         : this(decl, decl.Identifier, context, document) {
-        ApplyModifierTokens(decl.Modifiers, CodeElement2.VisualBasicModifierMap);
+        ApplyModifierTokens(decl.Modifiers, CodeModelElement.VisualBasicModifierMap);
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ internal sealed class EventDeclarationItem : TokenFlagWalker, IEventDeclaration 
     /// </summary>
     public EventDeclarationItem(VBSyntax.EventBlockSyntax decl, CodeModelContext context, EditorDocumentBase document)
         : this(decl, decl.EventStatement.Identifier, context, document) {
-        ApplyModifierTokens(decl.EventStatement.Modifiers, CodeElement2.VisualBasicModifierMap);
+        ApplyModifierTokens(decl.EventStatement.Modifiers, CodeModelElement.VisualBasicModifierMap);
         // The body runs from the start of the event statement's full span to the end of End Event.
         SetBodySpanFromTextSpans(decl.EventStatement.FullSpan, decl.EndEventStatement.Span);
     }

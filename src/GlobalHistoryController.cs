@@ -176,7 +176,7 @@ internal sealed partial class GlobalHistoryController
         return;
       }
 
-      CodeElement2 ch = ni.GetCodeElement();
+      CodeModelElement ch = ni.GetCodeElement();
       if (ch == null)
       {
         if (MessageBox.Show("Could not find location, probably the corresponding item in code is no longer available.\n\nRemove this history entry?", "History", MessageBoxButton.YesNo, MessageBoxImage.Exclamation) == MessageBoxResult.Yes)
@@ -232,7 +232,7 @@ internal sealed partial class GlobalHistoryController
   /// centers it. Returns false when the element, its text document or the selection is missing, or
   /// when moving fails.
   /// </summary>
-  private bool JumpToMemberOnClick(CodeElement2 GHI_CodeMapItem, IWpfTextView wpfView, bool bActivateView)
+  private bool JumpToMemberOnClick(CodeModelElement GHI_CodeMapItem, IWpfTextView wpfView, bool bActivateView)
   {
     if (GHI_CodeMapItem == null)
     {
@@ -434,7 +434,7 @@ internal sealed partial class GlobalHistoryController
   /// Puts an element at the front of the history. Elements with no containing name are skipped, and
   /// an existing matching entry is removed first, so duplicates never arise.
   /// </summary>
-  private void addCodeMapItemToGlobalHistory(CodeElement2 element, string imageSource, string imageSourceScope, bool isPublic)
+  private void addCodeMapItemToGlobalHistory(CodeModelElement element, string imageSource, string imageSourceScope, bool isPublic)
   {
     ItemContext item = new ItemContext();
     item.Element = element;
@@ -577,7 +577,7 @@ internal sealed partial class GlobalHistoryController
 
   private sealed partial class ItemContext
   {
-    public CodeElement2 Element;
+    public CodeModelElement Element;
     public string ContainingName;
   }
 

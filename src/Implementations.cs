@@ -1271,7 +1271,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
 /// <summary>
 /// Code element of a type declaration with its base types.
 /// </summary>
-internal partial class TypeDeclarationWrapper : CodeElement2, CodeModelContext, IEventDeclaration
+internal partial class TypeDeclarationWrapper : CodeModelElement, CodeModelContext, IEventDeclaration
 {
     /// <summary>
     /// The base type name.
@@ -1286,7 +1286,7 @@ internal partial class TypeDeclarationWrapper : CodeElement2, CodeModelContext, 
     /// <summary>
     /// The children.
     /// </summary>
-    private List<CodeElement2> Children = new List<CodeElement2>();
+    private List<CodeModelElement> Children = new List<CodeModelElement>();
 
     /// <summary>
     /// The property types.
@@ -1348,7 +1348,7 @@ internal partial class TypeDeclarationWrapper : CodeElement2, CodeModelContext, 
     /// <returns>
     /// The children.
     /// </returns>
-    public List<CodeElement2> GetMembers()
+    public List<CodeModelElement> GetMembers()
     {
         return Children;
     }
@@ -1423,7 +1423,7 @@ internal partial class TypeDeclarationWrapper : CodeElement2, CodeModelContext, 
                         }
                     }
 
-                    currTag = currTag is ItemRegistry ? null : (currTag as CodeElement2).GetParent();
+                    currTag = currTag is ItemRegistry ? null : (currTag as CodeModelElement).GetParent();
                 }
 
                 // Only the first listed type can become the base class. Later types are always
@@ -1522,7 +1522,7 @@ internal sealed class ElementImageItem : NotifyPropertyChangedBase2
     /// <summary>
     /// The code element.
     /// </summary>
-    private CodeElement2 _codeElement;
+    private CodeModelElement _codeElement;
 
     /// <summary>
     /// The image source.
@@ -1547,7 +1547,7 @@ internal sealed class ElementImageItem : NotifyPropertyChangedBase2
     /// <param name="codeElement">The code element.</param>
     /// <param name="imgSrc">The img src.</param>
     /// <param name="goToEndTagImgSrc">The go to end tag img src.</param>
-    public ElementImageItem(CodeElement2 codeElement, string imgSrc, string goToEndTagImgSrc)
+    public ElementImageItem(CodeModelElement codeElement, string imgSrc, string goToEndTagImgSrc)
     {
         this.CodeElement = codeElement;
         this.ImgSrc = imgSrc;
@@ -1619,7 +1619,7 @@ internal sealed class ElementImageItem : NotifyPropertyChangedBase2
     /// Gets the code element.
     /// </summary>
     /// <value>The code element.</value>
-    public CodeElement2 CodeElement
+    public CodeModelElement CodeElement
     {
         get
         {

@@ -6,10 +6,10 @@ using System.Collections.Generic;
 /// </summary>
 internal sealed class ItemRegistry : CodeModelContext, IInheritedMembers
 {
-    private readonly List<CodeElement2> members = new List<CodeElement2>();
+    private readonly List<CodeModelElement> members = new List<CodeModelElement>();
     private readonly Dictionary<string, string> settings = new Dictionary<string, string>();
 
-    public List<CodeElement2> GetMembers()
+    public List<CodeModelElement> GetMembers()
     {
         return members;
     }

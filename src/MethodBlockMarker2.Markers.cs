@@ -20,7 +20,7 @@ sealed partial class MethodBlockMarker2
 	/// Marks the element with the colour unless it already carries a mark of that colour. Marks of
 	/// other colours stay, so a history mark and a colour mark can cover the same method.
 	/// </summary>
-	private void AddMethodMarker(CodeElement2 ce, HighlightColor color)
+	private void AddMethodMarker(CodeModelElement ce, HighlightColor color)
 	{
 		try
 		{
@@ -44,7 +44,7 @@ sealed partial class MethodBlockMarker2
 	/// Marks the element for a short while: a one-shot timer fades the gizmo out, and the end of the
 	/// fade removes it.
 	/// </summary>
-	private void AddTimedMethodMarker(CodeElement2 ce, HighlightColor color)
+	private void AddTimedMethodMarker(CodeModelElement ce, HighlightColor color)
 	{
 		try
 		{
@@ -74,7 +74,7 @@ sealed partial class MethodBlockMarker2
 	/// Removes the element's marks of the colour (None: of every colour). Immediately takes them off
 	/// the layer; otherwise each fades out first and leaves the layer when the fade ends.
 	/// </summary>
-	private void RemoveMethodMarker(CodeElement2 ce, bool immediately, HighlightColor color = HighlightColor.None)
+	private void RemoveMethodMarker(CodeModelElement ce, bool immediately, HighlightColor color = HighlightColor.None)
 	{
 		try
 		{

@@ -77,7 +77,7 @@ sealed partial class MethodBlockMarker2
 			if (m_view == null || m_layer == null)
 				return;
 
-			CodeElement2 ce = gettingTextViewSnapshot.FindNodeAtCaret(m_view);
+			CodeModelElement ce = gettingTextViewSnapshot.FindNodeAtCaret(m_view);
 
 			if (ce != null)
 				MarkMethod(ce,color);
@@ -91,7 +91,7 @@ sealed partial class MethodBlockMarker2
         }
     }
 
-	public void MarkMethod(CodeElement2 ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor color)
+	public void MarkMethod(CodeModelElement ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor color)
 	{
         try
         {
@@ -113,7 +113,7 @@ sealed partial class MethodBlockMarker2
         }
     }
 
-	public void MarkMethodTimed(CodeElement2 ce )
+	public void MarkMethodTimed(CodeModelElement ce )
 	{
         try
         {
@@ -151,7 +151,7 @@ sealed partial class MethodBlockMarker2
         }
     }
 
-    private GizmoControl _CreateGizmo (CodeElement2 ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor color)
+    private GizmoControl _CreateGizmo (CodeModelElement ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor color)
     {
         Microsoft.VisualStudio.Text.Span? ss = CodeElementSpans.GetCodeElementSpan(ce,this.m_view);
         if (ss == null)
@@ -230,7 +230,7 @@ sealed partial class MethodBlockMarker2
                 return;
             }
 
-            CodeElement2 ce = gettingTextViewSnapshot.FindNodeAtCaret(m_view);
+            CodeModelElement ce = gettingTextViewSnapshot.FindNodeAtCaret(m_view);
 
             UnmarkMethod(ce);
         }
@@ -240,7 +240,7 @@ sealed partial class MethodBlockMarker2
         }
     }
 
-    public void UnmarkMethod (CodeElement2 ce)
+    public void UnmarkMethod (CodeModelElement ce)
 	{
 		if (ce == null)
         {
@@ -269,7 +269,7 @@ sealed partial class MethodBlockMarker2
         }
     }
 
-	public void UnmarkMethodColor(CodeElement2 ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor color)
+	public void UnmarkMethodColor(CodeModelElement ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor color)
 	{
 		if (ce == null)
         {
@@ -282,7 +282,7 @@ sealed partial class MethodBlockMarker2
 			})); 
 	}
 
-	public void UnmarkMethodDeferred(CodeElement2 ce)
+	public void UnmarkMethodDeferred(CodeModelElement ce)
 	{
 		if (ce == null)
         {
@@ -300,7 +300,7 @@ sealed partial class MethodBlockMarker2
 	/// Returns the first gizmo whose current span equals the element's span. None matches any
 	/// colour, and spans that fail to resolve count as no match.
 	/// </summary>
-	private GizmoControl FindGizmo(CodeElement2 ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor color)
+	private GizmoControl FindGizmo(CodeModelElement ce, SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.HighlightColor color)
 	{
 		Microsoft.VisualStudio.Text.Span? ss = CodeElementSpans.GetCodeElementSpan(ce,this.m_view);
 		if (ss == null)

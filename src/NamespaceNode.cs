@@ -12,10 +12,10 @@ using Microsoft.CodeAnalysis.VisualBasic.Syntax;
 /// Namespace element whose import map (alias or name to target) is exposed as inherited settings to
 /// its members.
 /// </summary>
-internal sealed class NamespaceNode : CodeElement2, IInheritedMembers, CodeModelContext {
+internal sealed class NamespaceNode : CodeModelElement, IInheritedMembers, CodeModelContext {
 	#region Private Properties
 
-	private List<CodeElement2> members = new List<CodeElement2>();
+	private List<CodeModelElement> members = new List<CodeModelElement>();
 	private Dictionary<string, string> imports = new Dictionary<string, string>();
 
 	#endregion Private Properties
@@ -60,7 +60,7 @@ internal sealed class NamespaceNode : CodeElement2, IInheritedMembers, CodeModel
 
 	#region CodeModelContext Members
 
-	public List<CodeElement2> GetMembers() {
+	public List<CodeModelElement> GetMembers() {
 		return members;
 	}
 

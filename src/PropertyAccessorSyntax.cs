@@ -15,7 +15,7 @@ internal sealed class PropertyAccessorSyntax : TokenFlagWalker
     {
         SetKind(CodeElementKind.PropertyAccessor);
         // An accessor without its own modifier has the property's access.
-        CodeElement2 property = context as CodeElement2;
+        CodeModelElement property = context as CodeModelElement;
         if (property != null && node.Modifiers.Count == 0)
         {
             SetAccess(property.GetAccess());
@@ -28,7 +28,7 @@ internal sealed class PropertyAccessorSyntax : TokenFlagWalker
             node.AccessorStatement.Modifiers, context, document)
     {
         SetKind(CodeElementKind.PropertyAccessor);
-        CodeElement2 property = context as CodeElement2;
+        CodeModelElement property = context as CodeModelElement;
         if (property != null && node.AccessorStatement.Modifiers.Count == 0)
         {
             SetAccess(property.GetAccess());

@@ -13,7 +13,7 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
 {
     private bool isWritable;
     private bool isExplImpl;
-    private List<CodeElement2> members = new List<CodeElement2>();
+    private List<CodeModelElement> members = new List<CodeModelElement>();
     private List<HighlightNode> entries = new List<HighlightNode>();
     private string part1 = string.Empty;
     private string part2 = string.Empty;
@@ -142,7 +142,7 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
         isWritable = val;
     }
 
-    public List<CodeElement2> GetMembers()
+    public List<CodeModelElement> GetMembers()
     {
         return members;
     }

@@ -307,7 +307,7 @@ internal sealed class RecentItem : NotifyPropertyChangedBase, IComparable<Recent
     return 1;
   }
 
-  public CodeElement2 GetCodeElement()
+  public CodeModelElement GetCodeElement()
   {
     // Traverse tree of projects of current solution
     // Find project with full name same as this.ProjectFullName (we are doing this because ProjectItem(s) may not know their UniqueName, despite MSDN)
@@ -400,11 +400,11 @@ internal sealed class RecentItem : NotifyPropertyChangedBase, IComparable<Recent
     return null;
   }
 
-  private CodeElement2 GetCodeElement(BufferMethodTracker tracker)
+  private CodeModelElement GetCodeElement(BufferMethodTracker tracker)
   {
     // Every node is compared, C# members too. Each node's key from SymbolKeyFormatter must equal
     // ID exactly. With no match, the result is null.
-    foreach (CodeElement2 element in tracker.GetAllNodes())
+    foreach (CodeModelElement element in tracker.GetAllNodes())
     {
       if (SymbolKeyFormatter.FormatKey(element).Equals(this.ID))
       {

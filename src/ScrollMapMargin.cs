@@ -279,7 +279,7 @@ internal sealed class ScrollMapMargin : ITextViewMargin, IWpfTextViewMargin, IDi
         }
     }
 
-    public void RemoveCodeElement(CodeElement2 element, bool refresh)
+    public void RemoveCodeElement(CodeModelElement element, bool refresh)
     {
         Span? elementSpan = CodeElementSpans.GetCodeElementSpan(element, this.textView);
         if (elementSpan == null)

@@ -35,7 +35,7 @@ internal static class SearchScopeState {
     /// Only elements that implement IContainedSymbol and have a non-empty display name change the
     /// state. Any other element returns false and keeps the previous values.
     /// </summary>
-    public static bool TryLoad(CodeElement2 element) {
+    public static bool TryLoad(CodeModelElement element) {
         IContainedSymbol symbol = element as IContainedSymbol;
         if (symbol != null && symbol.GetDisplayName().Length > 0) {
             SetCurrentFilter(symbol.GetDisplayName());

@@ -11,7 +11,7 @@ internal sealed class SignatureFormatter {
 	/// Builds "modifiers kind Name: Base, I1, I2" for type declarations; any other element, or any
 	/// exception, gives an empty string.
 	/// </summary>
-	public string FormatDescription(CodeElement2 element, CodeContextKind kind, string first, string second) {
+	public string FormatDescription(CodeModelElement element, CodeContextKind kind, string first, string second) {
 		try {
 			var typeDeclaration = element as TypeDeclarationWrapper;
 			if (typeDeclaration != null) {
@@ -43,7 +43,7 @@ internal sealed class SignatureFormatter {
 	/// Exceptions are swallowed, so a partial signature built before the failure is still returned.
 	/// Kinds not listed yield only the modifiers.
 	/// </summary>
-	public string FormatSignature(CodeElement2 element, CodeContextKind kind, string text) {
+	public string FormatSignature(CodeModelElement element, CodeContextKind kind, string text) {
 		var builder = new StringBuilder();
 		try {
 			builder.Append(GetModifierList(element));
@@ -110,7 +110,7 @@ internal sealed class SignatureFormatter {
 		return builder.ToString();
 	}
 
-	public string FormatEnumMember(CodeElement2 element) {
+	public string FormatEnumMember(CodeModelElement element) {
 		try {
 			var enumMember = element as EnumMemberModel;
 			if (enumMember != null) {
@@ -136,7 +136,7 @@ internal sealed class SignatureFormatter {
 		return string.Empty;
 	}
 
-	public string FormatVariable(CodeElement2 element) {
+	public string FormatVariable(CodeModelElement element) {
 		try {
 			var eventItem = element as EventDeclarationItem;
 			if (eventItem != null) {
@@ -154,7 +154,7 @@ internal sealed class SignatureFormatter {
 	/// Yields e.g. "public static " with a trailing space, or "" when there is no access text and
 	/// the element is not static.
 	/// </summary>
-	private string GetModifierList(CodeElement2 element) {
+	private string GetModifierList(CodeModelElement element) {
 		var builder = new StringBuilder(element.GetAccessText());
 		if (builder.Length > 0) {
 			builder.Append(' ');

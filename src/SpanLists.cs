@@ -1,12 +1,12 @@
 internal sealed class SpanLists
 {
     // Members
-    public System.Collections.Generic.List<CodeElement2> primarySpans;
-    public System.Collections.Generic.List<CodeElement2> secondarySpans;
-    public System.Collections.Generic.List<System.Tuple<CodeElement2, string>> labeledSpans;
+    public System.Collections.Generic.List<CodeModelElement> primarySpans;
+    public System.Collections.Generic.List<CodeModelElement> secondarySpans;
+    public System.Collections.Generic.List<System.Tuple<CodeModelElement, string>> labeledSpans;
 
     // Methods
-    public SpanLists(System.Collections.Generic.List<CodeElement2> primary, System.Collections.Generic.List<CodeElement2> secondary, System.Collections.Generic.List<System.Tuple<CodeElement2, string>> labeled)
+    public SpanLists(System.Collections.Generic.List<CodeModelElement> primary, System.Collections.Generic.List<CodeModelElement> secondary, System.Collections.Generic.List<System.Tuple<CodeModelElement, string>> labeled)
     {
         // Lists are stored by reference, not copied, so later changes by the caller show through.
         this.primarySpans = primary;

@@ -133,7 +133,7 @@ internal abstract class SpanMatchReconciler {
 		}
 	}
 
-	public TrackedSpanNode FindItemAtCaret(CodeElement2 element) {
+	public TrackedSpanNode FindItemAtCaret(CodeModelElement element) {
 		return this.FindDeepestItem(element.GetElementSpan().Start, element.GetContext().GetTextBuffer().CurrentSnapshot);
 	}
 

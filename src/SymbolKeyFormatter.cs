@@ -10,7 +10,7 @@ internal static class SymbolKeyFormatter
     /// Converts the specified code element
     /// object to its string representation.
     /// </summary>
-    public static string FormatKey(CodeElement2 element)
+    public static string FormatKey(CodeModelElement element)
     {
         // An empty replacement name and index 0 make the key the plain qualified name, with no "~"
         // suffix.
@@ -21,7 +21,7 @@ internal static class SymbolKeyFormatter
     /// Converts the specified code element
     /// object, along with the specified parameter optional modifications, to its string representation.
     /// </summary>
-    public static string FormatKey(CodeElement2 element, string replacementName, int index)
+    public static string FormatKey(CodeModelElement element, string replacementName, int index)
     {
         // Get text
         StringBuilder key = new StringBuilder();

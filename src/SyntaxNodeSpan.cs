@@ -14,7 +14,7 @@ internal sealed class SyntaxNodeSpan
   #region Fields.
 
   private EditorDocumentBase _owner;
-  private CodeElement2 _settings;
+  private CodeModelElement _settings;
   private string _text;
   private ITrackingSpan _trackingSpan;
   private Span _originalSpan;
@@ -28,7 +28,7 @@ internal sealed class SyntaxNodeSpan
   /// <summary>
   /// The span starts untracked: until Track is called, the original span is always returned.
   /// </summary>
-  public SyntaxNodeSpan(SyntaxNode node, CodeElement2 settings, EditorDocumentBase owner)
+  public SyntaxNodeSpan(SyntaxNode node, CodeModelElement settings, EditorDocumentBase owner)
   {
     this._trackingSpan = null;
     this._originalSpan = SpanExtensions.ToSpan(node.Span);
@@ -52,12 +52,12 @@ internal sealed class SyntaxNodeSpan
     this._owner = value;
   }
 
-  public CodeElement2 GetSettings()
+  public CodeModelElement GetSettings()
   {
     return this._settings;
   }
 
-  private void SetSettings(CodeElement2 value)
+  private void SetSettings(CodeModelElement value)
   {
     this._settings = value;
   }

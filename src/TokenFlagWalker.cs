@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.Text;
 
-internal partial class TokenFlagWalker : CodeElement2, IEnabledFlag
+internal partial class TokenFlagWalker : CodeModelElement, IEnabledFlag
 {
     /// <summary>
     /// The constructor calls overridable members, so overrides run before derived constructors
@@ -14,7 +14,7 @@ internal partial class TokenFlagWalker : CodeElement2, IEnabledFlag
     {
         // C# modifier tokens are mapped with the C# table, and body bounds come from the brace
         // tokens.
-        ApplyModifierTokens(modifiers, CodeElement2.CSharpModifierMap);
+        ApplyModifierTokens(modifiers, CodeModelElement.CSharpModifierMap);
         // The open and close tokens may be null.
         SetBodySpanFromTextSpans(openToken, closeToken);
     }
@@ -27,7 +27,7 @@ internal partial class TokenFlagWalker : CodeElement2, IEnabledFlag
     public TokenFlagWalker(SyntaxNode node, string name, TextSpan span, TextSpan? openSpan, TextSpan? closeSpan, SyntaxTokenList modifiers, CodeModelContext parent, EditorDocumentBase document)
         : this(node, name, span, parent, document)
     {
-        ApplyModifierTokens(modifiers, CodeElement2.VisualBasicModifierMap);
+        ApplyModifierTokens(modifiers, CodeModelElement.VisualBasicModifierMap);
         SetBodySpanFromTextSpans(openSpan, closeSpan);
     }
 }

@@ -15,7 +15,7 @@ internal class TokenizedCodeElement : TokenFlagWalker {
 
     /// <summary>
     /// One overload takes the delimiter tokens and the other their text spans, matching the two
-    /// ways CodeElement2 sets a body span.
+    /// ways CodeModelElement sets a body span.
     /// </summary>
     public TokenizedCodeElement(SyntaxNode syntax, string name, TextSpan span, SyntaxToken? openToken, SyntaxToken? closeToken, SyntaxTokenList modifiers, CodeModelContext parent, EditorDocumentBase context)
         : base(syntax, name, span, openToken, closeToken, modifiers, parent, context) {

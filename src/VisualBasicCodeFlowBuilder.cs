@@ -227,9 +227,9 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
     //Some of the mount methods are really big and complex. Sorry about that.
     //This method mounts the given node with the model object and its children nodes.
     //returns the next children set to loop through, or an "out-of-model children set".
-    protected override CodeElement2 BuildItem(SyntaxNode csNode, CodeModelContext patternElementParent, List<CodeElement2> elements, List<CodeElement2> members, out IEnumerable<SyntaxNode> outChildren, ITextSnapshot snapNow) {
-        CodeElement2 jListItem = null;
-        Action<CodeElement2> pAdding = delegate(CodeElement2 eAdd) {
+    protected override CodeModelElement BuildItem(SyntaxNode csNode, CodeModelContext patternElementParent, List<CodeModelElement> elements, List<CodeModelElement> members, out IEnumerable<SyntaxNode> outChildren, ITextSnapshot snapNow) {
+        CodeModelElement jListItem = null;
+        Action<CodeModelElement> pAdding = delegate(CodeModelElement eAdd) {
             elements.Add(eAdd);
             members.Add(eAdd);
             Parser_MountCodeFlow(csNode, eAdd, snapNow);
@@ -415,7 +415,7 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
     /// their own. Every element is a top-level node here, so each one's blocks stay with it.
     /// Nothing is mounted without a snapshot (a file parsed from disk).
     /// </summary>
-    private void Parser_MountCodeFlow(SyntaxNode csNode, CodeElement2 jListItem, ITextSnapshot snapNow) {
+    private void Parser_MountCodeFlow(SyntaxNode csNode, CodeModelElement jListItem, ITextSnapshot snapNow) {
         IEventDeclaration flowOwner = jListItem as IEventDeclaration;
         if (flowOwner == null || snapNow == null) {
             return;
@@ -435,7 +435,7 @@ internal sealed class VisualBasicCodeFlowBuilder : BackgroundParser {
     /// Adds the highlight region for a model element's own block and a preview of its body;
     /// doesTheWork is set to true only when attribute lists were attached as children.
     /// </summary>
-    private void Parser_MountOwnCodeFlowBlock(SyntaxNode csNode, CodeElement2 jListItem, IEventDeclaration itemParentFlow, ITextSnapshot snapNow, ref bool doesTheWork) {
+    private void Parser_MountOwnCodeFlowBlock(SyntaxNode csNode, CodeModelElement jListItem, IEventDeclaration itemParentFlow, ITextSnapshot snapNow, ref bool doesTheWork) {
         CommentCategory currentType;
         if (itemTypesCode.TryGetValue(csNode.Kind(), out currentType)) {
             Microsoft.VisualStudio.Text.Span cspan = SpanExtensions.ToSpan(csNode.Span);

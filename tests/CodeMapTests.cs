@@ -18,7 +18,7 @@ public class CodeMapTests
         return tracker;
     }
 
-    private static CodeElement2 Member(CodeElement2 type, string name)
+    private static CodeModelElement Member(CodeModelElement type, string name)
     {
         return ((CodeModelContext)type).GetMembers().Single(m => m.GetName() == name);
     }
@@ -66,7 +66,7 @@ public class CodeMapTests
     public void FieldsShowByTheirLevelAndApiDeclaresByTheirOption()
     {
         BufferMethodTracker tracker = Parse("class C\n{\n    private int hidden;\n    public int shown;\n    int plain;\n    void Run() { }\n}\n");
-        CodeElement2 type = tracker.GetRootNode().GetMembers().Single();
+        CodeModelElement type = tracker.GetRootNode().GetMembers().Single();
         CodeMapSettings settings = new CodeMapSettings();
 
         settings.DimmingLevel(1);
@@ -87,7 +87,7 @@ public class CodeMapTests
     {
         BufferMethodTracker tracker = Parse(
             "#region Whole\nclass C\n{\n    #region Outer\n    #region Inner\n    void A() { }\n    #endregion\n    void B() { }\n    #endregion\n    void D() { }\n}\n#endregion\n");
-        CodeElement2 type = tracker.GetRootNode().GetMembers().Single();
+        CodeModelElement type = tracker.GetRootNode().GetMembers().Single();
 
         Assert.Equal("Inner", CodeMapFilter.FindRegion(tracker, Member(type, "A"), type).GetName());
         Assert.Equal("Outer", CodeMapFilter.FindRegion(tracker, Member(type, "B"), type).GetName());
@@ -100,7 +100,7 @@ public class CodeMapTests
     {
         BufferMethodTracker tracker = Parse("class C\n{\n    void A() { }\n}\n");
         ITextBuffer buffer = tracker.GetTextBuffer();
-        CodeElement2 a = Member(tracker.GetRootNode().GetMembers().Single(), "A");
+        CodeModelElement a = Member(tracker.GetRootNode().GetMembers().Single(), "A");
         int before = a.GetElementSpan().Start;
 
         tracker.ApplyStoredStateToCodeElement(true);

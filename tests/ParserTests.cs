@@ -47,7 +47,7 @@ public class ParserTests
         return tracker;
     }
 
-    private static string Describe(CodeElement2 element)
+    private static string Describe(CodeModelElement element)
     {
         return element.GetKind() + " " + element.GetName();
     }
@@ -77,7 +77,7 @@ public class ParserTests
         Assert.Equal("Demo.Widget.Run", widget.GetMembers()[5].GetQualifiedName());
 
         // Element spans point at the names; the method body lies between its braces.
-        CodeElement2 run = widget.GetMembers()[5];
+        CodeModelElement run = widget.GetMembers()[5];
         Assert.Equal("Run", Text(buffer, run.GetElementSpan()));
         Assert.StartsWith("\n            if (times > 0)", Text(buffer, run.GetBodySpan()));
         Assert.EndsWith("}\n        ", Text(buffer, run.GetBodySpan()));
@@ -159,7 +159,7 @@ public class ParserTests
         StubTextBuffer buffer;
         BufferMethodTracker tracker = Parse("namespace N { class A { void M() { } } class B { } }", "CSharp", out buffer);
         NamespaceNode ns = (NamespaceNode)tracker.GetRootNode().GetMembers()[0];
-        CodeElement2 a = ns.GetMembers()[0];
+        CodeModelElement a = ns.GetMembers()[0];
 
         SearchEventArgs e = EditAndRefresh(tracker, buffer, "class B { }", "struct S { }", false);
 
@@ -171,13 +171,13 @@ public class ParserTests
         e = EditAndRefresh(tracker, buffer, "class A", "class Z", false);
 
         // The existing element is kept and renamed; the pair gives its former name.
-        Tuple<CodeElement2, string> renamed = e.document.labeledSpans.Single();
+        Tuple<CodeModelElement, string> renamed = e.document.labeledSpans.Single();
         Assert.Same(a, renamed.Item1);
         Assert.Equal("Z", a.GetName());
         Assert.Equal("A", renamed.Item2);
         Assert.Equal("N.Z", a.GetQualifiedName());
         // The members' qualified names follow the renamed type.
-        CodeElement2 m = ((CodeModelContext)a).GetMembers().Single();
+        CodeModelElement m = ((CodeModelContext)a).GetMembers().Single();
         Assert.Equal("N.Z.M", m.GetQualifiedName());
 
         // A parameter typed into the list: the member is reported with its new parameters and key.
@@ -208,7 +208,7 @@ public class ParserTests
         StubTextBuffer buffer;
         BufferMethodTracker tracker = Parse(VisualBasicSource, "Basic", out buffer);
         TypeDeclarationWrapper widget = (TypeDeclarationWrapper)((NamespaceNode)tracker.GetRootNode().GetMembers()[0]).GetMembers()[0];
-        CodeElement2 run = widget.GetMembers()[2];
+        CodeModelElement run = widget.GetMembers()[2];
 
         SearchEventArgs e = EditAndRefresh(tracker, buffer, "        Public Property Name As String\n", "        Public Event Done As EventHandler\n        Sub Stop()\n        End Sub\n", true);
 
@@ -239,7 +239,7 @@ public class ParserTests
         // asks again and waits for it.
         tracker.SetParserFlag(false);
         tracker.SetParserFlag(true);
-        CodeElement2 run = tracker.GetAllNodes().Single(n => n.GetName() == "Run");
+        CodeModelElement run = tracker.GetAllNodes().Single(n => n.GetName() == "Run");
         StubTextView view = new StubTextView(buffer);
 
         Assert.StartsWith("public void Run(int times", CodeElementSpans.GetFullBodySnapshotSpan(run, view).Value.GetText());
@@ -385,7 +385,7 @@ public class ParserTests
         StubTextBuffer buffer;
         BufferMethodTracker tracker = Parse(CSharpSource, "CSharp", out buffer);
         TypeDeclarationWrapper widget = (TypeDeclarationWrapper)((NamespaceNode)tracker.GetRootNode().GetMembers()[0]).GetMembers()[0];
-        CodeElement2 run = widget.GetMembers()[5];
+        CodeModelElement run = widget.GetMembers()[5];
         SignatureFormatter formatter = new SignatureFormatter();
 
         Assert.Equal("public class Widget: Base, IDisposable", formatter.FormatDescription(widget, CodeContextKind.CSharp, "", ""));
@@ -408,7 +408,7 @@ public class ParserTests
         host.SetParserFlag(false);
 
         // Parsed on the calling thread: the nodes are there as soon as the request returns.
-        CodeElement2 color = host.GetTopLevelNodes().Single(n => n.GetName() == "Color");
+        CodeModelElement color = host.GetTopLevelNodes().Single(n => n.GetName() == "Color");
         Assert.Equal("enum Color { Red, Green }", Text(buffer, color.GetDisplaySpan()));
         Assert.Same(buffer.CurrentSnapshot, host.GetSnapshot());
     }

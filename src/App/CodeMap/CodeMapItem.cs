@@ -79,7 +79,7 @@ namespace App.CodeMap {
     private EnvDTE.ProjectItem projectItem;
     private double scale = 1d;
     private Visibility visibility;
-    private CodeElement2 codeElement;
+    private CodeModelElement codeElement;
     private bool isDragIndicatorUp;
     private bool isDragIndicatorDn;
     private bool hasChildFavorite;
@@ -898,7 +898,7 @@ namespace App.CodeMap {
     }
 
 
-    public CodeElement2 CodeElement { get => this.codeElement; set => this.codeElement = value; }
+    public CodeModelElement CodeElement { get => this.codeElement; set => this.codeElement = value; }
 
 
     public bool IsDragIndicatorUp { get => this.isDragIndicatorUp; set { this.isDragIndicatorUp = value; RaisePropertyChanged(nameof(this.IsDragIndicatorUp)); } }
@@ -1664,7 +1664,7 @@ namespace App.CodeMap {
     /// for a node whose qualified name is "path.text" in the open view of their file, and
     /// cache the match. They return null when the file has no open view or nothing matches.
     /// </summary>
-    public CodeElement2 ResolveCodeElement() {
+    public CodeModelElement ResolveCodeElement() {
       if (!this.IsWorkbenchItem) {
         return this.CodeElement;
       }
@@ -1680,7 +1680,7 @@ namespace App.CodeMap {
           var tracker = ViewCacheAccessor.GetViewCache(view);
           // The parser flag is set before the top-level nodes are read from the view cache.
           tracker.SetParserFlag(true);
-          foreach (CodeElement2 element in tracker.GetAllNodes()) {
+          foreach (CodeModelElement element in tracker.GetAllNodes()) {
             if (element.GetQualifiedName().Equals(string.Format("{0}.{1}", this.WorkbenchItemPath, this.Text))) {
               this.CodeElement = element;
               return element;

@@ -21,11 +21,11 @@ namespace App.CodeMap {
 
 		private ITrackingSpan _extent;
 		private string _name;
-		private CodeElement2 _context;
+		private CodeModelElement _context;
 		private HighlightColor _color;
 		private EventHandler _completed;
 
-		public GizmoControl(CodeElement2 context, ITrackingSpan extent, HighlightColor color, byte opacity) {
+		public GizmoControl(CodeModelElement context, ITrackingSpan extent, HighlightColor color, byte opacity) {
 			try {
 				InitializeComponent();
 
@@ -78,11 +78,11 @@ namespace App.CodeMap {
 			_name = value;
 		}
 
-		public CodeElement2 GetContext() {
+		public CodeModelElement GetContext() {
 			return _context;
 		}
 
-		private void SetContext(CodeElement2 value) {
+		private void SetContext(CodeModelElement value) {
 			_context = value;
 		}
 

@@ -8,7 +8,7 @@ using Microsoft.CodeAnalysis;
 /// <summary>
 /// Defines a code element with its tracked element and body spans.
 /// </summary>
-internal class CodeElement2 {
+internal class CodeModelElement {
     /// <summary>
     /// Modifier tokens recognised on declarations.
     /// </summary>
@@ -53,7 +53,7 @@ internal class CodeElement2 {
     /// <summary>
     /// Type init.
     /// </summary>
-    static CodeElement2() {
+    static CodeModelElement() {
         CSharpModifierMap = new Dictionary<string, ModifierKind>();   // of support C Sharp 
         CSharpModifierMap.Add("public", ModifierKind.Public);
         CSharpModifierMap.Add("private", ModifierKind.Private);
@@ -80,7 +80,7 @@ internal class CodeElement2 {
     /// <param name="syntax"></param>
     /// <param name="parent"></param>
     /// <param name="context"></param>
-    protected CodeElement2(SyntaxNode syntax, CodeModelContext parent, EditorDocumentBase context) {
+    protected CodeModelElement(SyntaxNode syntax, CodeModelContext parent, EditorDocumentBase context) {
         _elementTrackingSpan = null;
         _elementSpan = CodeElementSpans.EmptySpan;
         _bodyTrackingSpan = null;
@@ -116,9 +116,9 @@ internal class CodeElement2 {
     public void SetName(string value) {
         _name = value;
         // Qualified name is built from the parent at call time, so SetParent must happen before
-        // SetName or the prefix is lost. A parent that is not a CodeElement2 gives an unqualified
+        // SetName or the prefix is lost. A parent that is not a CodeModelElement gives an unqualified
         // name.
-        CodeElement2 parent = (object)GetParent() as CodeElement2;
+        CodeModelElement parent = (object)GetParent() as CodeModelElement;
         qualifiedName = parent == null ? _name : string.Format("{0}.{1}", parent.GetQualifiedName(), _name);
     }
 
