@@ -17,7 +17,7 @@ internal partial class CodeMapMarginProviderBase
             return false;
          }
 
-         SetTracker(language);
+         SetLanguage(language);
          SetOutliningManager(outliningService != null ? outliningService.GetOutliningManager(textViewHost.TextView) : null);
          return true;
       }
@@ -80,6 +80,6 @@ internal partial class CodeMapMarginProviderBase
    /// </summary>
    internal CodeContextKind GetLanguage()
    {
-      return GetTracker();
+      return GetLanguageKind();
    }
 }

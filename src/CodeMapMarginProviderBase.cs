@@ -9,7 +9,7 @@ internal partial class CodeMapMarginProviderBase
 {
    private SolutionEvents _solutionEvents;
    private IOutliningManager _outliningManager;
-   private CodeContextKind _tracker;
+   private CodeContextKind _language;
    private bool _suspended;
 
    protected IOutliningManager GetOutliningManager()
@@ -22,14 +22,14 @@ internal partial class CodeMapMarginProviderBase
       _outliningManager = value;
    }
 
-   protected CodeContextKind GetTracker()
+   protected CodeContextKind GetLanguageKind()
    {
-      return _tracker;
+      return _language;
    }
 
-   protected void SetTracker(CodeContextKind value)
+   protected void SetLanguage(CodeContextKind value)
    {
-      _tracker = value;
+      _language = value;
    }
 
    protected bool IsSuspended()

@@ -40,23 +40,23 @@ internal class ContextualCommandBase : OleCommandBase
             if (this.dirty)
             {
                 // True when there is nothing to act on: no host, window, data or result items.
-                bool enabled = (this.GetHost() == null) || (this.GetHost().GetToolWindow() == null)
+                bool noResults = (this.GetHost() == null) || (this.GetHost().GetToolWindow() == null)
                             || (this.GetHost().GetToolWindow().GetCurrentResultSet() == null)
                             || (this.GetHost().GetToolWindow().GetCurrentResultSet().Items == null)
                             || (this.GetHost().GetToolWindow().GetCurrentResultSet().Items.Count == 0);
                 // With ignoreResources, an empty result list still enables the command if the
                 // current row has a status text.
-                if (enabled && this.ignoreResources)
+                if (noResults && this.ignoreResources)
                 {
-                    bool flag2 = ((this.GetHost() == null) 
+                    bool hasStatusText = ((this.GetHost() == null) 
                                || (this.GetHost().GetToolWindow() == null)) 
                                || (this.GetHost().StatusTexts() == null) 
                                || (this.GetHost().StatusTexts()[this.GetHost().GetToolWindow().GetCurrentIndex()] != null);
-                    this.Enabled = flag2;
+                    this.Enabled = hasStatusText;
                 }
                 else
                 {
-                    this.Enabled = !enabled;
+                    this.Enabled = !noResults;
                 }
             }
             if (this.forceVisible)

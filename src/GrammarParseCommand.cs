@@ -18,8 +18,8 @@ sealed class GrammarParseCommand : OwnedStateControl
     /// These project language identifiers choose the outline builder and are also the only
     /// languages GetMethod accepts.
     /// </summary>
-    const string cg_gTestGrammar = "{B5E9BD33-6D3E-4B5D-925E-8A43B79820B4}";
-    const string v_gTestGrammar = "{B5E9BD34-6D3E-4B5D-925E-8A43B79820B4}";
+    const string VisualBasicLanguageId = "{B5E9BD33-6D3E-4B5D-925E-8A43B79820B4}";
+    const string CSharpLanguageId = "{B5E9BD34-6D3E-4B5D-925E-8A43B79820B4}";
 
     public GrammarParseCommand(CodeFlowExplorerMenu owner) : base(owner, 12544, false)
     {
@@ -41,26 +41,26 @@ sealed class GrammarParseCommand : OwnedStateControl
             string   str;
             int      idx;
 
-            var method_With_Cursor = GetMethod(out type, out langId, out txtView, out carPos);
-            if (method_With_Cursor == null)
+            var methodAtCaret = GetMethod(out type, out langId, out txtView, out carPos);
+            if (methodAtCaret == null)
                 return;
   
             Owner().GetToolWindow().textView                = txtView;
-            Pgmr        gamr = new PgmrClass();
-            OutlineNodeBuilder objs = null;   
+            Pgmr        grammarEngine = new PgmrClass();
+            OutlineNodeBuilder outlineBuilder = null;   
                
-            // GetMethod returns null for any other language, so objs is always set once this point
+            // GetMethod returns null for any other language, so outlineBuilder is always set once this point
             // is reached.
-            if ( langId == cg_gTestGrammar )
-                objs = new VbBlockSyntaxMapper();
-            else if ( langId == v_gTestGrammar )
-                objs = new CSharpOutlineProvider();
+            if ( langId == VisualBasicLanguageId )
+                outlineBuilder = new VbBlockSyntaxMapper();
+            else if ( langId == CSharpLanguageId )
+                outlineBuilder = new CSharpOutlineProvider();
   
-            objs.Initialize(method_With_Cursor, gamr, Owner().GetItems(), txtView, carPos);
+            outlineBuilder.Initialize(methodAtCaret, grammarEngine, Owner().GetItems(), txtView, carPos);
 
             // The builder supplies the grammar file name, which is looked up in the Grammars
             // folder beside the assembly.
-            path = GetPath() + objs.GetNodeLabel();
+            path = GetPath() + outlineBuilder.GetNodeLabel();
             
             if ( !System.IO.File.Exists( path ) )
             {
@@ -68,16 +68,16 @@ sealed class GrammarParseCommand : OwnedStateControl
                 return;
             }
             
-            gamr.SetGrammar(path);
+            grammarEngine.SetGrammar(path);
                
-            str = objs.GetFunctionLabel(method_With_Cursor);
-            gamr.SetInputString(str);
+            str = outlineBuilder.GetFunctionLabel(methodAtCaret);
+            grammarEngine.SetInputString(str);
 
             // The start symbol comes from the builder, so each language parses from its own root
             // rule.
-            gamr.SetStartSymbol( gamr.GetSymbolID(objs.GetDetailText()) );
+            grammarEngine.SetStartSymbol( grammarEngine.GetSymbolID(outlineBuilder.GetDetailText()) );
 
-            gamr.Parse();
+            grammarEngine.Parse();
 
             // Collapses every existing entry so that only the new method tree opens expanded.
             foreach (CodeBlockItem item2 in Owner().GetItems())
@@ -93,7 +93,7 @@ sealed class GrammarParseCommand : OwnedStateControl
                     {
                         // Strips the method name from the parameter-types prototype, which leaves
                         // only the parameter list; errors leave it empty.
-                        proc = method_With_Cursor.get_Prototype((int)vsCMPrototype.vsCMPrototypeParamTypes).Replace(method_With_Cursor.Name, "");
+                        proc = methodAtCaret.get_Prototype((int)vsCMPrototype.vsCMPrototypeParamTypes).Replace(methodAtCaret.Name, "");
                     }
                     catch
                     {
@@ -114,7 +114,7 @@ sealed class GrammarParseCommand : OwnedStateControl
                 case ElementPart.Function:
                     try
                     {
-                        sig = method_With_Cursor.get_Prototype((int)vsCMPrototype.vsCMPrototypeType);
+                        sig = methodAtCaret.get_Prototype((int)vsCMPrototype.vsCMPrototypeType);
                     }
                     catch
                     {
@@ -124,7 +124,7 @@ sealed class GrammarParseCommand : OwnedStateControl
                     {
                         // Keeps the return type with its trailing space; the check idx > 0 skips a
                         // name found at the very start.
-                        idx = sig.IndexOf(" " + method_With_Cursor.Name, StringComparison.Ordinal);
+                        idx = sig.IndexOf(" " + methodAtCaret.Name, StringComparison.Ordinal);
                         if (idx > 0)
                             sig = sig.Substring(0, idx + 1);
                     }
@@ -132,7 +132,7 @@ sealed class GrammarParseCommand : OwnedStateControl
                     break;
                 case ElementPart.Getter:
                 case ElementPart.Setter:
-                    CodeProperty cp = method_With_Cursor.Parent as CodeProperty;
+                    CodeProperty cp = methodAtCaret.Parent as CodeProperty;
                     if (cp != null)
                     {
                         try
@@ -166,7 +166,7 @@ sealed class GrammarParseCommand : OwnedStateControl
 
             // The ID combines the full name with the parameters or accessor tag, so overloads and
             // accessors stay separate entries.
-            string id = method_With_Cursor.FullName + proc;
+            string id = methodAtCaret.FullName + proc;
 
             // Removes an earlier entry for the same ID before adding the new one; the loop breaks
             // at once, so the collection is never changed while it is being enumerated.
@@ -179,7 +179,7 @@ sealed class GrammarParseCommand : OwnedStateControl
                 }
             }
                 
-            CodeBlockItem elem = new CodeBlockItem(method_With_Cursor.Name, proc, (ITrackingPoint)null);
+            CodeBlockItem elem = new CodeBlockItem(methodAtCaret.Name, proc, (ITrackingPoint)null);
             elem.MinOpacity = 1;
             elem.IsMethodNameAtRoot = true;
             elem.ImageSource = @"..\..\..\Graphics\CodeElements\" + (type == ElementPart.Function ? "method" : "property") + "~vs11L.ico";
@@ -190,9 +190,9 @@ sealed class GrammarParseCommand : OwnedStateControl
 
             // Builds the child nodes only on a clean parse; otherwise the first error becomes a
             // single child entry.
-            if (gamr.GetNumErrors() == 0)
+            if (grammarEngine.GetNumErrors() == 0)
             {
-                objs.AddNodeItems(gamr.GetRoot(), elem);
+                outlineBuilder.AddNodeItems(grammarEngine.GetRoot(), elem);
 
                 // Rebuilds the flat list in depth-first order, with each parent placed before its
                 // children.
@@ -201,7 +201,7 @@ sealed class GrammarParseCommand : OwnedStateControl
             }
             else
             {
-                CodeBlockItem elem2 = new CodeBlockItem(("Error: " + gamr.GetErrorDescription(0)));
+                CodeBlockItem elem2 = new CodeBlockItem(("Error: " + grammarEngine.GetErrorDescription(0)));
                 elem2.ParentItem = elem;
                 elem.Items.Add(elem2);
             }
@@ -297,7 +297,7 @@ sealed class GrammarParseCommand : OwnedStateControl
         catch
         {
         }
-        if (langId.Length == 0 || (!langId.Equals(v_gTestGrammar) && !langId.Equals(cg_gTestGrammar)))
+        if (langId.Length == 0 || (!langId.Equals(CSharpLanguageId) && !langId.Equals(VisualBasicLanguageId)))
         {
             CodeFlowMessageBox.ShowMessage(
                 "The requested operation can only be performed on a Visual Basic or C# document.\n\nPlease make sure that a Visual Basic or C# document window is active and then try again.");

@@ -120,9 +120,9 @@ internal sealed partial class CopyPasteOverlay : IDisposable
     private DispatcherTimer _omitingEventsTimer;
 
     /// <summary>
-    /// The _tts.
+    /// The tracking spans of the last paste.
     /// </summary>
-    private List<ITrackingSpan> _tts = new List<ITrackingSpan>();
+    private List<ITrackingSpan> _pastedSpans = new List<ITrackingSpan>();
 
     /// <summary>
     /// Whether pasted spans are marked.
@@ -678,20 +678,20 @@ internal sealed partial class CopyPasteOverlay : IDisposable
             this.DetachMarkersEvents();
             // The previous paste is reselected so that the chosen history item replaces it rather
             // than being inserted beside it.
-            if (_tts.Count > 0)
+            if (_pastedSpans.Count > 0)
             {
                 _view.Selection.Clear();
                 ITextSnapshot tsFixedHistory = _view.TextBuffer.CurrentSnapshot;
                 // Several spans come from a box paste. They are reselected as one box from the
                 // smallest start to the largest end.
-                if (_tts.Count > 1)
+                if (_pastedSpans.Count > 1)
                 {
-                    SnapshotPoint firstTsPoint = _tts[0].GetStartPoint(tsFixedHistory);
-                    SnapshotPoint lastTsPoint = _tts[0].GetEndPoint(tsFixedHistory);
-                    for (int ttsIndex = 1; ttsIndex < _tts.Count; ttsIndex++)
+                    SnapshotPoint firstTsPoint = _pastedSpans[0].GetStartPoint(tsFixedHistory);
+                    SnapshotPoint lastTsPoint = _pastedSpans[0].GetEndPoint(tsFixedHistory);
+                    for (int ttsIndex = 1; ttsIndex < _pastedSpans.Count; ttsIndex++)
                     {
-                        SnapshotPoint spanStartPoint = _tts[ttsIndex].GetStartPoint(tsFixedHistory);
-                        SnapshotPoint spanEndPoint = _tts[ttsIndex].GetEndPoint(tsFixedHistory);
+                        SnapshotPoint spanStartPoint = _pastedSpans[ttsIndex].GetStartPoint(tsFixedHistory);
+                        SnapshotPoint spanEndPoint = _pastedSpans[ttsIndex].GetEndPoint(tsFixedHistory);
                         if (spanStartPoint.Position < firstTsPoint.Position)
                         {
                             firstTsPoint = spanStartPoint;
@@ -709,7 +709,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
                 else
                 {
                     _view.Selection.Mode = TextSelectionMode.Stream;
-                    _view.Selection.Select(new SnapshotSpan(tsFixedHistory, (Span)_tts[0].GetSpan(tsFixedHistory)), false);
+                    _view.Selection.Select(new SnapshotSpan(tsFixedHistory, (Span)_pastedSpans[0].GetSpan(tsFixedHistory)), false);
                 }
             }
 
@@ -746,7 +746,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
         this.DetachMarkersEvents();
         ITextSnapshot tsFixedHistory;
         UndoContext pasteUndo;
-        _tts.Clear();
+        _pastedSpans.Clear();
         // An empty or stream selection gives one insertion at the caret. A box selection gets the
         // text on each selected span instead.
         if (_view.Selection.IsEmpty || (!_view.Selection.IsEmpty && _view.Selection.Mode == TextSelectionMode.Stream))
@@ -822,7 +822,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
                 // starts at 43 and has the length of txtToPaste. EdgeExclusive keeps text typed at
                 // either edge out of the span.
                 ITrackingSpan pasteTrackingSpan = tsFixedHistory.CreateTrackingSpan(new Span(pos + caretSpacer.Length, txtToPaste.Length), SpanTrackingMode.EdgeExclusive);
-                _tts.Add(pasteTrackingSpan);
+                _pastedSpans.Add(pasteTrackingSpan);
 
                 // Reformatting runs only for C# and Basic buffers with a DTE text document, and
                 // only for pastes under 5000 characters.
@@ -895,7 +895,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
             {
                 // EdgeInclusive lets each span grow to cover the replacement text written into it.
                 ITrackingSpan pasteTrackingSpan = tsFixedHistory.CreateTrackingSpan(snapshotSpan2.Span, SpanTrackingMode.EdgeInclusive);
-                _tts.Add(pasteTrackingSpan);
+                _pastedSpans.Add(pasteTrackingSpan);
             }
 
             UndoContext pasteUndo2 = PackageServices.GetDte().UndoContext;
@@ -905,7 +905,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
                 ITextEdit textEdit = _view.TextBuffer.CreateEdit();
                 // All replacements go into one edit against one snapshot, so every span position
                 // comes from the same unedited text.
-                foreach (ITrackingSpan ttsSpan in _tts)
+                foreach (ITrackingSpan ttsSpan in _pastedSpans)
                 {
                     textEdit.Replace(ttsSpan.GetSpan(tsFixedHistory), txtToPaste);
                 }
@@ -920,7 +920,7 @@ internal sealed partial class CopyPasteOverlay : IDisposable
                         this.RemoveMarkerService();
                     }
 
-                    foreach (ITrackingSpan ttsSpan in _tts)
+                    foreach (ITrackingSpan ttsSpan in _pastedSpans)
                     {
                         _super.AddSpan(0, new SnapshotSpan(tsFixedHistory, (Span)ttsSpan.GetSpan(tsFixedHistory)));
                     }

@@ -12,15 +12,15 @@ using App.CodeMap;
 
 internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargin
 {
-    private App.CodeMap.ScrollMapView mc;
-    private IWpfTextViewHost mViewHost;
+    private App.CodeMap.ScrollMapView scrollMapView;
+    private IWpfTextViewHost viewHost;
     private ITextBuffer _buffer;
     private int _numKinds;
     private List<SnapshotSpan>[] _spans;
     private NormalizedSnapshotSpanCollection[] _NormalizedSpanCollections;
     private string[] _marginKindNames;
 
-    private IOutliningManager _om;
+    private IOutliningManager _outliningManager;
     private IVerticalScrollBar _scrollBar;
 
     public MarkerScrollMapMargin(IWpfTextViewHost wpfTextViewHost, IOutliningManager om)
@@ -30,11 +30,11 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
             //  Basic checks
             if (wpfTextViewHost == null) return;
 
-            mViewHost = wpfTextViewHost;
-            _buffer = this.mViewHost.TextView.TextBuffer;
+            viewHost = wpfTextViewHost;
+            _buffer = this.viewHost.TextView.TextBuffer;
             if (_buffer == null) return;
 
-            this._om = om;
+            this._outliningManager = om;
 
             //  Initialize data structures
             _numKinds = System.Enum.GetNames(typeof(ScrollMapKind)).Length-1;
@@ -50,8 +50,8 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
             //  Recreational events init
             RegisterRecreationalEvents();
 
-            mc = new App.CodeMap.ScrollMapView();
-            mc.AddSpanClicked(OnSelectionChangeRequest);
+            scrollMapView = new App.CodeMap.ScrollMapView();
+            scrollMapView.AddSpanClicked(OnSelectionChangeRequest);
         }
         catch (Exception e) { DebugLog.LogException(e); }
     }
@@ -62,12 +62,12 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     /// </summary>
     private void RegisterRecreationalEvents()
     {
-        mViewHost.TextView.ViewportHeightChanged += mViewHost_ViewportHeightChanged;
+        viewHost.TextView.ViewportHeightChanged += viewHost_ViewportHeightChanged;
 
-        if (_om != null)
+        if (_outliningManager != null)
         {
-            _om.RegionsCollapsed += _om_RegionsCollapsed;
-            _om.RegionsExpanded += _om_RegionsExpanded;
+            _outliningManager.RegionsCollapsed += _outliningManager_RegionsCollapsed;
+            _outliningManager.RegionsExpanded += _outliningManager_RegionsExpanded;
         }
     }
 
@@ -78,11 +78,11 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     {
         try
         {
-            mViewHost.TextView.ViewportHeightChanged -= mViewHost_ViewportHeightChanged;
-            if (_om != null)
+            viewHost.TextView.ViewportHeightChanged -= viewHost_ViewportHeightChanged;
+            if (_outliningManager != null)
             {
-                _om.RegionsCollapsed -= _om_RegionsCollapsed;
-                _om.RegionsExpanded -= _om_RegionsExpanded;
+                _outliningManager.RegionsCollapsed -= _outliningManager_RegionsCollapsed;
+                _outliningManager.RegionsExpanded -= _outliningManager_RegionsExpanded;
             }
         }
         catch { }
@@ -98,7 +98,7 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
         {
             try
             {
-                this._scrollBar = (IVerticalScrollBar)this.mViewHost.GetTextViewMargin(PredefinedMarginNames.VerticalScrollBar);
+                this._scrollBar = (IVerticalScrollBar)this.viewHost.GetTextViewMargin(PredefinedMarginNames.VerticalScrollBar);
             }
             catch { }
             if (this._scrollBar == null)
@@ -113,7 +113,7 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     /// <summary>
     /// Handles changes in viewport size, we need to recalculate and redraw ticks
     /// </summary>
-    void mViewHost_ViewportHeightChanged(object sender, EventArgs e)
+    void viewHost_ViewportHeightChanged(object sender, EventArgs e)
     {
         try
         {
@@ -125,7 +125,7 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     /// <summary>
     /// Handles the regions expanded event, we need to recalculate and redraw ticks
     /// </summary>
-    void _om_RegionsExpanded(object sender, RegionsExpandedEventArgs e)
+    void _outliningManager_RegionsExpanded(object sender, RegionsExpandedEventArgs e)
     {
         try
         {
@@ -137,7 +137,7 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     /// <summary>
     /// Handles the region collapesd event, we need to recalculate and redraw ticks
     /// </summary>
-    void _om_RegionsCollapsed(object sender, RegionsCollapsedEventArgs e)
+    void _outliningManager_RegionsCollapsed(object sender, RegionsCollapsedEventArgs e)
     {
         try
         {
@@ -153,11 +153,11 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     /// </summary>
     private void RedrawCalculateTicks()
     {
-        if (mc == null) return;
+        if (scrollMapView == null) return;
 
         if (!GetVerticalScrollBar()) return;
 
-        mc.ClearMarkers();
+        scrollMapView.ClearMarkers();
 
         //  First we calculate the normalized spans so we don't lose margin source positioning information
         for (int i = 0; i < _numKinds; i++)
@@ -243,7 +243,7 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
                 if (text.Length > 35)
                     text = text.Substring(0, 35) + "...";
                 if (uY != -1 && lY != -1)
-                    mc.AddMarker(uY, lY, _buffer.CurrentSnapshot.CreateTrackingSpan(i.Span, SpanTrackingMode.EdgeExclusive), kind, text, _marginKindNames[(int)kind]);
+                    scrollMapView.AddMarker(uY, lY, _buffer.CurrentSnapshot.CreateTrackingSpan(i.Span, SpanTrackingMode.EdgeExclusive), kind, text, _marginKindNames[(int)kind]);
             }
         }
     }
@@ -258,19 +258,19 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
             //  If a LND_Tick corresponds to a region which is collapsed, we just expand it (The user apparently wants us to)
             try
             {
-                foreach (ICollapsed collapsed in _om.GetCollapsedRegions(targetSpan))
-                    _om.Expand(collapsed);
+                foreach (ICollapsed collapsed in _outliningManager.GetCollapsedRegions(targetSpan))
+                    _outliningManager.Expand(collapsed);
             }
             catch { }
 
             //  If the current view doesn't have focus, the scroll won't work, so we change focus  (We *do* want to show contents..)
-            if (!this.mViewHost.TextView.HasAggregateFocus)
-                this.mViewHost.TextView.VisualElement.Focus();
+            if (!this.viewHost.TextView.HasAggregateFocus)
+                this.viewHost.TextView.VisualElement.Focus();
 
             // Take start of cmd, and ensure this is visible on view. Move caret to start of cmd.
             SnapshotSpan single_point = new SnapshotSpan(targetSpan.Start, 1);
-            this.mViewHost.TextView.ViewScroller.EnsureSpanVisible(single_point, EnsureSpanVisibleOptions.AlwaysCenter);
-            this.mViewHost.TextView.Caret.MoveTo(single_point.Start);
+            this.viewHost.TextView.ViewScroller.EnsureSpanVisible(single_point, EnsureSpanVisibleOptions.AlwaysCenter);
+            this.viewHost.TextView.Caret.MoveTo(single_point.Start);
         }
         catch (Exception ex) { DebugLog.LogException(ex); }
     }
@@ -281,7 +281,7 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     {
         get
         {
-            return mc;
+            return scrollMapView;
         }
     }
 
@@ -303,7 +303,7 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
         try
         {
             if (marginName == "CS14ScrollMapMargin")
-                return this.mViewHost.TextView.Properties.GetOrCreateSingletonProperty<MarkerScrollMapMargin>(() => this);
+                return this.viewHost.TextView.Properties.GetOrCreateSingletonProperty<MarkerScrollMapMargin>(() => this);
             return null;
         }
         catch (Exception ex) { DebugLog.LogException(ex); return null; }
@@ -324,7 +324,7 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
 
     void IDisposable.Dispose()
     {
-        mc = null;
+        scrollMapView = null;
     }
 
 #endregion
@@ -337,8 +337,8 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     public void AddSpan(SnapshotSpan spanny, ScrollMapKind kind)
     {
         _spans[(int)kind].Add(spanny);
-        mc.Width = 7;
-        mc.markerCanvas.Width = 7;
+        scrollMapView.Width = 7;
+        scrollMapView.markerCanvas.Width = 7;
         RedrawCalculateTicks();
     }
     /// <summary>
@@ -350,8 +350,8 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     {
         foreach (SnapshotSpan s in spanList)
             _spans[(int)kind].Add(s);
-        mc.Width = 7;
-        mc.markerCanvas.Width = 7;
+        scrollMapView.Width = 7;
+        scrollMapView.markerCanvas.Width = 7;
         RedrawCalculateTicks();
     }
 
@@ -363,10 +363,10 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
     {
         _spans[(int)kind].Clear();
         _NormalizedSpanCollections[(int)kind] = new NormalizedSnapshotSpanCollection();
-        if (mc != null && GetNumberOfMarginStoredItems() == 0)
+        if (scrollMapView != null && GetNumberOfMarginStoredItems() == 0)
         {
-            mc.Width = 0;
-            mc.markerCanvas.Width = 0;
+            scrollMapView.Width = 0;
+            scrollMapView.markerCanvas.Width = 0;
         }
         RedrawCalculateTicks();
     }

@@ -22,19 +22,19 @@ internal sealed class MethodBlockMarkerListener : IWpfTextViewCreationListener
     [Order(Before = "SelectionAndProvisionHighlight")]
     public AdornmentLayerDefinition AdornmentLayer;
     
-    List<object>       m_lst;
-    ViewSinkRegistry   m_sinkMar;
+    List<object>       m_handledViews;
+    ViewSinkRegistry   m_sinkRegistry;
 
     public MethodBlockMarkerListener()
     {
         try
         {
-            m_lst = new  List<object>();
-            m_sinkMar = new ViewSinkRegistry();
+            m_handledViews = new  List<object>();
+            m_sinkRegistry = new ViewSinkRegistry();
         }
         catch {}
 
-        if (m_sinkMar == null)
+        if (m_sinkRegistry == null)
             DebugLog.LogMessage("MethodBlockMarker.TextViewCreationListener constructor - sinkManager is null");
     }
 
@@ -54,22 +54,22 @@ internal sealed class MethodBlockMarkerListener : IWpfTextViewCreationListener
     /// </summary>
     void _textView_GotAggregateFocus(object sender, EventArgs e)
     {
-        if (m_lst.Contains(sender))           
+        if (m_handledViews.Contains(sender))           
             return;
 
-        m_lst.Add(sender);
+        m_handledViews.Add(sender);
 
         IWpfTextView view = sender as IWpfTextView;
         if (view != null)
         {
             view.GotAggregateFocus -= _textView_GotAggregateFocus;
-            view.Closed += (s, args) => m_lst.Remove(view);
+            view.Closed += (s, args) => m_handledViews.Remove(view);
         }
 
         try
         {
-            if (m_sinkMar != null)
-                m_sinkMar.AddSink( sender as IWpfTextView );
+            if (m_sinkRegistry != null)
+                m_sinkRegistry.AddSink( sender as IWpfTextView );
             else
                 DebugLog.LogMessage("MethodBlockMarker.TextViewCreationListener._textView_GotAggregateFocus - sinkManager is null");
         }

@@ -9,8 +9,8 @@ using App.CodeMap;
 /// </summary>
 internal sealed class ProjectItemSync
 {
-  private readonly ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.Workbench.ProjectData> m_dM;
-  private readonly List<CodeMapItem> m_wItems;
+  private readonly ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.Workbench.ProjectData> m_projectStore;
+  private readonly List<CodeMapItem> m_workbenchItems;
   private int m_windowAlt_AbsoluteStart = 0;
 
   private ProjectItemSync()
@@ -20,10 +20,10 @@ internal sealed class ProjectItemSync
   /// <summary>
   /// The list is kept by reference, so items added here appear in the caller's list.
   /// </summary>
-  public ProjectItemSync(ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.Workbench.ProjectData> dM, ref List<CodeMapItem> wItems)
+  public ProjectItemSync(ProjectStore<SyvoRix.CodeSMART.Features.CodeMap.Workbench.ProjectData> projectStore, ref List<CodeMapItem> workbenchItems)
   {
-    this.m_dM = dM;
-    this.m_wItems = wItems;
+    this.m_projectStore = projectStore;
+    this.m_workbenchItems = workbenchItems;
   }
 
   public int Depth()
@@ -38,7 +38,7 @@ internal sealed class ProjectItemSync
 
   public void AddProjectItems(Project project)
   {
-    if (this.m_dM == null)
+    if (this.m_projectStore == null)
       return;
 
     if (project == null)
@@ -46,18 +46,18 @@ internal sealed class ProjectItemSync
 
     try
     {
-      var projectData = this.m_dM.GetEntry(project);
+      var projectData = this.m_projectStore.GetEntry(project);
       if (projectData == null)
         return;
 
       foreach (var item in projectData.DataItems)
       {
         // Items already present by name are skipped, so repeated calls add no duplicates.
-        if (m_wItems.Find(l => l.Text == item.ItemName) == null)
+        if (m_workbenchItems.Find(l => l.Text == item.ItemName) == null)
         {
           var outlineItem = new CodeMapItem(item.ItemName, null, null, null, (CodeContextKind)item.Language);
           outlineItem.ApplyWorkbenchData(item, project, this.Depth());
-          m_wItems.Add(outlineItem);
+          m_workbenchItems.Add(outlineItem);
         }
       }
     }
@@ -69,7 +69,7 @@ internal sealed class ProjectItemSync
 
   public void SyncProjectItems(Project project)
   {
-    if (this.m_dM == null)
+    if (this.m_projectStore == null)
       return;
 
     if (project == null)
@@ -91,7 +91,7 @@ internal sealed class ProjectItemSync
         return;
       }
 
-      var projectData = this.m_dM.GetEntry(project);
+      var projectData = this.m_projectStore.GetEntry(project);
       if (projectData == null)
       {
         DebugLog.LogMessage("null projectData");
@@ -101,9 +101,9 @@ internal sealed class ProjectItemSync
       // Stored items are rebuilt from scratch, so removals in the list are saved too.
       projectData.DataItems.Clear();
 
-      foreach (var outlineItem in m_wItems)
+      foreach (var outlineItem in m_workbenchItems)
       {
-        // m_wItems contains item from all projects
+        // m_workbenchItems contains item from all projects
 
         if (outlineItem.WorkbenchProjectFullName.Equals(projectFullName, StringComparison.CurrentCultureIgnoreCase))
           projectData.DataItems.Add(

@@ -28,13 +28,13 @@ internal sealed class PropDefTaggerProvider : IViewTaggerProvider
     [Name("CS14PropDefClassification")]
     internal static ClassificationTypeDefinition PropDefClassificationType;
 
-    TaggerFactory mng = new TaggerFactory();
+    TaggerFactory taggerFactory = new TaggerFactory();
 
     public ITagger<T> CreateTagger<T>(ITextView textView, ITextBuffer buffer) where T : ITag
     {
         try
         {
-            return mng.CreateTaggerForView<T>(textView, buffer, classificationRegistry, TaggerKind.PropertyDefinition);
+            return taggerFactory.CreateTaggerForView<T>(textView, buffer, classificationRegistry, TaggerKind.PropertyDefinition);
         }
         catch (Exception err)
         {

@@ -12,11 +12,11 @@ using System.Linq;
 internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext, IContainedSymbol, IEventDeclaration
 {
     private bool isWritable;
-    private bool isExplImpl;
+    private bool isExplicitImplementation;
     private List<CodeModelElement> members = new List<CodeModelElement>();
     private List<HighlightNode> entries = new List<HighlightNode>();
-    private string part1 = string.Empty;
-    private string part2 = string.Empty;
+    private string interfaceName = string.Empty;
+    private string interfaceMemberName = string.Empty;
 
     public PropertyCodeItem(PropertyDeclarationSyntax el, AccessorListSyntax accessors, CodeModelContext context, EditorDocumentBase document)
         : base(el, el.Identifier.Text, el.Identifier.Span, accessors.OpenBraceToken, accessors.CloseBraceToken, el.Modifiers, context, document)
@@ -30,11 +30,11 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
             {
                 // Left empty if reading the interface name fails, while the entry is still marked
                 // as an explicit implementation.
-                part1 = el.ExplicitInterfaceSpecifier.Name.ToString();
+                interfaceName = el.ExplicitInterfaceSpecifier.Name.ToString();
             }
             catch { }
-            part2 = el.Identifier.Text;
-            isExplImpl = true;
+            interfaceMemberName = el.Identifier.Text;
+            isExplicitImplementation = true;
         }
 
         ApplyReturnType(el.Type);
@@ -50,11 +50,11 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
         {
             try
             {
-                part1 = el.ExplicitInterfaceSpecifier.Name.ToString();
+                interfaceName = el.ExplicitInterfaceSpecifier.Name.ToString();
             }
             catch { }
-            part2 = el.Identifier.Text;
-            isExplImpl = true;
+            interfaceMemberName = el.Identifier.Text;
+            isExplicitImplementation = true;
         }
 
         ApplyReturnType(el.Type);
@@ -70,11 +70,11 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
         {
             try
             {
-                part1 = el.ExplicitInterfaceSpecifier.Name.ToString();
+                interfaceName = el.ExplicitInterfaceSpecifier.Name.ToString();
             }
             catch { }
-            part2 = el.ThisKeyword.Text;
-            isExplImpl = true;
+            interfaceMemberName = el.ThisKeyword.Text;
+            isExplicitImplementation = true;
         }
 
         ApplyParameters(el.ParameterList);
@@ -93,11 +93,11 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
             {
                 // Only the first implemented member is used; with none, FirstOrDefault yields null
                 // and the catch leaves both parts empty.
-                part1 = el.PropertyStatement.ImplementsClause.InterfaceMembers.FirstOrDefault().Left.ToString();
-                part2 = el.PropertyStatement.ImplementsClause.InterfaceMembers.FirstOrDefault().Right.ToString();
+                interfaceName = el.PropertyStatement.ImplementsClause.InterfaceMembers.FirstOrDefault().Left.ToString();
+                interfaceMemberName = el.PropertyStatement.ImplementsClause.InterfaceMembers.FirstOrDefault().Right.ToString();
                 // In Visual Basic an Implements clause on a non-private property is still callable
                 // by name, so only a private one counts as explicit.
-                isExplImpl = GetAccess() == AccessModifier.Private;
+                isExplicitImplementation = GetAccess() == AccessModifier.Private;
             }
             catch { }
         }
@@ -119,9 +119,9 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
         {
             try
             {
-                part1 = el.ImplementsClause.InterfaceMembers.FirstOrDefault().Left.ToString();
-                part2 = el.ImplementsClause.InterfaceMembers.FirstOrDefault().Right.ToString();
-                isExplImpl = GetAccess() == AccessModifier.Private;
+                interfaceName = el.ImplementsClause.InterfaceMembers.FirstOrDefault().Left.ToString();
+                interfaceMemberName = el.ImplementsClause.InterfaceMembers.FirstOrDefault().Right.ToString();
+                isExplicitImplementation = GetAccess() == AccessModifier.Private;
             }
             catch { }
         }
@@ -210,15 +210,15 @@ internal sealed class PropertyCodeItem : TokenizedCodeElement, CodeModelContext,
 
     string IContainedSymbol.GetDisplayName()
     {
-        return part1;
+        return interfaceName;
     }
     string IContainedSymbol.GetDescription()
     {
-        return part2;
+        return interfaceMemberName;
     }
     bool IContainedSymbol.IsAvailable()
     {
-        return isExplImpl;
+        return isExplicitImplementation;
     }
 }
 internal sealed partial class ListViewItemComparer : System.Collections.Generic.IComparer<System.Windows.Forms.ListViewItem>

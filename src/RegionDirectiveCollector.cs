@@ -10,24 +10,24 @@ using System.Collections.Generic;
 /// </summary>
 internal sealed class RegionDirectiveCollector : CSharpSyntaxWalker
 {
-    private List<TrackedSpanNode> sss;
-    private List<TrackedSpanNode> headsp;
+    private List<TrackedSpanNode> rootRegions;
+    private List<TrackedSpanNode> allRegions;
     private TrackedSpanNode head;
-    private ITextSnapshot snap;
+    private ITextSnapshot snapshot;
 
-    public RegionDirectiveCollector(List<TrackedSpanNode> sss, List<TrackedSpanNode> headsp, ITextSnapshot snap)
+    public RegionDirectiveCollector(List<TrackedSpanNode> rootRegions, List<TrackedSpanNode> allRegions, ITextSnapshot snapshot)
         : base(SyntaxWalkerDepth.StructuredTrivia)
     {
-        this.sss = sss;
-        this.headsp = headsp;
-        this.snap = snap;
+        this.rootRegions = rootRegions;
+        this.allRegions = allRegions;
+        this.snapshot = snapshot;
     }
 
     public override void VisitRegionDirectiveTrivia(RegionDirectiveTriviaSyntax node)
     {
         try
         {
-            TrackedSpanNode ss;
+            TrackedSpanNode trackedRegion;
             // The region's name is the first leading trivia of the end-of-directive token; a
             // region with no name there is skipped.
             if (node.EndOfDirectiveToken.LeadingTrivia.Count > 0)
@@ -36,16 +36,16 @@ internal sealed class RegionDirectiveCollector : CSharpSyntaxWalker
                 var text = main.ToString();
                 var span = SpanExtensions.ToSpan(main.FullSpan);
                 var startpos = node.FullSpan.Start;
-                ss = new TrackedSpanNode(text, span, startpos, snap);
+                trackedRegion = new TrackedSpanNode(text, span, startpos, snapshot);
                 // Top-level regions go into the root list and nested ones into the open region's
                 // children; every region is also added to the flat list.
-                var spl = (head == null ? sss : head.GetChildren());
-                ss.SetParent(head);
-                spl.Add(ss);
-                headsp.Add(ss);
+                var siblings = (head == null ? rootRegions : head.GetChildren());
+                trackedRegion.SetParent(head);
+                siblings.Add(trackedRegion);
+                allRegions.Add(trackedRegion);
                 // The new region becomes the head so regions opened before its endregion nest
                 // under it.
-                head = ss;
+                head = trackedRegion;
             }
         }
         catch (Exception err)

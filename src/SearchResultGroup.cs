@@ -291,25 +291,25 @@ abstract class SearchResultGroup<T> : ResultItemBase where T : SearchResultBase
         for (count = 0; count < Items.Count - 1; count++)
         {
             // Current.
-            var i0 = Items[count];
+            var currentItem = Items[count];
             // Next.
-            var i1 = Items[count + 1];
-            i0.UpdateContextFlags();
-            i0.IsLinkedWithResultBelow = false;
-            i1.IsLinkedWithResultAbove = false;
-            if (!i0.IsFilteredOut && !i0.IsFilteredOutIndividually)
+            var nextItem = Items[count + 1];
+            currentItem.UpdateContextFlags();
+            currentItem.IsLinkedWithResultBelow = false;
+            nextItem.IsLinkedWithResultAbove = false;
+            if (!currentItem.IsFilteredOut && !currentItem.IsFilteredOutIndividually)
             {
                 // Keep track of visible lines only, because they are the only lines
                 // that need consideration for showing context lines.
-                activeList.Add(i0);
+                activeList.Add(currentItem);
             }
         }
         // Last item.
-        var i9 = Items[Items.Count - 1];
-        i9.UpdateContextFlags();
-        if (!i9.IsFilteredOut && !i9.IsFilteredOutIndividually)
+        var lastItem = Items[Items.Count - 1];
+        lastItem.UpdateContextFlags();
+        if (!lastItem.IsFilteredOut && !lastItem.IsFilteredOutIndividually)
         {
-            activeList.Add(i9);
+            activeList.Add(lastItem);
         }
 
         // Link each visible result with the next one when they are close,

@@ -1362,22 +1362,22 @@ namespace App.CodeMap {
         var container = this.RegionItem ?? this.ParentItem;
         // 100 is the "no history" value; the lowest level among siblings, or among nested top
         // levels for class types and regions, becomes the container's top level.
-        var num2 = 100;
+        var lowestHistoryLevel = 100;
         if (container != null) {
           foreach (CodeMapItem child in container.Items) {
             if (child.IsClassType || child.IsRegion) {
-              if (child.ChildInHistoryTopLevel < num2) {
-                num2 = child.ChildInHistoryTopLevel;
+              if (child.ChildInHistoryTopLevel < lowestHistoryLevel) {
+                lowestHistoryLevel = child.ChildInHistoryTopLevel;
               }
             }
-            else if (child.HistoryLevel < num2) {
-              num2 = child.HistoryLevel;
+            else if (child.HistoryLevel < lowestHistoryLevel) {
+              lowestHistoryLevel = child.HistoryLevel;
             }
           }
 
-          container.ChildInHistoryTopLevel = num2;
+          container.ChildInHistoryTopLevel = lowestHistoryLevel;
           // Set only while some sibling is still in history.
-          container.HasChildInHistory = num2 != 100;
+          container.HasChildInHistory = lowestHistoryLevel != 100;
         }
 
         this.RaisePropertyChanged("HistoryLevel");

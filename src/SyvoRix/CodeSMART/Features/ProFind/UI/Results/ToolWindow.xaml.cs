@@ -155,22 +155,22 @@ namespace SyvoRix.CodeSMART.Features.ProFind.UI.Results
                         DebugLog.LogExceptionMessage("tvw_PreviewMouseDoubleClick: Sender not treeview");
                         return;
                     }
-                    var o2 = lvw.SelectedItem;
-                    var node = o2 as ResultItemBase;
+                    var selectedObject = lvw.SelectedItem;
+                    var node = selectedObject as ResultItemBase;
                     if (node != null)
                     {
                         e.Handled = true;
                         if (node.IsCollapsible)
                         {
-                            var n2 = (ReplaceModeItem)o2;
-                            n2.IsExpanded = !n2.IsExpanded;
+                            var replaceItem = (ReplaceModeItem)selectedObject;
+                            replaceItem.IsExpanded = !replaceItem.IsExpanded;
                         }
                         else
                         {
                             var r = e.OriginalSource as MatchHighlightControl;
                             if (r != null && (r.Tag as string).Equals("R0"))
                                 return;
-                            var fr = o2 as SearchResultItem2;
+                            var fr = selectedObject as SearchResultItem2;
                             if (fr != null)
                             {
                                 string controlName = (e.OriginalSource as DependencyObject).GetValue(FrameworkElement.NameProperty) as string;
