@@ -36,7 +36,7 @@ internal sealed class CodeMarkerOptionsPage : OptionsPageBase
         this.chkPersistence.Checked = Settings.Default.CMRKR_Persistence;
         // Called by hand because setting Checked on load does not fire the handler when the value
         // is unchanged, leaving the hover option wrongly enabled.
-        this.chkShowOnSelPopup_CheckedChanged((object)null, (EventArgs)null);
+        this.chkShowOnSelPopup_CheckedChanged(null, null);
     }
 
     public override void SaveSettings()

@@ -84,7 +84,7 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
             if (this._matchingElements.TryGetValue(elementImage.CodeElement.GetKind(), out code))
             {
                 elementImage.SetImageSources(
-                    string.Format("{0}/{1}{2}.png", (object)ImageFolder, (object)code, (object)this.extImage), 
+                    string.Format("{0}/{1}{2}.png", ImageFolder, code, this.extImage), 
                     this.goToEndPointImage);
             }
         }
@@ -99,8 +99,8 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
         // "class~vs11D.png".
         this.extImage = this.darkTheme ? "~vs11D" : "~vs11L";
         goToEndPointImage = (string.Format("{0}/EVE_GoToEndPoint{1}.png", 
-            (object)ImageFolder, 
-            (object)this.extImage));
+            ImageFolder, 
+            this.extImage));
     }
 
     public override void OnElementAdded(CodeModelElement element)
@@ -290,9 +290,9 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
         if (!this._matchingElements.TryGetValue(element.GetKind(), out code))
             return null;
         ElementImageItem elementImage = new ElementImageItem(element, string.Format("{0}/{1}{2}.png",
-            (object)ImageFolder,
-            (object)code,
-            (object)this.extImage),
+            ImageFolder,
+            code,
+            this.extImage),
             this.goToEndPointImage);
 
         if (elementImage != null)

@@ -48,7 +48,7 @@ internal sealed class FindResultsFilter
             {
                 if (resultsExclusionsString.Length > 0)
                 {
-                    string[] resultsExclusions = resultsExclusionsString.Split(new string[] { "#VS10X#" }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] resultsExclusions = resultsExclusionsString.Split(new string[] { TextHistory.Separator }, StringSplitOptions.RemoveEmptyEntries);
                     _filenameOnlyExclude[i].AddRange(resultsExclusions);
                 }
             }
@@ -58,13 +58,13 @@ internal sealed class FindResultsFilter
         for (int i = 0; i < Package.GetToolWindow().GetMaxResultSetCount(); i++)
         {
             _filenameOnlyInclude[i] = new List<string>();
-            string resultsInclustionsString = Convert.ToString(SyvoRix.CodeSMART.Features.ProFind.Settings.Default
+            string resultsInclusionsString = Convert.ToString(SyvoRix.CodeSMART.Features.ProFind.Settings.Default
                             [string.Format("PF_ResultsInclusions{0}", (i + 1))]);
-            if (resultsInclustionsString != null)
+            if (resultsInclusionsString != null)
             {
-                if (resultsInclustionsString.Length > 0)
+                if (resultsInclusionsString.Length > 0)
                 {
-                    string[] resultsInclusions = resultsInclustionsString.Split(new string[] { "#VS10X#" }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] resultsInclusions = resultsInclusionsString.Split(new string[] { TextHistory.Separator }, StringSplitOptions.RemoveEmptyEntries);
                     _filenameOnlyInclude[i].AddRange(resultsInclusions);
                 }
             }

@@ -292,7 +292,7 @@ internal sealed partial class GlobalHistoryController
     try
     {
       // Only a left-docked panel follows zoom. In other layouts the width stays fixed.
-      if (_Side == DockSide.Left) SetPanelWidth((double)e.Zoom);
+      if (_Side == DockSide.Left) SetPanelWidth(e.Zoom);
     }
     catch (Exception ex)
     {

@@ -18,8 +18,8 @@ sealed class GrammarParseCommand : OwnedStateControl
     /// These project language identifiers choose the outline builder and are also the only
     /// languages GetMethod accepts.
     /// </summary>
-    const string VisualBasicLanguageId = "{B5E9BD33-6D3E-4B5D-925E-8A43B79820B4}";
-    const string CSharpLanguageId = "{B5E9BD34-6D3E-4B5D-925E-8A43B79820B4}";
+    const string VisualBasicLanguageId = EnvDTE.CodeModelLanguageConstants.vsCMLanguageVB;
+    const string CSharpLanguageId = EnvDTE.CodeModelLanguageConstants.vsCMLanguageCSharp;
 
     public GrammarParseCommand(CodeFlowExplorerMenu owner) : base(owner, 12544, false)
     {

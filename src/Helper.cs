@@ -4,9 +4,9 @@ using System.Windows.Controls;
 /// <summary>
 /// Separator and length of the find dialog's text histories (and of the results filter lists).
 /// </summary>
-internal static class UC
+internal static class TextHistory
 {
-    internal const string sMs = "#VS10X#";
+    internal const string Separator = "#VS10X#";
 
     internal const int HistoryLength = 20;
 }
@@ -17,7 +17,7 @@ internal static class UC
 internal static class Helper
 {
     /// <summary>
-    /// Fills the combo box with the saved history (entries separated by UC.sMs, newest first) and
+    /// Fills the combo box with the saved history (entries separated by TextHistory.Separator, newest first) and
     /// returns the newest entry, or an empty string when there is none.
     /// </summary>
     internal static string RestoreComboBoxItems(ComboBox comboBox, string history)
@@ -26,7 +26,7 @@ internal static class Helper
         if (string.IsNullOrEmpty(history))
             return string.Empty;
 
-        string[] entries = history.Split(new string[] { UC.sMs }, StringSplitOptions.RemoveEmptyEntries);
+        string[] entries = history.Split(new string[] { TextHistory.Separator }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string entry in entries)
         {
             if (!comboBox.Items.Contains(entry))

@@ -16,7 +16,7 @@ internal static class ProFindSettings
             return;
         try
         {
-            SyvoRix.CodeSMART.Features.ProFind.Settings.Default[settingName] = string.Join(UC.sMs, list);
+            SyvoRix.CodeSMART.Features.ProFind.Settings.Default[settingName] = string.Join(TextHistory.Separator, list);
             SyvoRix.CodeSMART.Features.ProFind.Settings.Default.Save();
         }
         catch (Exception ex)

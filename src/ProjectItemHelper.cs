@@ -250,7 +250,7 @@ internal static class ProjectItemHelper
 	{
 		// Solution folders are not real projects, so their nested projects are collected
 		// recursively instead.
-		if (project.Kind == "{66A26720-8FB5-11D2-AA7E-00C04F688DDE}")
+		if (project.Kind == EnvDTE80.ProjectKinds.vsProjectKindSolutionFolder)
 		{
 			CollectSolutionFolderProjects(project, projects);
 			return;
@@ -329,7 +329,7 @@ internal static class ProjectItemHelper
 			}
 			// Only items of this kind have their file names compared; every item's children are
 			// still searched, depth first, first match wins.
-			if (kind.Equals("{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}"))
+			if (kind.Equals(EnvDTE.Constants.vsProjectItemKindPhysicalFile))
 			{
 				for (short i = 0; i < item.FileCount; i++)
 				{

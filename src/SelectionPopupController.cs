@@ -57,7 +57,7 @@ internal sealed class SelectionPopupController : IDisposable
         this.attachCallback = new TimerCallback(this.TryAttachMouseTracker);
         // One-shot after 100 ms with period -1; TryAttachMouseTracker re-arms it itself until the
         // tracker is found.
-        this.attachTimer = new Timer(this.attachCallback, (object)null, 100, -1);
+        this.attachTimer = new Timer(this.attachCallback, null, 100, Timeout.Infinite);
 
         ((ITextView)this.textView).Selection.SelectionChanged += new EventHandler(this.OnSelectionChanged);
     }
@@ -101,7 +101,7 @@ internal sealed class SelectionPopupController : IDisposable
         EventHandler eventHandler = this.selectionChanged;
         if (eventHandler == null)
             return;
-        eventHandler((object)this, new EventArgs());
+        eventHandler(this, new EventArgs());
     }
 
     private void OnSelectionChanged(object sender, EventArgs args)
@@ -128,26 +128,22 @@ internal sealed class SelectionPopupController : IDisposable
     {
         try
         {
-            int num = this.attachAttempts;
-            int num1 = attachAttempts;
-            int num2 = num1;
-            attachAttempts = num2 + 1;
             // Caps polling at about 1001 tries, roughly 100 seconds at 100 ms each, after which
             // clicks never show the popup.
-            if (num <= 1000)
+            if (this.attachAttempts++ <= 1000)
             {
                 try
                 {
                     // GetProperty throws when the key is absent; the swallow leaves the tracker
                     // null so the timer retries.
-                    this.mouseTracker = ((IPropertyOwner)this.textView).Properties.GetProperty<MouseClickTracker>((object)typeof(MouseClickTracker));
+                    this.mouseTracker = this.textView.Properties.GetProperty<MouseClickTracker>(typeof(MouseClickTracker));
                 }
                 catch
                 {
                 }
                 if (this.mouseTracker == null)
                 {
-                    this.attachTimer.Change(100, -1);
+                    this.attachTimer.Change(100, Timeout.Infinite);
                 }
                 else
                 {
@@ -289,13 +285,13 @@ internal sealed class SelectionPopupController : IDisposable
             this.popup = new SelectionPopup();
             // Sets the popup opacity and the resource the template reads to the same non-hovered
             // value.
-            this.popup.Resources[(object)"opacityNonhovered"] = (object)(this.popup.Opacity = nonHoveredOpacity);
+            this.popup.Resources["opacityNonhovered"] = this.popup.Opacity = nonHoveredOpacity;
             this.popup.AddSelectionChanged(new EventHandler<SelectionPopup.PopupActionEventArgs>(this.OnPopupAction));
             this.popup.MouseEnter += new MouseEventHandler(this.OnPopupMouseEnter);
             this.popup.MouseLeave += new MouseEventHandler(this.OnPopupMouseLeave);
             // Anchored to the first span, so the layer drops the adornment when that text is
             // deleted.
-            this.adornmentLayer.AddAdornment(this.selection.SelectedSpans[0], (object)"CS14SelectionPopup", (UIElement)this.popup);
+            this.adornmentLayer.AddAdornment(this.selection.SelectedSpans[0], "CS14SelectionPopup", this.popup);
             this.PositionPopup();
             TextHelpers.RestartTimer(this.hideTimer);
         }
@@ -372,7 +368,7 @@ internal sealed class SelectionPopupController : IDisposable
     {
         if (this.popup == null)
             return;
-        this.adornmentLayer.RemoveAdornmentsByTag((object)"CS14SelectionPopup");
+        this.adornmentLayer.RemoveAdornmentsByTag("CS14SelectionPopup");
         // Detaches the action handler so a discarded popup cannot apply markers.
         this.popup.RemoveSelectionChanged(new EventHandler<SelectionPopup.PopupActionEventArgs>(this.OnPopupAction));
         this.popup = (SelectionPopup)null;

@@ -59,7 +59,7 @@ internal sealed partial class StringSearch
 
         // Only items whose kind matches this GUID are reviewed, even when the file extension is in
         // the supported list; a kind that cannot be read counts as unsupported.
-        return strDocumentKind.ToUpper().Equals("{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}");
+        return strDocumentKind.ToUpper().Equals(EnvDTE.Constants.vsProjectItemKindPhysicalFile);
     }
 
     internal void RefreshListOfStrings(Boolean hasPositionToRestore)

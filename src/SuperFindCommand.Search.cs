@@ -20,9 +20,6 @@ internal sealed partial class SuperFindCommand
     /// </summary>
     private sealed partial class DialogContext
     {
-        private const string PhysicalFileKind = "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}";
-        private const string SolutionItemKind = "{66A26722-8FB5-11D2-AA7E-00C04F688DDE}";
-
         public void OnSearchRequested(object sender, FindDialogEventArgs e)
         {
             try
@@ -263,8 +260,8 @@ internal sealed partial class SuperFindCommand
         {
             try
             {
-                if (string.Equals(item.Kind, PhysicalFileKind, StringComparison.OrdinalIgnoreCase)
-                    || string.Equals(item.Kind, SolutionItemKind, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(item.Kind, EnvDTE.Constants.vsProjectItemKindPhysicalFile, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(item.Kind, EnvDTE.Constants.vsProjectItemKindSolutionItems, StringComparison.OrdinalIgnoreCase))
                 {
                     AddItem(item, items, seen);
                     return true;

@@ -50,7 +50,7 @@ internal static class SymbolKeyFormatter
                 "{0}{1}#{2}#{3}",
                 name,
                 staticMarker,
-                ((TokenFlagWalker)signature).IsOverride(),
+                signature.IsOverride(),
                 CodeTextHelpers.JoinTypeNames(signature.GetTokens())));
         }
         else

@@ -193,14 +193,14 @@ internal static class TextHelpers
         switch (strProjectItemKind)
         {
             // Kind GUID that uses apostrophe comments.
-            case "{B5E9BD33-6D3E-4B5D-925E-8A43B79820B4}":
+            case EnvDTE.CodeModelLanguageConstants.vsCMLanguageVB:
 
                 if (_strBuffer.StartsWith("'"))
                     return true;
 
                 return _strBuffer.IsCommentStart(_nPos, "'");
 
-            case "{B5E9BD34-6D3E-4B5D-925E-8A43B79820B4}":
+            case EnvDTE.CodeModelLanguageConstants.vsCMLanguageCSharp:
 
                 if (_strBuffer.Length > 2)
                 {

@@ -436,7 +436,7 @@ namespace App.CodeMap {
       get {
         if (this.parameterList.Length == 0 && this.CodeElement != null) {
           if (this.CodeElement.GetKind() == CodeElementKind.Function || this.CodeElement.GetKind() == CodeElementKind.Constructor || this.CodeElement.GetKind() == CodeElementKind.Destructor) {
-            MemberSignature signature = (object)this.CodeElement as MemberSignature;
+            MemberSignature signature = this.CodeElement as MemberSignature;
             this.parameterList = CodeTextHelpers.JoinTypeNames(signature.GetTokens());
           }
         }

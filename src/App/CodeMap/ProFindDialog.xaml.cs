@@ -318,8 +318,8 @@ namespace App.CodeMap
                 }
 
                 // The history is the box's current text followed by the earlier entries without it,
-                // joined with the UC.sMs separator and kept to the newest UC.HistoryLength entries.
-                Func<ComboBox, string> query = x => string.Join(UC.sMs, new[] { x.Text }.Concat(x.Items.Cast<string>().Where(i => i != x.Text)).Take(UC.HistoryLength));
+                // joined with the TextHistory.Separator separator and kept to the newest TextHistory.HistoryLength entries.
+                Func<ComboBox, string> query = x => string.Join(TextHistory.Separator, new[] { x.Text }.Concat(x.Items.Cast<string>().Where(i => i != x.Text)).Take(TextHistory.HistoryLength));
 
                 if (findTextBox.Text.Length > 0)
                 {
