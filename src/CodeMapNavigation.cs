@@ -125,7 +125,7 @@ static class CodeMapNavigation
                 // against the view where the caret landed.
                 if (result == true)
                 {
-                    MethodBlockMarker2 marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(activeTextView);
+                    MethodBlockMarker marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(activeTextView);
                     if (marker != null)
                         marker.MarkMethodTimed(ce);
 
@@ -698,7 +698,7 @@ static class CodeMapNavigation
             }
             else if (highlightColor == HighlightColor.CodeMapHistory || highlightColor == HighlightColor.ForNavigate)
             {
-                MethodBlockMarker2 marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(srctv);
+                MethodBlockMarker marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(srctv);
                 if (marker != null)
                     marker.MarkMethod(item.CodeElement, highlightColor);
             }
@@ -736,7 +736,7 @@ static class CodeMapNavigation
     {
         try
         {
-            MethodBlockMarker2 marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(srctv);
+            MethodBlockMarker marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(srctv);
             if (marker != null)
                 marker.UnmarkMethodDeferred(item.CodeElement);
         }
@@ -750,7 +750,7 @@ static class CodeMapNavigation
     {
         try
         {
-            MethodBlockMarker2 marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(srctv);
+            MethodBlockMarker marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(srctv);
             if (marker != null)
             {
                 // Only the history colour is removed; other marks stay.

@@ -214,7 +214,7 @@ internal sealed partial class GlobalHistoryController
         // Updates the stored history for the project item that holds the member.
         _GlobalHistory.UpdateProjectItemHistory(ch.GetContext().GetProjectItem());
 
-        MethodBlockMarker2 marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(wpfView);
+        MethodBlockMarker marker = MethodBlockMarkerAccessor.GetMethodBlockMarker(wpfView);
         if (marker != null)
         {
           marker.MarkMethodTimed(ch);

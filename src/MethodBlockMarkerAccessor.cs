@@ -7,7 +7,7 @@ internal static class MethodBlockMarkerAccessor
    /// Returns null when the view has no adornment layer of this name; otherwise one marker per
    /// view, created on first request and then reused from the view's property bag.
    /// </summary>
-   public static MethodBlockMarker2 GetMethodBlockMarker(IWpfTextView wpfTextView)
+   public static MethodBlockMarker GetMethodBlockMarker(IWpfTextView wpfTextView)
    {
       var layer = wpfTextView.GetAdornmentLayer("CS14MethodBlockHighlightAdornmentLayer");
       if (layer == null)
@@ -17,7 +17,7 @@ internal static class MethodBlockMarkerAccessor
       }
 
       // The factory runs only once per view, so later calls share the same marker instance.
-      var marker = wpfTextView.Properties.GetOrCreateSingletonProperty(() => new MethodBlockMarker2(layer, wpfTextView));
+      var marker = wpfTextView.Properties.GetOrCreateSingletonProperty(() => new MethodBlockMarker(layer, wpfTextView));
       if (marker == null)
       {
          DebugLog.LogMessage("MethodBlockMarkerAccessor - marker is null");

@@ -11,7 +11,7 @@ internal sealed class TextViewEventSink
 
 	private EventHandler closed;
 
-	private MethodBlockMarker2 methodBlockMarker;
+	private MethodBlockMarker methodBlockMarker;
 
 	public TextViewEventSink(IWpfTextView view)
 	{

@@ -12,13 +12,13 @@ using Microsoft.VisualStudio.Text.Projection;
 
 using App.CodeMap;
 
-sealed partial class MethodBlockMarker2
+sealed partial class MethodBlockMarker
 {
 	/// <summary>
 	/// If view or layer is null the constructor returns with every field left null. The caret-based
 	/// methods then return early, and the other public methods must not be called.
 	/// </summary>
-	public MethodBlockMarker2(Microsoft.VisualStudio.Text.Editor.IAdornmentLayer layer, Microsoft.VisualStudio.Text.Editor.IWpfTextView view)
+	public MethodBlockMarker(Microsoft.VisualStudio.Text.Editor.IAdornmentLayer layer, Microsoft.VisualStudio.Text.Editor.IWpfTextView view)
 	{
         try
         {

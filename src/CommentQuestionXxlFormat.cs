@@ -5,20 +5,20 @@ using System.Windows.Media;
 using Microsoft.VisualStudio.Text.Classification;
 using Microsoft.VisualStudio.Utilities;
 
-#region CommentQuestionFormatDefinition
+#region CommentQuestionXxlFormat
 
 [Export(typeof(EditorFormatDefinition))]
 [ClassificationType(ClassificationTypeNames = "CodeSMART.CommentQuestionXXLClassifType")]
 [Name("CodeSMART.CommentQuestionXXLClassifFormat")]
 [UserVisible(true)]
 [Order(After = "High Priority")]
-internal sealed class CommentQuestionFormatDefinition : ClassificationFormatDefinition
+internal sealed class CommentQuestionXxlFormat : ClassificationFormatDefinition
 {
 	/// <summary>
 	/// Setting the colours is wrapped so that a failure is logged and does not abort the MEF
 	/// export.
 	/// </summary>
-	public CommentQuestionFormatDefinition()
+	public CommentQuestionXxlFormat()
 	{
 		try
 		{

@@ -9,7 +9,7 @@ using HighlightColor = SyvoRix.CodeSMART.Features.MethodBlockMarker.UI.Highlight
 /// <summary>
 /// Adding and removing the method gizmos; all of these run on the view's dispatcher.
 /// </summary>
-sealed partial class MethodBlockMarker2
+sealed partial class MethodBlockMarker
 {
 	/// <summary>
 	/// How long a timed mark stays before it fades out.

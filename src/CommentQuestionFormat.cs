@@ -8,9 +8,9 @@ using Microsoft.VisualStudio.Utilities;
 [ClassificationType(ClassificationTypeNames = "CodeSMART.CommentQuestionClassifType")]
 [UserVisible(true)]
 [Order(After = Priority.High)]
-internal sealed class CommentQuestionFormatDefinition2 : ClassificationFormatDefinition
+internal sealed class CommentQuestionFormat : ClassificationFormatDefinition
 {
-   public CommentQuestionFormatDefinition2()
+   public CommentQuestionFormat()
    {
       try
       {
