@@ -271,11 +271,16 @@ internal sealed partial class ElementImagesAdornmentLayer : AdornmentLayerBase
     }
 
     /// <summary>
-    /// Replaces the element's existing item with a new one, as a rename does.
+    /// Adds an item for an element that has none yet; it is drawn on the next span change.
     /// </summary>
     public override void OnElementUpdated(CodeModelElement element)
     {
-        this.OnElementRenamed(element, null);
+        foreach (ElementImageItem elementImage in this._elementImages)
+        {
+            if (elementImage.CodeElement == element)
+                return;
+        }
+        this.AddClassImages(element);
     }
 
     public override void OnRegionUpdated(TrackedSpanNode region)
