@@ -200,8 +200,15 @@ internal abstract partial class BackgroundParser
 			GetOwner().SetParseMode(TrackerState.Parsing);
 			GetOwner().GetRootNode().GetMembers().Clear();
 			GetOwner().GetTopLevelNodes().Clear();
-			_RecurseProjectItems(GetTextBuffer() == null ? null : GetTextBuffer().CurrentSnapshot);
-			GetOwner().SetParseMode(TrackerState.Ready);
+			try
+			{
+				_RecurseProjectItems(GetTextBuffer() == null ? null : GetTextBuffer().CurrentSnapshot);
+			}
+			finally
+			{
+				// A read or parse that throws still ends the parse, so later requests run.
+				GetOwner().SetParseMode(TrackerState.Ready);
+			}
 			return;
 		}
 
@@ -326,9 +333,12 @@ internal abstract partial class BackgroundParser
 			if (ParserThread_get().IsAlive)
 				ParserThread_get().Abort();
 		}
-		// Runs on every exit path, including after a caught exception, so the owner never stays
-		// stuck in Parsing.
-		GetOwner().SetParseMode(TrackerState.Ready);
+		finally
+		{
+			// Runs on every exit path, including the abort above, so the owner never stays stuck
+			// in Parsing.
+			GetOwner().SetParseMode(TrackerState.Ready);
+		}
 	}
 
 	# region Generate SyntaxTree and related
