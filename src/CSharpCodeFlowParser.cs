@@ -125,13 +125,18 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
                         }
                         else if (prop.Name.Equals("DefineDebug"))
                         {
-                            // A true/false flag property adds the symbol whenever the property
-                            // exists, whatever its value.
-                            defines.Add("DEBUG");
+                            // A true/false flag property adds the symbol only when it is true.
+                            if (Convert.ToBoolean(prop.Value))
+                            {
+                                defines.Add("DEBUG");
+                            }
                         }
                         else if (prop.Name.Equals("DefineTrace"))
                         {
-                            defines.Add("TRACE");
+                            if (Convert.ToBoolean(prop.Value))
+                            {
+                                defines.Add("TRACE");
+                            }
                         }
                     }
                     catch { }
@@ -534,7 +539,8 @@ internal sealed class CSharpCodeFlowParser : BackgroundParser
                     // get the highlight block but no preview.
                     if (statementList != null)
                     {
-                        SnapshotPoint statementLinePos = SpanExtensions.ToSnapshotSpan(statementList.Span, snapshot).End;
+                        // The preview starts at the line of the body's opening brace or arrow.
+                        SnapshotPoint statementLinePos = SpanExtensions.ToSnapshotSpan(statementList.Span, snapshot).Start;
                         // block of entire member
                         nodeSpanReal = SpanExtensions.ToSnapshotSpan(node.Span, snapshot);
                         blockOwner.GetMarkers().Add(new PreviewItem(

@@ -90,6 +90,17 @@ public class ParserTests
         // The flat list holds the namespace, the types and the accessors, in file order.
         Assert.Equal(new[] { "Namespace Demo", "Class Widget", "PropertyAccessor get", "PropertyAccessor set", "Enum Color" },
             tracker.GetTopLevelNodes().Select(Describe));
+
+        // A configuration whose DEBUG flag property is false parses "#if DEBUG" as inactive.
+        EnvDTE.Property flag = CodeFlowExplorerTests.Proxy<EnvDTE.Property>(m => m == "get_Name" ? "DefineDebug" : m == "get_Value" ? (object)false : null);
+        EnvDTE.Configuration release = CodeFlowExplorerTests.Proxy<EnvDTE.Configuration>(m => m == "get_Properties"
+            ? CodeFlowExplorerTests.Proxy<EnvDTE.Properties>(n => n == "GetEnumerator" ? new[] { flag }.GetEnumerator() : null) : null);
+        EnvDTE.Project project = CodeFlowExplorerTests.Proxy<EnvDTE.Project>(m => m == "get_ConfigurationManager"
+            ? CodeFlowExplorerTests.Proxy<EnvDTE.ConfigurationManager>(n => n == "get_ActiveConfiguration" ? release : null) : null);
+        tracker = new BufferMethodTracker(new StubTextBuffer("#if DEBUG\nclass Debugged { }\n#else\nclass Released { }\n#endif\n", "CSharp"));
+        tracker.SetProjectItem(CodeFlowExplorerTests.Proxy<EnvDTE.ProjectItem>(m => m == "get_ContainingProject" ? project : null));
+        tracker.SetParserFlag(true);
+        Assert.Equal("Class Released", Describe(tracker.GetRootNode().GetMembers().Single()));
     }
 
     private const string VisualBasicSource =
@@ -330,6 +341,8 @@ public class ParserTests
         Assert.Equal("Method:Run(If:if Switch:switch For:for(ForEach:foreach(While:while)) Try:try)", Flow(method));
         // The method's block also nests in its type's block, which the code-flow lines walk.
         Assert.Same(method, type.GetEntries().Single().GetEntries().Single());
+        // The method's preview starts at the line of its opening brace.
+        Assert.StartsWith("{\n    if (n > 0)", method.GetMarkers().Single().GetSpanText());
 
         // if/else: the if part and the else part; switch: the block and each section ending in
         // break; try: the try, catch and finally parts.
