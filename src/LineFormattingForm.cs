@@ -371,16 +371,14 @@ using SyvoRix.CodeSMART.Features.XComments;
 				Settings.Default.XC_XXL = checkBoxXLarge.Checked;
 				Settings.Default.XC_XS = checkBoxSmall.Checked;
 				Settings.Default.XC_XXS = checkBoxXSmall.Checked;
-				// The combo boxes accept typed text. Convert.ToInt32 throws FormatException on
-				// non-numeric input such as "abc", and OverflowException on out-of-range input. In
-				// that case the catch below logs it, and Save is skipped. The flags assigned above
-				// still stay changed in memory.
-				Settings.Default.XC_PercentXL = Convert.ToInt32(comboBoxSizeLarge.Text);
-				Settings.Default.XC_PercentXXL = Convert.ToInt32(comboBoxSizeXLarge.Text);
-				Settings.Default.XC_PercentXS = Convert.ToInt32(comboBoxSizeSmall.Text);
-				Settings.Default.XC_PercentXXS = Convert.ToInt32(comboBoxSizeXSmall.Text);
+				// The combo boxes accept typed text. Text that is not a number, such as "abc", or
+				// is out of range keeps the stored percent, and the other settings are still saved.
+				int percent;
+				Settings.Default.XC_PercentXL = int.TryParse(comboBoxSizeLarge.Text, out percent) ? percent : Settings.Default.XC_PercentXL;
+				Settings.Default.XC_PercentXXL = int.TryParse(comboBoxSizeXLarge.Text, out percent) ? percent : Settings.Default.XC_PercentXXL;
+				Settings.Default.XC_PercentXS = int.TryParse(comboBoxSizeSmall.Text, out percent) ? percent : Settings.Default.XC_PercentXS;
+				Settings.Default.XC_PercentXXS = int.TryParse(comboBoxSizeXSmall.Text, out percent) ? percent : Settings.Default.XC_PercentXXS;
 				Settings.Default.XC_MkHeader = checkBoxMkHeader.Checked;
-				// Reached only after all four percent values have converted.
 				Settings.Default.Save();
 			} catch (Exception ex) {
 				DebugLog.LogException(ex);
