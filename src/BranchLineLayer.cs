@@ -466,10 +466,15 @@ internal sealed partial class BranchLineLayer : AdornmentLayerBase
                                 CollapseTarget target = new CollapseTarget();
                                 target.Owner = this;
                                 target.Anchor = node.GetEntries()[index];
-                                // A region is recorded for this anchor and the collapser tagger is
-                                // told about the change. The tagger then produces the outlining
-                                // tag that GetAllRegions is expected to find.
-                                collapserData.Add(new CollapsibleRegion(target.Anchor.GetSpan(), target.Anchor.GetText(), target.Anchor.GetLabel()));
+                                // A region is recorded for this anchor, unless an earlier click
+                                // recorded it, and the collapser tagger is told about the change.
+                                // The tagger then produces the outlining tag that GetAllRegions is
+                                // expected to find.
+                                SnapshotSpan anchorSpan = target.Anchor.GetSpan();
+                                if (!collapserData.Exists(data => data.Span.TranslateTo(anchorSpan.Snapshot, SpanTrackingMode.EdgeExclusive) == anchorSpan))
+                                {
+                                    collapserData.Add(new CollapsibleRegion(anchorSpan, target.Anchor.GetText(), target.Anchor.GetLabel()));
+                                }
                                 OutliningTagger tagger = null;
                                 if (GetTextView().TextBuffer.Properties.TryGetProperty("CS14Collapser", out tagger))
                                 {
@@ -482,8 +487,7 @@ internal sealed partial class BranchLineLayer : AdornmentLayerBase
                                     try
                                     {
                                         // First throws when nothing matches. The region then stays
-                                        // null, but it is still stored on the node and added to
-                                        // trackedCollapsibles.
+                                        // null on the node, so the next click looks it up again.
                                         region = regions.First(target.IsMatch);
                                     }
                                     catch
@@ -491,7 +495,10 @@ internal sealed partial class BranchLineLayer : AdornmentLayerBase
                                         // ignored
                                     }
                                     node.SetCollapsible(region);
-                                    trackedCollapsibles.Add(region);
+                                    if (region != null)
+                                    {
+                                        trackedCollapsibles.Add(region);
+                                    }
                                 }
                             }
                         }
