@@ -324,6 +324,10 @@ internal sealed class MarkerScrollMapMargin : ITextViewMargin, IWpfTextViewMargi
 
     void IDisposable.Dispose()
     {
+        if (scrollMapView != null)
+        {
+            scrollMapView.DetachFromOptions();
+        }
         scrollMapView = null;
     }
 

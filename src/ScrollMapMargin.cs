@@ -403,6 +403,10 @@ internal sealed class ScrollMapMargin : ITextViewMargin, IWpfTextViewMargin, IDi
 
     void IDisposable.Dispose()
     {
+        if (this.ScrollMap != null)
+        {
+            this.ScrollMap.DetachFromOptions();
+        }
         this.ScrollMap = null;
     }
 

@@ -28,8 +28,8 @@ namespace App.CodeMap
        private EventHandler<SpanEventArgs> _spanClicked;
 
       /// <summary>
-      /// Subscribes to settings changes with no unsubscribe here, so the settings source keeps this
-      /// control alive.
+      /// Subscribes to settings changes; the margin detaches the handler when its view closes, so
+      /// the settings source does not keep this control alive.
       /// </summary>
       public ScrollMapControl(Microsoft.VisualStudio.Text.Editor.IWpfTextView textView)
        {
@@ -38,6 +38,11 @@ namespace App.CodeMap
           _textView = textView;
           SetColors();
           PackageServices.GetPackage().VsOptionsChanged += new EventHandler(Instance_VsOptionsChanged);
+       }
+
+       public void DetachFromOptions()
+       {
+          PackageServices.GetPackage().VsOptionsChanged -= Instance_VsOptionsChanged;
        }
 
        private void Instance_VsOptionsChanged(object sender, EventArgs e)

@@ -24,9 +24,14 @@ namespace App.CodeMap
         {
             InitializeComponent();
             ApplyColors();
-            // The handler is attached to a package-wide service and is never removed here, so the
-            // service keeps this view alive for as long as it exists.
+            // The handler is attached to a package-wide service; the margin detaches it when its
+            // view closes, so the service does not keep this view alive.
             PackageServices.GetPackage().VsOptionsChanged += OnVsOptionsChanged;
+        }
+
+        public void DetachFromOptions()
+        {
+            PackageServices.GetPackage().VsOptionsChanged -= OnVsOptionsChanged;
         }
 
         private void OnVsOptionsChanged(object sender, EventArgs e)
