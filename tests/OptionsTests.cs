@@ -61,8 +61,8 @@ public class OptionsTests
         XcSettings.Default.XC_XL = true;
         XcSettings.Default.XC_PercentXL = 150;
         XcSettings.Default.XC_PercentXXL = 200;
-        XcSettings.Default.XC_PercentXS = 70;
-        bool header = !XcSettings.Default.XC_MkHeader;
+        XcSettings.Default.XC_PercentXS = 90;
+        XcSettings.Default.XC_PercentXXS = 75;
 
         using (var page = new LineFormattingForm())
         {
@@ -74,14 +74,14 @@ public class OptionsTests
             Find<ComboBox>(page, "cmbSizeXLarge").Text = "240";
             // Text that is no number keeps its stored percent; the rest is still saved.
             Find<ComboBox>(page, "cmbSizeSmall").Text = "abc";
-            Find<CheckBox>(page, "chkMkHeader").Checked = !XcSettings.Default.XC_MkHeader;
+            Find<ComboBox>(page, "cmbSizeXSmall").Text = "70";
             page.SaveSettings();
         }
 
         Assert.Equal(130, XcSettings.Default.XC_PercentXL);
         Assert.Equal(240, XcSettings.Default.XC_PercentXXL);
-        Assert.Equal(70, XcSettings.Default.XC_PercentXS);
-        Assert.Equal(header, XcSettings.Default.XC_MkHeader);
+        Assert.Equal(90, XcSettings.Default.XC_PercentXS);
+        Assert.Equal(70, XcSettings.Default.XC_PercentXXS);
     }
 
     [Fact]
